@@ -1,0 +1,14 @@
+namespace Symbol.ResourceCoordination
+{
+	/// <summary>
+	/// CCD type.
+	/// </summary>
+	public enum CCDTypes : int
+	{	
+		/// <summary>
+		/// ConfigData.CCD and CAMERA both return the value read for index 13.
+		/// </summary>
+		NONE			= 0x00,
+        CAMERA			= 0x01,
+	}
+}

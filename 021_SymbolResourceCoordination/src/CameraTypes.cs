@@ -1,0 +1,15 @@
+namespace Symbol.ResourceCoordination
+{
+	/// <summary>
+	/// camera type.
+	/// </summary>
+	public enum CameraTypes : int
+	{	
+		/// <summary>
+		/// ConfigData.CAMERA returns the index 13 value, not index 12.
+		/// </summary>
+		NONE			= 0x00,
+        TYPE0			= 0x01,
+        A2MP_AF         = 0x02
+    }
+}

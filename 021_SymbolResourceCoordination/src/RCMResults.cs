@@ -1,0 +1,38 @@
+namespace Symbol.ResourceCoordination
+{
+	/// <summary>
+	/// This enum is used to define possible HRESULT type return values
+	/// </summary>
+	internal enum RCMResults : uint
+	{
+		/// <summary>
+		/// Failures share the 0xA0000000 prefix with a sequential low code. The type is uint, so
+		/// cast before comparing with signed HRESULTs: 0xA0000001 as int is -1610612735.
+		/// </summary>
+		E_RCM_SUCCESS =				0x00000000,
+		E_RCM_ALREADYINITIALIZED =	0xA0000001,
+		E_RCM_CREATEEVENTFAILED =	0xA0000002,
+		E_RCM_CREATETHREADFAILED =	0xA0000003,
+		E_RCM_NOTENOUGHMEMORY =		0xA0000004,
+		E_RCM_NOTINITIALIZED =		0xA0000005,
+		E_RCM_INVALIDDVCCONTEXT =	0xA0000006,			
+		E_RCM_INVALIDOPNCONTEXT =	0xA0000007,			
+		E_RCM_CANTREADREGVALUE =	0xA0000008,			
+		E_RCM_CANTOPENREGKEY =		0xA0000009,				
+		E_RCM_INVALIDIOCTRL	=		0xA000000A,				
+		E_RCM_NULLPTR =				0xA000000B,				
+		E_RCM_BADSTRUCTINFO	=		0xA000000C,				
+		E_RCM_PARAMMISSING =		0xA000000D,				
+		E_RCM_BUFFERTOOSMALL =		0xA000000E,				
+		E_RCM_MISSINGFIELD =		0xA000000F,				
+		E_RCM_INVALIDHANDLE =		0xA0000010,					
+		E_RCM_INVALIDPARAM =		0xA0000011,				
+		E_RCM_INVALIDDEVICENAME =	0xA0000012,				
+		E_RCM_TRIGGERINUSE  =		0xA0000013,				
+		E_RCM_NOTIFYERROR   =		0xA0000014,				
+		E_RCM_NOTSUPPORTED  =		0xA0000015,				
+		E_RCM_INVALIDCONFIGTYPE =	0xA0000016,				
+		E_RCM_EXCEPTION     =		0xA0000017,				
+		E_RCM_WIN32ERROR    =		0xA0000018,				
+	}
+}

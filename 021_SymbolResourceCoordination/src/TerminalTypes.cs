@@ -1,0 +1,49 @@
+namespace Symbol.ResourceCoordination
+{
+	/// <summary>
+	/// Terminal type.
+	/// </summary>
+	public enum TerminalTypes : int
+	{	
+		/// <summary>
+		/// The first four values are bits. The rest are codes grouped by high byte (0x300, 0x400,
+		/// up to 0x850), so compare with equality. ConfigData.TERMINAL is -1 when the read threw.
+		/// </summary>
+		NONE			= 0x00,
+		GUN				= 0x01,
+		BRICK			= 0x02,
+		SHORT			= 0x04,
+		NITRO			= 0x200,
+
+		CONFIG_TYPE_TERMINAL_MC3000_CORE_42    = 0x300,
+		CONFIG_TYPE_TERMINAL_MC3000_PRO_42     = 0x301,
+		CONFIG_TYPE_TERMINAL_MC3000_CORE_50    = 0x302,
+		CONFIG_TYPE_TERMINAL_MC3000_PRO_50     = 0x303,
+
+		CONFIG_TYPE_TERMINAL_MC1000_CORE_42_ENG= 0x400,
+		CONFIG_TYPE_TERMINAL_MC1000_CORE_42_CHS= 0x401,
+		CONFIG_TYPE_TERMINAL_MC1000_CORE_42_KOR= 0x402,
+		CONFIG_TYPE_TERMINAL_MC1000_CORE_42_JPN= 0x403,
+
+		CONFIG_TYPE_TERMINAL_WT4090_PRO_50_ENG = 0x501,
+		CONFIG_TYPE_TERMINAL_WT4070_PRO_50_ENG = 0x502,
+
+		CONFIG_TYPE_TERMINAL_MC70_WM_50		   = 0x701,
+
+		CONFIG_TYPE_TERMINAL_MC75_WM_60		   = 0x750,
+		CONFIG_TYPE_TERMINAL_MC75_PRO_60	   = 0x751,
+
+		CONFIG_TYPE_TERMINAL_UCA_DEV		   = 0x800,
+		CONFIG_TYPE_TERMINAL_UCA_EVT1		   = 0x801,
+		CONFIG_TYPE_TERMINAL_UCA_H323		   = 0x802,
+		CONFIG_TYPE_TERMINAL_UCA_SIP_H323	   = 0x803,
+		CONFIG_TYPE_TERMINAL_UCA_SCCP		   = 0x804,
+		CONFIG_TYPE_TERMINAL_UCA			   = 0x805,
+
+		CONFIG_TYPE_TERMINAL_STEALTH		   = 0x840,
+
+		CONFIG_TYPE_TERMINAL_MC17			   = 0x850,
+
+		EMULATOR		= 0x8000
+	}
+}

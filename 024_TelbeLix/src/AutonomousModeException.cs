@@ -1,0 +1,24 @@
+using System;
+
+namespace TelbeLix
+{
+    class AutonomousModeException: ApiException
+    {
+        private int errcode;
+
+        /// <summary>
+        /// Leaves errcode at 0; the three-argument overload records an error code.
+        /// </summary>
+        public AutonomousModeException(string message, Exception e)
+            : base(message, e)
+        {
+        }
+
+
+        public AutonomousModeException(String message, Exception e, int errcode)
+            : base(message, e)
+        {
+            this.errcode = errcode;
+        }
+    }
+}
