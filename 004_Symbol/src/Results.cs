@@ -121,6 +121,20 @@ namespace Symbol
         MSR_ERR_OPENFAILURE = 0x20000017,
         MSR_ERR_BATTERYLOW = 0x20000018,
         MSR_ERR_POWERDOWN = 0x20000019,
-        MSR_ERR_OSERROR = 0x2000001A
+        MSR_ERR_OSERROR = 0x2000001A,
+        /// <summary>
+        /// Codes the managed parts raise themselves (device not found, invalid parameters, ...); their own
+        /// range keeps them apart from the scanner and MSR codes. NO_DEVICE_FOUND is what MSR_FindNext returns
+        /// when no more card readers are left.
+        /// </summary>
+        E_DEVICE_NOTFOUND = 0x30000001,
+        E_GEN_TRYAGAIN = 0x30000002,
+        E_NTFY_INVALIDPARAMS = 0x30000003,
+        NO_DEVICE_FOUND = 0x30000004,
+        E_PARAM_INVALID = 0x30000005,
+        E_PARAM_OUTOFRANGE = 0x30000006,
+        SYMBOLIC_INVALID_PARAMETER = 0x30000007,
+        E_FAIL = 0x30000008,
+        OPERATION_IN_PROGRESS = 0x30000009
     };
 }

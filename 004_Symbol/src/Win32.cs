@@ -73,6 +73,8 @@ namespace Symbol
 			REG_CREATED_NEW_KEY		= 0x01,
 			REG_OPENED_EXISTING_KEY	= 0x02
 		}
+		/// <summary>The registry calls return zero on success.</summary>
+		public const int ERROR_SUCCESS = 0;
 		public enum RegKeyHandles:int 
 		{
 			HKEY_CLASSES_ROOT		= unchecked((int)0x80000000),

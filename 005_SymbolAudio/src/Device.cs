@@ -73,7 +73,7 @@ namespace Symbol.Audio
 			IntPtr pdwKey;
 			// Receives the disposition from the create call: new key or existing key.
 			int iLength = 0;
-			int iRtn = Win32.W32RegCreateKey(new IntPtr((int)Win32.HKEY.HKEY_LOCAL_MACHINE),
+			int iRtn = Win32.W32RegCreateKey(new IntPtr((int)Win32.RegKeyHandles.HKEY_LOCAL_MACHINE),
 				m_sKeyPath,0,null,0,0,null,out pdwKey,ref iLength);
 
 			if( iRtn != 0 )
@@ -83,7 +83,7 @@ namespace Symbol.Audio
 			}
 
 			//If the iLength is REG_CREATED_NEW_KEY(1) then setting the default and Returning AUTO
-			if(iLength==(int)Win32.WinRegConstants.REG_CREATED_NEW_KEY)
+			if(iLength==(int)Win32.RegDispositionType.REG_CREATED_NEW_KEY)
 			{
 				//Forming the Key and the DefaultSetting
 				string sKe = "Simulation";
@@ -101,7 +101,7 @@ namespace Symbol.Audio
 				Win32.W32RegCloseKey(pdwKey);
 				return Win32.SimulationFlagType.AUTO;
 			}
-			else if(iLength == (int)Win32.WinRegConstants.REG_OPENED_EXISTING_KEY)
+			else if(iLength == (int)Win32.RegDispositionType.REG_OPENED_EXISTING_KEY)
 			{
 				// Handle is closed first; GetSimulationFlag reads by path, not by this handle.
 				Win32.W32RegCloseKey(pdwKey);

@@ -157,7 +157,7 @@ namespace Symbol.Audio
 			IntPtr pdwKey = IntPtr.Zero;
 			// The key must already exist; it is opened, not created, so a missing key throws
 			// rather than being created here.
-			int iRtn  = Win32.W32RegOpenKey(new IntPtr((int)Win32.HKEY.HKEY_LOCAL_MACHINE),KeyName,0,0,out pdwKey);
+			int iRtn  = Win32.W32RegOpenKey(new IntPtr((int)Win32.RegKeyHandles.HKEY_LOCAL_MACHINE),KeyName,0,0,out pdwKey);
 			if( iRtn != 0)
 			{
 				throw new OperationFailureException("Couldn't find the Simulation Flag and its Setting,Error Code "+Win32.W32GetLastError(),Results.E_DEVICE_NOTFOUND);
@@ -221,7 +221,7 @@ namespace Symbol.Audio
 			// Open the registry
 			IntPtr pdwKey = IntPtr.Zero;
 			// Opens and closes the key on every call rather than holding a handle.
-			int iRtn  = Win32.W32RegOpenKey(new IntPtr((int)Win32.HKEY.HKEY_LOCAL_MACHINE),KeyName,0,0,out pdwKey);
+			int iRtn  = Win32.W32RegOpenKey(new IntPtr((int)Win32.RegKeyHandles.HKEY_LOCAL_MACHINE),KeyName,0,0,out pdwKey);
 			if( iRtn != 0)
 			{
 				throw new OperationFailureException("Couldn't find the Simulation Flag and its Setting,Error Code "+Win32.W32GetLastError(),Results.E_DEVICE_NOTFOUND);
@@ -251,7 +251,7 @@ namespace Symbol.Audio
 		{
 			// Open the registry
 			IntPtr pdwKey = IntPtr.Zero;
-			int iRtn  = Win32.W32RegOpenKey(new IntPtr((int)Win32.HKEY.HKEY_LOCAL_MACHINE),KeyName,0,0,out pdwKey);
+			int iRtn  = Win32.W32RegOpenKey(new IntPtr((int)Win32.RegKeyHandles.HKEY_LOCAL_MACHINE),KeyName,0,0,out pdwKey);
 
 			if( iRtn != 0)
 			{

@@ -42,7 +42,7 @@ namespace Symbol.Display
             // Open the Simulation Settings registry key. 
             lRetVal = Win32.W32RegCreateKey 
                 ( 
-                    (IntPtr)Win32.HKEY_LOCAL_MACHINE, 
+                    (IntPtr)(int)Win32.RegKeyHandles.HKEY_LOCAL_MACHINE, 
                     m_sKeyPath, 
                     0, null, 
                     0, 0, null, 
@@ -53,7 +53,7 @@ namespace Symbol.Display
             if (lRetVal == Win32.ERROR_SUCCESS) 
             { 
                 // if no Flag present 
-                if (lDisposition == Win32.REG_CREATED_NEW_KEY) 
+                if (lDisposition == (int)Win32.RegDispositionType.REG_CREATED_NEW_KEY) 
                 { 
                     string KeyName = "Simulation"; 
                     string ValueName = "Auto"; 
@@ -68,7 +68,7 @@ namespace Symbol.Display
                 else 
                 { 
                     // Any other disposition value is treated as Unknown.
-                    if (lDisposition == Win32.REG_OPENED_EXISTING_KEY) 
+                    if (lDisposition == (int)Win32.RegDispositionType.REG_OPENED_EXISTING_KEY) 
                     { 
                         Win32.W32RegCloseKey(hSettingKey); 
                         return Win32.GetSimulationFlag(m_sKeyPath); 

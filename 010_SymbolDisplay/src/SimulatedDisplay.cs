@@ -129,7 +129,7 @@ namespace Symbol.Display
             // Throws if the key is absent; the key is created by
             // Device.GetSimulationFlagFromRegistry.
             IntPtr hSettingKey = Symbol.Marshaller.SymbolMarshal.NULL; 
-            int ret = Win32.W32RegOpenKey((IntPtr)Win32.HKEY_LOCAL_MACHINE, KeyName, 0, 0, out hSettingKey); 
+            int ret = Win32.W32RegOpenKey((IntPtr)(int)Win32.RegKeyHandles.HKEY_LOCAL_MACHINE, KeyName, 0, 0, out hSettingKey); 
             if (Win32.ERROR_SUCCESS != ret) 
                 throw new OperationFailureException("Couldn't find the Simulation Flag and its Setting,Error Code " + Win32.W32GetLastError(), Results.E_GEN_TRYAGAIN); 
 
@@ -198,7 +198,7 @@ namespace Symbol.Display
 
             IntPtr hSettingKey = Symbol.Marshaller.SymbolMarshal.NULL; 
             
-            int ret = Win32.W32RegOpenKey((IntPtr)Win32.HKEY_LOCAL_MACHINE, KeyName, 0, 0, out hSettingKey); 
+            int ret = Win32.W32RegOpenKey((IntPtr)(int)Win32.RegKeyHandles.HKEY_LOCAL_MACHINE, KeyName, 0, 0, out hSettingKey); 
             if (Win32.ERROR_SUCCESS != ret) 
                 throw new OperationFailureException("Couldn't find the Simulation Flag and its Setting,Error Code "+ Win32.W32GetLastError(), Results.E_GEN_TRYAGAIN ); 
 
@@ -223,7 +223,7 @@ namespace Symbol.Display
 
             IntPtr hSettingKey = Symbol.Marshaller.SymbolMarshal.NULL; 
             
-            int ret = Win32.W32RegOpenKey((IntPtr)Win32.HKEY_LOCAL_MACHINE, KeyName, 0, 0, out hSettingKey); 
+            int ret = Win32.W32RegOpenKey((IntPtr)(int)Win32.RegKeyHandles.HKEY_LOCAL_MACHINE, KeyName, 0, 0, out hSettingKey); 
             if (Win32.ERROR_SUCCESS != ret) 
                 throw new OperationFailureException("Couldn't find the Simulation Flag and its Setting,Error Code "+ Win32.W32GetLastError(), Results.E_GEN_TRYAGAIN ); 
 

@@ -362,7 +362,7 @@ namespace Symbol.Marshaller
 		{
             if (bAscii != true)
             {
-                IntPtr ptr = new IntPtr(pPtr.ToInt32() + nOffset);
+                IntPtr ptr = new IntPtr(pPtr.ToInt64() + nOffset);
                 // The string ends at the first zero character in memory, not at nSize characters.
                 // nSize only decides how far the returned offset moves.
                 s = Marshal.PtrToStringUni(ptr);
@@ -370,7 +370,7 @@ namespace Symbol.Marshaller
             }
             else
             {
-                IntPtr ptr = new IntPtr(pPtr.ToInt32() + nOffset);
+                IntPtr ptr = new IntPtr(pPtr.ToInt64() + nOffset);
                 // The ASCII read stops at the first zero byte or after nSize bytes, whichever
                 // comes first. This means a field filled completely without a terminator still
                 // reads back correctly.

@@ -183,7 +183,7 @@ namespace Symbol.Fusion.WLAN
 
 
 			//Get resolution
-			int retVal = Win32.W32RegOpenKey(new IntPtr(Win32.HKEY_LOCAL_MACHINE), m_sKeyPath, 0, 0, out hKey);
+			int retVal = Win32.W32RegOpenKey(new IntPtr((int)Win32.RegKeyHandles.HKEY_LOCAL_MACHINE), m_sKeyPath, 0, 0, out hKey);
 			if (retVal == Win32.ERROR_SUCCESS)
 			{
 				retVal = Win32.W32RegQueryDword(hKey, "Resolution", out m_nStatusEventResolution);                
