@@ -104,17 +104,17 @@ namespace Symbol.PowerTools
 			nOffset += 4;
 				
 			byte[] bytes = BitConverter.GetBytes(action.Latitude);  // need to copy write explicitly since we're writing doubles. (64 bit)
-			IntPtr tmpPtr = new IntPtr(ptrLALRegister.ToInt32()+nOffset);
+			IntPtr tmpPtr = new IntPtr(ptrLALRegister.ToInt64()+nOffset);
 			Marshal.Copy( bytes, 0, tmpPtr, bytes.Length ); //nLatitude
 			nOffset += 8;
 
 			bytes = BitConverter.GetBytes(action.Longitude);
-			tmpPtr = new IntPtr(ptrLALRegister.ToInt32()+nOffset);
+			tmpPtr = new IntPtr(ptrLALRegister.ToInt64()+nOffset);
 			Marshal.Copy( bytes, 0, tmpPtr, bytes.Length ); //nLongitude
 			nOffset += 8;
 
 			bytes = BitConverter.GetBytes(action.Range);
-			tmpPtr = new IntPtr(ptrLALRegister.ToInt32()+nOffset);
+			tmpPtr = new IntPtr(ptrLALRegister.ToInt64()+nOffset);
 			Marshal.Copy( bytes, 0, tmpPtr, bytes.Length );	//nRange
 			nOffset += 8;
 
@@ -206,7 +206,7 @@ namespace Symbol.PowerTools
 				{
 					for( long i=0; i<(long)nCount; i++ )
 					{
-						lplResult = new IntPtr( lplResults.ToInt32()+(int)(i*nSize) );
+						lplResult = new IntPtr( lplResults.ToInt64()+(int)(i*nSize) );
 						UnMarshalResultStruct( ref lalResult, lplResult );
 						
 						eventResult = new ActionResult();
@@ -239,21 +239,21 @@ namespace Symbol.PowerTools
 
 			byte[] LatLongRange	= new byte[8];
 
-			IntPtr tmpPtr = new IntPtr(lplalResult.ToInt32()+nOffset);
+			IntPtr tmpPtr = new IntPtr(lplalResult.ToInt64()+nOffset);
 			Marshal.Copy( tmpPtr, LatLongRange, 0, LatLongRange.Length );	//nLatitude
 			nOffset += 8;
 
 			lalResult.nLatitude			= BitConverter.ToDouble(LatLongRange,0);
 			LatLongRange.Initialize();
 
-			tmpPtr = new IntPtr(lplalResult.ToInt32()+nOffset);
+			tmpPtr = new IntPtr(lplalResult.ToInt64()+nOffset);
 			Marshal.Copy( tmpPtr, LatLongRange, 0, LatLongRange.Length );	//nLongitude
 			nOffset += 8;
 
 			lalResult.nLongitude		= BitConverter.ToDouble(LatLongRange,0);
 			LatLongRange.Initialize();
 
-			tmpPtr = new IntPtr(lplalResult.ToInt32()+nOffset);
+			tmpPtr = new IntPtr(lplalResult.ToInt64()+nOffset);
 			Marshal.Copy( tmpPtr, LatLongRange, 0, LatLongRange.Length );	//nRange
 			nOffset += 8;
 
@@ -262,19 +262,19 @@ namespace Symbol.PowerTools
 			nOffset += 4;
 			lalResult.actionID			= (LAL_ACTION_ID)Marshal.ReadInt32( lplalResult, nOffset );
 			nOffset += 4;
-			tmpPtr						= new IntPtr(lplalResult.ToInt32()+nOffset);
+			tmpPtr						= new IntPtr(lplalResult.ToInt64()+nOffset);
 			lalResult.szActionString	= Marshal.PtrToStringUni ( tmpPtr );    //szActionString
 			nOffset += 1024;
 			lalResult.dwActionDelay		= (UInt32) Marshal.ReadInt32( lplalResult, nOffset );
 			nOffset += 4;
 			lalResult.dwActionExecutionCount = (UInt32)System.Runtime.InteropServices.Marshal.ReadInt32( lplalResult, nOffset );
 			nOffset += 4;
-			tmpPtr						= new IntPtr(lplalResult.ToInt32()+nOffset);
+			tmpPtr						= new IntPtr(lplalResult.ToInt64()+nOffset);
 			lalResult.szFriendlyName	= Marshal.PtrToStringUni ( tmpPtr );    //szFriendlyName
 			nOffset += 64;
 			lalResult.result			= (LAL_ACTION_RESULT)Marshal.ReadInt32( lplalResult, nOffset );
 			nOffset += 4;
-			tmpPtr						= new IntPtr(lplalResult.ToInt32()+nOffset);
+			tmpPtr						= new IntPtr(lplalResult.ToInt64()+nOffset);
 			lalResult.szResultString	= Marshal.PtrToStringUni ( tmpPtr );    //szResultString
 			nOffset += 1024;
 		}

@@ -46,7 +46,7 @@ namespace Symbol.PowerTools
 			// ref locals after it returns.
 			result = (ScanAndPairResults) ScanAndPairEx( ref scanInfo, ref pairInfo, ref notifyInfo );
 			
-			if( result == ScanAndPairResults.SAP_SUCCESS )
+			if( result == ScanAndPairResults.SUCCESS )
 			{
 				scan.m_sScannedData								= scanInfo.szScannedData ;
 				scan.m_nScanTimeout								= scanInfo.dwScanTimeout;
@@ -74,7 +74,7 @@ namespace Symbol.PowerTools
 
 			result = (ScanAndPairResults) ScanAndUnPairEx( ref scanInfo, ref pairInfo, ref notifyInfo );
 			
-			if( result == ScanAndPairResults.SAP_SUCCESS )
+			if( result == ScanAndPairResults.SUCCESS )
 			{
 				scan.m_sScannedData								= scanInfo.szScannedData ;
 				scan.m_nScanTimeout								= scanInfo.dwScanTimeout;
@@ -103,7 +103,7 @@ namespace Symbol.PowerTools
 
 			result								= (ScanAndPairResults) GetInfo( ref scanInfo, ref pairInfo, ref notifyInfo );
 
-			if( result == ScanAndPairResults.SAP_SUCCESS ) 
+			if( result == ScanAndPairResults.SUCCESS ) 
 			{
 				scan.m_nScanTimeout								= scanInfo.dwScanTimeout;
 				scan.m_ScannerType								= scanInfo.scannerType;	
