@@ -411,6 +411,9 @@ namespace Symbol.MagStripe
             }
             this.m_clsDevice = clsDevice;
             this.m_clsDevice.IsOpen = true;
+            // The controls exist only to Invoke the events on this thread, so they get their handles now.
+            this.m_ReadInvokeControl.CreateControl();
+            this.m_StatusInvokeControl.CreateControl();
             // Actions are created before anything that reads parameters through the reader.
             this.m_clsActions = new Actions(this);
             this.m_clsInfo = new Info(this);
@@ -707,13 +710,13 @@ namespace Symbol.MagStripe
             Win32.SimulationFlagType eSimState;
             eSimState = Win32.GetSimulationFlag("\\SOFTWARE\\Symbol\\MagStripe\\Settings");
             // AutoSimulate is handled exactly like Simulate.
-            if ((eSimState == Win32.SimulationFlagType.AutoSimulate))
+            if ((eSimState == Win32.SimulationFlagType.Auto))
             {
-                eSimState = Win32.SimulationFlagType.Simulate;
+                eSimState = Win32.SimulationFlagType.Auto;
             }
             // Under Simulate, the simulated entry is added only when no hardware was found.
-            if (((eSimState == Win32.SimulationFlagType.NoSimulation) 
-                        || ((eSimState == Win32.SimulationFlagType.Simulate) 
+            if (((eSimState == Win32.SimulationFlagType.Always) 
+                        || ((eSimState == Win32.SimulationFlagType.Auto) 
                         && (aDevNames.Count == 0))))
             {
                 aDevNames.Add(SIMULATE);

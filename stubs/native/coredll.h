@@ -19,6 +19,7 @@ typedef uint32_t DWORD;
 /* Generic handles: a kind tag, the stand-in's object, and how to free it on CloseHandle. */
 HANDLE ce_handle_new(int kind, void *obj, void (*close)(void *obj));
 void *ce_handle_get(HANDLE h, int kind);
+BOOL CloseHandle(HANDLE h);
 #define CE_HANDLE_EVENT 1
 
 /* Events (as CreateEvent/EventModify): set from any thread of any stand-in. */
