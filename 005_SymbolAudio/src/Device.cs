@@ -52,7 +52,7 @@ namespace Symbol.Audio
 				//Checks the array for null if null the enumerates the device
 				if(m_AvailableDevices == null)
 				{
-					// Enumerated once and cached; if the result was null (Invalid flag),
+					// Enumerated once and cached; if the result was null (error flag),
 					// enumeration runs again on the next access.
 					EnumerateDevices();
 				}
@@ -79,7 +79,7 @@ namespace Symbol.Audio
 			if( iRtn != 0 )
 			{
 				// Registry failure leaves AvailableDevices null instead of throwing.
-				return Win32.SimulationFlagType.Invalid;
+				return Win32.SimulationFlagType.error;
 			}
 
 			//If the iLength is REG_CREATED_NEW_KEY(1) then setting the default and Returning AUTO
@@ -96,10 +96,10 @@ namespace Symbol.Audio
 				if(iRtn != 0)
 				{
 					// Return without closing the key on this path.
-					return Win32.SimulationFlagType.Invalid;
+					return Win32.SimulationFlagType.error;
 				}
 				Win32.W32RegCloseKey(pdwKey);
-				return Win32.SimulationFlagType.AUTO;
+				return Win32.SimulationFlagType.Auto;
 			}
 			else if(iLength == (int)Win32.RegDispositionType.REG_OPENED_EXISTING_KEY)
 			{
@@ -109,7 +109,7 @@ namespace Symbol.Audio
 				return Win32.GetSimulationFlag(m_sKeyPath);
 			}
 			//If Invalid then returning invalid
-			return Win32.SimulationFlagType.Invalid;
+			return Win32.SimulationFlagType.error;
 		}	
 
 		/// <summary>
@@ -142,7 +142,7 @@ namespace Symbol.Audio
 			switch(eFlag)
 			{
 					//If Not Set to any flag
-				case Win32.SimulationFlagType.NOT_SET:
+				case Win32.SimulationFlagType.Always:
 					// With no flag set, both devices are offered and the caller chooses.
 					Device[] _Device = new Device[2];
 					_Device[0] = Device.StandardAudio;
@@ -151,7 +151,7 @@ namespace Symbol.Audio
 					break;
 
 					//If set to auto mode
-				case Win32.SimulationFlagType.AUTO:
+				case Win32.SimulationFlagType.Auto:
 					// Auto mode offers exactly one device: the real driver if its DLL exists,
 					// otherwise the simulation.
 					if(GetAudioDllStatus())
@@ -169,13 +169,13 @@ namespace Symbol.Audio
 					break;
 
 					//If set to the ACTUAL device
-				case Win32.SimulationFlagType.ACTUAL:
+				case Win32.SimulationFlagType.Never:
 					Device[] _ActManual = new Device[1];
 					_ActManual[0] = Device.StandardAudio;
 					m_AvailableDevices = _ActManual;
 					break;
 					//If the registry reading failed due to some reason
-				case Win32.SimulationFlagType.Invalid:
+				case Win32.SimulationFlagType.error:
 					// Flag values with no case here also leave the array null.
 					m_AvailableDevices = null;
 					break;

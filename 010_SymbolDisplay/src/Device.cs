@@ -15,7 +15,7 @@ namespace Symbol.Display
 		private static Device[] m_AvailableDevices;
 		public static Device[] AvailableDevices
 		{
-			// The list is cached only when it is not null; an Unknown flag leaves it null and
+			// The list is cached only when it is not null; an error flag leaves it null and
 			// triggers enumeration again on the next read.
 			get {  if(null==m_AvailableDevices)
 					   EnumerateDevices();
@@ -60,7 +60,7 @@ namespace Symbol.Display
                     lRetVal = Win32.W32RegSetString(hSettingKey, KeyName, ValueName); 
                 // On this early return the key handle is left open.
                 if (lRetVal != Win32.ERROR_SUCCESS) 
-                    return Win32.SimulationFlagType.Unknown; 
+                    return Win32.SimulationFlagType.error; 
 
                     Win32.W32RegCloseKey(hSettingKey); 
                     return Win32.SimulationFlagType.Auto; 
@@ -73,14 +73,14 @@ namespace Symbol.Display
                         Win32.W32RegCloseKey(hSettingKey); 
                         return Win32.GetSimulationFlag(m_sKeyPath); 
                     } 
-                    return Win32.SimulationFlagType.Unknown; 
+                    return Win32.SimulationFlagType.error; 
                      
                 } 
             } 
             // problem opening the key, return Unknown status 
             else 
             { 
-                return Win32.SimulationFlagType.Unknown; 
+                return Win32.SimulationFlagType.error; 
             } 
         }
 
@@ -98,18 +98,18 @@ namespace Symbol.Display
         }
 
 		/// <summary>
-		/// Manual lists both displays, Hardware lists only the standard one, Auto picks one based
-		/// on whether the DLL exists, and Unknown leaves the list null. A flag value not handled
+		/// Always lists both displays, Never lists only the standard one, Auto picks one based
+		/// on whether the DLL exists, and error leaves the list null. A flag value not handled
 		/// here also leaves it null.
 		/// </summary>
 		private static void EnumerateDevices()
 		{
             switch (GetSimulationFlagFromRegistry())
             {
-                case Win32.SimulationFlagType.Manual: 
+                case Win32.SimulationFlagType.Always: 
                     m_AvailableDevices = new Device[]{StandardDisplay,SimulatedDisplay}; 
                     return;
-                case Win32.SimulationFlagType.Unknown: 
+                case Win32.SimulationFlagType.error: 
                     m_AvailableDevices = null; 
                     return; 
                 case Win32.SimulationFlagType.Auto: 
@@ -120,7 +120,7 @@ namespace Symbol.Display
                     else 
                         m_AvailableDevices = new Device[] { SimulatedDisplay }; 
                     return; 
-                case Win32.SimulationFlagType.Hardware: 
+                case Win32.SimulationFlagType.Never: 
                     m_AvailableDevices = new Device[] { StandardDisplay }; 
                     return; 
             } 

@@ -136,21 +136,17 @@ namespace Symbol.Notification
 			{}
 
             Win32.SimulationFlagType simulationType = Win32.GetSimulationFlag("\\SOFTWARE\\Symbol\\Notification\\Settings");
-            // AUTO_SIMULATE behaves exactly like SIMULATE_IF_NONE.
-            if (simulationType == Win32.SimulationFlagType.AUTO_SIMULATE) {
-                     simulationType = Win32.SimulationFlagType.SIMULATE_IF_NONE;
-            }
             bool simulateType = false;
             // Any other flag value leaves simulation off.
             switch (simulationType)
 			{
-				case Win32.SimulationFlagType.ALWAYS_SIMULATE:
+				case Win32.SimulationFlagType.Always:
 					simulateType = true;
 					break;
-				case Win32.SimulationFlagType.NEVER_SIMULATE:
+				case Win32.SimulationFlagType.Never:
 					simulateType = false;
 					break;
-				case Win32.SimulationFlagType.SIMULATE_IF_NONE:
+				case Win32.SimulationFlagType.Auto:
 					if (DeviceNameList.Count == 0)
 					{
 						simulateType = true;
