@@ -49,19 +49,16 @@ namespace Tests
         [InlineData("Always", "StandardAudio,SimulatedAudio")]
         [InlineData("Never", "StandardAudio")]
         [InlineData("Auto", "SimulatedAudio")]
+        [InlineData(null, "SimulatedAudio")]
         [InlineData("Off", null)]
         public void ListsDevicesByTheSimulationFlag(string flag, string expected)
         {
-            dir.Registry(Key + "\"Simulation\"=\"" + flag + "\"\n");
+            if (flag != null)
+                dir.Registry(Key + "\"Simulation\"=\"" + flag + "\"\n");
             Device[] devices = Device.AvailableDevices;
             Assert.Equal(expected, devices == null ? null : string.Join(",", devices.Select(d => d.FriendlyName)));
-        }
-
-        [Fact]
-        public void MissingSettingsKeyIsCreatedAsAuto()
-        {
-            Assert.Equal(AudioType.SimulatedAudio, Device.AvailableDevices.Single().AudioType);
-            Assert.Equal(Win32.SimulationFlagType.Auto, Win32.GetSimulationFlag("\\SOFTWARE\\Symbol\\Audio\\Settings"));
+            if (flag == null)
+                Assert.Equal(Win32.SimulationFlagType.Auto, Win32.GetSimulationFlag("\\SOFTWARE\\Symbol\\Audio\\Settings"));
         }
 
         [Fact]
