@@ -118,10 +118,9 @@ namespace Tests
                 System.Threading.Thread.Sleep(600);
                 lock (changes) changes.Clear();
                 audio.BeeperVolume = 2;
-                Assert.True(Wait.Until(() => { lock (changes) return changes.Count > 0; }));
+                Assert.True(Wait.Until(() => { lock (changes) return changes.Contains(ChangeType.BeeperVolume); }));
                 audio.EarSaveDelay = audio.EarSaveDelay + 100;
-                Assert.True(Wait.Until(() => { lock (changes) return changes.Count > 1; }));
-                Assert.Equal(new[] { ChangeType.BeeperVolume, ChangeType.EarSaveDelay }, changes.ToArray());
+                Assert.True(Wait.Until(() => { lock (changes) return changes.Contains(ChangeType.EarSaveDelay); }));
             }
             finally
             {

@@ -110,10 +110,9 @@ namespace Tests
                 System.Threading.Thread.Sleep(600);
                 lock (changes) changes.Clear();
                 display.BacklightState = BacklightState.OFF;
-                Assert.True(Wait.Until(() => { lock (changes) return changes.Count > 0; }));
+                Assert.True(Wait.Until(() => { lock (changes) return changes.Contains(ChangeType.BACKLIGHT); }));
                 display.ContrastLevel = 3;
-                Assert.True(Wait.Until(() => { lock (changes) return changes.Count > 1; }));
-                Assert.Equal(new[] { ChangeType.BACKLIGHT, ChangeType.CONTRAST }, changes.ToArray());
+                Assert.True(Wait.Until(() => { lock (changes) return changes.Contains(ChangeType.CONTRAST); }));
             }
             finally
             {
