@@ -64,7 +64,7 @@ namespace Symbol.Sensor
                     }
                     catch (OperationFailureException ofex)
                     {
-                        if (ofex.Result == (UInt32)Results.FAILED_TO_SET_NOTIFY_THRESHOLD_EXISTING_VALUES_USED)
+                        if (ofex.Result == unchecked((UInt32)Results.FAILED_TO_SET_NOTIFY_THRESHOLD_EXISTING_VALUES_USED))
                         {
                             throw new OperationFailureException(Resources.FAILED_TO_SET_BUFFER_SIZE_NEW_NOTIFY_THRESHOLD_SET, Results.FAILED_TO_SET_BUFFER_SIZE_NEW_NOTIFY_THRESHOLD_SET);
                         }
@@ -99,11 +99,11 @@ namespace Symbol.Sensor
                         SetBufferSize(origBufferingParams.BufferSize);
                     }
                     catch {
-                        if (ofex.Result == (UInt32)Results.FAILED_TO_SET_NOTIFY_THRESHOLD_EXISTING_VALUES_USED)
+                        if (ofex.Result == unchecked((UInt32)Results.FAILED_TO_SET_NOTIFY_THRESHOLD_EXISTING_VALUES_USED))
                         {
                             throw new OperationFailureException(Resources.FAILED_TO_SET_NOTIFY_THRESHOLD_NEW_BUFFER_SIZE_SET, Results.FAILED_TO_SET_NOTIFY_THRESHOLD_NEW_BUFFER_SIZE_SET);
                         }
-                        else if (ofex.Result == (UInt32)Results.FAILED_TO_SET_NOTIFY_THRESHOLD_NO_NOTIFICATIONS)
+                        else if (ofex.Result == unchecked((UInt32)Results.FAILED_TO_SET_NOTIFY_THRESHOLD_NO_NOTIFICATIONS))
                         {
                             throw new OperationFailureException(Resources.FAILED_TO_SET_NOTIFY_THRESHOLD_NO_NOTIFICATIONS_NEW_BUFFER_SIZE_SET, Results.FAILED_TO_SET_NOTIFY_THRESHOLD_NO_NOTIFICATIONS_NEW_BUFFER_SIZE_SET);
                         }

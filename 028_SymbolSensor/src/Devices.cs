@@ -54,7 +54,7 @@ namespace Symbol.Sensor
                 SensorInfo sensorInfo = new SensorInfo();
 
                 // Will be used for the first locate, so allocate the enough size.
-                sensorInfo.Type = SENSOR_TYPE.ALL;
+                sensorInfo.Type = (SENSOR_TYPE)SENSOR_TYPE_INTERNAL.ALL;
                 // Allocated tells the native side the full structure size it may write into.
                 sensorInfo.StructInfo.Allocated = (uint)Marshal.SizeOf(sensorInfo);
                 // Used marks only the header, UID and Type as filled in on input, so the search is
@@ -68,7 +68,7 @@ namespace Symbol.Sensor
 
                 // A record counts only when the native side fills the whole structure; shorter
                 // records are skipped.
-                if ((result == (uint)Results.OK) &&
+                if ((result == (uint)Results.SUCCESS) &&
                     ((int)sensorInfo.StructInfo.Used == Marshal.SizeOf(sensorInfo)))
                 {
                     supportedDevices.Add(new Device(sensorInfo));
@@ -82,14 +82,14 @@ namespace Symbol.Sensor
                         // Throws for any failure other than the end-of-list code, which ends the
                         // loop.
                         result = PInvokes.FindNext(phFindHandle, ref sensorInfo);
-                        if ((result == (uint)Results.OK) &&
+                        if ((result == (uint)Results.SUCCESS) &&
                             ((int)sensorInfo.StructInfo.Used == Marshal.SizeOf(sensorInfo)))
                         {
                             supportedDevices.Add(new Device(sensorInfo));
                         }
 
                     }
-                    while (result == (uint)Results.OK);
+                    while (result == (uint)Results.SUCCESS);
                 }
             }
             finally

@@ -173,7 +173,7 @@ namespace Symbol.Sensor
         {
             // Every non-OK code ends in an exception; this method never returns normally on
             // failure.
-            if (returnValue != (uint)Results.OK)
+            if (returnValue != (uint)Results.SUCCESS)
             {
                 // Get the value of the message that relates to the return value.
                 string resxValue = String.Empty;
@@ -203,7 +203,7 @@ namespace Symbol.Sensor
             // On OK, the structure is filled by the native call.
             uint retValue = SENSOR_GetVersion(component, ref version);
 
-            if (retValue != (uint)Results.OK)
+            if (retValue != (uint)Results.SUCCESS)
             {
                 // An unsupported component is not treated as an error; it reports version 0.0.0
                 // with an empty string.
@@ -228,7 +228,7 @@ namespace Symbol.Sensor
 
             // The no-sensor code is returned rather than thrown, so an empty device yields an
             // empty list.
-            if ((retValue != (uint)Results.OK) && (retValue != FIND_FIRST_NO_SENSOR))
+            if ((retValue != (uint)Results.SUCCESS) && (retValue != FIND_FIRST_NO_SENSOR))
             {
                 ExceptionForFailures("SENSOR_FindFirst", retValue);
             }
@@ -242,7 +242,7 @@ namespace Symbol.Sensor
 
             // The end-of-enumeration code is returned rather than thrown; the caller's loop stops
             // on it.
-            if ((retValue != (uint)Results.OK) && (retValue != FIND_NEXT_NO_SENSOR))
+            if ((retValue != (uint)Results.SUCCESS) && (retValue != FIND_NEXT_NO_SENSOR))
             {
                 ExceptionForFailures("SENSOR_FindNext", retValue);
             }
@@ -255,7 +255,7 @@ namespace Symbol.Sensor
             // exception already in flight.
             uint retValue = SENSOR_FindClose(findHandle);
 
-            if (retValue != (uint)Results.OK)
+            if (retValue != (uint)Results.SUCCESS)
             {
                 ExceptionForFailures("SENSOR_FindClose", retValue);
             }
@@ -268,7 +268,7 @@ namespace Symbol.Sensor
             // On success sensorHandle gets a handle that must later go to Close.
             uint retValue = SENSOR_Open(mode, ref sensorInfo, ref sensorHandle);
 
-            if (retValue != (uint)Results.OK)
+            if (retValue != (uint)Results.SUCCESS)
             {
                 ExceptionForFailures("SENSOR_Open", retValue);
             }
@@ -278,7 +278,7 @@ namespace Symbol.Sensor
         {
             uint retValue = SENSOR_Close(sensorHandle);
 
-            if (retValue != (uint)Results.OK)
+            if (retValue != (uint)Results.SUCCESS)
             {
                 ExceptionForFailures("SENSOR_Close", retValue);
             }
@@ -290,7 +290,7 @@ namespace Symbol.Sensor
         {
             uint retValue = SENSOR_GetProperty(sensorHandle, property, ref value);
 
-            if (retValue != (uint)Results.OK)
+            if (retValue != (uint)Results.SUCCESS)
             {
                 ExceptionForFailures("SENSOR_GetProperty", retValue);
             }
@@ -300,7 +300,7 @@ namespace Symbol.Sensor
         {
             uint retValue = SENSOR_SetProperty(sensorHandle, property, value);
 
-            if (retValue != (uint)Results.OK)
+            if (retValue != (uint)Results.SUCCESS)
             {
                 ExceptionForFailures("SENSOR_SetProperty", retValue);
             }
@@ -318,7 +318,7 @@ namespace Symbol.Sensor
         {
             uint retValue = SENSOR_SetBufferSize(sensorHandle, maxSampleCount);
 
-            if (retValue != (uint)Results.OK)
+            if (retValue != (uint)Results.SUCCESS)
             {
                 ExceptionForFailures("SENSOR_SetBufferSize", retValue);
             }
@@ -386,7 +386,7 @@ namespace Symbol.Sensor
 
                 // Only this path converts failures to exceptions; the pinned path returns any code
                 // unchecked.
-                if ((returnValue != (uint)Results.OK) &&
+                if ((returnValue != (uint)Results.SUCCESS) &&
                     (returnValue != BUFFER_NO_DATA))
                 {
                     ExceptionForFailures("SENSOR_GetBufferData", returnValue);
@@ -408,7 +408,7 @@ namespace Symbol.Sensor
             uint returnValue = SENSOR_RegisterDataNotification(sensorHandle, notifierType,
                 notifier, notifyThreshold);
 
-            if (returnValue != (uint)Results.OK)
+            if (returnValue != (uint)Results.SUCCESS)
             {
                 ExceptionForFailures("SENSOR_RegisterDataNotification", returnValue);
             }
@@ -418,7 +418,7 @@ namespace Symbol.Sensor
         {
             uint returnValue = SENSOR_DeregisterDataNotification(sensorHandle);
 
-            if (returnValue != (uint)Results.OK)
+            if (returnValue != (uint)Results.SUCCESS)
             {
                 ExceptionForFailures("SENSOR_DeregisterDataNotification", returnValue);
             }
@@ -432,7 +432,7 @@ namespace Symbol.Sensor
             uint returnValue = SENSOR_RegisterPropertyNotification(sensorHandle,
                 notifierType, notifier);
 
-            if (returnValue != (uint)Results.OK)
+            if (returnValue != (uint)Results.SUCCESS)
             {
                 ExceptionForFailures("SENSOR_RegisterPropertyNotification", returnValue);
             }
@@ -443,7 +443,7 @@ namespace Symbol.Sensor
         {
             uint returnValue = SENSOR_DeregisterPropertyNotification(sensorHandle);
 
-            if (returnValue != (uint)Results.OK)
+            if (returnValue != (uint)Results.SUCCESS)
             {
                 ExceptionForFailures("SENSOR_DeregisterPropertyNotification", returnValue);
             }
@@ -484,13 +484,13 @@ namespace Symbol.Sensor
         internal static void ResetEventWrapper(IntPtr hEvent)
         {
             // The result of EventModify is ignored, so a bad handle fails silently.
-            EventModify(hEvent, (int)EVENT_ACTION.RESET);
+            EventModify(hEvent, (int)EVENT_ACTION.EVENT_RESET);
         }
 
 
         internal static void SetEventWrapper(IntPtr hEvent)
         {
-            EventModify(hEvent, (int)EVENT_ACTION.SET);
+            EventModify(hEvent, (int)EVENT_ACTION.EVENT_SET);
         }
 
         internal static void CloseHandleWrapper(IntPtr hEvent)

@@ -13,43 +13,43 @@ namespace Symbol.Sensor
         /// <summary>Accelerometer device identifier</summary>
         ACCELEROMETER1 = 0,
         /// <summary>Accelerometer device identifier</summary>
-        [Obsolete("Multiple devices of the same type are not supported.  Use 'ACCELEROMETER1' instead.", true)]
+        [Obsolete("Multiple devices of the same type are not supported.  Use 'ACCELEROMETER1' instead.", false)]
         ACCELEROMETER2 = 1,
 
         /// <summary>Orientation device identifier</summary>
         ORIENTATION1 = 10,
         /// <summary>Orientation device identifier</summary>
-        [Obsolete("Multiple devices of the same type are not supported.  Use 'ORIENTATION1' instead.", true)]
+        [Obsolete("Multiple devices of the same type are not supported.  Use 'ORIENTATION1' instead.", false)]
         ORIENTATION2 = 11,
 
         /// <summary>TiltAngle device identifier</summary>
         TILT_ANGLE1 = 20,
         /// <summary>TiltAngle device identifier</summary>
-        [Obsolete("Multiple devices of the same type are not supported.  Use 'TILT_ANGLE1' instead.", true)]
+        [Obsolete("Multiple devices of the same type are not supported.  Use 'TILT_ANGLE1' instead.", false)]
         TILT_ANGLE2 = 21,
 
          /// <summary>Motion device identifier</summary>
         MOTION1 = 30,
         /// <summary>Motion device identifier</summary>
-        [Obsolete("Multiple devices of the same type are not supported.  Use 'MOTION1' instead.", true)]
+        [Obsolete("Multiple devices of the same type are not supported.  Use 'MOTION1' instead.", false)]
         MOTION2 = 31,
 
         /// <summary>ECompass device identifier</summary>
         ECOMPASS1 = 40,
         /// <summary>ECompass device identifier</summary>
-        [Obsolete("Multiple devices of the same type are not supported.  Use 'ECOMPASS1' instead.", true)]
+        [Obsolete("Multiple devices of the same type are not supported.  Use 'ECOMPASS1' instead.", false)]
         ECOMPASS2 = 41,
 
         /// <summary>AmbientLight device identifier</summary>
         AMBIENT_LIGHT1 = 50,
         /// <summary>AmbientLight device identifier</summary>
-        [Obsolete("Multiple devices of the same type are not supported.  Use 'AMBIENT_LIGHT1' instead.", true)]
+        [Obsolete("Multiple devices of the same type are not supported.  Use 'AMBIENT_LIGHT1' instead.", false)]
         AMBIENT_LIGHT2 = 51,
 
          /// <summary>Proximity device identifier</summary>
         PROXIMITY1 = 60,
         /// <summary>Proximity device identifier</summary>
-        [Obsolete("Multiple devices of the same type are not supported.  Use 'PROXIMITY1' instead.", true)]
+        [Obsolete("Multiple devices of the same type are not supported.  Use 'PROXIMITY1' instead.", false)]
         PROXIMITY2 = 61,
 
         /// <summary>Temperature device identifier</summary>
@@ -62,7 +62,7 @@ namespace Symbol.Sensor
         /// <summary>Humidity device identifier</summary>
         HUMIDITY1 = 80,
         /// <summary>Humidity device identifier</summary>
-        [Obsolete("Multiple devices of the same type are not supported.  Use 'HUMIDITY1' instead.", true)]
+        [Obsolete("Multiple devices of the same type are not supported.  Use 'HUMIDITY1' instead.", false)]
         HUMIDITY2 = 81,
     } 
 #pragma warning restore 618
