@@ -229,7 +229,7 @@
           {
             results = (RFIDResults)stat;
           }
-          if (results == RFIDResults.RFID_API_SUCCESS)
+          if (results == RFIDResults.SUCCESS)
           {
             clsFindInfo.UnmarshalFrom(ipFindInfo, 0);
           }
@@ -244,7 +244,7 @@
           // buffer.
           clsFindInfo.FreeMarshalPtr(ipFindInfo);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -271,7 +271,7 @@
           {
             results = (RFIDResults)stat;
           }
-          if (results == RFIDResults.RFID_API_SUCCESS)
+          if (results == RFIDResults.SUCCESS)
           {
             clsFindInfo.UnmarshalFrom(ipFindInfo, 0);
           }
@@ -290,7 +290,7 @@
         {
           return false;
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -317,7 +317,7 @@
         {
           throw new Exception("RFID_FindClose failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -348,7 +348,7 @@
         {
           throw new Exception("RFID_Open failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           // On failure hReader may still be zero, yet it is still used to look up the status text.
@@ -380,7 +380,7 @@
         {
           throw new Exception("RFID_Close failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -408,7 +408,7 @@
         {
           throw new Exception("RFID_OpenReader failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -434,7 +434,7 @@
         {
           throw new Exception("RFID_CloseReader failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -463,7 +463,7 @@
         {
           throw new Exception("RFID_EraseTag failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -493,7 +493,7 @@
         {
           throw new Exception("RFID_KillTag failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -519,7 +519,7 @@
         {
           throw new Exception("RFID_LockTag failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -549,7 +549,7 @@
         {
           throw new Exception("RFID_ProgramTags failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -576,7 +576,7 @@
           {
             results = (RFIDResults)stat;
           }
-          if (results == RFIDResults.RFID_API_SUCCESS)
+          if (results == RFIDResults.SUCCESS)
           {
             clsTagID.UnmarshalFrom(ipTagID, 0);
           }
@@ -589,7 +589,7 @@
         {
           clsTagID.FreeMarshalPtr(ipTagID);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -619,7 +619,7 @@
           {
             results = (RFIDResults)stat;
           }
-          if (results == RFIDResults.RFID_API_SUCCESS)
+          if (results == RFIDResults.SUCCESS)
           {
             // The native call fills the buffer in place, and it is copied back into the managed
             // list only on success.
@@ -630,7 +630,7 @@
         {
           throw new Exception("RFID_ReadTagInventory failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -661,7 +661,7 @@
           {
             results = (RFIDResults)stat;
           }
-          if (results == RFIDResults.RFID_API_SUCCESS)
+          if (results == RFIDResults.SUCCESS)
           {
             clsTagList.UnmarshalFrom(clsTagList.m_ipTagList, 0);
           }
@@ -670,7 +670,7 @@
         {
           throw new Exception("RFID_ReadTagInventoryArray failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -698,7 +698,7 @@
           {
             results = (RFIDResults)stat;
           }
-          if (results == RFIDResults.RFID_API_SUCCESS)
+          if (results == RFIDResults.SUCCESS)
           {
             clsTagList.UnmarshalFrom(clsTagList.m_ipTagList, 0);
           }
@@ -707,7 +707,7 @@
         {
           throw new Exception("RFID_ReadTagInventoryScroll failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -738,7 +738,7 @@
         {
           throw new Exception("RFID_SetCapDflts failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -769,7 +769,7 @@
         {
           throw new Exception("RFID_GetCapCurrOneValue failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -799,7 +799,7 @@
         {
           throw new Exception("RFID_SetCapCurrOneValue failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -830,7 +830,7 @@
         {
           throw new Exception("RFID_GetCapCurrOneValue failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -859,7 +859,7 @@
         {
           throw new Exception("RFID_SetCapCurrOneValue failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -888,7 +888,7 @@
         {
           throw new Exception("RFID_GetCapCurrOneValue failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -917,7 +917,7 @@
         {
           throw new Exception("RFID_SetCapCurrOneValue failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -947,7 +947,7 @@
         {
           throw new Exception("RFID_GetCapDfltValue failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -977,7 +977,7 @@
         {
           throw new Exception("RFID_SetCapDfltValue failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -1003,7 +1003,7 @@
           {
             results = (RFIDResults)stat;
           }
-          if (results == RFIDResults.RFID_API_SUCCESS)
+          if (results == RFIDResults.SUCCESS)
           {
             clsCapInfo.UnmarshalFrom(ipCapInfo, 0);
           }
@@ -1022,7 +1022,7 @@
         {
           return false;
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -1058,7 +1058,7 @@
           {
             results = (RFIDResults)stat;
           }
-          if (results == RFIDResults.RFID_API_SUCCESS)
+          if (results == RFIDResults.SUCCESS)
           {
             clsCaps.UnmarshalFrom(ipCaps, 0);
           }
@@ -1071,7 +1071,7 @@
         {
           clsCaps.FreeMarshalPtr(ipCaps);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -1101,7 +1101,7 @@
         {
           throw new Exception("RFID_GetPowerState failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -1131,7 +1131,7 @@
         {
           throw new Exception("RFID_SetPowerState failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -1187,7 +1187,7 @@
         {
           throw new Exception("RFID_EnableTriggerMessage failed: " + e.Message, e);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(clsReader.m_hReader, (Int32)results);
@@ -1213,7 +1213,7 @@
           {
             results = (RFIDResults)stat;
           }
-          if (results == RFIDResults.RFID_API_SUCCESS)
+          if (results == RFIDResults.SUCCESS)
           {
             clsTagMask.UnmarshalFrom(ipTagMask, 0);
           }
@@ -1226,7 +1226,7 @@
         {
           clsTagMask.FreeMarshalPtr(ipTagMask);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);
@@ -1265,7 +1265,7 @@
         {
           clsTagMask.FreeMarshalPtr(ipTagMask);
         }
-        if (results != RFIDResults.RFID_API_SUCCESS)
+        if (results != RFIDResults.SUCCESS)
         {
           String text;
           text = GetCommandStatusText(hReader, (Int32)results);

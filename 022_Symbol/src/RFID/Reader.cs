@@ -37,6 +37,20 @@ namespace Symbol.RFID
 
 		#region constructor
 		//-----------------------------------------------------------------
+		// Opens the first available device.
+		public Reader() : this( Device.AvailableDevices[0] )
+		{
+		}
+		//-----------------------------------------------------------------
+		public Reader( Device clsDevice )
+		{
+			m_PendingReads = new ArrayList();
+			m_hCloseEvent = new ManualResetEvent( true );
+			m_EventQ = new Queue();
+			m_hEvent = new AutoResetEvent( false );
+			InitReader( clsDevice );
+		}
+		//-----------------------------------------------------------------
 		/// <include file='Comments.xml' path='RFID/Class[@name="Reader"]/Constructor1/*' />
 		~Reader()
 		{
