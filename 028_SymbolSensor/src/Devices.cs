@@ -61,7 +61,7 @@ namespace Symbol.Sensor
                 // keyed by Type ALL.
                 sensorInfo.StructInfo.Used = (uint)(Marshal.SizeOf(sensorInfo.StructInfo) +
                                                             Marshal.SizeOf(sensorInfo.UID) +
-                                                            Marshal.SizeOf(sensorInfo.Type));
+                                                            sizeof(SENSOR_TYPE));
 
                 // Search for the first device and add it to the list
                 uint result = PInvokes.FindFirst(ref sensorInfo, ref phFindHandle);
