@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Text;
 using Symbol.Exceptions;
 
 namespace Symbol.Fusion {
@@ -69,7 +70,7 @@ namespace Symbol.Fusion {
 		/// MissingMethodException, which the open methods turn into a version message.
 		/// </summary>
 		[DllImport("FusionInterface.dll")]
-		static extern int FusionInterfaceOpenEx(string szInterfaceVersion, FusionAccessType dwAccessType, string szVersion, ref FINTRF_CONTEXTHANDLE contextHandle);
+		static extern int FusionInterfaceOpenEx(string szInterfaceVersion, FusionAccessType dwAccessType, StringBuilder szVersion, ref FINTRF_CONTEXTHANDLE contextHandle);
 
 		[DllImport("FusionInterface.dll")]
 		static extern int FusionInterfaceClose(ref FINTRF_CONTEXTHANDLE contextHandle);
@@ -87,7 +88,7 @@ namespace Symbol.Fusion {
 		static extern int FusionInterfaceGetVersions(ref FINTRF_CONTEXTHANDLE contextHandle, IntPtr pVersionList);
 
 		[DllImport("FusionInterface.dll")]
-		internal static extern int FusionInterfaceGetLastError(ref FINTRF_CONTEXTHANDLE contextHandle, string szLastError, ref int dwSize);
+		internal static extern int FusionInterfaceGetLastError(ref FINTRF_CONTEXTHANDLE contextHandle, StringBuilder szLastError, ref int dwSize);
 
 		[DllImport("FusionInterface.dll")]
 		static extern int FusionInterfaceGetVersionsEx(ref FINTRF_CONTEXTHANDLE contextHandle, IntPtr pVersionsExList, UInt32 dwComponentId);
@@ -203,11 +204,12 @@ namespace Symbol.Fusion {
 
 			FusionResults result = FusionResults.UNKNOWN_ERROR;
 			try {
-				// A 12-character string goes in as the szVersion argument. CheckResults quotes
+				// A 12-character buffer goes in as the szVersion argument, and its text is kept. CheckResults quotes
 				// this static field in the ERROR_VERSION_NEWER and ERROR_VERSION_OLDER messages,
 				// so it reflects the most recent open attempt on any path.
-				FusionInterfaceVersionDetected = new string(new char[12]);//00.00.000
-				int temp = FusionInterfaceOpenEx(FUSION_INTERFACE_VERSION, FusionAccessType.STATISTICS_MODE, FusionInterfaceVersionDetected, ref m_StatisticsModeHandle);
+				StringBuilder versionDetected = new StringBuilder(12);//00.00.000
+				int temp = FusionInterfaceOpenEx(FUSION_INTERFACE_VERSION, FusionAccessType.STATISTICS_MODE, versionDetected, ref m_StatisticsModeHandle);
+				FusionInterfaceVersionDetected = versionDetected.ToString();
 				// Return codes missing from FusionResults leave result at UNKNOWN_ERROR, so
 				// CheckResults reports UNKNOWN_ERROR instead of reaching its default branch.
 				if (Enum.IsDefined(typeof(FusionResults), temp))
@@ -252,8 +254,9 @@ namespace Symbol.Fusion {
 
 			FusionResults result = FusionResults.UNKNOWN_ERROR;
 			try {
-				FusionInterfaceVersionDetected = new string(new char[12]);//00.00.000
-				int temp = FusionInterfaceOpenEx(FUSION_INTERFACE_VERSION, FusionAccessType.COMMAND_MODE, FusionInterfaceVersionDetected, ref m_CommandModeHandle);
+				StringBuilder versionDetected = new StringBuilder(12);//00.00.000
+				int temp = FusionInterfaceOpenEx(FUSION_INTERFACE_VERSION, FusionAccessType.COMMAND_MODE, versionDetected, ref m_CommandModeHandle);
+				FusionInterfaceVersionDetected = versionDetected.ToString();
 				if (Enum.IsDefined(typeof(FusionResults), temp))
 					result = (FusionResults)temp;
 			}
@@ -277,8 +280,9 @@ namespace Symbol.Fusion {
 		public static void OpenFusion(ref FINTRF_CONTEXTHANDLE handle) {
 			FusionResults result = FusionResults.UNKNOWN_ERROR;
 			try {
-				FusionInterfaceVersionDetected = new string(new char[12]);//00.00.000
-				int temp = FusionInterfaceOpenEx(FUSION_INTERFACE_VERSION, FusionAccessType.STATISTICS_MODE, FusionInterfaceVersionDetected, ref handle);
+				StringBuilder versionDetected = new StringBuilder(12);//00.00.000
+				int temp = FusionInterfaceOpenEx(FUSION_INTERFACE_VERSION, FusionAccessType.STATISTICS_MODE, versionDetected, ref handle);
+				FusionInterfaceVersionDetected = versionDetected.ToString();
 				if (Enum.IsDefined(typeof(FusionResults), temp))
 					result = (FusionResults)temp;
 			}
@@ -565,9 +569,9 @@ namespace Symbol.Fusion {
 							// matches the string passed as the buffer. The return value of
 							// FusionInterfaceGetLastError is not checked.
 							int errorBufferLength = MAX_PATH_LENGTH;
-							char[] charBuffer = new char[errorBufferLength];
-							lastError = new string(charBuffer);
-							FusionInterfaceGetLastError(ref fusionHandle, lastError, ref errorBufferLength);
+							StringBuilder charBuffer = new StringBuilder(errorBufferLength);
+							FusionInterfaceGetLastError(ref fusionHandle, charBuffer, ref errorBufferLength);
+							lastError = charBuffer.ToString();
 						}
 						catch {
 							// This exception is caught by the outer catch just below. A failure to

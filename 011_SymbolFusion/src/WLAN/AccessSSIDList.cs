@@ -82,7 +82,7 @@ namespace Symbol.Fusion.WLAN
 
 			for (int i = 0; i < this.NumberOfItems; i++)
 			{
-				currentPtr = new IntPtr(pPtr.ToInt32() + nOffset);
+				currentPtr = new IntPtr(pPtr.ToInt64() + nOffset);
 				this.SSID[i] = (FINTRF_SSIDInfo)Marshal.PtrToStructure(currentPtr, typeof(FINTRF_SSIDInfo));
 				currentPtr = IntPtr.Zero;
 

@@ -83,8 +83,7 @@ namespace Symbol.Fusion.WLAN
 
 			for (int i = 0; i < this.dwItemCount; i++)
 			{
-				// The address is built with ToInt32, so pointers are taken as 32-bit here.
-				currentPtr = new IntPtr(pPtr.ToInt32() + nOffset);
+				currentPtr = new IntPtr(pPtr.ToInt64() + nOffset);
 				this.WLANAdapter[i] = (FINTRF_WLANAdapter)Marshal.PtrToStructure(currentPtr, typeof(FINTRF_WLANAdapter));
 				currentPtr = IntPtr.Zero;
 

@@ -84,7 +84,7 @@ namespace Symbol.Fusion.WLAN
 
 			for (int i = 0; i < this.numProfiles; i++)
 			{
-				currentPtr = new IntPtr(pPtr.ToInt32() + nOffset);
+				currentPtr = new IntPtr(pPtr.ToInt64() + nOffset);
 				this.WLANProfile[i] = (FINTRF_WLANProfile)Marshal.PtrToStructure(currentPtr, typeof(FINTRF_WLANProfile));	
 				currentPtr = IntPtr.Zero;
 

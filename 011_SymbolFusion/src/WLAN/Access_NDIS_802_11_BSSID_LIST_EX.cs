@@ -74,7 +74,7 @@ namespace Symbol.Fusion.WLAN
 
 			for (int i = 0; i < this.NumberOfItems; i++)
 			{
-				currentPtr = new IntPtr(pPtr.ToInt32() + nOffset);
+				currentPtr = new IntPtr(pPtr.ToInt64() + nOffset);
 				this.Bssid[i] = (NDIS_WLAN_BSSID_EX)Marshal.PtrToStructure(currentPtr, typeof(NDIS_WLAN_BSSID_EX));					
 				currentPtr = IntPtr.Zero;
 

@@ -956,9 +956,9 @@ namespace Symbol.Fusion.WLAN
                 {
                     m_OldBSSID = bssid;
 
-					Symbol.Wireless.StatusChangeEventArgs newev;
+					StatusChangeEventArgs newev;
 
-                    newev = new Symbol.Wireless.StatusChangeEventArgs(Symbol.Wireless.StatusChangeEventArgs.StatusChanges.AccesspointChanged, new Symbol.Wireless.StatusChangeEventArgs.APChangedEventData(bssid, this));
+                    newev = new StatusChangeEventArgs(StatusChangeEventArgs.StatusChanges.AccesspointChanged, new StatusChangeEventArgs.APChangedEventData(bssid, this));
 
                     m_clsWlan.FireStatusEvents(newev);  // The useful stuff
 

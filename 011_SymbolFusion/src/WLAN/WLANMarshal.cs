@@ -2,6 +2,8 @@ using System;
 using System.Runtime.InteropServices;
 
 using Symbol.Fusion.Radio;
+using Symbol.Wireless;
+using static Symbol.Marshaller.DCS;
 
 namespace Symbol.Fusion.WLAN
 {
@@ -155,7 +157,7 @@ namespace Symbol.Fusion.WLAN
         private static extern int FusionInterfaceSetAutoTimeConfigStatus(ref FINTRF_CONTEXTHANDLE contextHandle, uint nAdapterHandle, uint Enabled);
 
         [DllImport("FusionInterface.dll", EntryPoint="FusionInterfaceGetWLANAdapterCountryCode")]
-        private static extern int FusionInterfaceGetWLANAdapterCountryCode(ref FINTRF_CONTEXTHANDLE contextHandle, uint nAdapterHandle, string szCountryCode);
+        private static extern int FusionInterfaceGetWLANAdapterCountryCode(ref FINTRF_CONTEXTHANDLE contextHandle, uint nAdapterHandle, System.Text.StringBuilder szCountryCode);
 
         [DllImport("FusionInterface.dll", EntryPoint="FusionInterfaceSetWLANAdapterCountryCode")]
         private static extern int FusionInterfaceSetWLANAdapterCountryCode(ref FINTRF_CONTEXTHANDLE contextHandle, uint nAdapterHandle, string CountryCode);
@@ -433,7 +435,7 @@ namespace Symbol.Fusion.WLAN
                 
 			    // The IP settings struct stays at its default values unless addressing is STATIC.
 			    // For DHCP, zeroed settings are passed.
-			    if(profileData.IPSettings.AddressingMode == AdhocProfileData.AddressingModes.STATIC)
+			    if(profileData.IPSettings.AddressingMode == IPSettings.AddressingModes.STATIC)
 			    {
 					ipSettings.SetValues(profileData.IPSettings);
 			    }
@@ -441,7 +443,7 @@ namespace Symbol.Fusion.WLAN
                 
 				// With no encryption, a default-valued algorithm struct is passed rather than
 				// omitted, because the native signature always takes it by reference.
-				if(profileData.Encryption.EncryptionType != AdhocProfileData.EncryptionTypes.NONE)
+				if(profileData.Encryption.EncryptionType != Encryption.EncryptionTypes.NONE)
 				{
 					encrytionData.SetValues(profileData.Encryption);
 				}
@@ -490,14 +492,14 @@ namespace Symbol.Fusion.WLAN
 
 				basicWLANProfileData.SetValues(profileData);
 
-				// The addressing and encryption checks compare against the AdhocProfileData enums,
-				// so both profile kinds share the same mode values.
-				if(profileData.IPSettings.AddressingMode == AdhocProfileData.AddressingModes.STATIC)
+				// The addressing and encryption checks compare against the IPSettings and
+				// Encryption enums, so both profile kinds share the same mode values.
+				if(profileData.IPSettings.AddressingMode == IPSettings.AddressingModes.STATIC)
 				{
 					ipSettings.SetValues(profileData.IPSettings);
 				}
 
-				if(profileData.Encryption.EncryptionType != AdhocProfileData.EncryptionTypes.NONE)
+				if(profileData.Encryption.EncryptionType != Encryption.EncryptionTypes.NONE)
 				{
 					encrytionData.SetValues(profileData.Encryption);
 				}
@@ -520,11 +522,11 @@ namespace Symbol.Fusion.WLAN
 
 					if(profileData.FastRoaming.CiscoCCKM == InfrastructureProfileData.EnabledDisabled.ENABLED)
 					{
-						iFastRoaming |= (int)InfrastructureProfileData.FastRoamingTypes.CISCO_CCKM;
+						iFastRoaming |= (int)InfrastructureProfileData.FastRoamingOptions.ALLOW_CISCO_CCKM;
 					}
 					if(profileData.FastRoaming.PritatroHFSR == InfrastructureProfileData.EnabledDisabled.ENABLED)
 					{
-						iFastRoaming |= (int)InfrastructureProfileData.FastRoamingTypes.PRITATRO_HFSR;
+						iFastRoaming |= (int)InfrastructureProfileData.FastRoamingOptions.ALLOW_PRITATRO_HFSR;
 					}
 				}
 			    FusionResults result	= (FusionResults)FusionInterfaceCreateWLANInfrastructureProfile_Fusion_H_3_40_and_X_2_0(ref fusionHandle,
@@ -846,9 +848,9 @@ namespace Symbol.Fusion.WLAN
         {
             // The country code is requested into a 4-character buffer, which matches
             // MAX_COUNTRY_CODE_LENGTH.
-            char[] mychar			= new char[4];
-            string strCountry		= new string(mychar);
-            FusionResults results	= (FusionResults)FusionInterfaceGetWLANAdapterCountryCode(ref fusionHandle, nAdapterHandle, strCountry);
+            System.Text.StringBuilder mychar	= new System.Text.StringBuilder(4);
+            FusionResults results	= (FusionResults)FusionInterfaceGetWLANAdapterCountryCode(ref fusionHandle, nAdapterHandle, mychar);
+            string strCountry		= mychar.ToString();
 			if(results != FusionResults.SUCCESS)
 			{
 				FusionMarshal.CheckResults(ref fusionHandle, results, "FusionInterfaceGetWLANAdapterCountryCode");
@@ -1375,9 +1377,9 @@ namespace Symbol.Fusion.WLAN
                     try
                     {
                         int nErrorLength = 256;
-                        char[] cError = new char[nErrorLength];
-                        strMsg = new string(cError);
-                        FusionMarshal.FusionInterfaceGetLastError(ref fusionHandle, strMsg, ref nErrorLength);
+                        System.Text.StringBuilder cError = new System.Text.StringBuilder(nErrorLength);
+                        FusionMarshal.FusionInterfaceGetLastError(ref fusionHandle, cError, ref nErrorLength);
+                        strMsg = cError.ToString();
                     }
                     catch
                     {
