@@ -566,7 +566,7 @@ namespace Symbol.Fusion {
 						// get the last error to understand what happened
 						try {
 							// The buffer length starts at 256 characters (MAX_PATH_LENGTH) and
-							// matches the string passed as the buffer. The return value of
+							// matches the buffer passed to it. The return value of
 							// FusionInterfaceGetLastError is not checked.
 							int errorBufferLength = MAX_PATH_LENGTH;
 							StringBuilder charBuffer = new StringBuilder(errorBufferLength);
