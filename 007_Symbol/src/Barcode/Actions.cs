@@ -644,6 +644,7 @@ namespace Symbol.Barcode
 				if(	m_clsReader.m_eStatus != null || m_clsReader.m_eRead != null ) 
 				{
 					m_clsReader.m_EventInvokeControl = new Control();
+					m_clsReader.m_EventInvokeControl.CreateControl();
 					m_clsReader.m_EventQ =  new ArrayList();
 					m_bEventFiringDoneSignalled = false;
 

@@ -130,7 +130,7 @@ namespace Symbol.Barcode
 						res = Results.PENDING;
 					}
 
-					if (res != Results.OK)
+					if (res != Results.SUCCESS)
 					{
 						// With no real scanner, only Auto yields the single simulated device.
 						// ForceOn and other flags leave the field null and the property returns
@@ -152,7 +152,7 @@ namespace Symbol.Barcode
 
 							res = PInvokes.FindNext(ref findInfo, pFind);
 
-						} while (res == Results.OK);
+						} while (res == Results.SUCCESS);
 
 						// The find handle is closed only on this path, because it is opened only
 						// when FindFirst succeeds.
@@ -160,7 +160,7 @@ namespace Symbol.Barcode
 
 						// ForceOn adds the simulated device after the real ones. Its packed type
 						// of 0 decodes to an unknown scanner and transport.
-						if (nSimulationFlag == Win32.SimulationFlagType.ForceOn)
+						if (nSimulationFlag == Win32.SimulationFlagType.Always)
 						{
 							arDevices.Add(new Device(Generic.Device.SIMULATE, "Barcode Simulation", 0, 0));
 						}
@@ -474,7 +474,7 @@ namespace Symbol.Barcode
 		public override int UnmarshalFrom(IntPtr pPtr, int nOffset)
 		{
 			// The header is checked against the fixed block size before any DWORD is read.
-			nOffset = Marshaller.SymbolMarshal.UnmarshalStructInfoFrom(pPtr, nOffset, MarshalBlockSize);
+			nOffset = Marshaller.SymbolMarshal.UnmarshalStructInfoFrom(pPtr, nOffset, MarshalBlockSize, -1);
 
 			for (int i = 0; i < m_uParams.Length; i++)
 			{

@@ -38,9 +38,9 @@ namespace Symbol.Barcode
 		internal bool m_bIsModified = false; // whether the settings were modified
 
 		[DllImport("SCNAPI32.dll", EntryPoint = "SCAN_GetInterfaceParams")]
-		private static extern NativeMethods.Results SCAN_GetInterfaceParams(System.IntPtr hReader, System.IntPtr pInterfaceParams);
+		private static extern Symbol.Results SCAN_GetInterfaceParams(System.IntPtr hReader, System.IntPtr pInterfaceParams);
 		[DllImport("SCNAPI32.dll", EntryPoint = "SCAN_SetInterfaceParams")]
-		private static extern NativeMethods.Results SCAN_SetInterfaceParams(System.IntPtr hReader, System.IntPtr pInterfaceParams);
+		private static extern Symbol.Results SCAN_SetInterfaceParams(System.IntPtr hReader, System.IntPtr pInterfaceParams);
 
 		/// <summary>
 		/// ctor
@@ -151,8 +151,8 @@ namespace Symbol.Barcode
 			Marshal.WriteInt32(pWork, 0, 100);
 			Marshal.WriteInt32(pWork, 4, 8);
 
-			NativeMethods.Results res = SCAN_GetInterfaceParams(hdlReader, pWork);
-			if (res != NativeMethods.Results.SUCCESS)
+			Symbol.Results res = SCAN_GetInterfaceParams(hdlReader, pWork);
+			if (res != Symbol.Results.SUCCESS)
 			{
 				// The buffer is freed before throwing because no finally block covers it.
 				SymbolMarshal.FreeHGlobal(pWork);
@@ -385,8 +385,8 @@ namespace Symbol.Barcode
 			// room for them.
 			Marshal.WriteInt32(pWork, 4, offset);
 
-			NativeMethods.Results res = SCAN_SetInterfaceParams(hdlReader, pWork);
-			if (res != NativeMethods.Results.SUCCESS)
+			Symbol.Results res = SCAN_SetInterfaceParams(hdlReader, pWork);
+			if (res != Symbol.Results.SUCCESS)
 			{
 				SymbolMarshal.FreeHGlobal(pWork);
 				throw new Symbol.Exceptions.OperationFailureException("SCAN_SetInterfaceParams", res);
@@ -426,7 +426,7 @@ namespace Symbol.Barcode
 			// BitConverter yields a single byte, so only the low byte of the 4-byte slot is
 			// written; the rest keeps what the zero-initialised buffer held.
 			byte[] writeData = BitConverter.GetBytes(val);
-			Marshal.Copy(writeData, 0, (IntPtr)(ptr.ToInt32() + offset), writeData.Length);
+			Marshal.Copy(writeData, 0, (IntPtr)(ptr.ToInt64() + offset), writeData.Length);
 		}
 
 		/// <summary>

@@ -163,7 +163,7 @@ namespace Symbol.Barcode
 	/// This structure is used in a device that has a single indicator (light source)
 	/// to be used for all types of scanning and feedback.
 	/// </summary>
-	[StructLayout(LayoutKind.Sequential)]
+	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
 	internal struct FEEDBACK_PARAMS
 	{
 		/// <summary>
@@ -259,7 +259,7 @@ namespace Symbol.Barcode
 	/// <summary>
 	/// Used to enumerate the supported scanners (local and tethered).
 	/// </summary>
-	[StructLayout(LayoutKind.Sequential)]
+	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
 	internal struct SCAN_FINDINFO
 	{
 		/// <summary>
@@ -799,7 +799,7 @@ namespace Symbol.Barcode
 	/// Structure containing parameter values for scanner operation
 	/// </summary>
 	/// 
-	[StructLayout(LayoutKind.Sequential)]
+	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
 	internal struct SCAN_PARAMS
 	{
 		/// <summary>

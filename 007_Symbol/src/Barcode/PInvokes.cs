@@ -486,7 +486,7 @@ namespace Symbol.Barcode
                 scnOffset			= (uint)Marshal.ReadInt32(rd.m_ipScanBuffer, odwOffset);
                 // The value at odwOffset is a byte offset from the start of the scan buffer, not
                 // an address.
-                IntPtr ipScanData   = new IntPtr((uint)scnOffset + ((IntPtr)rd.m_ipScanBuffer).ToInt32());
+                IntPtr ipScanData   = new IntPtr((uint)scnOffset + ((IntPtr)rd.m_ipScanBuffer).ToInt64());
 
                 if (rd.IsText)
                 {
@@ -620,7 +620,7 @@ namespace Symbol.Barcode
                 IntPtr ipSource = IntPtr.Zero;
                 // The source is a null-terminated Unicode string at byte 60, with room for 32
                 // characters before the multi-part flag at byte 124.
-                ipSource = new IntPtr(oszSource + ((IntPtr)rd.m_ipScanBuffer).ToInt32());
+                ipSource = new IntPtr(oszSource + ((IntPtr)rd.m_ipScanBuffer).ToInt64());
                 rd.m_sSource = Marshal.PtrToStringUni(ipSource);
 
                 UnmarshalTimeStampFrom(rd.m_ipScanBuffer, odwTimeStamp, ref rd.m_TimeStamp);

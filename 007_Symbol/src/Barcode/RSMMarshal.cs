@@ -143,9 +143,9 @@ namespace Symbol.Barcode
 						value = new byte[cbValue];
 					}
 
-					// The pointer is stored as 32 bits, which assumes 32-bit addresses as on
-					// Windows CE.
-					Marshal.WriteInt32(lpBarcodeData, 24, pAry.ToInt32());
+					// The pointer is stored at its full width, so on a 64-bit host it also covers
+					// the slot at 28.
+					Marshal.WriteInt64(lpBarcodeData, 24, pAry.ToInt64());
 
 					retVal = (Results)SCAN_RSMGetAttribute(
 						m_hScanner,
@@ -245,7 +245,7 @@ namespace Symbol.Barcode
 					Marshal.Copy(arbValue, 0, pszValue, cbValue - 2);
 					Marshal.WriteByte(pszValue, cbValue - 2, 0);
 					Marshal.WriteByte(pszValue, cbValue - 1, 0);
-					Marshal.WriteInt32(lpBarcodeData, 24, pszValue.ToInt32()); 
+					Marshal.WriteInt64(lpBarcodeData, 24, pszValue.ToInt64()); 
 				break;
 				case ATTRIB_TYPE.ARRAY:
 					arbValue = (byte[]) AttribValue.Clone();
@@ -253,7 +253,7 @@ namespace Symbol.Barcode
 					Marshal.WriteInt32(lpBarcodeData, 20, cbValue);
 					pszValue = SymbolMarshal.AllocHGlobal(cbValue);
 					Marshal.Copy(arbValue, 0, pszValue, cbValue);
-					Marshal.WriteInt32(lpBarcodeData, 24, pszValue.ToInt32());
+					Marshal.WriteInt64(lpBarcodeData, 24, pszValue.ToInt64());
 				break;
 				case ATTRIB_TYPE.USHORT:
 					arbValue = (byte[]) AttribValue.Clone();

@@ -459,7 +459,7 @@ namespace Symbol.Barcode
 					{
 						foreach(Actions.EventQueueItem item in m_EventQ)
 						{
-							if (item.objDataType == Actions.EventQueueItemType.READER_DATA)
+							if (item.objDataType == Actions.EventQueueItemType.BARCODE_DATA)
 							{
 								objReaderData = item.objData;
 								// Removing inside the foreach is sound only because of the break

@@ -26,7 +26,7 @@ namespace Symbol.Barcode
 		internal ReaderData.AuxiliaryData		m_AuxiliaryData = null;
 		private string							m_sEvent = "";
 		private int								m_nSimScan = 0;
-		private Results							m_resResults = Results.E_SCN_READCANCELED;
+		private Results							m_resResults = Results.E_SCN_READCANCELLED;
 		private Reader							m_clsReader = null;
 		private bool							m_bPending = false;
 		private bool							m_bDisposed = false;

@@ -380,7 +380,7 @@ namespace Symbol.Barcode
 		internal static void WriteBool(IntPtr ptr,int offset, bool val)
 		{
 			byte [] byts = BitConverter.GetBytes(val);
-			System.Runtime.InteropServices.Marshal.Copy(byts,0,new IntPtr(ptr.ToInt32()+offset),byts.Length);
+			System.Runtime.InteropServices.Marshal.Copy(byts,0,new IntPtr(ptr.ToInt64()+offset),byts.Length);
 		}
 
 		/// <summary>
