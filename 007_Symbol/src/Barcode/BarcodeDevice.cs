@@ -133,7 +133,7 @@ namespace Symbol.Barcode
 					if (res != Results.SUCCESS)
 					{
 						// With no real scanner, only Auto yields the single simulated device.
-						// ForceOn and other flags leave the field null and the property returns
+						// Always and other flags leave the field null and the property returns
 						// null.
 						if (nSimulationFlag == Win32.SimulationFlagType.Auto)
 						{
@@ -158,7 +158,7 @@ namespace Symbol.Barcode
 						// when FindFirst succeeds.
 						PInvokes.FindClose(pFind);
 
-						// ForceOn adds the simulated device after the real ones. Its packed type
+						// Always adds the simulated device after the real ones. Its packed type
 						// of 0 decodes to an unknown scanner and transport.
 						if (nSimulationFlag == Win32.SimulationFlagType.Always)
 						{
