@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Symbol;
 using Symbol.Attributes;
@@ -28,9 +29,9 @@ namespace Tests
             typeof(Device).GetField("m_AvailableDevices", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
-        private Reader Open(string name = "SCN1:")
+        private Reader Open()
         {
-            reader = UiThread.Run(() => new Reader(name));
+            reader = UiThread.Run(() => new Reader("SCN1:"));
             reader.Actions.Enable();
             return reader;
         }
@@ -127,6 +128,7 @@ namespace Tests
             ReaderData rd = (ReaderData)reader.Actions.NewReaderData();
             reader.Actions.Read(rd);
             Assert.True(rd.IsPending);
+            Assert.True(Wait.Until(() => rd.RequestId != 0)); // set by the read thread
             reader.Actions.CancelRead(rd);
             Assert.False(rd.IsPending);
             Assert.Equal(Results.CANCELED, rd.Result);
@@ -153,13 +155,13 @@ namespace Tests
         public void NotifiesStatusChanges()
         {
             Open();
-            BarcodeStatus got = null;
-            UiThread.Run(() => reader.StatusNotify += (s, e) => { got = got ?? reader.GetNextStatus(); });
+            var got = new System.Collections.Concurrent.ConcurrentQueue<BarcodeStatus>();
+            UiThread.Run(() => reader.StatusNotify += (s, e) => got.Enqueue(reader.GetNextStatus()));
             reader.Actions.Read(reader.Actions.NewReaderData());
-            Assert.True(Wait.Until(() => got != null));
-            Assert.Equal(EventTypes.STATE_CHANGE, got.Type);
-            Assert.Equal(States.READY, got.State);
-            Assert.Equal("State = Ready", got.Text);
+            Assert.True(Wait.Until(() => got.Any(b => b != null && b.State == States.READY)));
+            BarcodeStatus ready = got.First(b => b != null && b.State == States.READY);
+            Assert.Equal(EventTypes.STATE_CHANGE, ready.Type);
+            Assert.Equal("State = Ready", ready.Text);
         }
 
         [Fact]
@@ -287,8 +289,11 @@ namespace Tests
         [Fact]
         public void SimulatedReaderCountsItsLabels()
         {
-            Open(Symbol.Generic.Device.SIMULATE);
-            Assert.True(reader.Info.IsSimulating);
+            dir.Write("scanners.txt", "");
+            ClearDeviceList();
+            reader = new Reader();
+            reader.Actions.Enable();
+            Assert.Equal(Symbol.Generic.Device.SIMULATE, reader.Text);
             ReaderData rd = ReadOne(reader);
             Assert.Equal("1", rd.Text);
             Assert.Equal("SIM1:Simulated", rd.Source);

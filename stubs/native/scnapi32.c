@@ -13,8 +13,8 @@
    - rsm.txt (optional, read when a scanner is first opened): its RSM attributes, one a line, "<ATTRIB_NUMBER name>
      <value>" (text, a number, or hex bytes such as 00:A0:96:12:34:56 for BT_ADDR); the value is the factory default.
    Writes: feedback.txt in $DEVICE_STUB_DIR, one line per SCAN_DoRemoteFeedback (what the scanner beeps and shows).
-   SCAN_GetReaderParams/SCAN_SetReaderParams with a null handle (the library's "Simulate" reader) use the first
-   scanner's settings. */
+   SCAN_GetReaderParams/SCAN_SetReaderParams also answer a null handle (the library's "Simulate" reader, which opens
+   no scanner), with reader parameters of their own (an internal laser's). */
 #include "coredll.h"
 #include <pthread.h>
 #include <stdio.h>
@@ -521,6 +521,7 @@ EXPORT RES SCAN_Ioctl(HANDLE h, DWORD code, void *in, DWORD in_size, void *out, 
         break;
     case IOCTL_GET_EVENT:
         s->ev_active = 1;
+        push_event(s, 1, s->n_pend ? 4 : 2); /* the state now: ready (a read is pending) or idle */
         if (out && out_size >= 4) wr32(out, 0, 1);
         if (actual) *actual = 4;
         break;
@@ -673,21 +674,16 @@ EXPORT RES SCAN_SetUPCEANParams(HANDLE h, const uint8_t *p) { SCANNER_OR_FAIL re
 EXPORT RES SCAN_GetInterfaceParams(HANDLE h, uint8_t *p) { SCANNER_OR_FAIL return get_block(s, p, s->dev->iface, IFACE_SIZE); }
 EXPORT RES SCAN_SetInterfaceParams(HANDLE h, const uint8_t *p) { SCANNER_OR_FAIL return set_block(s, p, s->dev->iface, IFACE_SIZE, 1); }
 
-static scanner default_reader;
+static device null_device = { "", "", 1 };
+static scanner null_reader = { &null_device };
 static scanner *reader_of(HANDLE h)
 {
     scanner *s = get_scanner(h);
     if (s || h) return s;
     pthread_mutex_lock(&lk);
-    if (!default_reader.dev) {
-        load_devices();
-        if (n_listed) {
-            default_reader.dev = &devices[listed[0]];
-            if (!default_reader.dev->opens) reset_device(default_reader.dev);
-        }
-    }
+    if (!null_device.opens++) reset_device(&null_device);
     pthread_mutex_unlock(&lk);
-    return default_reader.dev ? &default_reader : NULL;
+    return &null_reader;
 }
 EXPORT RES SCAN_GetReaderParams(HANDLE h, uint8_t *p)
 {
