@@ -135,8 +135,9 @@ namespace Tests
 
             reader.Actions.Read(rd);
             Assert.Throws<InvalidRequestException>(() => reader.Actions.Read(rd));
+            Assert.True(Wait.Until(() => reader.Info.PendingReads == 1));
             reader.Actions.Flush();
-            Assert.Equal(0, reader.Info.PendingReads);
+            Assert.False(rd.IsPending);
             Assert.Equal(Results.CANCELED, rd.Result);
         }
 

@@ -383,19 +383,6 @@ namespace Symbol.Barcode
 				get { return m_clsDecoders.m_SupportedDecoders.Contains(m_dtDecoderType); }
 			}
 
-			/// <summary>The decoder type.</summary>
-			public DecoderTypes DecoderType
-			{
-				get { return m_dtDecoderType; }
-			}
-
-			/// <summary>Whether this decoder is enabled.</summary>
-			public bool Enabled
-			{
-				get { return m_clsDecoders.IsEnabled(m_dtDecoderType); }
-				set { m_clsDecoders.SetEnabled(m_dtDecoderType, value); }
-			}
-
 			internal bool Get(Symbol.Marshaller.BoolAccessor a)
 			{
 				return m_Params[a];
