@@ -61,10 +61,10 @@ namespace Symbol.Imaging2 {
 					// dwAllocated must hold the struct's own size before the call, so the native
 					// side knows how much of CAPINFO it may fill in.
 					attrInfo.StructInfo.dwAllocated = (uint) Marshal.SizeOf(attrInfo);
-					PIObject.GetCapInfo((int)CapIDs.DEVCAP_SUPPORTEDCAPS, ref attrInfo);
+					PIObject.GetCapInfo((int)InternalCapIDs.DEVCAP_SUPPORTEDCAPS, ref attrInfo);
 					// The container size returned by the info query above sizes this array read,
 					// so the two calls must stay in this order.
-					capArray = PIObject.GetCapArray((int)CapIDs.DEVCAP_SUPPORTEDCAPS, (int)attrInfo.dwContainerSize);
+					capArray = PIObject.GetCapArray((int)InternalCapIDs.DEVCAP_SUPPORTEDCAPS, (int)attrInfo.dwContainerSize);
 
 					aImgSupportedCaps = new ArrayList();
 					foreach(int capInt in capArray)

@@ -322,6 +322,10 @@ namespace Symbol.Imaging2
 		private void Initialize(string sDeviceName)
 		{
 			psDeviceName							 = sDeviceName;
+			// The invoke controls get their handles on the constructing thread, so the capture thread's
+			// OnCapture and OnStatus Invokes run there.
+			OnCaptureInvokeControl.CreateControl();
+			OnStatusInvokeControl.CreateControl();
 			pbAcquisitionStarted					 = false;
 			PInvokes								 = new PInvokes(Resource);
 			pbHasViewfinder							 = false;
@@ -639,7 +643,7 @@ namespace Symbol.Imaging2
 				{
 					PInvokes.ResetEvent(ipUnfreezeStopEvent);
 				}
-				else if (temp == (uint)WaitResults.WAIT_TIMEOUT)
+				else if (temp == (uint)WaitResult.WAIT_TIMEOUT)
 				{
 					PInvokes.StartViewfinder();
 				}
@@ -1003,9 +1007,9 @@ namespace Symbol.Imaging2
 			pCurrentViewFinder.Capture	= false;
 			// The preview is sized to the control. pCurrentViewFinder_Resize keeps the size in
 			// step afterwards.
-			PInvokes.SetCapCurrValue((int)CAPTURE_PARAM.PARAM_X_EXTENT, pCurrentViewFinder.Width);
-			PInvokes.SetCapCurrValue((int)CAPTURE_PARAM.PARAM_Y_EXTENT, pCurrentViewFinder.Height);
-			PInvokes.SetCapCurrValue((int)CAPTURE_PARAM.PARAM_WINDOW, (int)hTemp);				   
+			PInvokes.SetCapCurrValue((int)CapIDs.VFCAP_WINWIDTH, pCurrentViewFinder.Width);
+			PInvokes.SetCapCurrValue((int)CapIDs.VFCAP_WINHEIGHT, pCurrentViewFinder.Height);
+			PInvokes.SetCapCurrValue((int)InternalCapIDs.VFCAP_WINHANDLE, (int)hTemp);				   
 			PInvokes.StartViewfinder();
 			pbHasViewfinder			 = true;
 			return IMGResults.SUCCESS;
@@ -1016,8 +1020,8 @@ namespace Symbol.Imaging2
 		/// </summary>
 		private void pCurrentViewFinder_Resize(object sender, EventArgs e)
 		{
-			PInvokes.SetCapCurrValue((int)CAPTURE_PARAM.PARAM_X_EXTENT, pCurrentViewFinder.Width);
-			PInvokes.SetCapCurrValue((int)CAPTURE_PARAM.PARAM_Y_EXTENT, pCurrentViewFinder.Height);
+			PInvokes.SetCapCurrValue((int)CapIDs.VFCAP_WINWIDTH, pCurrentViewFinder.Width);
+			PInvokes.SetCapCurrValue((int)CapIDs.VFCAP_WINHEIGHT, pCurrentViewFinder.Height);
 		}
 
 		public IMGResults StopViewfinder()

@@ -102,6 +102,10 @@ namespace Imaging
 
         public void Enable()
         {
+            // The invoke controls get their handles here, on the thread that enables the imager, so the
+            // trigger thread can Invoke onto it.
+            m_StatusInvokeControl.CreateControl();
+            m_TriggerPressInvokeControl.CreateControl();
             // With no name configured, the first enumerated device is used.
             if (privateDeviceName == null || privateDeviceName == "")
                 Imager = new Symbol.Imaging.Imager(Device.AvailableDevices[0]);

@@ -158,54 +158,54 @@ namespace Symbol.Imaging
             // of that group, and those fields stay at their defaults.
             try
             {
-                int nTmpXpos = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGACQ_READONLY_XPOS);
-                int nTmpYpos = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGACQ_READONLY_YPOS);
-                int nTmpWidth = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGACQ_READONLY_WIDTH);
-                int nTmpHeight = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGACQ_READONLY_HEIGHT);
+                int nTmpXpos = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGCAP_CROPX);
+                int nTmpYpos = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGCAP_CROPY);
+                int nTmpWidth = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGCAP_CROPWIDTH);
+                int nTmpHeight = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGCAP_CROPHEIGHT);
                 format.CropRect = new System.Drawing.Rectangle(nTmpXpos, nTmpYpos, nTmpWidth, nTmpHeight);
             }
             catch (OperationFailureException ofe)
             {
                 // Only the "not supported" result is tolerated; any other device failure
                 // propagates to the caller.
-                if (ofe.Result != (int)Symbol.ResultCodes.IDS_OAL_IMG_E_NOSUPPORT)
+                if (ofe.Result != (int)IMGResults.E_IMG_CAPNOTSUPPORTED)
                     throw ofe;
             }
 
             try
             {
-                format.m_fileFormat = (FileFormats)IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGACQ_READONLY_FILEFORMAT);
+                format.m_fileFormat = (FileFormats)IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGCAP_FILEFORMAT);
             }
             catch (OperationFailureException ofe)
             {
-                if (ofe.Result != (int)Symbol.ResultCodes.IDS_OAL_IMG_E_NOSUPPORT)
+                if (ofe.Result != (int)IMGResults.E_IMG_CAPNOTSUPPORTED)
                     throw ofe;
             }
 
             try
             {
                 // Any nonzero device value maps to true, not only 1.
-                format.m_bFlipHorizontal = (0 == IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGACQ_READONLY_FLIPHORZ)) ? false : true;
-                format.m_bFlipVertical = (0 == IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGACQ_READONLY_FLIPVERT)) ? false : true;
-                format.m_bNegative = (0 == IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGACQ_READONLY_NEGATIVE)) ? false : true;
+                format.m_bFlipHorizontal = (0 == IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGCAP_FLIPHORIZONTAL)) ? false : true;
+                format.m_bFlipVertical = (0 == IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGCAP_FLIPVERTICAL)) ? false : true;
+                format.m_bNegative = (0 == IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGCAP_NEGATIVE)) ? false : true;
                 // The rotation value is stored as the device returned it, with no range check or
                 // conversion.
-                format.m_nRotate = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGACQ_READONLY_ROTATE);
+                format.m_nRotate = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGCAP_ROTATE);
             }
             catch (OperationFailureException ofe)
             {
-                if (ofe.Result != (int)Symbol.ResultCodes.IDS_OAL_IMG_E_NOSUPPORT)
+                if (ofe.Result != (int)IMGResults.E_IMG_CAPNOTSUPPORTED)
                     throw ofe;
             }
 
             try
             {
-                format.m_nJPEGQuality = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGACQ_READONLY_JPGQUALITY);
-                format.m_nJPEGSize = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGACQ_READONLY_JPGSIZE);
+                format.m_nJPEGQuality = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGCAP_JPEGQUALITY);
+                format.m_nJPEGSize = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGCAP_JPEGSIZE);
             }
             catch (OperationFailureException ofe)
             {
-                if (ofe.Result != (int)Symbol.ResultCodes.IDS_OAL_IMG_E_NOSUPPORT)
+                if (ofe.Result != (int)IMGResults.E_IMG_CAPNOTSUPPORTED)
                     throw ofe;
             }
 
@@ -226,59 +226,59 @@ namespace Symbol.Imaging
             {
                 // Both aiming fields come from the same LASTAIMINGTYPE value. The flag is true for
                 // any nonzero aiming type, and the raw type is kept next to it.
-                acqparams.m_bAiming = (0 == IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGACQ_READONLY_LASTAIMINGTYPE)) ? false : true;
-                acqparams.m_nAiming = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGACQ_READONLY_LASTAIMINGTYPE);
+                acqparams.m_bAiming = (0 == IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.ACQCAP_AIMING)) ? false : true;
+                acqparams.m_nAiming = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.ACQCAP_AIMING);
             }
             catch (OperationFailureException ofe)
             {
-                if (ofe.Result != (int)Symbol.ResultCodes.IDS_OAL_IMG_E_NOSUPPORT)
+                if (ofe.Result != (int)IMGResults.E_IMG_CAPNOTSUPPORTED)
                     throw ofe;
             }
 
             try
             {
-                acqparams.m_nExposureTime = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGACQ_READONLY_LASTEXPOSURETIME);
-                acqparams.m_nAnalogGain = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGACQ_READONLY_LASTANALOGGAIN);
-                acqparams.m_nDigitalGain = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGACQ_READONLY_LASTDIGITALGAIN);
+                acqparams.m_nExposureTime = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.ACQCAP_EXPOSURETIME);
+                acqparams.m_nAnalogGain = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.ACQCAP_GAINANALOG);
+                acqparams.m_nDigitalGain = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.ACQCAP_GAINDIGITAL);
             }
             catch (OperationFailureException ofe)
             {
-                if (ofe.Result != (int)Symbol.ResultCodes.IDS_OAL_IMG_E_NOSUPPORT)
+                if (ofe.Result != (int)IMGResults.E_IMG_CAPNOTSUPPORTED)
                     throw ofe;
             }
 
             try
             {
-                acqparams.m_nFocusLength = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGACQ_READONLY_LASTFOCUSLENGTH);
+                acqparams.m_nFocusLength = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.ACQCAP_FOCUSLENGTH);
             }
             catch (OperationFailureException ofe)
             {
-                if (ofe.Result != (int)Symbol.ResultCodes.IDS_OAL_IMG_E_NOSUPPORT)
+                if (ofe.Result != (int)IMGResults.E_IMG_CAPNOTSUPPORTED)
                     throw ofe;
             }
 
             try
             {
-                acqparams.m_bLampOn = (0 == IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGACQ_READONLY_LASTILLUMLAMP)) ? false : true;
+                acqparams.m_bLampOn = (0 == IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.ACQCAP_LAMPSTATE)) ? false : true;
             }
             catch (OperationFailureException ofe)
             {
-                if (ofe.Result != (int)Symbol.ResultCodes.IDS_OAL_IMG_E_NOSUPPORT)
+                if (ofe.Result != (int)IMGResults.E_IMG_CAPNOTSUPPORTED)
                     throw ofe;
             }
 
             try
             {
-                acqparams.m_bAutoExposure = (0 == IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGACQ_READONLY_LASTAUTOEXP)) ? false : true;
+                acqparams.m_bAutoExposure = (0 == IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.ACQCAP_AUTOEXPOSURE)) ? false : true;
                 // The auto-exposure sub-settings sit in the same group as the flag, so if the flag
                 // read is unsupported, these reads are skipped too.
-                acqparams.AutoExposureSettings.m_nBrightness = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGACQ_READONLY_LASTAE_BRIGHTNESSPCT);
-                acqparams.AutoExposureSettings.m_nFrameSkip = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGACQ_READONLY_LASTAE_FRAMESKIPS);
-                acqparams.AutoExposureSettings.m_nSettle = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.IMGACQ_READONLY_LASTAE_SETTLERATE);
+                acqparams.AutoExposureSettings.m_nBrightness = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.ACQCAP_BRIGHTNESS);
+                acqparams.AutoExposureSettings.m_nFrameSkip = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.ACQCAP_AEFRAMESKIP);
+                acqparams.AutoExposureSettings.m_nSettle = IMGMarshal.GetCapImgAcqValue(m_hImager, (int)CapIDs.ACQCAP_AESETTLE);
             }
             catch (OperationFailureException ofe)
             {
-                if (ofe.Result != (int)Symbol.ResultCodes.IDS_OAL_IMG_E_NOSUPPORT)
+                if (ofe.Result != (int)IMGResults.E_IMG_CAPNOTSUPPORTED)
                     throw ofe;
             }
 
@@ -846,9 +846,9 @@ namespace Symbol.Imaging
                     // GetCapInfo reports the container size that the array read needs.
                     capinfo.StructInfo.dwUsed = 8;
                     IMGMarshal.GetCapInfo(m_clsImager.Handle,
-                      (int)CapIDs.DEVCAP_SUPPORTEDCAPS, ref capinfo);
+                      (int)InternalCapIDs.DEVCAP_SUPPORTEDCAPS, ref capinfo);
                     int[] aSupport = IMGMarshal.GetCapArray(m_clsImager.Handle,
-                      (int)CapIDs.DEVCAP_SUPPORTEDCAPS, (int)capinfo.dwContainerSize);
+                      (int)InternalCapIDs.DEVCAP_SUPPORTEDCAPS, (int)capinfo.dwContainerSize);
                     ArrayList alSupport = new ArrayList();
                     foreach (int nId in aSupport)
                     {

@@ -59,7 +59,7 @@ namespace Symbol.Imaging
                 // even if the driver changes.
                 if (m_sCAPI == null)
                 {
-                    int version = IMGMarshal.GetCapCurrValue(m_clsImager.Handle, (int)CapIDs.IMGCAP_APIVERSION);
+                    int version = IMGMarshal.GetCapCurrValue(m_clsImager.Handle, (int)InternalCapIDs.VERCAP_CAPIVERSION);
                     m_sCAPI = Version.GetStringVersion(version);
                 }
                 return m_sCAPI;
@@ -75,7 +75,7 @@ namespace Symbol.Imaging
             {
                 if (m_sMDD == null)
                 {
-                    int version = IMGMarshal.GetCapCurrValue(m_clsImager.Handle, (int)CapIDs.IMGCAP_MDDVERSION);
+                    int version = IMGMarshal.GetCapCurrValue(m_clsImager.Handle, (int)InternalCapIDs.VERCAP_MDDVERSION);
                     m_sMDD = Version.GetStringVersion(version);
                 }
                 return m_sMDD;
@@ -91,7 +91,7 @@ namespace Symbol.Imaging
             {
                 if (m_sPDD == null)
                 {
-                    int version = IMGMarshal.GetCapCurrValue(m_clsImager.Handle, (int)CapIDs.IMGCAP_PDDVERSION);
+                    int version = IMGMarshal.GetCapCurrValue(m_clsImager.Handle, (int)InternalCapIDs.VERCAP_PDDVERSION);
                     m_sPDD = Version.GetStringVersion(version);
                 }
                 return m_sPDD;
@@ -107,7 +107,7 @@ namespace Symbol.Imaging
             {
                 if (m_sHardware == null)
                 {
-                    int version = IMGMarshal.GetCapCurrValue(m_clsImager.Handle, (int)CapIDs.IMGCAP_HWVERSION);
+                    int version = IMGMarshal.GetCapCurrValue(m_clsImager.Handle, (int)InternalCapIDs.VERCAP_HARDWAREVERSION);
                     m_sHardware = Version.GetStringVersion(version);
                 }
                 return m_sHardware;
@@ -123,7 +123,7 @@ namespace Symbol.Imaging
             {
                 if (m_sJpegLib == null)
                 {
-                    int version = IMGMarshal.GetCapCurrValue(m_clsImager.Handle, (int)CapIDs.IMGCAP_JPEGVERSION);
+                    int version = IMGMarshal.GetCapCurrValue(m_clsImager.Handle, (int)InternalCapIDs.VERCAP_JPEGLIBVERSION);
                     m_sJpegLib = Version.GetStringVersion(version);
                 }
                 return m_sJpegLib;

@@ -51,18 +51,18 @@ namespace Symbol.Imaging
             get
             {
                 // Each edge is a separate device call, so the rectangle is not read atomically.
-                int x = IMGMarshal.GetCapCurrValue(m_clsImager.Handle, (int)CapIDs.VFCAP_CROPRECT_X);
-                int y = IMGMarshal.GetCapCurrValue(m_clsImager.Handle, (int)CapIDs.VFCAP_CROPRECT_Y);
-                int width = IMGMarshal.GetCapCurrValue(m_clsImager.Handle, (int)CapIDs.VFCAP_CROPRECT_WIDTH);
-                int height = IMGMarshal.GetCapCurrValue(m_clsImager.Handle, (int)CapIDs.VFCAP_CROPRECT_HEIGHT);
+                int x = IMGMarshal.GetCapCurrValue(m_clsImager.Handle, (int)CapIDs.VFCAP_CROPX);
+                int y = IMGMarshal.GetCapCurrValue(m_clsImager.Handle, (int)CapIDs.VFCAP_CROPY);
+                int width = IMGMarshal.GetCapCurrValue(m_clsImager.Handle, (int)CapIDs.VFCAP_CROPWIDTH);
+                int height = IMGMarshal.GetCapCurrValue(m_clsImager.Handle, (int)CapIDs.VFCAP_CROPHEIGHT);
                 return new Rectangle(x, y, width, height);
             }
             set
             {
-                IMGMarshal.SetCapCurrValue(m_clsImager.Handle, (int)CapIDs.VFCAP_CROPRECT_X, value.X);
-                IMGMarshal.SetCapCurrValue(m_clsImager.Handle, (int)CapIDs.VFCAP_CROPRECT_Y, value.Y);
-                IMGMarshal.SetCapCurrValue(m_clsImager.Handle, (int)CapIDs.VFCAP_CROPRECT_WIDTH, value.Width);
-                IMGMarshal.SetCapCurrValue(m_clsImager.Handle, (int)CapIDs.VFCAP_CROPRECT_HEIGHT, value.Height);
+                IMGMarshal.SetCapCurrValue(m_clsImager.Handle, (int)CapIDs.VFCAP_CROPX, value.X);
+                IMGMarshal.SetCapCurrValue(m_clsImager.Handle, (int)CapIDs.VFCAP_CROPY, value.Y);
+                IMGMarshal.SetCapCurrValue(m_clsImager.Handle, (int)CapIDs.VFCAP_CROPWIDTH, value.Width);
+                IMGMarshal.SetCapCurrValue(m_clsImager.Handle, (int)CapIDs.VFCAP_CROPHEIGHT, value.Height);
             }
         }
 
@@ -147,11 +147,11 @@ namespace Symbol.Imaging
             control.Capture = false;
 
             // Set the desired size of the viewfinder
-            IMGMarshal.SetCapCurrValue(m_clsImager.Handle, (int)CapIDs.VFCAP_WIDTH, control.Width);
-            IMGMarshal.SetCapCurrValue(m_clsImager.Handle, (int)CapIDs.VFCAP_HEIGHT, control.Height);
+            IMGMarshal.SetCapCurrValue(m_clsImager.Handle, (int)CapIDs.VFCAP_WINWIDTH, control.Width);
+            IMGMarshal.SetCapCurrValue(m_clsImager.Handle, (int)CapIDs.VFCAP_WINHEIGHT, control.Height);
 
             // The window handle is passed as an int capability value.
-            IMGMarshal.SetCapCurrValue(m_clsImager.Handle, (int)CapIDs.VFCAP_HWND, (int)hVF);
+            IMGMarshal.SetCapCurrValue(m_clsImager.Handle, (int)InternalCapIDs.VFCAP_WINHANDLE, (int)hVF.ToInt64());
 
             // Start the viewfinder
             IMGMarshal.StartViewfinder(m_clsImager.Handle);
