@@ -79,10 +79,10 @@ namespace Symbol.RFID3
 			public PhysicalProperties GetPhysicalProperties()
 			{
 				PhysicalProperties physicalAntennaProperties = new PhysicalProperties();
-				// The out arguments write straight into the result's fields, so on failure they
+				// The ref arguments write straight into the result's fields, so on failure they
 				// hold whatever the call left there.
-				RFIDResults result = CAPIAccess.GetPhysicalAntennaProperties(m_hReaderHandle,  m_nIndex,out physicalAntennaProperties.m_Connected,
-											out physicalAntennaProperties.m_AntennaGain);
+				RFIDResults result = CAPIAccess.GetPhysicalAntennaProperties(m_hReaderHandle,  m_nIndex,ref physicalAntennaProperties.m_Connected,
+											ref physicalAntennaProperties.m_AntennaGain);
 				if ( result != RFIDResults.RFID_API_SUCCESS )
 				{
 					ProcessErrorCode.ThrowException(m_hReaderHandle, "GetPhysicalProperties", result, true);
@@ -97,7 +97,7 @@ namespace Symbol.RFID3
 			public Config GetConfig()
 			{
 				Config config = new Config();
-				RFIDResults result = CAPIAccess.GetAntennaConfig(m_hReaderHandle, m_nIndex, out config);
+				RFIDResults result = CAPIAccess.GetAntennaConfig(m_hReaderHandle, m_nIndex, ref config);
 				if ( result != RFIDResults.RFID_API_SUCCESS )
 				{
 					ProcessErrorCode.ThrowException(m_hReaderHandle, "GetConfig", result, true);
@@ -134,7 +134,7 @@ namespace Symbol.RFID3
 			public SingulationControl GetSingulationControl()
 			{
 				SingulationControl singulationControl = new SingulationControl();
-				RFIDResults result = CAPIAccess.GetSingulationControl(m_hReaderHandle, m_nIndex, out singulationControl);
+				RFIDResults result = CAPIAccess.GetSingulationControl(m_hReaderHandle, m_nIndex, ref singulationControl);
 
 				if ( result != RFIDResults.RFID_API_SUCCESS )
 				{
@@ -168,7 +168,7 @@ namespace Symbol.RFID3
 			public RFMode GetRFMode()
 			{
 				RFMode AntennaRFMode = new RFMode();
-				RFIDResults result = CAPIAccess.GetRFMode(m_hReaderHandle, m_nIndex, out AntennaRFMode);
+				RFIDResults result = CAPIAccess.GetRFMode(m_hReaderHandle, m_nIndex, ref AntennaRFMode);
 				if ( result != RFIDResults.RFID_API_SUCCESS )
 				{
 					ProcessErrorCode.ThrowException(m_hReaderHandle, "GetRFMode", result, true);

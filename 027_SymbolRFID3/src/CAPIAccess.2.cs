@@ -8,25 +8,8 @@ namespace Symbol.RFID3
     /// managed tag access operations and pre-filters into unmanaged structures for a single native
     /// call.
     /// </summary>
-    internal class CAPIAccess
+    internal partial class CAPIAccess
     {
-        
-        /// <summary>
-        /// The pre-filter is passed as a raw pointer to a structure the caller has already
-        /// marshalled. The filter index is returned through the ref parameter.
-        /// </summary>
-        [DllImport("rfidapi32.dll", EntryPoint = "RFID_AddPreFilter")]
-        internal static extern RFIDResults RFID_AddPreFilter([In]IntPtr readerHandle, [In]UInt16 antennaID, [In]IntPtr lpPreFilter, [In, Out]ref UInt32 pFilterIndex);
-
-        [DllImport("rfidapi32.dll", EntryPoint = "RFID_AllocateTag")]
-        internal static extern IntPtr RFID_AllocateTag( [In]IntPtr readerHandle );
-
-        /// <summary>
-        /// The operation parameters are marshalled by reference. The index assigned to the new
-        /// operation comes back through opIndex.
-        /// </summary>
-        [DllImport("rfidapi32.dll", EntryPoint = "RFID_AddOperationToAccessSequence")]
-        internal static extern RFIDResults RFID_AddOperationToAccessSequence([In]IntPtr readerHandle, [In]ref OP_CODE_PARAMS lpOpCodeParams, [In, Out]ref UInt32 opIndex);
         
         /// <summary>
         /// Builds the unmanaged parameter block for one access operation and adds it to the

@@ -411,7 +411,7 @@ namespace Symbol.RFID3
                     if (lResult == RFIDResults.RFID_API_SUCCESS)
                     {
                         _e1 = (ANTENNA_EVENT_DATA)Marshal.PtrToStructure(lpEventData, typeof(ANTENNA_EVENT_DATA));
-                        ((Events.AntennaEventData)eventData).SetAntennaEventData((UInt16)_e1.antennaID, (Events.AntennaEvent)_e1.antennaEvent);
+                        ((Events.AntennaEventData)eventData).SetAntennaEventData((UInt16)_e1.antennaID, (ANTENNA_EVENT_TYPE)_e1.antennaEvent);
                     }
                     // The buffer is freed whether or not the native call succeeded.
                     Marshal.FreeHGlobal(lpEventData);
@@ -643,9 +643,8 @@ namespace Symbol.RFID3
                     {
                         UHF_RF_MODE_TABLE uhfRfModeTable;
                         // Tables are contiguous, so each one is read at the base pointer plus i
-                        // times the marshaled struct size. The base pointer is narrowed to 32 bits
-                        // through ToInt32.
-                        uhfRfModeTable = (UHF_RF_MODE_TABLE)Marshal.PtrToStructure(new IntPtr(readerCapsStructure.rfModes.pUHFTables.ToInt32() + OffsetUhfRfModeTable), typeof(UHF_RF_MODE_TABLE));
+                        // times the marshaled struct size.
+                        uhfRfModeTable = (UHF_RF_MODE_TABLE)Marshal.PtrToStructure(new IntPtr(readerCapsStructure.rfModes.pUHFTables.ToInt64() + OffsetUhfRfModeTable), typeof(UHF_RF_MODE_TABLE));
                         OffsetUhfRfModeTable += sizeOfUhfRfModeTable;
 
                         RFModeTable rfModeTable = new RFModeTable();
@@ -658,7 +657,7 @@ namespace Symbol.RFID3
                             // Entries within a table are contiguous, so each one is read at the
                             // base pointer plus j times the marshaled entry size. For example,
                             // entry 2 is at base + 2 * sizeRfModeTableEntry.
-                            rfModeTableEntry = (RF_MODE_TABLE_ENTRY)Marshal.PtrToStructure(new IntPtr(uhfRfModeTable.pTablesEntries.ToInt32() + offsetRfModeTableEntry), typeof(RF_MODE_TABLE_ENTRY));
+                            rfModeTableEntry = (RF_MODE_TABLE_ENTRY)Marshal.PtrToStructure(new IntPtr(uhfRfModeTable.pTablesEntries.ToInt64() + offsetRfModeTableEntry), typeof(RF_MODE_TABLE_ENTRY));
                             offsetRfModeTableEntry += sizeRfModeTableEntry;
 
                             RFModeTableEntry entry = new RFModeTableEntry();
@@ -695,7 +694,7 @@ namespace Symbol.RFID3
                     {
                         FREQ_HOP_TABLE freqHopInfo;
 
-                        freqHopInfo = (FREQ_HOP_TABLE)Marshal.PtrToStructure(new IntPtr(readerCapsStructure.freqHopInfo.pFreqTables.ToInt32() + OffsetFreqHop), typeof(FREQ_HOP_TABLE));
+                        freqHopInfo = (FREQ_HOP_TABLE)Marshal.PtrToStructure(new IntPtr(readerCapsStructure.freqHopInfo.pFreqTables.ToInt64() + OffsetFreqHop), typeof(FREQ_HOP_TABLE));
                         OffsetFreqHop += sizeOfFreqHop;
 
                         FrequencyHopTable frequencyHopTable = new FrequencyHopTable();
@@ -734,7 +733,7 @@ namespace Symbol.RFID3
                 // unchanged.
                 if (readerCapsStructure.lpDutyCycleTable != IntPtr.Zero)
                 {
-                    DUTY_CYCLE_TABLE dutyCycleTable = (DUTY_CYCLE_TABLE)Marshal.PtrToStructure(new IntPtr(readerCapsStructure.lpDutyCycleTable.ToInt32()), typeof(DUTY_CYCLE_TABLE));
+                    DUTY_CYCLE_TABLE dutyCycleTable = (DUTY_CYCLE_TABLE)Marshal.PtrToStructure(new IntPtr(readerCapsStructure.lpDutyCycleTable.ToInt64()), typeof(DUTY_CYCLE_TABLE));
                     readerCaps.m_DutyCycleValues = new ushort[dutyCycleTable.numValues];
 
                     for (int i = 0; i < dutyCycleTable.numValues; i++)
@@ -750,7 +749,7 @@ namespace Symbol.RFID3
                 if (readerCapsStructure.lpVersions != IntPtr.Zero)
                 {
                     READER_MODULE_VERSIONS readerModuleVersions = (READER_MODULE_VERSIONS)Marshal.PtrToStructure(
-                        new IntPtr(readerCapsStructure.lpVersions.ToInt32()),
+                        new IntPtr(readerCapsStructure.lpVersions.ToInt64()),
                         typeof(READER_MODULE_VERSIONS));
 
                     int versionSize = Marshal.SizeOf(typeof(VERSION));
@@ -765,7 +764,7 @@ namespace Symbol.RFID3
                     {
                         for (int i = 0; i < readerModuleVersions.numVersions; i++)
                         {
-                            VERSION version = (VERSION)Marshal.PtrToStructure(new IntPtr(readerModuleVersions.pVersionList.ToInt32() + OffsetFreqHop), typeof(VERSION));
+                            VERSION version = (VERSION)Marshal.PtrToStructure(new IntPtr(readerModuleVersions.pVersionList.ToInt64() + OffsetFreqHop), typeof(VERSION));
                             OffsetFreqHop += versionSize;
                             readerCaps.m_ReaderModuleVersions[i] = new ReaderModuleVersion();
                             readerCaps.m_ReaderModuleVersions[i].m_sModuleName = version.moduleName;

@@ -203,7 +203,7 @@ namespace Symbol.RFID3
             {
 
                 LOCATION_INFO locationInfo = (LOCATION_INFO)Marshal.PtrToStructure(
-                    (IntPtr)((int)rfidTagData.lpLocation),
+                    (IntPtr)((long)rfidTagData.lpLocation),
                     typeof(LOCATION_INFO));
 
                 //Ignore the TRUE/FALSE value of ValidLocationInfo flag
@@ -213,7 +213,7 @@ namespace Symbol.RFID3
             if (rfidTagData.lpAccessOperationResult != IntPtr.Zero)
             {
                 ACCESS_OPERATION_RESULT accessOperationResult = (ACCESS_OPERATION_RESULT)Marshal.PtrToStructure(
-               (IntPtr)((int)rfidTagData.lpAccessOperationResult),
+               (IntPtr)((long)rfidTagData.lpAccessOperationResult),
                typeof(ACCESS_OPERATION_RESULT));
 
                 tagData.AccessOperationResult = new AccessOperationResult();
@@ -470,10 +470,10 @@ namespace Symbol.RFID3
                     IntPtr pTimeZoneStrings = tzListPrivate.TimeZoneList;
                     for (int i = 0; i < numTimeZones; i++)
                     {
-                        // The time-zone list is an array of pointers read in 4-byte slots. Entry i
-                        // is found at the base plus 4*i, so entry 3 starts 12 bytes after the
-                        // base. Each slot points to a UTF-16 string.
-                        int pTimeZoneString = (int)(pTimeZoneStrings.ToInt32() + 4 * i);
+                        // The time-zone list is an array of pointers read in pointer-size slots.
+                        // Entry i is found at the base plus IntPtr.Size*i. Each slot points to a
+                        // UTF-16 string.
+                        long pTimeZoneString = (long)(pTimeZoneStrings.ToInt64() + IntPtr.Size * i);
                         IntPtr ptrTimeZoneString = Marshal.ReadIntPtr(new IntPtr(pTimeZoneString));
                         timeZoneList[i] = Marshal.PtrToStringUni(ptrTimeZoneString);
                     }
@@ -634,8 +634,8 @@ namespace Symbol.RFID3
                 ptrLoginInfo = Marshal.AllocHGlobal(Marshal.SizeOf(loginInfoInternal));
                 Marshal.StructureToPtr(loginInfoInternal, ptrLoginInfo, false);
 
-                // Any SecureMode value other than DISABLE turns secure mode on.
-                if (loginInfo.SecureMode == SecureMode.DISABLE)
+                // Any SecureMode value other than HTTP turns secure mode on.
+                if (loginInfo.SecureMode == SECURE_MODE.HTTP)
                 {
                     enableSecureMode = false;
                 }

@@ -27,11 +27,11 @@ namespace Symbol.RFID3
 				switch (triggerInfo.StartTrigger.Type)
 				{
 					case START_TRIGGER_TYPE.START_TRIGGER_TYPE_GPI:
-						// The native field takes 1 or 0 as a short, not a bool.
+						// The native field takes 1 or 0 as a byte, not a bool.
 						if (triggerInfo.StartTrigger.GPI.GPIEvent == true)
-							triggerInfoStruct.startTrigger.value.gpi.eventInfo = (short)1;
+							triggerInfoStruct.startTrigger.value.gpi.eventInfo = (byte)1;
 						else
-							triggerInfoStruct.startTrigger.value.gpi.eventInfo = (short)0;
+							triggerInfoStruct.startTrigger.value.gpi.eventInfo = (byte)0;
 
 						triggerInfoStruct.startTrigger.value.gpi.portNumber = (ushort)triggerInfo.StartTrigger.GPI.PortNumber;
 						triggerInfoStruct.startTrigger.value.gpi.timeoutMilliseconds = triggerInfo.StartTrigger.GPI.Timeout;
@@ -43,7 +43,7 @@ namespace Symbol.RFID3
 
 						// The start time goes to native code as a SYSTEMTIME in its own native
 						// block, referenced by pointer from the trigger struct.
-						Kernel32.SYSTEMTIME unmanagedStime = new Kernel32.SYSTEMTIME(triggerInfo.StartTrigger.Periodic.StartTime);
+						SYSTEMTIME unmanagedStime = new SYSTEMTIME(triggerInfo.StartTrigger.Periodic.StartTime);
 						triggerInfoStruct.startTrigger.value.periodic.startTime = Marshal.AllocHGlobal(Marshal.SizeOf(unmanagedStime));
 						Marshal.StructureToPtr(unmanagedStime, triggerInfoStruct.startTrigger.value.periodic.startTime, false);
 
@@ -67,9 +67,9 @@ namespace Symbol.RFID3
 
 					case STOP_TRIGGER_TYPE.STOP_TRIGGER_TYPE_GPI_WITH_TIMEOUT:
 						if (triggerInfo.StopTrigger.GPI.GPIEvent == true)
-							triggerInfoStruct.stopTrigger.value.gpi.eventInfo = (short)1;
+							triggerInfoStruct.stopTrigger.value.gpi.eventInfo = (byte)1;
 						else
-							triggerInfoStruct.stopTrigger.value.gpi.eventInfo = (short)0;
+							triggerInfoStruct.stopTrigger.value.gpi.eventInfo = (byte)0;
 
 						triggerInfoStruct.stopTrigger.value.gpi.portNumber = (ushort)triggerInfo.StopTrigger.GPI.PortNumber;
 						triggerInfoStruct.stopTrigger.value.gpi.timeoutMilliseconds = triggerInfo.StopTrigger.GPI.Timeout;
@@ -192,7 +192,7 @@ namespace Symbol.RFID3
 
 				// The AIM confidence threshold is only copied for AIM mode. Other modes leave the
 				// union value unset.
-				if (portalDirectionalityParamsStruct.modeControlParam.modeControlParamType == MODE_CONTROL_PARAM_TYPE.MODE_CONTROL_PARAM_TYPE_AIM)
+				if (portalDirectionalityParamsStruct.modeControlParam.modeControlParamType == PORTAL_DIRECTIONALITY_MODE_CONTROL_PARAM_TYPE.AIM_CONTROL)
 				{
 					portalDirectionalityParamsStruct.modeControlParam.value.aimControlParam.confidenceThreshold = 
 						portalDirectionalityParams.ModeControlParams.AIMControlParams.ConfidenceThreshold;
@@ -666,9 +666,9 @@ namespace Symbol.RFID3
 
         internal static RFIDResults SetRadioPowerState([In] System.IntPtr m_hReaderHandle, RADIO_POWER_STATE powerState)
         {
-            // Every state except RADIO_POWER_OFF turns the radio on.
+            // Every state except OFF turns the radio on.
             bool mode = true;
-            if (powerState == RADIO_POWER_STATE.RADIO_POWER_OFF)
+            if (powerState == RADIO_POWER_STATE.OFF)
                 mode = false;
 
             return RFID_SetRadioPowerState(m_hReaderHandle, mode);

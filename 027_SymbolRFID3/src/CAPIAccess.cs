@@ -7,7 +7,7 @@ namespace Symbol.RFID3 {
     /// call returns an RFIDResults code rather than throwing, so callers must check each result
     /// themselves.
     /// </summary>
-    internal class CAPIAccess
+    internal partial class CAPIAccess
     {
         private const int MAX_PATH = 260;
         private const int NUM_LOCK_DATA_FIELDS = 5;

@@ -58,7 +58,7 @@ namespace Symbol.RFID3
 			{
 				// Every read queries the device and refreshes the cached index; the cache is never
 				// returned without a device call.
-				RFIDResults result = CAPIAccess.GetDutyCycle(m_hReaderHandle, out m_DutyCycleIndex);
+				RFIDResults result = CAPIAccess.GetDutyCycle(m_hReaderHandle, ref m_DutyCycleIndex);
 				if ( result != RFIDResults.RFID_API_SUCCESS )
 				{
 					ProcessErrorCode.ThrowException(m_hReaderHandle, "GetDutyCycle", result, true);
@@ -82,7 +82,7 @@ namespace Symbol.RFID3
 		{ 
 				get
 				{
-					 RFIDResults result =	CAPIAccess.GetRadioPowerState(m_hReaderHandle, out m_eRadioPowerState);
+					 RFIDResults result =	CAPIAccess.GetRadioPowerState(m_hReaderHandle, ref m_eRadioPowerState);
 					if ( result != RFIDResults.RFID_API_SUCCESS )
 					{
 						ProcessErrorCode.ThrowException(m_hReaderHandle, "GetRadioPowerState", result, true);
@@ -107,7 +107,7 @@ namespace Symbol.RFID3
 			{
 				// Each battery property makes its own device query, so level and state read one
 				// after the other may come from different samples.
-				RFIDResults result = CAPIAccess.GetSledBatteryStatus( m_hReaderHandle, out m_SledBatteryStatus );
+				RFIDResults result = CAPIAccess.GetSledBatteryStatus( m_hReaderHandle, ref m_SledBatteryStatus );
 				if ( result != RFIDResults.RFID_API_SUCCESS )
 				{
 					ProcessErrorCode.ThrowException( m_hReaderHandle, "GetSledBatteryStatus", result, true );
@@ -120,7 +120,7 @@ namespace Symbol.RFID3
 		{
 			get
 			{
-				RFIDResults result = CAPIAccess.GetSledBatteryStatus( m_hReaderHandle, out m_SledBatteryStatus ); 					
+				RFIDResults result = CAPIAccess.GetSledBatteryStatus( m_hReaderHandle, ref m_SledBatteryStatus ); 					
 				if ( result != RFIDResults.RFID_API_SUCCESS )
 				{
 				ProcessErrorCode.ThrowException( m_hReaderHandle, "GetSledBatteryStatus", result, true );
@@ -237,7 +237,7 @@ namespace Symbol.RFID3
 		public TagStorageSettings GetTagStorageSettings() 
 		{ 
 			TagStorageSettings tagStorageSettings = new TagStorageSettings();
-			RFIDResults result = CAPIAccess.GetTagStorageSettings(m_hReaderHandle, out tagStorageSettings);
+			RFIDResults result = CAPIAccess.GetTagStorageSettings(m_hReaderHandle, ref tagStorageSettings);
 
 			if(RFIDResults.RFID_API_SUCCESS != result)
 			{

@@ -107,7 +107,7 @@ namespace Symbol.RFID3
 					Symbol.RFID3.GPI_PORT_STATE GPIState			= Symbol.RFID3.GPI_PORT_STATE.GPI_PORT_STATE_LOW;
 
 					RFIDResults Result = CAPIAccess.GetGPIState( m_hReaderHandle, m_nIndex, 
-																out isEnabled, out GPIState );
+																ref isEnabled, ref GPIState );
 					
 					if (RFIDResults.RFID_API_SUCCESS != Result )
 					{
@@ -138,7 +138,7 @@ namespace Symbol.RFID3
 					Symbol.RFID3.GPI_PORT_STATE GPIState			= Symbol.RFID3.GPI_PORT_STATE.GPI_PORT_STATE_LOW;
 
 					RFIDResults Result = CAPIAccess.GetGPIState( m_hReaderHandle, m_nIndex, 
-						out isEnabled, out GPIState );
+						ref isEnabled, ref GPIState );
 					
 					if (RFIDResults.RFID_API_SUCCESS != Result )
 					{

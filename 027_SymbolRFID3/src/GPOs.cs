@@ -72,9 +72,9 @@ namespace Symbol.RFID3
 			{
 				get 
 				{ 
-					Byte portState;
+					Byte portState = 0;
 
-					RFIDResults Result = CAPIAccess.GetGPOState(m_hReaderHandle, m_nIndex, out portState);
+					RFIDResults Result = CAPIAccess.GetGPOState(m_hReaderHandle, m_nIndex, ref portState);
 					
 					if (RFIDResults.RFID_API_SUCCESS != Result )
 					{

@@ -57,25 +57,25 @@ namespace Symbol.RFID3
 			if (tagID == null)
 			{
 				throw new InvalidUsageException("QTReadWait - tagID",
-					Symbol.ResourceManager.Resources.GetString("ERROR_PARAMETER_NULL"));
+					Resources.GetString("ERROR_PARAMETER_NULL"));
 			}
 			if (tagID.Length == 0)
 			{
 				throw new InvalidUsageException("QTReadWait - tagID is empty",
-					Symbol.ResourceManager.Resources.GetString("ERROR_PARAMETER_EMPTY"));
+					Resources.GetString("ERROR_PARAMETER_EMPTY"));
 			}
 			// A hex-string tag ID must have an even length, two characters per byte. For example,
 			// "3000A1" gives 3 bytes.
 			if (tagID.Length % 2 != 0)
 			{
 				throw new InvalidUsageException("QTReadWait - tagID is Invalid",
-					Symbol.ResourceManager.Resources.GetString(
+					Resources.GetString(
 					"ERROR_PARAMETER_LENGTH_INVALID"));
 			}
 			if (qtReadAccessParams == null)
 			{
 				throw new InvalidUsageException("QTReadWait - qtReadAccessParams",
-					Symbol.ResourceManager.Resources.GetString("ERROR_PARAMETER_NULL"));
+					Resources.GetString("ERROR_PARAMETER_NULL"));
 			}
 
 			// This is allocated only after validation passes. The unmanaged call fills it with the
@@ -119,23 +119,23 @@ namespace Symbol.RFID3
 			if (tagID == null)
 			{
 				throw new InvalidUsageException("QTWriteWait - tagID is null",
-					Symbol.ResourceManager.Resources.GetString("ERROR_PARAMETER_NULL"));
+					Resources.GetString("ERROR_PARAMETER_NULL"));
 			}
 			if (tagID.Length == 0)
 			{
 				throw new InvalidUsageException("QTWriteWait - tagID is empty",
-					Symbol.ResourceManager.Resources.GetString("ERROR_PARAMETER_EMPTY"));
+					Resources.GetString("ERROR_PARAMETER_EMPTY"));
 			}
 			if (tagID.Length % 2 != 0)
 			{
 				throw new InvalidUsageException("QTWriteWait - tagID is Invalid",
-					Symbol.ResourceManager.Resources.GetString(
+					Resources.GetString(
 					"ERROR_PARAMETER_LENGTH_INVALID"));
 			}
 			if (qtWriteAccessParams == null)
 			{
 				throw new InvalidUsageException("QTWriteWait - qtWriteAccessParams",
-					Symbol.ResourceManager.Resources.GetString("ERROR_PARAMETER_NULL"));
+					Resources.GetString("ERROR_PARAMETER_NULL"));
 			}
 				
 			CAPIAccess.AccessOperationParams accessParams = new CAPIAccess.AccessOperationParams();
@@ -171,7 +171,7 @@ namespace Symbol.RFID3
 			if (qtReadAccessParams == null)
 			{
 				throw new InvalidUsageException("QTReadEvent - QTReadAccessParams",
-					Symbol.ResourceManager.Resources.GetString("ERROR_PARAMETER_NULL"));
+					Resources.GetString("ERROR_PARAMETER_NULL"));
 			}
 
 			TagData tagData = null;
@@ -205,7 +205,7 @@ namespace Symbol.RFID3
 			if (qtWriteAccessParams == null)
 			{
 				throw new InvalidUsageException("QTWriteEvent - qtWriteAccessParams",
-					Symbol.ResourceManager.Resources.GetString("ERROR_PARAMETER_NULL"));
+					Resources.GetString("ERROR_PARAMETER_NULL"));
 			}
 
 			TagData tagData = null;

@@ -43,7 +43,7 @@ namespace Symbol.RFID3
 			ERROR_INFO errorInfo = new ERROR_INFO();
 			// If the last error cannot be fetched, Info stays unset and VendorMessage reports
 			// "None", while TimeStamp keeps the construction time.
-			if(RFIDResults.RFID_API_SUCCESS == CAPIAccess.GetLastErrorInfo(readerHandle, out errorInfo))
+			if(RFIDResults.RFID_API_SUCCESS == CAPIAccess.GetLastErrorInfo(readerHandle, ref errorInfo))
 			{
 				// The vendor time stamp replaces the local one only when the lookup succeeded; an
 				// out-of-range field makes this constructor throw ArgumentOutOfRangeException

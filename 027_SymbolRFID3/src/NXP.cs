@@ -50,25 +50,25 @@ namespace Symbol.RFID3
 			if (tagID == null)
 			{
 				throw new InvalidUsageException("SetEASWait - tagID",
-					Symbol.ResourceManager.Resources.GetString("ERROR_PARAMETER_NULL"));
+					Resources.GetString("ERROR_PARAMETER_NULL"));
 			}
 			if (tagID.Length == 0)
 			{
 				throw new InvalidUsageException("SetEASWait - tagID is empty",
-					Symbol.ResourceManager.Resources.GetString("ERROR_PARAMETER_EMPTY"));
+					Resources.GetString("ERROR_PARAMETER_EMPTY"));
 			}
 			// A hex-string needs two characters per byte. An odd length such as "ABC" (3 chars)
 			// cannot map to whole bytes, so it is rejected before the unmanaged call.
 			if (tagID.Length % 2 != 0)
 			{
 				throw new InvalidUsageException("SetEASWait - tagID is Invalid",
-					Symbol.ResourceManager.Resources.GetString(
+					Resources.GetString(
 					"ERROR_PARAMETER_LENGTH_INVALID"));
 			}
 			if (setEASParams == null)
 			{
 				throw new InvalidUsageException("SetEASWait - SetEASParams",
-					Symbol.ResourceManager.Resources.GetString("ERROR_PARAMETER_NULL"));
+					Resources.GetString("ERROR_PARAMETER_NULL"));
 			}
 				
 			// The operation code chooses which params field the unmanaged side reads. Code and
@@ -105,7 +105,7 @@ namespace Symbol.RFID3
 			if (setEASParams == null)
 			{
 				throw new InvalidUsageException("SetEASEvent - SetEASParameters",
-					Symbol.ResourceManager.Resources.GetString("ERROR_PARAMETER_NULL"));
+					Resources.GetString("ERROR_PARAMETER_NULL"));
 			}
 			
 			CAPIAccess.AccessOperationParams accessParams = new CAPIAccess.AccessOperationParams();
@@ -139,18 +139,18 @@ namespace Symbol.RFID3
 			if (tagID == null)
 			{
 				throw new InvalidUsageException("ReadProtectWait - tagID is null",
-					Symbol.ResourceManager.Resources.GetString("ERROR_PARAMETER_NULL"));
+					Resources.GetString("ERROR_PARAMETER_NULL"));
 			}
 			if (tagID.Length == 0)
 			{
 				throw new InvalidUsageException("ReadProtectWait - tagID is empty",
-					Symbol.ResourceManager.Resources.GetString("ERROR_PARAMETER_EMPTY"));
+					Resources.GetString("ERROR_PARAMETER_EMPTY"));
 			}
 			// The same even-length rule as SetEASWait applies: two hex characters per byte.
 			if (tagID.Length % 2 != 0)
 			{
 				throw new InvalidUsageException("ReadProtectWait - tagID is Invalid",
-					Symbol.ResourceManager.Resources.GetString(
+					Resources.GetString(
 					"ERROR_PARAMETER_LENGTH_INVALID"));
 			}
 			// The params are checked only after the tagID checks, so a null tagID is reported
@@ -158,7 +158,7 @@ namespace Symbol.RFID3
 			if (readProtectParams == null)
 			{
 				throw new InvalidUsageException("ReadProtectWait - readProtectParams",
-					Symbol.ResourceManager.Resources.GetString("ERROR_PARAMETER_NULL"));
+					Resources.GetString("ERROR_PARAMETER_NULL"));
 			}
 				
 			CAPIAccess.AccessOperationParams accessParams = new CAPIAccess.AccessOperationParams();
@@ -192,7 +192,7 @@ namespace Symbol.RFID3
 			if (readProtectParams == null)
 			{
 				throw new InvalidUsageException("ReadProtectEvent - readProtectParams",
-					Symbol.ResourceManager.Resources.GetString("ERROR_PARAMETER_NULL"));
+					Resources.GetString("ERROR_PARAMETER_NULL"));
 			}
 			
 			CAPIAccess.AccessOperationParams accessParams = new CAPIAccess.AccessOperationParams();
@@ -224,7 +224,7 @@ namespace Symbol.RFID3
 			if (resetReadProtectParams == null)
 			{
 				throw new InvalidUsageException("ResetReadProtectEvent - resetReadProtectParams",
-					Symbol.ResourceManager.Resources.GetString("ERROR_PARAMETER_NULL"));
+					Resources.GetString("ERROR_PARAMETER_NULL"));
 			}
 			
 			CAPIAccess.AccessOperationParams accessParams = new CAPIAccess.AccessOperationParams();
@@ -319,23 +319,23 @@ namespace Symbol.RFID3
 			if (tagID == null)
 			{
 				throw new InvalidUsageException("ChangeConfigWait - tagID",
-					Symbol.ResourceManager.Resources.GetString("ERROR_PARAMETER_NULL"));
+					Resources.GetString("ERROR_PARAMETER_NULL"));
 			}
 			if (tagID.Length == 0)
 			{
 				throw new InvalidUsageException("ChangeConfigWait - tagID is empty",
-					Symbol.ResourceManager.Resources.GetString("ERROR_PARAMETER_EMPTY"));
+					Resources.GetString("ERROR_PARAMETER_EMPTY"));
 			}
 			if (tagID.Length % 2 != 0)
 			{
 				throw new InvalidUsageException("ChangeConfigWait - tagID is Invalid",
-					Symbol.ResourceManager.Resources.GetString(
+					Resources.GetString(
 					"ERROR_PARAMETER_LENGTH_INVALID"));
 			}
 			if (changeConfigParams == null)
 			{
 				throw new InvalidUsageException("ChangeConfigWait - changeConfigParams",
-					Symbol.ResourceManager.Resources.GetString("ERROR_PARAMETER_NULL"));
+					Resources.GetString("ERROR_PARAMETER_NULL"));
 			}
 
 			// A fresh TagData is allocated only in this method, because the call fills it with the
@@ -380,7 +380,7 @@ namespace Symbol.RFID3
 			if (ChangeConfigParams == null)
 			{
 				throw new InvalidUsageException("ChangeConfigEvent - ChangeConfigParams",
-					Symbol.ResourceManager.Resources.GetString("ERROR_PARAMETER_NULL"));
+					Resources.GetString("ERROR_PARAMETER_NULL"));
 			}
 			CAPIAccess.AccessOperationParams accessParams = new CAPIAccess.AccessOperationParams();
 			accessParams.m_AccessOperationCode = ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_CHANGE_CONFIG;
