@@ -1,0 +1,91 @@
+// Tests of Symbol.RFID3 (027) against the rfidapi32 reader stand-in (stubs/native/rfidapi32_rfid3.c).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Symbol.RFID3;
+using Xunit;
+
+namespace Tests
+{
+    public class RFID3Tests : IDisposable
+    {
+        readonly StubDir dir = new StubDir();
+        readonly List<RFIDReader> readers = new List<RFIDReader>();
+        const string Tag1 = "E2003411B802011526370494", Tag2 = "300833B2DDD9014000000001";
+
+        public RFID3Tests()
+        {
+            dir.Write("rfid3_tags.txt", Tag1 + " antenna=1 rssi=-40 user=00112233445566778899AABBCCDDEEFF kill=11112222\n" +
+                                        Tag2 + " antenna=2 rssi=-70 access=0000BEEF\n");
+        }
+
+        public void Dispose()
+        {
+            foreach (RFIDReader r in readers)
+                if (r.IsConnected) r.Disconnect();
+            dir.Dispose();
+        }
+
+        RFIDReader Open()
+        {
+            RFIDReader r = UiThread.Run(() => { RFIDReader x = new RFIDReader("reader1", 5084, 0); x.Connect(); return x; });
+            readers.Add(r);
+            return r;
+        }
+
+        [Fact]
+        public void ConnectDisconnectReconnectAndAccept()
+        {
+            RFIDReader r = Open();
+            Assert.True(r.IsConnected);
+            var status = new List<Events.StatusEventData>();
+            r.Events.StatusNotify += (s, e) => { lock (status) status.Add(e.StatusEventData); };
+            r.Events.NotifyReaderDisconnectEvent = true;
+            dir.Write("rfid3_events.txt", "disconnect\n");
+            Assert.True(Wait.Until(() => !r.IsConnected));
+            Assert.Contains(status, e => e.StatusEventType == Events.STATUS_EVENT_TYPE.DISCONNECTION_EVENT
+                && e.DisconnectionEventData.DisconnectEventInfo == DISCONNECTION_EVENT_TYPE.READER_INITIATED_DISCONNECTION);
+            r.Reconnect();
+            Assert.True(r.IsConnected);
+            r.Disconnect();
+            Assert.False(r.IsConnected);
+            Assert.Throws<InvalidUsageException>(() => r.Actions);
+
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            using (TcpClient client = new TcpClient())
+            {
+                client.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
+                using (Socket s = listener.AcceptSocket())
+                {
+                    RFIDReader a = UiThread.Run(() => { RFIDReader x = new RFIDReader(); x.AcceptConnection(s); return x; });
+                    readers.Add(a);
+                    Assert.True(a.IsConnected);
+                    Assert.Equal("127.0.0.1", a.HostName);
+                    a.Disconnect();
+                }
+            }
+            listener.Stop();
+        }
+
+        [Fact]
+        public void CapabilitiesAndVersion()
+        {
+            dir.Write("rfid3_reader.txt", "model=FX7400\nfirmware=3.2.1\nantennas=8\ngpis=4\n");
+            RFIDReader r = Open();
+            ReaderCapabilities caps = r.ReaderCapabilities;
+            Assert.Equal("FX7400", caps.ModelName);
+            Assert.Equal("3.2.1", caps.FirwareVersion);
+            Assert.Equal(8, caps.NumAntennaSupported);
+            Assert.Equal(4, caps.NumGPIPorts);
+            Assert.Equal(2, caps.NumGPOPorts);
+            Assert.NotEmpty(caps.TransmitPowerLevelValues);
+            Assert.NotEmpty(caps.ReceiveSensitivityValues);
+            Assert.Equal(1, caps.RFModes.Length);
+            Assert.Equal("3.2.1", caps.Versions.Single(v => v.ModuleName == "Firmware").ModuleVersion);
+            Assert.False(string.IsNullOrEmpty(r.VersionInfo.Version));
+        }
+    }
+}
