@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using Symbol.RFID3;
 using Xunit;
 
@@ -86,6 +87,47 @@ namespace Tests
             Assert.Equal(1, caps.RFModes.Length);
             Assert.Equal("3.2.1", caps.Versions.Single(v => v.ModuleName == "Firmware").ModuleVersion);
             Assert.False(string.IsNullOrEmpty(r.VersionInfo.Version));
+        }
+
+        [Fact]
+        public void InventoryReportsTagsThroughReadNotify()
+        {
+            RFIDReader r = Open();
+            var read = new List<TagData>();
+            r.Events.ReadNotify += (s, e) => { lock (read) read.Add(e.ReadEventData.TagData); };
+            r.Actions.Inventory.Perform();
+            Assert.True(Wait.Until(() => { lock (read) return read.Any(t => t.TagID == Tag1) && read.Any(t => t.TagID == Tag2); }));
+            r.Actions.Inventory.Stop();
+            TagData t1;
+            lock (read) t1 = read.First(t => t.TagID == Tag1);
+            Assert.Equal(1, t1.AntennaID);
+            Assert.Equal(-40, (int)t1.PeakRSSI);
+        }
+
+        [Fact]
+        public void InventoryWithPostFilterTriggerAndAntennasIsPolledAndPurged()
+        {
+            RFIDReader r = Open();
+            PostFilter post = new PostFilter();
+            post.TagPatternA.MemoryBank = MEMORY_BANK.MEMORY_BANK_EPC;
+            post.TagPatternA.BitOffset = 32;
+            post.TagPatternA.TagPattern = new byte[] { 0xE2, 0x00 };
+            post.TagPatternA.TagPatternBitCount = 16;
+            TriggerInfo trigger = new TriggerInfo();
+            trigger.StopTrigger.Type = STOP_TRIGGER_TYPE.STOP_TRIGGER_TYPE_DURATION;
+            trigger.StopTrigger.Duration = 200;
+            r.Actions.Inventory.Perform(post, trigger, new AntennaInfo(new ushort[] { 1, 2 }));
+            Thread.Sleep(400);
+            TagData[] tags = r.Actions.GetReadTags(100);
+            Assert.Equal(new[] { Tag1 }, tags.Select(t => t.TagID).Distinct());
+            Assert.True(tags[0].TagSeenCount > 1);
+            Assert.Null(r.Actions.GetReadTags(100));
+
+            r.Actions.Inventory.Perform(null, null, new AntennaInfo(new ushort[] { 2 }));
+            Thread.Sleep(100);
+            r.Actions.Inventory.Stop();
+            Assert.True(r.Actions.PurgeTags());
+            Assert.Null(r.Actions.GetReadTags(100));
         }
     }
 }

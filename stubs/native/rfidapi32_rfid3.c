@@ -147,7 +147,7 @@ typedef struct conn {
     /* running operations, driven by the reader thread */
     int inv, inv_waiting, inv_rounds, inv_start_type, inv_stop_type, inv_port, inv_gpi_state, inv_stop_port,
         inv_stop_state, inv_hh, inv_stop_hh, inv_n, inv_seen;
-    uint64_t inv_until, inv_timeout;
+    uint64_t inv_start_at, inv_until, inv_timeout, inv_duration, inv_timeout_ms;
     int ants[MAXANT], nants;
     filter post;
     int loc; uint8_t loc_id[IDMAX]; int loc_len;
@@ -523,6 +523,15 @@ static void stop_inventory(conn *c)
     notify(c, EV_INV_STOP, NULL, 0);
 }
 
+static void begin_inventory(conn *c)
+{
+    uint64_t t = now_ms();
+    c->inv_waiting = 0;
+    if (c->inv_stop_type == 1) c->inv_until = t + c->inv_duration;
+    if (c->inv_timeout_ms) c->inv_timeout = t + c->inv_timeout_ms;
+    notify(c, EV_INV_START, NULL, 0);
+}
+
 static void on_gpi(conn *c, int port, int high)
 {
     if (port < 1 || port > R.ngpi) return;
@@ -530,14 +539,14 @@ static void on_gpi(conn *c, int port, int high)
     if (!R.gpi_enabled[port]) return;
     uint8_t d[40] = {0}; put16(d, 0, (uint16_t)port); d[2] = (uint8_t)high;
     notify(c, EV_GPI, d, sizeof d);
-    if (c->inv && c->inv_waiting && c->inv_start_type == 2 && c->inv_port == port && c->inv_gpi_state == high) { c->inv_waiting = 0; notify(c, EV_INV_START, NULL, 0); }
+    if (c->inv && c->inv_waiting && c->inv_start_type == 2 && c->inv_port == port && c->inv_gpi_state == high) begin_inventory(c);
     else if (c->inv && !c->inv_waiting && c->inv_stop_type == 2 && c->inv_stop_port == port && c->inv_stop_state == high) stop_inventory(c);
 }
 static void on_trigger(conn *c, int pressed)
 {
     uint8_t d[40] = {0}; put32(d, 0, (uint32_t)pressed);
     notify(c, EV_HANDHELD, d, sizeof d);
-    if (c->inv && c->inv_waiting && c->inv_start_type == 3 && c->inv_hh == pressed) { c->inv_waiting = 0; notify(c, EV_INV_START, NULL, 0); }
+    if (c->inv && c->inv_waiting && c->inv_start_type == 3 && c->inv_hh == pressed) begin_inventory(c);
     else if (c->inv && !c->inv_waiting && c->inv_stop_type == 5 && c->inv_stop_hh == pressed) stop_inventory(c);
 }
 
@@ -591,7 +600,7 @@ static void inventory_round(conn *c)
 {
     uint64_t t = now_ms();
     if (c->inv_waiting) {
-        if (c->inv_start_type == 1 && t >= c->inv_until) { c->inv_waiting = 0; notify(c, EV_INV_START, NULL, 0); c->inv_until = 0; }
+        if (c->inv_start_type == 1 && t >= c->inv_start_at) begin_inventory(c);
         else return;
     }
     int added = 0;
@@ -886,18 +895,19 @@ EXPORT int RFID_PurgeTags(void *h, void *rsvd)
 /* ---- inventory ---- */
 static void read_trigger(conn *c, const uint8_t *t)
 {
-    c->inv_start_type = 0; c->inv_stop_type = 0; c->inv_n = 0; c->inv_until = 0; c->inv_timeout = 0;
+    c->inv_start_type = 0; c->inv_stop_type = 0; c->inv_n = 0; c->inv_until = c->inv_timeout = 0;
+    c->inv_duration = c->inv_timeout_ms = 0;
     if (!t) return;
     c->inv_start_type = (int)get32(t, 0);
-    if (c->inv_start_type == 1) c->inv_until = now_ms() + get32(t, 8);
+    if (c->inv_start_type == 1) c->inv_start_at = now_ms() + get32(t, 8);
     if (c->inv_start_type == 2) { c->inv_port = get16(t, 8); c->inv_gpi_state = t[10]; }
     if (c->inv_start_type == 3) c->inv_hh = (int)get32(t, 8);
     c->inv_stop_type = (int)get32(t, 24);
     switch (c->inv_stop_type) {
-    case 1: c->inv_n = (int)get32(t, 28); break;
-    case 2: c->inv_stop_port = get16(t, 28); c->inv_stop_state = t[30]; c->inv_timeout = get32(t, 32); break;
-    case 3: case 4: c->inv_n = get16(t, 28); c->inv_timeout = get32(t, 32); break;
-    case 5: c->inv_stop_hh = (int)get32(t, 28); c->inv_timeout = get32(t, 32); break;
+    case 1: c->inv_duration = get32(t, 28); break;
+    case 2: c->inv_stop_port = get16(t, 28); c->inv_stop_state = t[30]; c->inv_timeout_ms = get32(t, 32); break;
+    case 3: case 4: c->inv_n = get16(t, 28); c->inv_timeout_ms = get32(t, 32); break;
+    case 5: c->inv_stop_hh = (int)get32(t, 28); c->inv_timeout_ms = get32(t, 32); break;
     }
 }
 
@@ -910,11 +920,8 @@ EXPORT int RFID_PerformInventory(void *h, void *post, void *antennas, void *trig
     read_trigger(c, trigger);
     for (int i = 0; i < MAXTAGS; i++) c->pd_done[i][0] = 0;
     c->inv_seen = 0; c->inv_rounds = 0;
-    c->inv = 1; c->inv_waiting = c->inv_start_type != 0;
-    uint64_t t = now_ms();
-    if (c->inv_stop_type == 1) c->inv_until = (c->inv_start_type == 1 ? c->inv_until : t) + (uint64_t)c->inv_n, c->inv_n = 0;
-    if (c->inv_timeout) c->inv_timeout += t;
-    if (!c->inv_waiting) notify(c, EV_INV_START, NULL, 0);
+    c->inv = 1; c->inv_waiting = 1;
+    if (c->inv_start_type == 0) begin_inventory(c);
     RET(OK);
 }
 
