@@ -129,5 +129,34 @@ namespace Tests
             Assert.True(r.Actions.PurgeTags());
             Assert.Null(r.Actions.GetReadTags(100));
         }
+
+        [Fact]
+        public void StatusEventsArriveWithTheirData()
+        {
+            RFIDReader r = Open();
+            var got = new List<Events.StatusEventData>();
+            r.Events.StatusNotify += (s, e) => { lock (got) got.Add(e.StatusEventData); };
+            r.Events.NotifyInventoryStartEvent = r.Events.NotifyInventoryStopEvent = true;
+            r.Events.NotifyAntennaEvent = r.Events.NotifyGPIEvent = r.Events.NotifyHandheldTriggerEvent = true;
+            r.Events.NotifyBufferFullEvent = r.Events.NotifyBufferFullWarningEvent = r.Events.NotifyReaderExceptionEvent = true;
+            r.Config.SetTagStorageSettings(new TagStorageSettings(1, 64, 12));
+            r.Actions.Inventory.Perform();
+            Thread.Sleep(100);
+            r.Actions.Inventory.Stop();
+            dir.Write("rfid3_events.txt", "antenna 3 disconnected\ngpi 1 high\ntrigger pressed\nexception Radio overheated\n");
+            Func<Events.STATUS_EVENT_TYPE, Events.StatusEventData> find = t => { lock (got) return got.FirstOrDefault(e => e.StatusEventType == t); };
+            Assert.True(Wait.Until(() => find(Events.STATUS_EVENT_TYPE.READER_EXCEPTION_EVENT) != null));
+            foreach (Events.STATUS_EVENT_TYPE t in new[] { Events.STATUS_EVENT_TYPE.INVENTORY_START_EVENT, Events.STATUS_EVENT_TYPE.INVENTORY_STOP_EVENT,
+                Events.STATUS_EVENT_TYPE.BUFFER_FULL_EVENT, Events.STATUS_EVENT_TYPE.BUFFER_FULL_WARNING_EVENT })
+                Assert.NotNull(find(t));
+            Assert.Equal(3, find(Events.STATUS_EVENT_TYPE.ANTENNA_EVENT).AntennaEventData.AntennaID);
+            Assert.Equal(ANTENNA_EVENT_TYPE.ANTENNA_DISCONNECTED, find(Events.STATUS_EVENT_TYPE.ANTENNA_EVENT).AntennaEventData.AntennaEvent);
+            Assert.Equal(1, find(Events.STATUS_EVENT_TYPE.GPI_EVENT).GPIEventData.PortNumber);
+            Assert.True(find(Events.STATUS_EVENT_TYPE.GPI_EVENT).GPIEventData.GPIEvent);
+            Assert.Equal(HANDHELD_TRIGGER_EVENT_TYPE.HANDHELD_TRIGGER_PRESSED, find(Events.STATUS_EVENT_TYPE.HANDHELD_TRIGGER_EVENT).HandheldTriggerEventData.HandheldTriggerEvent);
+            Assert.Equal("Radio overheated", find(Events.STATUS_EVENT_TYPE.READER_EXCEPTION_EVENT).ReaderExceptionEventData.ReaderExceptionEventInfo);
+            Assert.False(r.Config.Antennas[3].GetPhysicalProperties().IsConnected);
+            Assert.Equal(GPIs.GPI_PORT_STATE.GPI_PORT_STATE_HIGH, r.Config.GPI[1].PortState);
+        }
     }
 }
