@@ -158,5 +158,96 @@ namespace Tests
             Assert.False(r.Config.Antennas[3].GetPhysicalProperties().IsConnected);
             Assert.Equal(GPIs.GPI_PORT_STATE.GPI_PORT_STATE_HIGH, r.Config.GPI[1].PortState);
         }
+
+        static TagAccess.ReadAccessParams ReadParams(MEMORY_BANK bank, uint offset, uint count, uint password = 0)
+        {
+            return new TagAccess.ReadAccessParams { MemoryBank = bank, ByteOffset = offset, ByteCount = count, AccessPassword = password };
+        }
+
+        static TagAccess.WriteAccessParams WriteParams(uint offset, byte[] data, uint password = 0)
+        {
+            return new TagAccess.WriteAccessParams { MemoryBank = MEMORY_BANK.MEMORY_BANK_USER, ByteOffset = offset, WriteData = data,
+                WriteDataLength = (uint)data.Length, AccessPassword = password };
+        }
+
+        static TagAccess.WriteSpecificFieldAccessParams Field(params byte[] data)
+        {
+            return new TagAccess.WriteSpecificFieldAccessParams { WriteData = data, WriteDataLength = (uint)data.Length };
+        }
+
+        [Fact]
+        public void TagAccessWaitFormsChangeTheTag()
+        {
+            TagAccess ta = Open().Actions.TagAccess;
+            Assert.Equal("22334455", ta.ReadWait(Tag1, ReadParams(MEMORY_BANK.MEMORY_BANK_USER, 2, 4), null).MemoryBankData);
+            ta.WriteWait(Tag1, WriteParams(0, new byte[] { 0xCA, 0xFE }), null);
+            ta.BlockWriteWait(Tag1, WriteParams(4, new byte[] { 1, 2, 3, 4 }), null);
+            ta.BlockEraseWait(Tag1, new TagAccess.BlockEraseAccessParams { MemoryBank = MEMORY_BANK.MEMORY_BANK_USER, ByteCount = 1 }, null);
+            Assert.Equal("00FE223301020304", ta.ReadWait(Tag1, ReadParams(MEMORY_BANK.MEMORY_BANK_USER, 0, 8), null).MemoryBankData);
+
+            ta.WriteAccessPasswordWait(Tag1, Field(0x12, 0x34, 0x56, 0x78), null);
+            TagAccess.LockAccessParams lp = new TagAccess.LockAccessParams { AccessPassword = 0x12345678 };
+            lp.LockPrivilege[lp.UserMemory] = LOCK_PRIVILEGE.LOCK_PRIVILEGE_READ_WRITE;
+            ta.LockWait(Tag1, lp, null);
+            OperationFailureException e = Assert.Throws<OperationFailureException>(() => ta.WriteWait(Tag1, WriteParams(0, new byte[] { 9, 9 }), null));
+            Assert.Equal(RFIDResults.RFID_ACCESS_TAG_WRITE_FAILED, e.Result);
+            Assert.Contains("locked", e.VendorMessage);
+            ta.WriteWait(Tag1, WriteParams(0, new byte[] { 9, 9 }, 0x12345678), null);
+            uint ok = 0, failed = 0;
+            ta.GetLastAccessResult(ref ok, ref failed);
+            Assert.Equal(new uint[] { 1, 0 }, new[] { ok, failed });
+
+            const string NewId = "111122223333444455556666";
+            ta.WriteTagIDWait(Tag1, Field(0x11, 0x11, 0x22, 0x22, 0x33, 0x33, 0x44, 0x44, 0x55, 0x55, 0x66, 0x66), null);
+            Assert.Equal(RFIDResults.RFID_ACCESS_TAG_NOT_FOUND, Assert.Throws<OperationFailureException>(
+                () => ta.ReadWait(Tag1, ReadParams(MEMORY_BANK.MEMORY_BANK_USER, 0, 2), null)).Result);
+            Assert.Equal("0909", ta.ReadWait(NewId, ReadParams(MEMORY_BANK.MEMORY_BANK_USER, 0, 2), null).MemoryBankData);
+
+            ta.WriteKillPasswordWait(NewId, Field(0, 0, 0, 7), new AntennaInfo(new ushort[] { 1 }));
+            Assert.Throws<OperationFailureException>(() => ta.KillWait(NewId, new TagAccess.KillAccessParams { KillPassword = 0x11112222 }, null));
+            ta.KillWait(NewId, new TagAccess.KillAccessParams { KillPassword = 7 }, null);
+            Assert.Throws<OperationFailureException>(() => ta.ReadWait(NewId, ReadParams(MEMORY_BANK.MEMORY_BANK_EPC, 0, 4), null));
+        }
+
+        [Fact]
+        public void TagAccessEventFormsAndSequencesReportThroughReadNotify()
+        {
+            RFIDReader r = Open();
+            var read = new List<TagData>();
+            var status = new List<Events.STATUS_EVENT_TYPE>();
+            r.Events.ReadNotify += (s, e) => { lock (read) read.Add(e.ReadEventData.TagData); };
+            r.Events.StatusNotify += (s, e) => { lock (status) status.Add(e.StatusEventData.StatusEventType); };
+            r.Events.NotifyAccessStartEvent = r.Events.NotifyAccessStopEvent = true;
+            AccessFilter filter = new AccessFilter();
+            filter.TagPatternA.MemoryBank = MEMORY_BANK.MEMORY_BANK_EPC;
+            filter.TagPatternA.BitOffset = 32;
+            filter.TagPatternA.TagPattern = new byte[] { 0xE2, 0x00 };
+            filter.TagPatternA.TagPatternBitCount = 16;
+            r.Actions.TagAccess.ReadEvent(ReadParams(MEMORY_BANK.MEMORY_BANK_USER, 0, 2), filter, null);
+            Assert.True(Wait.Until(() => { lock (read) return read.Count == 1; }));
+            Assert.Equal(Tag1, read[0].TagID);
+            Assert.Equal(ACCESS_OPERATION_CODE.ACCESS_OPERATION_READ, read[0].OpCode);
+            Assert.Equal("0011", read[0].MemoryBankData);
+            Assert.True(Wait.Until(() => { lock (status) return status.Contains(Events.STATUS_EVENT_TYPE.ACCESS_STOP_EVENT); }));
+            Assert.Contains(Events.STATUS_EVENT_TYPE.ACCESS_START_EVENT, status);
+
+            TagAccess.Sequence seq = r.Actions.TagAccess.OperationSequence;
+            TagAccess.Sequence.Operation write = new TagAccess.Sequence.Operation { AccessOperationCode = ACCESS_OPERATION_CODE.ACCESS_OPERATION_WRITE };
+            write.WriteAccessParams = WriteParams(0, new byte[] { 0xAB, 0xCD });
+            TagAccess.Sequence.Operation readBack = new TagAccess.Sequence.Operation { AccessOperationCode = ACCESS_OPERATION_CODE.ACCESS_OPERATION_READ };
+            readBack.ReadAccessParams = ReadParams(MEMORY_BANK.MEMORY_BANK_USER, 0, 2);
+            seq.Add(write);
+            seq.Add(readBack);
+            lock (read) read.Clear();
+            seq.PerformSequence();
+            Assert.True(Wait.Until(() => { lock (read) return read.Count == 4; }));
+            Assert.Equal(2, read.Count(t => t.OpCode == ACCESS_OPERATION_CODE.ACCESS_OPERATION_READ && t.MemoryBankData == "ABCD"));
+            uint ok = 0, failed = 0;
+            r.Actions.TagAccess.GetLastAccessResult(ref ok, ref failed);
+            Assert.Equal(new uint[] { 4, 0 }, new[] { ok, failed });
+            seq.StopSequence();
+            seq.DeleteAll();
+            Assert.Equal(RFIDResults.RFID_ACCESS_SEQUENCE_EMPTY, Assert.Throws<OperationFailureException>(() => seq.PerformSequence()).Result);
+        }
     }
 }

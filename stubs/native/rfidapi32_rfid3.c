@@ -130,7 +130,7 @@ typedef struct {
 typedef struct { int used; uint16_t antenna; int bank, bitoff, bits, action, target, aware; uint8_t pat[64]; } prefilter;
 typedef struct { int bank, bitoff, bits, maskbits; uint8_t pat[64], mask[64]; int present; } pattern;
 typedef struct { int present, match; pattern a, b; int rssi, rmatch, lo, hi; } filter;
-typedef struct { int used, op; uint8_t p[64]; uint8_t data[MEMMAX]; int len; } seqop;
+typedef struct { int used, op; uint8_t p[80]; uint8_t data[MEMMAX]; int len; } seqop;
 typedef struct { uint8_t d[296]; } evdata;
 #define QEV 64
 
@@ -1062,6 +1062,8 @@ static int do_op(tag *t, int op, const uint8_t *p, rec *r)
 
 static const int op_error[NOPS] = { 502, 503, 504, 505, 507, 506, 514, 515, 516, 517, 517, 518, 519, 520, 521, 522, 523,
                                     524, 525, 526, 529, 528, 527 };
+/* Size of each operation's parameter structure. */
+static const int op_size[NOPS] = { 48, 56, 56, 40, 56, 48, 40, 64, 40, 40, 40, 32, 20, 12, 40, 32, 32, 32, 32, 24, 80, 40, 40 };
 static const int op_stat[NOPS] = { 2, 4, 8, 6, 10, 12, 6, 14, 16, 20, 22, 28, 30, 32, 36, 38, 34, 40, 42, 44, 46, 46, 26 };
 
 static int tag_by_id(const uint8_t *id, int n, const int *ants, int nants, int *antenna)
@@ -1213,7 +1215,7 @@ EXPORT int RFID_AddOperationToAccessSequence(void *h, const uint8_t *opp, uint32
     for (int i = 0; i < MAXSEQ; i++) {
         seqop *s = &c->seq[i];
         if (s->used) continue;
-        s->used = 1; s->op = op; memcpy(s->p, p, sizeof s->p);
+        s->used = 1; s->op = op; memcpy(s->p, p, op_size[op]);
         int dptr = -1, dlen = -1;
         if (op == OP_WRITE || op == OP_BLOCK_WRITE || op == OP_FJ_BURST_WRITE) { dptr = 8; dlen = 16; }
         if (op == OP_PERMALOCK) { dptr = 16; dlen = 24; }
@@ -1222,7 +1224,7 @@ EXPORT int RFID_AddOperationToAccessSequence(void *h, const uint8_t *opp, uint32
             memcpy(s->data, getptr(p, dptr), s->len);
             putptr(s->p, dptr, s->data);
         }
-        *index = (uint32_t)i;
+        *index = (uint32_t)(i + 1);
         RET(OK);
     }
     RET(fail(c, E_SEQ_MAX, "access sequence full"));
@@ -1230,8 +1232,10 @@ EXPORT int RFID_AddOperationToAccessSequence(void *h, const uint8_t *opp, uint32
 EXPORT int RFID_DeleteOperationFromAccessSequence(void *h, uint32_t index)
 {
     LOCK_CONN(h);
-    if (index >= MAXSEQ || !c->seq[index].used) RET(fail(c, E_PARAM, "operation index"));
-    c->seq[index].used = 0;
+    /* index 0: every operation */
+    if (index == 0) { for (int i = 0; i < MAXSEQ; i++) c->seq[i].used = 0; RET(OK); }
+    if (index > MAXSEQ || !c->seq[index - 1].used) RET(fail(c, E_PARAM, "operation index"));
+    c->seq[index - 1].used = 0;
     RET(OK);
 }
 EXPORT int RFID_PerformAccessSequence(void *h, void *flt, void *antennas, void *trigger, void *rsvd)
