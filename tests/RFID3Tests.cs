@@ -249,5 +249,32 @@ namespace Tests
             seq.DeleteAll();
             Assert.Equal(RFIDResults.RFID_ACCESS_SEQUENCE_EMPTY, Assert.Throws<OperationFailureException>(() => seq.PerformSequence()).Result);
         }
+
+        [Fact]
+        public void VendorOperationsReachTheTag()
+        {
+            RFIDReader r = Open();
+            TagAccess ta = r.Actions.TagAccess;
+            ta.Impinj.QTWriteWait(Tag1, new Impinj.QTWriteAccessParams { QTControlData = 0x4000 }, null);
+            Assert.Equal(0x4000, ta.Impinj.QTReadWait(Tag1, new Impinj.QTReadAccessParams(), null).AccessOperationResult.ImpinjQTData.ControlData);
+
+            ta.Fujitsu.ChangeBlockLockWait(Tag1, new Fujitsu.ChangeBlockLockAccessParams { PayloadAction = 0x0005, PayloadMask = 0x000F }, null);
+            Assert.Equal(0x0005, ta.Fujitsu.ReadBlockLockWait(Tag1, new Fujitsu.ReadBlockLockAccessParams(), null)
+                .AccessOperationResult.FujitsuReadBlockLockResult.BlockLockStatus);
+            Assert.Equal(0, ta.Fujitsu.BurstWriteWait(Tag1, new Fujitsu.BurstWriteAccessParams { MemoryBank = MEMORY_BANK.MEMORY_BANK_USER,
+                BurstWriteData = new byte[] { 7, 7 }, BurstWriteDataLength = 2 }, null).AccessOperationResult.FujitsuBurstWriteResult.NumberOfBytesNotWritten);
+            Assert.Equal("0707", ta.ReadWait(Tag1, ReadParams(MEMORY_BANK.MEMORY_BANK_USER, 0, 2), null).MemoryBankData);
+
+            Assert.Equal(0x0003, ta.NXP.ChangeConfigWait(Tag1, new NXP.ChangeConfigParams { NXPChangeConfigWord = 0x0003 }, null)
+                .AccessOperationResult.NXPChangeConfigResult.ConfigWord);
+            var alarms = new List<Events.NXPEASAlarmEventData>();
+            r.Events.StatusNotify += (s, e) => { if (e.StatusEventData.StatusEventType == Events.STATUS_EVENT_TYPE.NXP_EAS_ALARM_EVENT) lock (alarms) alarms.Add(e.StatusEventData.NXPEASAlarmEventData); };
+            r.Events.NotifyEASAlarmEvent = true;
+            ta.NXP.SetEASWait(Tag1, new NXP.SetEASParams { SetEAS = true }, null);
+            ta.NXP.PerformEASScan();
+            Assert.True(Wait.Until(() => { lock (alarms) return alarms.Count == 1; }));
+            ta.NXP.StopEASScan();
+            Assert.Equal(1, alarms[0].AntennaID);
+        }
     }
 }
