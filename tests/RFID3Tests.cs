@@ -276,5 +276,36 @@ namespace Tests
             ta.NXP.StopEASScan();
             Assert.Equal(1, alarms[0].AntennaID);
         }
+
+        string[] InventoryOnce(RFIDReader r)
+        {
+            r.Actions.Inventory.Perform();
+            Thread.Sleep(100);
+            r.Actions.Inventory.Stop();
+            return (r.Actions.GetReadTags(100) ?? new TagData[0]).Select(t => t.TagID).Distinct().OrderBy(t => t).ToArray();
+        }
+
+        [Fact]
+        public void PreFiltersSelectTheTagsInventoried()
+        {
+            RFIDReader r = Open();
+            PreFilters.PreFilter f = new PreFilters.PreFilter
+            {
+                MemoryBank = MEMORY_BANK.MEMORY_BANK_EPC, BitOffset = 32, TagPattern = new byte[] { 0x30, 0x08 }, TagPatternBitCount = 16,
+                FilterAction = FILTER_ACTION.FILTER_ACTION_STATE_UNAWARE
+            };
+            f.StateUnawareAction.Action = STATE_UNAWARE_ACTION.STATE_UNAWARE_ACTION_SELECT;
+            r.Actions.PreFilters.Add(f);
+            Assert.NotEqual(0u, f.FilterIndex);
+            Assert.Equal(new[] { Tag2 }, InventoryOnce(r));
+            r.Actions.PreFilters.Delete(f);
+            Assert.Equal(new[] { Tag2, Tag1 }, InventoryOnce(r));
+            Assert.Equal(RFIDResults.RFID_FILTER_INVALID_INDEX, Assert.Throws<OperationFailureException>(() => r.Actions.PreFilters.Delete(f)).Result);
+            f.StateUnawareAction.Action = STATE_UNAWARE_ACTION.STATE_UNAWARE_ACTION_UNSELECT;
+            r.Actions.PreFilters.Add(f);
+            Assert.Equal(new[] { Tag1 }, InventoryOnce(r));
+            r.Actions.PreFilters.DeleteAll();
+            Assert.Equal(2, InventoryOnce(r).Length);
+        }
     }
 }
