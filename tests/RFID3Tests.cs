@@ -307,5 +307,33 @@ namespace Tests
             r.Actions.PreFilters.DeleteAll();
             Assert.Equal(2, InventoryOnce(r).Length);
         }
+
+        [Fact]
+        public void LocationingAndPortalDirectionalityReportTags()
+        {
+            RFIDReader r = Open();
+            var read = new List<TagData>();
+            r.Events.ReadNotify += (s, e) => { lock (read) read.Add(e.ReadEventData.TagData); };
+            r.Actions.TagLocationing.Perform(Tag1, null);
+            Assert.True(Wait.Until(() => { lock (read) return read.Count > 0; }));
+            r.Actions.TagLocationing.Stop();
+            Assert.True(read[0].ContainsLocationInfo);
+            Assert.Equal(Tag1, read[0].TagID);
+            Assert.InRange(read[0].LocationInfo.RelativeDistance, 80, 85);
+
+            PortalDirectionalitySource inner = new PortalDirectionalitySource { SourceID = 7 };
+            inner.AddPortalDirectionalityAntenna(2, PORTAL_ANTENNA_DIRECTION.ANTENNA_IN);
+            PortalDirectionalityParams pd = new PortalDirectionalityParams();
+            pd.AddSource(inner);
+            Thread.Sleep(100);
+            lock (read) read.Clear();
+            r.Actions.PortalDirectionality.Perform(pd, null);
+            Assert.True(Wait.Until(() => { lock (read) return read.Count > 0; }));
+            Thread.Sleep(100);
+            r.Actions.PortalDirectionality.Stop();
+            TagData t = read.Single();
+            Assert.Equal(Tag2, t.TagID);
+            Assert.Equal(7, t.TagDirectionalityInfoArray.Single().SourceID);
+        }
     }
 }
