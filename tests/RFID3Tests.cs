@@ -335,5 +335,46 @@ namespace Tests
             Assert.Equal(Tag2, t.TagID);
             Assert.Equal(7, t.TagDirectionalityInfoArray.Single().SourceID);
         }
+
+        [Fact]
+        public void ConfigIsKeptByTheReaderUntilFactoryReset()
+        {
+            RFIDReader r = Open();
+            Config cfg = r.Config;
+            Antennas.AntennaProperties a2 = cfg.Antennas[2];
+            a2.SetConfig(new Antennas.Config(3, 4, 1));
+            Antennas.SingulationControl sc = a2.GetSingulationControl();
+            sc.Session = SESSION.SESSION_S2;
+            sc.TagPopulation = 30;
+            a2.SetSingulationControl(sc);
+            a2.SetRFMode(new Antennas.RFMode(1, 12500));
+            cfg.GPI[2].Enable = false;
+            cfg.GPO[1].PortState = GPOs.GPO_PORT_STATE.TRUE;
+            cfg.DutyCycleIndex = 2;
+            cfg.TraceLevel = TRACE_LEVEL.TRACE_LEVEL_ERROR;
+            cfg.SetTagStorageSettings(new TagStorageSettings(100, 32, 12) { DiscardTagsOnInventoryStop = true });
+            Assert.Equal(4, a2.GetConfig().TransmitPowerIndex);
+            Assert.Equal(SESSION.SESSION_S2, a2.GetSingulationControl().Session);
+            Assert.Equal(30, a2.GetSingulationControl().TagPopulation);
+            Assert.Equal(12500u, a2.GetRFMode().Tari);
+            Assert.True(a2.GetPhysicalProperties().IsConnected);
+            Assert.False(cfg.GPI[2].IsEnabled);
+            Assert.Equal(GPOs.GPO_PORT_STATE.TRUE, cfg.GPO[1].PortState);
+            Assert.Equal(2, cfg.DutyCycleIndex);
+            Assert.Equal(TRACE_LEVEL.TRACE_LEVEL_ERROR, cfg.TraceLevel);
+            Assert.Equal(100u, cfg.GetTagStorageSettings().MaxTagCount);
+            Assert.Empty(InventoryOnce(r));
+            Assert.Contains("out of range", Assert.Throws<InvalidUsageException>(() => a2.SetConfig(new Antennas.Config(99, 0, 1))).Info);
+            cfg.RadioPowerState = RADIO_POWER_STATE.OFF;
+            Assert.Equal(RADIO_POWER_STATE.OFF, cfg.RadioPowerState);
+            cfg.SetTagStorageSettings(new TagStorageSettings());
+            Assert.Empty(InventoryOnce(r));
+
+            cfg.ResetFactoryDefaults();
+            Assert.Equal(RADIO_POWER_STATE.ON, cfg.RadioPowerState);
+            Assert.Equal(0, a2.GetConfig().TransmitPowerIndex);
+            Assert.True(cfg.GPI[2].IsEnabled);
+            Assert.Equal(2, InventoryOnce(r).Length);
+        }
     }
 }
