@@ -14,6 +14,7 @@ namespace Tests
     {
         readonly StubDir dir = new StubDir();
         readonly List<RFIDReader> readers = new List<RFIDReader>();
+        readonly List<ReaderManagement> managers = new List<ReaderManagement>();
         const string Tag1 = "E2003411B802011526370494", Tag2 = "300833B2DDD9014000000001";
 
         public RFID3Tests()
@@ -26,6 +27,8 @@ namespace Tests
         {
             foreach (RFIDReader r in readers)
                 if (r.IsConnected) r.Disconnect();
+            foreach (ReaderManagement m in managers)
+                if (m.IsLoggedIn) m.Logout();
             dir.Dispose();
         }
 
@@ -375,6 +378,70 @@ namespace Tests
             Assert.Equal(0, a2.GetConfig().TransmitPowerIndex);
             Assert.True(cfg.GPI[2].IsEnabled);
             Assert.Equal(2, InventoryOnce(r).Length);
+        }
+
+        [Fact]
+        public void ReaderManagementKeepsTheReadersSettings()
+        {
+            dir.Write("rfid3_reader.txt", "user=admin\npassword=secret\nserial=SN42\n");
+            RFIDReader r = Open();
+            ReaderManagement m = new ReaderManagement();
+            managers.Add(m);
+            Assert.Equal(RFIDResults.RFID_RM_INVALID_USERNAME_PASSWORD, Assert.Throws<OperationFailureException>(
+                () => m.Login(new LoginInfo("reader1", "admin", "wrong", SECURE_MODE.HTTP), READER_TYPE.FX)).Result);
+            m.Login(new LoginInfo("reader1", "admin", "secret", SECURE_MODE.HTTPS), READER_TYPE.FX);
+            Assert.True(m.IsLoggedIn);
+            Assert.Equal("SN42", m.GetSystemInfo().SerialNumber);
+            Assert.Equal(HEALTH_STATUS.UP, m.GetHealthStatus(SERVICE_ID.RM));
+            m.SetUserLED(new LedInfo(LED_COLOR.LED_GREEN, 2, true));
+            m.GPIDebounceTimeMilliseconds = 75;
+            Assert.Equal(75u, m.GPIDebounceTimeMilliseconds);
+            int active;
+            string[] zones = m.TimeZone.GetTimeZoneList(out active);
+            Assert.Contains("Europe/London", zones);
+            m.TimeZone.SetActive((ushort)Array.IndexOf(zones, "Europe/London"));
+            m.TimeZone.GetTimeZoneList(out active);
+            Assert.Equal("Europe/London", zones[active]);
+            DateTime t = new DateTime(2030, 5, 6, 7, 8, 9);
+            m.LocalTime = t;
+            Assert.InRange(m.LocalTime, t, t.AddSeconds(5));
+            m.USBOperationMode = new USBOperationMode(USB_OPERATION_MODE.NETWORK, true);
+            Assert.Equal(USB_OPERATION_MODE.NETWORK, m.USBOperationMode.Mode);
+            m.ReaderInfo = new ReaderInfo("Dock 4", "door reader", "Hall B", "ops");
+            Assert.Equal("Hall B", m.ReaderInfo.Location);
+            m.AntennaMode = ANTENNA_MODE.ANTENNA_MODE_BISTATIC;
+            Assert.Equal(ANTENNA_MODE.ANTENNA_MODE_BISTATIC, m.AntennaMode);
+            m.LLRPConnection.Config = new LLRPConnectionConfig(true, 5085, "10.1.1.1");
+            Assert.Equal(5085u, m.LLRPConnection.Config.Port);
+
+            r.Actions.TagAccess.ReadWait(Tag1, ReadParams(MEMORY_BANK.MEMORY_BANK_USER, 0, 2), null);
+            Assert.Equal(1u, m.GetReaderStatistics(1).ReadSuccessCount);
+            Assert.True(m.ClearReaderStatistics());
+            Assert.Equal(0u, m.GetReaderStatistics(1).ReadSuccessCount);
+            m.ReadPoint.SetReadPointStatus(1, READPOINT_STATUS.DISABLE);
+            Assert.Equal(READPOINT_STATUS.DISABLE, m.ReadPoint.GetReadPointStatus(1));
+            Assert.Equal(new[] { Tag2 }, InventoryOnce(r));
+
+            dir.Write("door.xml", "<profile name='door'/>");
+            m.Profile.ExportToReader("door", System.IO.Path.Combine(dir.Path, "door.xml"), true);
+            Assert.Equal(new[] { "Default", "door" }, m.Profile.GetList(out active));
+            Assert.Equal(1, active);
+            m.Profile.ImportFromReader("door", System.IO.Path.Combine(dir.Path, "back.xml"));
+            Assert.Equal("<profile name='door'/>", System.IO.File.ReadAllText(System.IO.Path.Combine(dir.Path, "back.xml")));
+            Assert.Throws<OperationFailureException>(() => m.Profile.Delete("door"));
+            m.Profile.SetActive("Default");
+            m.Profile.Delete("door");
+            Assert.Equal(new[] { "Default" }, m.Profile.GetList(out active));
+
+            m.SoftwareUpdate.Update(new SoftwareUpdateInfo("ftp://updates", "u", "p"));
+            uint pct = 0;
+            for (int i = 0; i < 10 && pct < 100; i++)
+                pct = m.SoftwareUpdate.UpdateStatus.Percentage;
+            Assert.Equal(100u, pct);
+            Assert.Throws<OperationFailureException>(() => m.RadioFirmwareUpdate.Update(System.IO.Path.Combine(dir.Path, "missing.bin")));
+            m.Restart();
+            m.Logout();
+            Assert.False(m.IsLoggedIn);
         }
     }
 }
