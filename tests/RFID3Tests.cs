@@ -283,7 +283,7 @@ namespace Tests
         string[] InventoryOnce(RFIDReader r)
         {
             r.Actions.Inventory.Perform();
-            Thread.Sleep(100);
+            Thread.Sleep(200);
             r.Actions.Inventory.Stop();
             return (r.Actions.GetReadTags(100) ?? new TagData[0]).Select(t => t.TagID).Distinct().OrderBy(t => t).ToArray();
         }

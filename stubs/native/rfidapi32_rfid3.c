@@ -110,6 +110,7 @@ typedef struct rec {
     uint8_t pdl[16];         /* PORTAL_DIRICTIONALITY_TAG_INFO_LIST */
     uint8_t pdi[20 * 8];     /* PORTAL_DIRECTIONALITY_TAG_INFO[] */
     struct rec *live;        /* list of records the stand-in gave out */
+    int allocated, dead;     /* from RFID_AllocateTag; freed (kept, so a stale pointer is never reused) */
 } rec;
 
 /* A tag in the field: its four memory banks and states. */
@@ -268,7 +269,10 @@ static rec *rec_new(void)
 static void rec_free(rec *r)
 {
     for (rec **p = &live_recs; *p; p = &(*p)->live)
-        if (*p == r) { *p = r->live; free(r); return; }
+        if (*p == r) {
+            if (r->allocated) { r->dead = 1; return; }   /* the caller frees its tag buffer more than once */
+            *p = r->live; free(r); return;
+        }
 }
 
 static void notify(conn *c, int type, const void *data, int size)
@@ -841,6 +845,7 @@ EXPORT void *RFID_AllocateTag(void *h)
 {
     pthread_mutex_lock(&mu);
     rec *r = rec_new();
+    r->allocated = 1;
     pthread_mutex_unlock(&mu);
     return &r->td;
 }
