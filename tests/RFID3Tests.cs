@@ -182,6 +182,8 @@ namespace Tests
         public void TagAccessWaitFormsChangeTheTag()
         {
             TagAccess ta = Open().Actions.TagAccess;
+            Assert.Contains("Parameter length is invalid.", Assert.Throws<InvalidUsageException>(
+                () => ta.ReadWait("ABC", ReadParams(MEMORY_BANK.MEMORY_BANK_USER, 0, 2), null)).Info);
             Assert.Equal("22334455", ta.ReadWait(Tag1, ReadParams(MEMORY_BANK.MEMORY_BANK_USER, 2, 4), null).MemoryBankData);
             ta.WriteWait(Tag1, WriteParams(0, new byte[] { 0xCA, 0xFE }), null);
             ta.BlockWriteWait(Tag1, WriteParams(4, new byte[] { 1, 2, 3, 4 }), null);
