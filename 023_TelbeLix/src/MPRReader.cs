@@ -657,16 +657,17 @@ namespace TelbeLix
                 {
                     // A timeout returns null with the flag set, so the next Execute reconnects and
                     // replays the select records. Only the fourth consecutive timeout is rethrown.
+                    // The notification exists only on Windows CE.
                     summary = null;
 
-                    if (powerNotification.PowerEventFlag)
+                    if (powerNotification != null && powerNotification.PowerEventFlag)
                     {
                         powerNotification.PowerEventFlag = true;
                         return null;
                     }
 
                     if (++this.errorCount_ > 3) throw te;
-                    powerNotification.PowerEventFlag = true;
+                    if (powerNotification != null) powerNotification.PowerEventFlag = true;
                     return null;
 
                 }

@@ -10,7 +10,7 @@ namespace TelbeLix
     {
         public void flushQueue()
         {
-            clear();
+            emptyQueue();
         }
 
         public class EventArgs

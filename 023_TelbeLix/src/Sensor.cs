@@ -54,6 +54,8 @@ namespace TelbeLix
 		#endregion //private data member variables
 
 		#region Interop to C MPS_API function definitions
+		[DllImport("coredll.dll",SetLastError=true)]
+		private static extern uint WaitForSingleObject(IntPtr hHandle, uint dwMilliseconds);
 
 		/// <summary>
 		/// Interop to MPS_Open in MPS_API.DLL 
@@ -380,8 +382,8 @@ namespace TelbeLix
 			{
 				try
 				{
-					//Wait the signal from handle of a proximity event.
-					proximityWin32Event.WaitOne();
+					//Wait the signal of the proximity event the driver returned at registration.
+					WaitForSingleObject(proximityEventPtr, 0xFFFFFFFF);
 
 					//Read proximity
 					if(proximityEventHandler!=null)
@@ -428,8 +430,8 @@ namespace TelbeLix
 			{
 				try
 				{
-					//Wait the signal from handle of a Motion event.
-					motionWin32Event.WaitOne();
+					//Wait the signal of the motion event the driver returned at registration.
+					WaitForSingleObject(motionEventPtr, 0xFFFFFFFF);
 
 					//Read Motion.
 					if(motionEventHandler!=null)
@@ -585,8 +587,6 @@ namespace TelbeLix
 				//Retrieves the address of an object in a Handle.
 				proximityEventPtr = gchProximityEvent.AddrOfPinnedObject();
 
-				proximityWin32Event.Handle = proximityEventPtr;
-
 				lock(lockMPSDriver)
 				{
 					//MPS_ProxEventsRegister in MPS_API.DLL
@@ -681,8 +681,6 @@ namespace TelbeLix
 				//Retrieves the address of an object in a Handle.
 				motionEventPtr = gchMotionEvent.AddrOfPinnedObject();
 
-				motionWin32Event.Handle = motionEventPtr;
-				
 				lock(lockMPSDriver)
 				{
 					//MPS_MotionEventsRegister in MPS_API.DLL

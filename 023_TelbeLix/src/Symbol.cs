@@ -6,7 +6,7 @@ namespace TelbeLix
     /// Native entry points in Symbol.dll that drive the reader's reset, bootloader and power lines;
     /// each takes true to assert the line.
     /// </summary>
-    internal class Symbol
+    internal class SerialIO
     {
        [DllImport("Symbol.dll")]
 	    public static extern void SetResetLine(bool bOn);

@@ -124,6 +124,7 @@ namespace TelbeLix
 	  /* Errors which can occur during GEN2 tag operations now return error codes */
 	  Gen2SelectListFull = 0xA1,	
 	  Gen2UnknownSelectRecord = 0xA2,
+	  RFIDDataBadSegmentSizeOrOutsideTagMemory = 0xA3,
 	
 	  /* Ping test specific error codes. */
 	  PingMaskOverflow = 0xDA,
@@ -304,7 +305,7 @@ namespace TelbeLix
 	/// <summary>
 	/// Event from the TwoButtonTrigger
 	/// </summary>
-	[System.Obsolete("Don't use this class - shared resource instead", true)]
+	[System.Obsolete("Don't use this class - shared resource instead")]
 		internal delegate void TriggerEventHandler(object sender, EmbTriggerEventArgs e);
 
 	/// <summary>

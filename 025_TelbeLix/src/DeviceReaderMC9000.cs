@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
 using TelbeLix;
 
 namespace TelbeLix
@@ -21,10 +22,12 @@ namespace TelbeLix
         public DeviceReaderMC9000(string readerName, Stream configStream)
             : base(readerName, configStream)
         { 
+            m_Model = ReaderModel.MC9090;
         }
         public DeviceReaderMC9000(string readerName, string configString)
             : base(readerName, configString)
         {
+            m_Model = ReaderModel.MC9090;
         }
         #endregion
         
@@ -34,9 +37,9 @@ namespace TelbeLix
             try
             {
                 base.Init();
-                ReaderFactory.logger.Info("Initializing Trigger");
+                Logger.instance.info("Initializing Trigger");
                 // A failure here is swallowed and leaves trigger null, so later trigger calls
-                // throw; Disconnect logs that and DisposeReader ignores it.
+                // throw; Disconnect logs that and Dispose ignores it.
                 try
                 {
                     // The port number follows a three-character prefix, e.g. "COM4" gives 4.
@@ -46,14 +49,14 @@ namespace TelbeLix
                 catch (Exception)
                 {
                 }
-                ReaderFactory.logger.Info("Trigger Initialized");
+                Logger.instance.info("Trigger Initialized");
             }
             catch (Exception e)
             {
-                ReaderFactory.logger.Info("Error in initializing reader: " + e.Message);
+                Logger.instance.info("Error in initializing reader: " + e.Message);
                 if (e.InnerException != null)
                 {
-                    ReaderFactory.logger.Info(e.InnerException.Message);
+                    Logger.instance.info(e.InnerException.Message);
                 }
                 throw new InternalErrorException("Error in Initializing Reader" + e.Message);
             }
@@ -74,16 +77,16 @@ namespace TelbeLix
             base.Disconnect();
             try 
             {                
-                ReaderFactory.logger.Info("Disconnecting trigger");                
+                Logger.instance.info("Disconnecting trigger");                
                 trigger.Disconnect();
-                ReaderFactory.logger.Info("Trigger Disconnected");
+                Logger.instance.info("Trigger Disconnected");
             }
             catch (Exception e)
             {
-                ReaderFactory.logger.Info("Error in disconnecting reader:" + e.Message);
+                Logger.instance.info("Error in disconnecting reader:" + e.Message);
                 if (e.InnerException != null)
                 {
-                    ReaderFactory.logger.Info(e.InnerException.Message);
+                    Logger.instance.info(e.InnerException.Message);
                 }
             }
         }     
@@ -104,7 +107,7 @@ namespace TelbeLix
 	    ///////////////////////////////////////////////////////////////////////////        
         protected override void SetReaderMode(ReadMode readMode)
         {
-            ReaderFactory.logger.Info("Setting Reader Mode:" + readMode.ToString());
+            Logger.instance.info("Setting Reader Mode:" + readMode.ToString());
             switch (readMode)
             {
 
@@ -114,7 +117,7 @@ namespace TelbeLix
                     if (m_ReadMode == TelbeLix.ReadMode.TRIGGERED)
                     {
                         string sError = "Cannot set AUTONOMOUS mode as the reader is in TRIGGERED READ mode";
-                        ReaderFactory.logger.Info("SetReaderMode : " + sError);
+                        Logger.instance.info("SetReaderMode : " + sError);
                         throw new ReaderException(sError);
                     }
                     else
@@ -127,7 +130,7 @@ namespace TelbeLix
                     if (m_ReadMode == TelbeLix.ReadMode.AUTONOMOUS)
                     {
                         string sError = "Cannot set TRIGGERED READ mode as the reader is in AUTONOMOUS  mode";
-                        ReaderFactory.logger.Info("SetReaderMode : " + sError);
+                        Logger.instance.info("SetReaderMode : " + sError);
                         throw new ReaderException(sError);
                     }
                     else
@@ -154,11 +157,11 @@ namespace TelbeLix
             // previous mode; the Start/Stop triggered-mode guards read this old value, so it must
             // not move above the switch.
             m_ReadMode = readMode;
-            ReaderFactory.logger.Info(" Reader Mode Set:" + readMode.ToString());
+            Logger.instance.info(" Reader Mode Set:" + readMode.ToString());
         }        
        
 
-        protected override void DisposeReader()
+        protected override void Dispose(bool userInitiated)
         {
             // Trigger errors are ignored so the base disposal always runs.
             try
@@ -167,7 +170,7 @@ namespace TelbeLix
             }
             catch (Exception)
             { }
-            base.DisposeReader();
+            base.Dispose(userInitiated);
         }
         protected override void StartTriggeredMode()
         {
@@ -177,20 +180,20 @@ namespace TelbeLix
                 // second time.
                 if (this.m_ReadMode != ReadMode.TRIGGERED)
                 {                    
-                    ReaderFactory.logger.Info("Starting TriggeredMode");
+                    Logger.instance.info("Starting TriggeredMode");
                     // The trigger is enabled before the handler is attached, so if enabling
                     // throws, no handler is left subscribed.
                     EnableRFIDTrigger();                    
                     trigger.TriggerEvent += new TriggerEventHandler(trigger_TriggerEvent);
-                    ReaderFactory.logger.Info("Started TriggeredMode");
+                    Logger.instance.info("Started TriggeredMode");
                 }
             }
             catch (Exception e)
             {
-                ReaderFactory.logger.Info("Error in StartTriggeredMode" + e.Message);
+                Logger.instance.info("Error in StartTriggeredMode" + e.Message);
                 if (e.InnerException != null)
                 {
-                    ReaderFactory.logger.Info(e.InnerException.Message);
+                    Logger.instance.info(e.InnerException.Message);
                 }
                 throw new ReaderException(e.Message);
             }
@@ -202,21 +205,21 @@ namespace TelbeLix
             {
                 if (m_ReadMode == ReadMode.TRIGGERED)
                 {
-                    ReaderFactory.logger.Info("Stopping TriggeredMode");                    
+                    Logger.instance.info("Stopping TriggeredMode");                    
                     // A new delegate for the same method and instance compares equal, so this
                     // removes the handler added in StartTriggeredMode. It is detached before the
                     // trigger is released so no press arrives mid-disconnect.
                     trigger.TriggerEvent -= new TriggerEventHandler(trigger_TriggerEvent);
                     DisableRFIDTrigger();
-                    ReaderFactory.logger.Info("TriggeredMode Stopped");
+                    Logger.instance.info("TriggeredMode Stopped");
                 }
             }
             catch (Exception e)
             {
-                ReaderFactory.logger.Info("Error in StopTriggeredMode" + e.Message);
+                Logger.instance.info("Error in StopTriggeredMode" + e.Message);
                 if (e.InnerException != null)
                 {
-                    ReaderFactory.logger.Info(e.InnerException.Message);
+                    Logger.instance.info(e.InnerException.Message);
                 }
                 throw new ReaderException(e.Message);
             }
@@ -231,18 +234,18 @@ namespace TelbeLix
         {
             try
             {
-                ReaderFactory.logger.Info("Entering EnableRFIDTrigger...");
+                Logger.instance.info("Entering EnableRFIDTrigger...");
                 // The trigger must be connected before it can be enabled.
                 trigger.Connect();
                 trigger.EnableTrigger();
-               ReaderFactory.logger.Info("Leaving EnableRFIDTrigger...");
+               Logger.instance.info("Leaving EnableRFIDTrigger...");
             }
             catch (Exception e)
             {
-                ReaderFactory.logger.Info("Error in Enable Trigger" + e.Message);
+                Logger.instance.info("Error in Enable Trigger" + e.Message);
                 if (e.InnerException != null)
                 {
-                    ReaderFactory.logger.Info(e.InnerException.Message);
+                    Logger.instance.info(e.InnerException.Message);
                 }
                 // The original exception is kept as the inner exception, but StartTriggeredMode
                 // rethrows only its message.
@@ -255,9 +258,9 @@ namespace TelbeLix
             try
             {                
                 // Listeners hear the trigger state before reading starts or stops. Any state other
-                // than ON stops continuous reading.
+                // than PRESSED stops continuous reading.
                 FireTriggerPressedEventSync(e.TriggerState);
-                if (e.TriggerState == TriggerState.ON)
+                if (e.TriggerState == TriggerState.PRESSED)
                 {                   
                     StartContRead();
                 }
@@ -268,7 +271,7 @@ namespace TelbeLix
             }
             catch (Exception Ex)
             {
-               ReaderFactory.logger.Info("Error in triggerEvent:" + Ex.Message);
+               Logger.instance.info("Error in triggerEvent:" + Ex.Message);
             }
         }
        
@@ -276,33 +279,33 @@ namespace TelbeLix
         {
             try
             {                
-                if (e.TriggerState == TriggerState.ON)
+                if (e.TriggerState == TriggerState.PRESSED)
                 {
-                    IRFIDTag[] lstTags = GetTags();
-                    FireTagReadEventSync(lstTags);
+                    IEnumerable<IRFIDTag> lstTags = GetTags();
+                    FireTagReadEventSync();
                 }
             }
             catch (Exception Ex)
             {                
-                ReaderFactory.logger.Info("Error in trigger_TagReadEvent : " + Ex.Message);
+                Logger.instance.info("Error in trigger_TagReadEvent : " + Ex.Message);
             }
         }
         private void DisableRFIDTrigger()
         {
             try
             {
-                ReaderFactory.logger.Info("Disabling Trigger");                
+                Logger.instance.info("Disabling Trigger");                
                 trigger.Disconnect();
-                ReaderFactory.logger.Info("Disabled Trigger");
+                Logger.instance.info("Disabled Trigger");
             }
             catch (Exception e)
             {
-                ReaderFactory.logger.Info("Error in Disable Trigger" + e.Message);
+                Logger.instance.info("Error in Disable Trigger" + e.Message);
                 if (e.InnerException != null)
                 {
-                    ReaderFactory.logger.Info(e.InnerException.Message);
+                    Logger.instance.info(e.InnerException.Message);
                 }
-                // Rethrown so StopTriggeredMode reports the failure; DisposeReader ignores it.
+                // Rethrown so StopTriggeredMode reports the failure; Dispose ignores it.
                 throw new ReaderException("Error in Disable Trigger", e);
             }
         }

@@ -4,7 +4,7 @@ using System.Collections;
 namespace TelbeLix
 {
     /// <summary>
-    /// Strongly-typed colletion of SelectRecord instances that act as a list of select records.
+    /// Strongly-typed colletion of Gen2SelectRecordParameters instances that act as a list of select records.
     /// </summary>
     internal class SelectList : CollectionBase
     {
@@ -14,23 +14,23 @@ namespace TelbeLix
         public bool DefaultRecordOnly;
 
         /// <summary>
-        /// Provides access to the SelectRecord objects by index.
+        /// Provides access to the Gen2SelectRecordParameters objects by index.
         /// </summary>
-        public SelectRecord this[int Index]
+        public Gen2SelectRecordParameters this[int Index]
         {
             // Going through List keeps CollectionBase validation in play; an index outside
             // 0..Count-1 throws ArgumentOutOfRangeException.
-            get { return (SelectRecord)List[Index]; }
+            get { return (Gen2SelectRecordParameters)List[Index]; }
             set { List[Index] = value; }
         }
 
         /// <summary>
-        /// Adds an SelectRecord instance to the instance of this collection.
+        /// Adds an Gen2SelectRecordParameters instance to the instance of this collection.
         /// </summary>
         /// <param name="aFrame">The select record to append to the list.</param>
         /// <returns>The index wthin SelectList where the new 
-        /// SelectRecord was appended.</returns>
-        public int Add(SelectRecord aFrame)
+        /// Gen2SelectRecordParameters was appended.</returns>
+        public int Add(Gen2SelectRecordParameters aFrame)
         {
             // CollectionBase rejects a null record with ArgumentNullException, and the returned
             // index equals the previous Count.
@@ -38,23 +38,23 @@ namespace TelbeLix
         }
 
         /// <summary>
-        /// Returns the index request SelectRecord for the param provided
+        /// Returns the index request Gen2SelectRecordParameters for the param provided
         /// </summary>
         /// <param name="aFrame">aFrame The requested select record to the index for.</param>
         /// <returns>The index within the SelectList where the requested 
-        /// SelectRecord was located.</returns>
-        public int IndexOf(SelectRecord aFrame)
+        /// Gen2SelectRecordParameters was located.</returns>
+        public int IndexOf(Gen2SelectRecordParameters aFrame)
         {
             // Matching uses Equals and gives -1 when the record is absent.
             return List.IndexOf(aFrame);
         }
 
         /// <summary>
-        /// Inserts a new instance of SelectRecord that at the index specified.
+        /// Inserts a new instance of Gen2SelectRecordParameters that at the index specified.
         /// </summary>
         /// <param name="Index">Requested index to set the selecrt record to.</param>
         /// <param name="aFrame">The select record to add at the requested index</param>
-        public void Insert(int Index, SelectRecord aFrame)
+        public void Insert(int Index, Gen2SelectRecordParameters aFrame)
         {
             // Index may equal Count to append; anything beyond throws ArgumentOutOfRangeException,
             // and later records shift up one place.
@@ -62,10 +62,10 @@ namespace TelbeLix
         }
 
         /// <summary>
-        /// Removes the instance of SelectRecord passed from the list.
+        /// Removes the instance of Gen2SelectRecordParameters passed from the list.
         /// </summary>
         /// <param name="aFrame">The selelct record to remove from the list.</param>
-        public void Remove(SelectRecord aFrame)
+        public void Remove(Gen2SelectRecordParameters aFrame)
         {
             // CollectionBase throws ArgumentException when the record is not in the list, so
             // absence is not silently ignored.
@@ -73,11 +73,11 @@ namespace TelbeLix
         }
 
         /// <summary>
-        /// Checks to see if the SelectList contains the instance of SelectRecord passed as a reference.
+        /// Checks to see if the SelectList contains the instance of Gen2SelectRecordParameters passed as a reference.
         /// </summary>
         /// <param name="aFrame">A select record to check for existence in the list</param>
         /// <returns>Returns true if the select record exists inthe current instance of SelectList.</returns>
-        public bool Contains(SelectRecord aFrame)
+        public bool Contains(Gen2SelectRecordParameters aFrame)
         {
             // Uses the same Equals matching as IndexOf.
             return List.Contains(aFrame);
