@@ -140,11 +140,14 @@ namespace Tests
         [Fact]
         public void AutonomousModeRaisesTagEventAndQueuesTags()
         {
-            IRFIDReader r = Open(ReaderModel.RD5000, "epc=" + Epc1 + "\n");
+            IRFIDReader r = Open(ReaderModel.MC9090, "epc=" + Epc1 + "\n");
             int events = 0;
             r.TagEvent += (s, e) => Interlocked.Increment(ref events);
             r.ReadMode = ReadMode.AUTONOMOUS;
             Assert.True(Wait.Until(() => events >= 2));
+            // The MC9090 takes the trigger only from on-demand mode.
+            Assert.Throws<ReaderException>(() => r.ReadMode = ReadMode.TRIGGERED);
+            Assert.Equal(ReadMode.AUTONOMOUS, r.ReadMode);
             r.ReadMode = ReadMode.ONDEMAND;
             IRFIDTag[] queued = r.Tags.ToArray();
             Assert.NotEmpty(queued);

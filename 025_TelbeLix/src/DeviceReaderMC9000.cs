@@ -32,6 +32,14 @@ namespace TelbeLix
         #endregion
         
         #region Function Overrides
+        // DeviceReader's ReadMode knows only AUTONOMOUS and ONDEMAND; this reader's modes go through
+        // SetReaderMode below.
+        public override ReadMode ReadMode
+        {
+            get { return m_ReadMode; }
+            set { SetReaderMode(value); }
+        }
+
         protected override void  Init()
         {
             try
