@@ -29,11 +29,6 @@ namespace TelbeLix
             valid_ = valid;
         }
 
-        public byte Command
-        {
-            get { return code_; }
-        }
-
         public StatusCode Status
         {
             get { return (StatusCode)code_; }

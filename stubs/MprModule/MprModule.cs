@@ -46,7 +46,7 @@ namespace Stubs
         /// <summary>The terminal that stands for the module's COM port.</summary>
         public string PortName { get; }
 
-        /// <summary>The select records the module holds, as received (target, action, bank, pointer, length, truncate, mask).</summary>
+        /// <summary>How many select records the module holds.</summary>
         public int SelectRecordCount { get { lock (selectRecords) return selectRecords.Count; } }
 
         public MprModule()
