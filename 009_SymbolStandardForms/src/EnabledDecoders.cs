@@ -383,8 +383,8 @@ namespace Symbol.StandardForms
                         if (WorkingAPI.IsSupported)
                         {
                             CodeTypesCheckList.Add(
-                                (string)p.Name,
-                                MyDecodersAPI.IsEnabled((DecoderTypes)p.SubClass));
+                                p.Name.s,
+                                MyDecodersAPI.IsEnabled((DecoderTypes)p.SubClass.i));
                         }
                     }
                 }
@@ -474,7 +474,7 @@ namespace Symbol.StandardForms
                                 // UPC/EAN parameters are all ValueString based
                                 if (p.HasValueStrings)
                                     ParametersList.AddCombo(
-                                        (string)p.Name,
+                                        p.Name.s,
                                         p.ValueStrings,
                                         p.GetIndex(MyUpceanAPI),
                                         p.IsReadOnly);
@@ -514,7 +514,7 @@ namespace Symbol.StandardForms
                                             // set all properties to ValueStrings
                                             if (p.HasValueStrings)
                                                 ParametersList.AddCombo(
-                                                    (string)p.Name,
+                                                    p.Name.s,
                                                     p.ValueStrings,
                                                     p.GetIndex(MyAPI),
                                                     p.IsReadOnly);
@@ -556,7 +556,7 @@ namespace Symbol.StandardForms
 					{
 						// enable the bar code
 						MyDecodersAPI.SetEnabled(
-							(DecoderTypes)PropertyAttribute.SubClass,
+							(DecoderTypes)PropertyAttribute.SubClass.i,
 							cb.CheckState == CheckState.Checked);
 					}
 				}
