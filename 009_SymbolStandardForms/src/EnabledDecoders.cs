@@ -466,6 +466,9 @@ namespace Symbol.StandardForms
                         // the rebuild is done.
                         ParametersList.Hide();
                         ParametersList.Clear();
+                        // Only the handler of the list shown now may receive its combo changes.
+                        ParametersList.Notify -= new SymListNotify(UPCEANParams_Changed);
+                        ParametersList.Notify -= new SymListNotify(DecoderParams_Changed);
                         if (label.Text == MyUpceanAPI.Text)
                         {
                             // if the UPC/EAN placeholder is pressed, show UPC/EAN parameters

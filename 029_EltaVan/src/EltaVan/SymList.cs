@@ -393,8 +393,8 @@ namespace EltaVan
 			// 4 visible, Value 0, row 5 gives Value 6 - 4 = 2.
 			if (m_iSelectedRow < nRowUpperBoundry && m_iSelectedRow >= nRowLowerBoundry)
 				m_VBar.Value = (m_iSelectedRow + 1) - m_iVisibleRows;
-			else if (m_VBar.Value > (m_iItems - m_iVisibleRows))
-				m_VBar.Value = m_iItems - m_iVisibleRows;
+			else if (m_VBar.Value > Math.Max(0, m_iItems - m_iVisibleRows))
+				m_VBar.Value = Math.Max(0, m_iItems - m_iVisibleRows);
 
 			if (m_iItems - m_iVisibleRows < m_VBar.Maximum)
 				m_VBar.Maximum = m_iItems - m_iVisibleRows;

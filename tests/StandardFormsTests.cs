@@ -1,0 +1,230 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using EltaVan;
+using Symbol.Barcode;
+using Symbol.StandardForms;
+using Xunit;
+
+namespace Tests
+{
+    public class StandardFormsTests : IDisposable
+    {
+        private readonly StubDir dir = new StubDir();
+        private Reader reader;
+
+        public void Dispose()
+        {
+            // A dialog a failed test left open is closed, so its Run returns on the UI thread.
+            UiThread.Run(() => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray()) f.Close(); });
+            if (reader != null)
+                reader.Dispose();
+            dir.Dispose();
+        }
+
+        private Reader Open()
+        {
+            reader = UiThread.Run(() => new Reader("SCN1:"));
+            reader.Actions.Enable();
+            return reader;
+        }
+
+        // Starts a modal dialog on the UI thread as a caller does (Run blocks there until it closes) and returns it once shown.
+        private static T Show<T>(Action run) where T : Form
+        {
+            UiThread.Run(() => SynchronizationContext.Current.Post(_ => run(), null));
+            T f = null;
+            Assert.True(Wait.Until(() => (f = UiThread.Run(() => Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible))) != null));
+            Shot(f);
+            return f;
+        }
+
+        private static void Shot(Form f)
+        {
+            string d = Environment.GetEnvironmentVariable("FORMS_SHOTS");
+            if (d == null) return;
+            Thread.Sleep(500);
+            UiThread.Run(() =>
+            {
+                using (Bitmap b = new Bitmap(f.Width, f.Height))
+                {
+                    using (Graphics g = Graphics.FromImage(b))
+                        g.CopyFromScreen(f.Location, Point.Empty, f.Size);
+                    b.Save(System.IO.Path.Combine(d, f.GetType().Name + ".png"));
+                }
+                using (Bitmap b = new Bitmap(f.Width, f.Height))
+                {
+                    f.DrawToBitmap(b, new System.Drawing.Rectangle(Point.Empty, f.Size));
+                    b.Save(System.IO.Path.Combine(d, f.GetType().Name + "-draw.png"));
+                }
+            });
+        }
+
+        private static void Tap(Control c)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { EventArgs.Empty });
+        }
+
+        // The controls of a list's rows, top to bottom.
+        private static T[] Rows<T>(SymList list) where T : Control
+        {
+            return list.VisiblePanel.Controls.OfType<T>().OrderBy(c => c.Top).ToArray();
+        }
+
+        private static T Find<T>(Control root, Func<T, bool> match = null) where T : Control
+        {
+            foreach (Control c in root.Controls)
+            {
+                T t = c as T ?? Find(c, match);
+                if (t != null && (match == null || match(t)))
+                    return t;
+            }
+            return null;
+        }
+
+        private static void Press(Form f, string button)
+        {
+            UiThread.Run(() => Find<Button>(f, b => b.Text == button).PerformClick());
+        }
+
+        private static void Close(Form f, string button)
+        {
+            Press(f, button);
+            Assert.True(Wait.Until(() => UiThread.Run(() => !f.Visible)));
+        }
+
+        [Fact]
+        public void EnabledDecodersEditsTheReader()
+        {
+            Open();
+            DecoderAPI d = reader.Decoders;
+            EnabledDecoders f = Show<EnabledDecoders>(() => EnabledDecoders.Run(reader));
+            UiThread.Run(() =>
+            {
+                CheckList types = f.Controls.OfType<CheckList>().Single();
+                ComboList pars = f.Controls.OfType<ComboList>().Single();
+                SymLabel[] labels = Rows<SymLabel>(types);
+                CheckBox[] boxes = Rows<CheckBox>(types);
+                Assert.Equal(reader.UPCEAN.Text, labels[0].Text);
+                Assert.False(boxes[0].Visible);
+                int ean13 = Array.FindIndex(labels, l => l.Text == "EAN-13"), code39 = Array.FindIndex(labels, l => l.Text == "Code 39");
+                Assert.True(boxes[ean13].Checked);
+                Tap(boxes[ean13]);
+                Assert.False(d.IsEnabled(DecoderTypes.EAN13));
+
+                Tap(labels[0]);
+                Assert.Equal("Security Level", pars.GetLabel(0).Text);
+                Tap(labels[code39]);
+                Assert.False(types.Expand);
+                Assert.Equal("Full ASCII", pars.GetLabel(3).Text);
+                ((ComboBox)pars.GetControl(3)).SelectedIndex = 1;
+                Assert.True(d.CODE39.FullAscii);
+                ((ComboBox)pars.GetControl(0)).SelectedIndex ^= 1;  // Code 39's row 0, not the UPC/EAN list shown before
+                Assert.Equal(UPCEAN.SecurityLevels.None, reader.UPCEAN.SecurityLevel);
+                Tap(labels[code39]);
+                Assert.True(types.Expand);
+            });
+            Close(f, "OK");
+            Assert.False(d.IsEnabled(DecoderTypes.EAN13));
+            Assert.True(d.CODE39.FullAscii);
+
+            f = Show<EnabledDecoders>(() => EnabledDecoders.Run(reader));
+            UiThread.Run(() =>
+            {
+                CheckList types = f.Controls.OfType<CheckList>().Single();
+                Tap(Rows<CheckBox>(types)[Array.FindIndex(Rows<SymLabel>(types), l => l.Text == "EAN-13")]);
+                Tap(Rows<SymLabel>(types)[0]);
+                ((ComboBox)f.Controls.OfType<ComboList>().Single().GetControl(0)).SelectedItem = "All";
+                Assert.True(d.IsEnabled(DecoderTypes.EAN13));
+                Assert.Equal(UPCEAN.SecurityLevels.All, reader.UPCEAN.SecurityLevel);
+            });
+            Close(f, "Cancel");
+            Assert.False(d.IsEnabled(DecoderTypes.EAN13));
+            Assert.Equal(UPCEAN.SecurityLevels.None, reader.UPCEAN.SecurityLevel);
+        }
+
+        [Fact]
+        public void ScanParamsFormEditsTheParametersAndTheirTabs()
+        {
+            Open();
+            ScanParamsForm f = Show<ScanParamsForm>(() => ScanParamsForm.Run(reader));
+            UiThread.Run(() =>
+            {
+                TabControl tabs = Find<TabControl>(f);
+                Assert.Equal(new[] { "Params", "Success", "Start", "Proceed", "Fail", "Problem", "Progress" }, tabs.TabPages.Cast<TabPage>().Select(t => t.Text).Take(7));
+                ListBox names = Find<ListBox>(tabs.TabPages[0], l => l.Left < 20), values = Find<ListBox>(tabs.TabPages[0], l => l.Left > 20);
+                names.SelectedItem = "Code ID Type";
+                values.SelectedItem = "AIM";
+                Assert.Equal(CodeIdTypes.AIM, reader.Parameters.CodeIdType);
+
+                TabPage success = tabs.TabPages[1];
+                tabs.SelectedTab = success;
+                Find<ListBox>(success, l => l.Items.Contains(".WAV File")).SelectedItem = ".WAV File";
+                TextBox wave = Find<TextBox>(success);
+                Assert.True(wave.Visible);
+                wave.Text = "done.wav";
+                Assert.Equal("done.wav", reader.Parameters.Feedback.Success.WaveFile);
+            });
+            Close(f, "Cancel");
+            Assert.Equal(CodeIdTypes.None, reader.Parameters.CodeIdType);
+            Assert.NotEqual("done.wav", reader.Parameters.Feedback.Success.WaveFile);
+        }
+
+        [Fact]
+        public void GenericUIDrillsIntoAndEditsAnApi()
+        {
+            dir.Registry("[HKEY_LOCAL_MACHINE\\SOFTWARE\\Symbol\\MagStripe\\Settings]\n\"Simulation\"=\"Always\"\n");
+            using (Symbol.MagStripe.Reader msr = UiThread.Run(() => new Symbol.MagStripe.Reader(Symbol.MagStripe.Device.AvailableDevices[0])))
+            {
+                msr.Actions.Enable();
+                Symbol.MagStripe.MagStripeParams p = msr.Parameters;
+                string preamble = p.Preamble;
+                GenericUI f = Show<GenericUI>(() => GenericUI.Run(msr));
+                ComboList list = UiThread.Run(() => Find<ComboList>(f));
+                Action<string> drill = name => UiThread.Run(() => ((Button)list.GetControl(Array.FindIndex(Rows<SymLabel>(list), l => l.Text == name))).PerformClick());
+                drill("MagStripe Parameters");
+                UiThread.Run(() =>
+                {
+                    Assert.Equal(msr.Text + " MagStripe Parameters", list.Text);
+                    Assert.Equal("Terminator", list.GetLabel(0).Text);
+                    ((ComboBox)list.GetControl(0)).SelectedIndex = 1;
+                    Button edit = (Button)list.GetControl(1);
+                    edit.PerformClick();
+                    Find<TextBox>(list).Text = "AB";
+                    edit.PerformClick();
+                    Assert.Equal("AB", edit.Text);
+                });
+                Assert.Equal(Symbol.MagStripe.TerminatorChars.CR_MODE, p.Terminator);
+                Assert.Equal("AB", p.Preamble);
+                Press(f, "Cancel");  // only this level: back at the reader's
+                Assert.True(UiThread.Run(() => f.Visible));
+                Assert.Equal(preamble, p.Preamble);
+                Assert.Equal(Symbol.MagStripe.TerminatorChars.NO_TERM_MODE, p.Terminator);
+
+                drill("MagStripe Parameters");
+                UiThread.Run(() => ((ComboBox)list.GetControl(0)).SelectedIndex = 2);
+                Press(f, "OK");
+                Assert.True(UiThread.Run(() => f.Visible));
+                Assert.Equal(msr.Text, UiThread.Run(() => list.Text));
+                Close(f, "OK");
+                Assert.Equal(Symbol.MagStripe.TerminatorChars.LF_MODE, p.Terminator);
+            }
+        }
+
+        [Fact]
+        public void AboutShowsAndCloses()
+        {
+            About f = Show<About>(() => About.Run("My App", "Does things."));
+            UiThread.Run(() =>
+            {
+                Assert.Equal("My App", f.Text);
+                Assert.NotNull(Find<Label>(f, l => l.Text == "Does things."));
+                Assert.Contains("All rights reserved.", Find<ListBox>(f).Items.Cast<string>());
+            });
+            Close(f, "OK");
+        }
+    }
+}
