@@ -38,29 +38,7 @@ namespace Tests
             UiThread.Run(() => SynchronizationContext.Current.Post(_ => run(), null));
             T f = null;
             Assert.True(Wait.Until(() => (f = UiThread.Run(() => Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible))) != null));
-            Shot(f);
             return f;
-        }
-
-        private static void Shot(Form f)
-        {
-            string d = Environment.GetEnvironmentVariable("FORMS_SHOTS");
-            if (d == null) return;
-            Thread.Sleep(500);
-            UiThread.Run(() =>
-            {
-                using (Bitmap b = new Bitmap(f.Width, f.Height))
-                {
-                    using (Graphics g = Graphics.FromImage(b))
-                        g.CopyFromScreen(f.Location, Point.Empty, f.Size);
-                    b.Save(System.IO.Path.Combine(d, f.GetType().Name + ".png"));
-                }
-                using (Bitmap b = new Bitmap(f.Width, f.Height))
-                {
-                    f.DrawToBitmap(b, new System.Drawing.Rectangle(Point.Empty, f.Size));
-                    b.Save(System.IO.Path.Combine(d, f.GetType().Name + "-draw.png"));
-                }
-            });
         }
 
         private static void Tap(Control c)
@@ -225,6 +203,84 @@ namespace Tests
                 Assert.Contains("All rights reserved.", Find<ListBox>(f).Items.Cast<string>());
             });
             Close(f, "OK");
+        }
+
+        [Fact]
+        public void ListControlsServeTheirCallers()
+        {
+            UiThread.Run(() =>
+            {
+                using (Form host = new Form { ClientSize = new Size(240, 440) })
+                {
+                    Panel[] panels = Enumerable.Range(0, 4).Select(i => new Panel { Bounds = new System.Drawing.Rectangle(0, i * 110, 200, 100) }).ToArray();
+                    host.Controls.AddRange(panels);
+                    host.Show();
+                    var got = new System.Collections.Generic.List<string>();
+
+                    // SymList: 4 of 6 rows fit; a selected row below them scrolls into view; Remove drops the last row.
+                    SymList list = new SymList("Rows", panels[0], 20, 1, true);
+                    Assert.Equal(4, list.VisibleRowCount);
+                    for (int i = 0; i < 6; i++)
+                    {
+                        if (i == 5)
+                            list.SelectedRow = 4;
+                        list.Add(new Control[] { new Label { Text = "r" + i }, new Label() });
+                    }
+                    Assert.True(list.VerticalScrollBar.Visible);
+                    Assert.Equal(1, list.VerticalScrollBar.Value);
+                    Assert.Equal(-19, list.VisiblePanel.Top);
+                    list.Remove();
+                    Assert.Equal(10, list.VisiblePanel.Controls.Count);
+                    list.SelectedRow = 5;
+                    Assert.Equal(-1, list.SelectedRow);
+                    list.Clear();
+                    Assert.False(list.VerticalScrollBar.Visible);
+                    Assert.Equal(0, list.VisiblePanel.Top);
+
+                    // CheckList: a tapped box or label names its row; one label is highlighted at a time; Expand shows the panel below.
+                    CheckList checks = new CheckList("Types", panels[1], panels[2], 20);
+                    checks.Add("a", true);
+                    checks.Add("b", false);
+                    checks.CheckStateChanged += (o, e) => got.Add("check " + e.RowIndex + " " + ((CheckBox)o).Checked);
+                    checks.LabelStateChanged += (o, e) => got.Add("label " + e.RowIndex + " " + ((SymLabel)o).Text);
+                    Tap(Rows<CheckBox>(checks)[1]);
+                    Tap(checks.GetLabel(0));
+                    Tap(checks.GetLabel(1));
+                    Assert.False(checks.GetLabel(0).Highlight);
+                    Assert.True(checks.GetLabel(1).Highlight);
+                    Assert.Equal(1, checks.SelectedIndex);
+                    checks.Expand = true;
+                    Assert.True(panels[2].Visible);
+                    checks.Expand = false;
+                    Assert.False(panels[2].Visible);
+
+                    // ComboList: a combo change, a label tap (next choice) and a string button notify with the row; inline string editing.
+                    ComboList combos = new ComboList("Settings", panels[3], 20);
+                    combos.AddString("Name", "abc", false);
+                    combos.AddCombo("Mode", new[] { "A", "B", "C" }, 2, false);
+                    combos.UpdateControl();
+                    combos.Notify += (o, e) => got.Add(o.GetType().Name + " " + e.RowIndex);
+                    Tap(combos.GetLabel(1));
+                    Assert.Equal("A", ((ComboBox)combos.GetControl(1)).SelectedItem);
+                    ((Button)combos.GetControl(0)).PerformClick();
+                    Assert.True(combos.BeginStringEdit(0));
+                    Assert.False(combos.BeginStringEdit(1));
+                    TextBox edit = Find<TextBox>(combos);
+                    Assert.Equal("abc", edit.Text);
+                    edit.Text = "xyz";
+                    Assert.Equal("xyz", combos.EndStringEdit());
+                    Assert.Equal("xyz", combos.GetControl(0).Text);
+                    Assert.Null(combos.EndStringEdit());
+                    Assert.Equal(new[] { "check 1 True", "label 0 a", "label 1 b", "ComboBox 1", "Button 0" }, got);
+
+                    // SymLabel: a highlighted label paints dark blue.
+                    using (Bitmap b = new Bitmap(40, 20))
+                    {
+                        checks.GetLabel(1).DrawToBitmap(b, new System.Drawing.Rectangle(0, 0, 40, 20));
+                        Assert.Equal(Color.DarkBlue.ToArgb(), b.GetPixel(3, 3).ToArgb());
+                    }
+                }
+            });
         }
     }
 }

@@ -397,7 +397,7 @@ namespace EltaVan
 				m_VBar.Value = Math.Max(0, m_iItems - m_iVisibleRows);
 
 			if (m_iItems - m_iVisibleRows < m_VBar.Maximum)
-				m_VBar.Maximum = m_iItems - m_iVisibleRows;
+				m_VBar.Maximum = Math.Max(0, m_iItems - m_iVisibleRows);
 		}
 		#endregion Helpers
 
