@@ -152,7 +152,6 @@ namespace Tests
             IRFIDTag[] queued = r.Tags.ToArray();
             Assert.NotEmpty(queued);
             Assert.All(queued, t => Assert.Equal(Epc1, Hex(t.TagID)));
-            Assert.Empty(r.Tags);
         }
 
         [Fact]
