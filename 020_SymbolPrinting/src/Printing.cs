@@ -564,21 +564,21 @@ namespace Symbol.Printing
 
 			IntPtr hDC = PrintFunctions.CreatePrintDC(m_sPrinterName);
 			PrintFunctions.GetVersions(hDC, out m_clsVersions);
-			uint capacity = (uint)PrintFunctions.GetDeviceCaps(hDC, WideNative.Constants.CURVECAPS);
+			uint capacity = (uint)PrintFunctions.GetDeviceCaps(hDC, (int)DevCapsIndex.CURVECAPS);
 			this.m_clsCapacities.m_uCurveCaps = capacity;
-			capacity = (uint)PrintFunctions.GetDeviceCaps(hDC, WideNative.Constants.LINECAPS);
+			capacity = (uint)PrintFunctions.GetDeviceCaps(hDC, (int)DevCapsIndex.LINECAPS);
 			this.m_clsCapacities.m_uLineCaps = capacity;
-			capacity = (uint)PrintFunctions.GetDeviceCaps(hDC, WideNative.Constants.POLYGONALCAPS);
+			capacity = (uint)PrintFunctions.GetDeviceCaps(hDC, (int)DevCapsIndex.POLYGONALCAPS);
 			this.m_clsCapacities.m_uPolygonalCaps = capacity;
-			capacity = (uint)PrintFunctions.GetDeviceCaps(hDC, WideNative.Constants.RASTERCAPS);
+			capacity = (uint)PrintFunctions.GetDeviceCaps(hDC, (int)DevCapsIndex.RASTERCAPS);
 			this.m_clsCapacities.m_uRasterCaps = capacity;
-			capacity = (uint)PrintFunctions.GetDeviceCaps(hDC, WideNative.Constants.TEXTCAPS);
+			capacity = (uint)PrintFunctions.GetDeviceCaps(hDC, (int)DevCapsIndex.TEXTCAPS);
 			this.m_clsCapacities.m_uTextCaps = capacity;
 
 			// The device's own size in millimetres is the fallback. A PageSize Height or Width in
 			// the registry overrides each value on its own.
-			int nPaperHeight = PrintFunctions.GetDeviceCaps(hDC, WideNative.Constants.VERTSIZE);
-			int nPaperWidth = PrintFunctions.GetDeviceCaps(hDC, WideNative.Constants.HORZSIZE);
+			int nPaperHeight = PrintFunctions.GetDeviceCaps(hDC, (int)DevCapsIndex.VERTSIZE);
+			int nPaperWidth = PrintFunctions.GetDeviceCaps(hDC, (int)DevCapsIndex.HORZSIZE);
 			IntPtr hKey;
 			string sKey = m_sRegKeyPath + "\\" + m_sPrinterName + "\\PageSize";
 			int result = Win32.W32RegOpenKey(new IntPtr(unchecked((int)0x80000002)), sKey, 0, 0, out hKey);
@@ -602,8 +602,8 @@ namespace Symbol.Printing
 			PaperSize sz = new PaperSize("Default", nPaperWidth, nPaperHeight);
 			m_clsPaperSizes = new PaperSizeCollection(new PaperSize[]{sz});
 
-			int nResolutionX = PrintFunctions.GetDeviceCaps(hDC, WideNative.Constants.HORZRES);
-			int nResolutionY = PrintFunctions.GetDeviceCaps(hDC, WideNative.Constants.VERTRES);
+			int nResolutionX = PrintFunctions.GetDeviceCaps(hDC, (int)DevCapsIndex.HORZRES);
+			int nResolutionY = PrintFunctions.GetDeviceCaps(hDC, (int)DevCapsIndex.VERTRES);
 			// HORZRES and VERTRES give the printable area in pixels, and they are stored as the X
 			// and Y of the resolution.
 			PrinterResolution resolution = new PrinterResolution(nResolutionX, nResolutionY, PrinterResolutionKind.Draft);
