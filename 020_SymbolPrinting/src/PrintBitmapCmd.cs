@@ -178,7 +178,7 @@ namespace Symbol.Printing
 					Color color = m_clsBitmap.GetPixel(col, row);
 
                     // Set the bit for every pixel that is neither the background nor the filter color.
-					if ((color != colorBackground) && (color != colorFilter))
+					if ((color.ToArgb() != colorBackground.ToArgb()) && (color.ToArgb() != colorFilter.ToArgb()))
 					{
 						// New pixels enter at bit 0 and are shifted left, so the leftmost pixel
 						// ends up in the high bit.
@@ -321,7 +321,8 @@ namespace Symbol.Printing
 			// This reads the DIB pixel memory, so it must be called before IssueCmd or Dispose
 			// releases the bitmap.
 			byte[] vBits = new byte[m_nNumBytes];
-			Marshal.Copy(m_lpBits, vBits, 0, m_nNumBytes);
+			if (m_nNumBytes > 0)
+				Marshal.Copy(m_lpBits, vBits, 0, m_nNumBytes);
 
 			output.WriteStartElement("BITMAP");
 			output.WriteAttributeString("X", m_nXDest.ToString());

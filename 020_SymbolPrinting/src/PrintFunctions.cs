@@ -31,7 +31,7 @@ namespace Symbol.Printing
 		[DllImport("PrintAPI32.dll", EntryPoint = "Print_FindClose")]
 		private static extern int Print_FindClose(IntPtr hFindHandle);
 
-		[DllImport("PrintAPI32.dll", EntryPoint = "Print_CreateDC")]
+		[DllImport("PrintAPI32.dll", EntryPoint = "Print_CreateDC", CharSet = CharSet.Unicode)]
 		private static extern IntPtr Print_CreateDC(string szDriver, string szDevice, string szOutput, IntPtr lpInitData);
 
 		[DllImport("PrintAPI32.dll", EntryPoint = "Print_DeleteDC")]
@@ -82,13 +82,13 @@ namespace Symbol.Printing
 		[DllImport("PrintAPI32.dll", EntryPoint = "Print_FindCloseFont")]
 		private static extern int Print_FindCloseFont(IntPtr hDC, IntPtr hFind);
 
-		[DllImport("PrintAPI32.dll", EntryPoint = "Print_GetFont")]
+		[DllImport("PrintAPI32.dll", EntryPoint = "Print_GetFont", CharSet = CharSet.Unicode)]
 		private static extern IntPtr Print_GetFont(IntPtr hDC, string sFontName);
 
-		[DllImport("PrintAPI32.dll", EntryPoint = "Print_GetFontInfo")]
+		[DllImport("PrintAPI32.dll", EntryPoint = "Print_GetFontInfo", CharSet = CharSet.Unicode)]
 		private static extern int Print_GetFontInfo(IntPtr hDC, IntPtr hFont, ref PRINT_FONTINFO lpFontInfo);
 
-		[DllImport("PrintAPI32.dll", EntryPoint = "Print_LoadImage")]
+		[DllImport("PrintAPI32.dll", EntryPoint = "Print_LoadImage", CharSet = CharSet.Unicode)]
 		private static extern IntPtr Print_LoadImage(string sImageFileName, int bInvert);
 
 		[DllImport("PrintAPI32.dll", EntryPoint = "Print_GetLastError")]

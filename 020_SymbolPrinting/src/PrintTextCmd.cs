@@ -12,7 +12,7 @@ namespace Symbol.Printing
 	/// </summary>
 	internal class PrintTextCmd : PrintCmd
 	{
-        [DllImport("PrintAPI32.dll")]
+        [DllImport("PrintAPI32.dll", CharSet = CharSet.Unicode)]
         private static extern int Print_DrawText(IntPtr hDC, String lpString, int nCount, IntPtr lpRect, uint uFormat);
 
         [DllImport("CoreDLL.Dll")]

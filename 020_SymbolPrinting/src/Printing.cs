@@ -1056,7 +1056,7 @@ namespace Symbol.Printing
 		/// <summary>
 		/// Native function to issue command to printer
 		/// </summary>
-		[DllImport("PrintAPI32.dll")]
+		[DllImport("PrintAPI32.dll", CharSet = CharSet.Unicode)]
 		private static extern int Print_BarCodeEx(IntPtr hDC,
 			int nAngle,
 			uint uBarCodeType,
@@ -1074,7 +1074,7 @@ namespace Symbol.Printing
 		/// <summary>
 		/// Native function to issue command to printer
 		/// </summary>
-		[DllImport("PrintAPI32.dll")]
+		[DllImport("PrintAPI32.dll", CharSet = CharSet.Unicode)]
 		private static extern int Print_BarCodeEx(IntPtr hDC,
 			int nAngle,
 			uint uBarCodeType,

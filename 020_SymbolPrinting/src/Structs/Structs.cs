@@ -101,7 +101,7 @@ namespace Symbol.Printing.Structs
 	}
 
 	// structure for font information
-	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
+	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
 	internal struct LOGFONT
 	{
 		public int lfHeight;
@@ -124,6 +124,7 @@ namespace Symbol.Printing.Structs
 		public string lfFaceName;
 	}
 
+	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
 	internal struct PRINT_FONTINFO
 	{
 		/// <summary>
