@@ -4,6 +4,7 @@
    draws with what is selected into its DCs; it reaches them through the ce_gdi_* functions below.
    Reads no input files. */
 #include "coredll.h"
+#include <pthread.h>
 #include <stdlib.h>
 #include <string.h>
 
@@ -57,18 +58,23 @@ EXPORT HANDLE CreatePen(int style, int width, uint32_t color)
     return h;
 }
 
+static pthread_once_t stock_once = PTHREAD_ONCE_INIT;
+
+static void make_stock(void)
+{
+    uint8_t lf[92] = { 0 };
+    lf[0] = 12;
+    ce_utf8_to_wide("System", (WCHAR *)(lf + 28), 32);
+    stock_font = CreateFontIndirect(lf);
+    stock_pen = CreatePen(0, 1, 0);
+    gdi_get(stock_font, 0)->stock = gdi_get(stock_pen, 0)->stock = 1;
+}
+
 /* A new DC (memory DC, or a printer DC of printapi32 with its own state in `user`). */
 EXPORT HANDLE ce_gdi_dc_new(void *user)
 {
     gdiobj *g;
-    if (!stock_font) {
-        uint8_t lf[92] = { 0 };
-        lf[0] = 12;
-        ce_utf8_to_wide("System", (WCHAR *)(lf + 28), 32);
-        stock_font = CreateFontIndirect(lf);
-        stock_pen = CreatePen(0, 1, 0);
-        gdi_get(stock_font, 0)->stock = gdi_get(stock_pen, 0)->stock = 1;
-    }
+    pthread_once(&stock_once, make_stock);
     HANDLE h = gdi_new(GDI_DC, &g);
     g->font = stock_font; g->pen = stock_pen; g->user = user;
     return h;
