@@ -156,6 +156,25 @@ namespace Tests
         }
 
         [Fact]
+        public void Mc9090TriggeredReadModeAndTriggerPressedEvent()
+        {
+            IRFIDReader r = Open(ReaderModel.MC9090, "epc=" + Epc1 + "\n");
+            var states = new System.Collections.Generic.List<TriggerState>();
+            int events = 0;
+            r.TriggerPressedEvent += (s, e) => { lock (states) states.Add(((TriggerEventArgs)e).TriggerState); };
+            r.TagEvent += (s, e) => Interlocked.Increment(ref events);
+            UiThread.Run(() => r.ReadMode = ReadMode.TRIGGERED);
+            Assert.Throws<ReaderException>(() => r.ReadMode = ReadMode.AUTONOMOUS);
+            // The trigger pressed starts reading (the resource coordinator stand-in's trigger.txt), released stops it.
+            dir.Write("trigger.txt", "1 stage1\n");
+            Assert.True(Wait.Until(() => events >= 1));
+            dir.Write("trigger.txt", "1 stage1\n1 release\n");
+            Assert.True(Wait.Until(() => states.Count == 2));
+            Assert.Equal(new[] { TriggerState.PRESSED, TriggerState.RELEASED }, states.ToArray());
+            UiThread.Run(() => r.ReadMode = ReadMode.ONDEMAND);
+        }
+
+        [Fact]
         public void AntennasAndTheirConfiguration()
         {
             IRFIDReader r = Open(ReaderModel.RD5000, "epc=" + Epc1 + "\nepc=" + Epc2 + " ant=1\n");
