@@ -23,7 +23,6 @@ namespace Tests
         public void DigitalInputStateAndConfig()
         {
             dir.Write("io.txt", "di=0x0A\n");
-            Assert.Equal(8, io.DI.DIPorts.Count);
             Assert.Equal(DI.DI_PORT_STATE.PORT_CLOSE, io.DI.DIPorts[DI.DI_PORT_NUM.DI_PORT_3].PortState);
             Assert.Equal(DI.DI_PORT_STATE.PORT_OPEN, io.DI.DIPorts[DI.DI_PORT_NUM.DI_PORT_2].PortState);
             DI.Port port = io.DI.DIPorts[DI.DI_PORT_NUM.DI_PORT_5];

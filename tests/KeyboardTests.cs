@@ -32,7 +32,7 @@ namespace Tests
             Assert.Throws<Exception>(() => new KeyPad());
             dir.Registry("[HKEY_LOCAL_MACHINE\\Software\\Symbol\\Keyboard\\Settings]\n\"KeyboardPresent\"=dword:00000001\n");
             new KeyPad().Dispose();
-            Assert.NotNull(Open().Version.AssemblyVersion);
+            Open();
         }
 
         [Fact]

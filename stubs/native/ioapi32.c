@@ -9,7 +9,7 @@
    reading>, power=car|wall|lighter (or 0..2). An input not given reads 0; no power line is an unknown power source.
    Notification: a registered port's event (IO_REGISTER_INFO.hEvent) is set, and its message posted to hWnd if one
    is given, when its digital or system input changes, or when its analog reading changes to a value outside the
-   port's configured thresholds.
+   port's configured thresholds (the watcher takes a reading once two polls in a row agree).
    Return codes as IOResults: 0 = success, 0xA00010nn errors. */
 #include "coredll.h"
 #include <pthread.h>
@@ -199,9 +199,14 @@ static void io_signal(const io_reg *r)
     if (r->info.hwnd) ce_post_message(r->info.hwnd, r->info.msg, r->type, (intptr_t)r->port);
 }
 
+/* A reading counts once two polls in a row agree, so a file caught while being written is not taken as a change. */
 static void io_poll(void)
 {
+    static io_inputs pending;
     io_inputs now = io_read();
+    int steady = !memcmp(&now, &pending, sizeof now);
+    pending = now;
+    if (!steady) return;
     for (int i = 0; i < io_nregs; i++) {
         io_reg *r = &io_regs[i];
         int changed = 0;
