@@ -18,6 +18,10 @@ namespace TelbeLix
         /// <summary>
         /// EPC Tag Class 1 Gen 2
         /// </summary>
-        CLASS1_GEN2 = 2
+        CLASS1_GEN2 = 2,
+        /// <summary>
+        /// EPC 64 bit tag
+        /// </summary>
+        EPC64 = 3
     };
 }

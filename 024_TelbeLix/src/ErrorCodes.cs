@@ -11,6 +11,9 @@ namespace TelbeLix
         public const string NotImplemented = "NotSupported"; // The requested method is not currently implemented
         public const string InvalidReaderConfigurationReturned = "InvalidReaderConfigurationReturned"; //Invalid configuration received from reader
         public const string ErrorInCreatingDevice = "Error while creating device - Check Paramaters";
+        // Reader status codes (err=) after which enabling the device is worth a retry.
+        public const int SDK_ERROR_DEVICE_READ_POINT_NOT_FOUND_FAIL = 49;
+        public const int SDK_ERROR_DEVICE_NOT_ENABLED_AUTONOMOUS = 128;
 
 
     }

@@ -5,7 +5,6 @@ using System.IO;
 using System.Collections;
 using System.Xml;
 using System.Threading;
-using Symbol.Exceptions;
 
 namespace TelbeLix
 {
@@ -232,7 +231,7 @@ namespace TelbeLix
                             {
                                 // Could not finish our command, due to timeout, receive..
                                 string errMsg = "Timed out waiting for the reader response";
-                                throw new Symbol.Exceptions.XRTransportException(errMsg,
+                                throw new XRTransportException(errMsg,
                                     (int)XRExceptionState.RESPONSE_TIMEOUT);
                             }
 
@@ -259,7 +258,7 @@ namespace TelbeLix
                     }
 
                     string errMsg = "Lost connectivity to the reader";
-                    throw new Symbol.Exceptions.XRTransportException(errMsg,
+                    throw new XRTransportException(errMsg,
                                 (int)XRExceptionState.COMM_TIMEOUT);
                 }
                 catch (System.ObjectDisposedException)
@@ -274,7 +273,7 @@ namespace TelbeLix
                     }
                     // The server is disposed..
                     string errMsg = "Lost connectivity to the reader";
-                    throw new Symbol.Exceptions.XRTransportException(errMsg,
+                    throw new XRTransportException(errMsg,
                             (int)XRExceptionState.COMM_TIMEOUT);
                 }
                 catch (System.Net.Sockets.SocketException se)
@@ -292,7 +291,7 @@ namespace TelbeLix
 
                     string api_message = "Error sending command to the reader\n"
                             + se.Message + " code - " + se.ErrorCode;
-                    throw new Symbol.Exceptions.XRTransportException(api_message, se);
+                    throw new XRTransportException(api_message, se);
                 }
             }
             #endregion
@@ -340,18 +339,18 @@ namespace TelbeLix
             catch (System.IO.IOException)
             {
                 string errMsg = "Lost connectivity to the reader";
-                throw new Symbol.Exceptions.XRTransportException(errMsg,
+                throw new XRTransportException(errMsg,
                                 (int)XRExceptionState.COMM_TIMEOUT);
             }
             catch (System.ObjectDisposedException)
             {
                 string errMsg = "Lost connectivity to the reader";
-                throw new Symbol.Exceptions.XRTransportException(errMsg,
+                throw new XRTransportException(errMsg,
                                 (int)XRExceptionState.COMM_TIMEOUT);
             }
             catch (Exception e)
             {
-                throw new Symbol.Exceptions.XRTransportException(
+                throw new XRTransportException(
                      "Error communicating to the reader." + e.Message, e);
             }
         }

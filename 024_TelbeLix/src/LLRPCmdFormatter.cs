@@ -565,7 +565,7 @@ namespace TelbeLix
         }
 
         /// <summary>
-        /// Body is vendor ID (4) and GET_READ_MODE subtype (2). Exceptions are not wrapped.
+        /// Body is vendor ID (4) and GET_READ_MODE_STATUS subtype (2). Exceptions are not wrapped.
         /// </summary>
         internal static byte[] FormatGetReadModeStatus(uint vendorID)
         {
@@ -573,7 +573,7 @@ namespace TelbeLix
             ushort totalParamLength = LLRPMessage.MIN_MSGBYTES_LENGTH;
             byte[] vendorFld = BitConverter.GetBytes(vendorID);
             totalParamLength += (ushort)vendorFld.Length;
-            byte[] subtypeFld = BitConverter.GetBytes((ushort)LLRPMessageSubType.GET_READ_MODE);
+            byte[] subtypeFld = BitConverter.GetBytes((ushort)LLRPMessageSubType.GET_READ_MODE_STATUS);
             totalParamLength += (ushort)subtypeFld.Length;
             byte[] fullMsg = null;
             byte[] msgHeader = LLRPMessage.CreateMsgHeaderByteArray(LLRPMessageType.CUSTOM_MESSAGE, totalParamLength, messageID);
@@ -584,7 +584,7 @@ namespace TelbeLix
         }
 
         /// <summary>
-        /// Body is vendor ID (4) and GET_SYSTEM_TIME subtype (2). Exceptions are not wrapped.
+        /// Body is vendor ID (4) and GET_READER_TIME subtype (2). Exceptions are not wrapped.
         /// </summary>
         internal static byte[] FormatGetReaderTime(uint vendorID)
         {
@@ -592,7 +592,7 @@ namespace TelbeLix
             ushort totalParamLength = LLRPMessage.MIN_MSGBYTES_LENGTH;
             byte[] vendorFld = BitConverter.GetBytes(vendorID);
             totalParamLength += (ushort)vendorFld.Length;
-            byte[] subtypeFld = BitConverter.GetBytes((ushort)LLRPMessageSubType.GET_SYSTEM_TIME);
+            byte[] subtypeFld = BitConverter.GetBytes((ushort)LLRPMessageSubType.GET_READER_TIME);
             totalParamLength += (ushort)subtypeFld.Length;
             byte[] fullMsg = null;
             byte[] msgHeader = LLRPMessage.CreateMsgHeaderByteArray(LLRPMessageType.CUSTOM_MESSAGE, totalParamLength, messageID);
@@ -603,7 +603,7 @@ namespace TelbeLix
         }
 
         /// <summary>
-        /// Body is vendor ID (4), SET_SYSTEM_TIME subtype (2), then the UTC timestamp parameter
+        /// Body is vendor ID (4), SET_READER_TIME subtype (2), then the UTC timestamp parameter
         /// built from systemTime. How the string is parsed is left to UTCTimeStampParameter.
         /// </summary>
         internal static byte[] FormatSetReaderTime(uint vendorID, string systemTime)
@@ -614,7 +614,7 @@ namespace TelbeLix
             byte[] vendorFld = BitConverter.GetBytes(vendorID);
             totalParamLength += (ushort)vendorFld.Length;
             // sub-type filed
-            byte[] subtypeFld = BitConverter.GetBytes((ushort)LLRPMessageSubType.SET_SYSTEM_TIME);
+            byte[] subtypeFld = BitConverter.GetBytes((ushort)LLRPMessageSubType.SET_READER_TIME);
             totalParamLength += (ushort)subtypeFld.Length;
             // date-time field
             UTCTimeStampParameter utcTimeStamp = new UTCTimeStampParameter();

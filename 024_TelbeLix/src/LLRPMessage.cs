@@ -16,6 +16,16 @@ namespace TelbeLix
         /// </summary>
         private static uint messageID = 0;
         internal static uint vendorID = 1001;
+        internal const int BITS_IN_A_BYTE = 8;
+
+        /// <summary>
+        /// What GET_READER_CAPABILITIES asks for (the byte after the header).
+        /// </summary>
+        internal enum CapabilityType : ushort
+        {
+            ALL = 0,
+            GeneralDeviceCapabilities = 1
+        }
 
 
         internal static uint GetMessageID()

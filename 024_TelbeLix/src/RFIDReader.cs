@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Log4jCS;
 using System.Xml;
 using System.Text;
 

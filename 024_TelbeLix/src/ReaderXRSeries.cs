@@ -10,7 +10,6 @@ namespace TelbeLix
     using System.Diagnostics;
     using System.Text;
     using System.Text.RegularExpressions;
-    using TelbeLix.XRSeries;
     internal class ReaderXRSeries : Reader 
     {
         #region Private members
@@ -390,9 +389,9 @@ namespace TelbeLix
                 {
                     return;
                 }
-                TelbeLix.XRSeries.Tag[] tagsRead = new TelbeLix.XRSeries.Tag[args.tagList.Count];
+                TelbeLix.Tag[] tagsRead = new TelbeLix.Tag[args.tagList.Count];
                 int k = 0;
-                foreach (XRSeries.Tag oTag in args.tagList)
+                foreach (Tag oTag in args.tagList)
                 {
                     tagsRead[k++] = oTag;
                 }
@@ -475,12 +474,12 @@ namespace TelbeLix
         // 
         // Remarks:
         //      None.
-        private EPCTag[] CreateEpcTags(TelbeLix.XRSeries.Tag[] rfidTags)
+        private EPCTag[] CreateEpcTags(TelbeLix.Tag[] rfidTags)
         {
             return CreateEpcTags(rfidTags, false);
         }
 
-        private EPCTag[] CreateEpcTags(TelbeLix.XRSeries.Tag[] rfidTags, bool getTime)
+        private EPCTag[] CreateEpcTags(TelbeLix.Tag[] rfidTags, bool getTime)
         {
             DateTime now = DateTime.Now;
             // With getTime every tag gets the reader's clock at the moment of this call. If that
@@ -503,7 +502,7 @@ namespace TelbeLix
             EPCTag epcTag = null;
             int index = 0;
 
-            foreach (TelbeLix.XRSeries.Tag rfidTag in rfidTags)
+            foreach (TelbeLix.Tag rfidTag in rfidTags)
             {
                 // The raw ID bytes are used when the tag supplies them. Otherwise the hex TagId
                 // string is parsed two characters per byte, for example "30A1FF" gives {0x30,
@@ -1739,9 +1738,9 @@ namespace TelbeLix
                         // No tags gives an empty array, never null.
                         return new IRFIDTag[0];
                     }
-                    TelbeLix.XRSeries.Tag[] tagsRead = new TelbeLix.XRSeries.Tag[tagsList.Count];
+                    TelbeLix.Tag[] tagsRead = new TelbeLix.Tag[tagsList.Count];
                     int i = 0;
-                    foreach (TelbeLix.XRSeries.Tag tTag in tagsList)
+                    foreach (TelbeLix.Tag tTag in tagsList)
                     {
                         tagsRead[i++] = tTag;
                     }
@@ -1826,9 +1825,9 @@ namespace TelbeLix
                             {
                                 continue;
                             }
-                            TelbeLix.XRSeries.Tag[] tagsRead = new TelbeLix.XRSeries.Tag[tagsList.Count];
+                            TelbeLix.Tag[] tagsRead = new TelbeLix.Tag[tagsList.Count];
                             int i = 0;
-                            foreach (TelbeLix.XRSeries.Tag tTag in tagsList)
+                            foreach (TelbeLix.Tag tTag in tagsList)
                             {
                                 tagsRead[i++] = tTag;
                             }

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.XPath;
-using Symbol.XR420.Internal;
 
 namespace TelbeLix
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
-using Symbol.XR420.Internal;
 using System.Threading;
 
 namespace TelbeLix

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Reflection;
 using System.IO;
 using TelbeLix;
-using TelbeLix.Readers;
 
 namespace TelbeLix
 {
@@ -870,7 +869,7 @@ namespace TelbeLix
                 throw new InvalidParameterException(" Reader Already exists " + readerName);
             }
 
-            // Only XR480, XR400 and XR440 can be created. Any other model value throws
+            // Only XR480, XR400, XR440, XR450 and RD5000 can be created. Any other model value throws
             // NotSupportedException before a reader object exists.
             switch(model)
             {
@@ -882,6 +881,12 @@ namespace TelbeLix
            	    break;
 		case ReaderModel.XR440:
 				    reader = new ReaderXR440(readerName ,configParams);                
+               	    break;
+		case ReaderModel.XR450:
+				    reader = new ReaderXR450(readerName ,configParams);
+               	    break;
+		case ReaderModel.RD5000:
+				    reader = new ReaderRD5000(readerName ,configParams);
                	    break;
                 default :
 				    throw new NotSupportedException("Not supported for the model "+ model);                                        
@@ -926,6 +931,12 @@ namespace TelbeLix
 		case ReaderModel.XR400:
                     reader = new ReaderXR400(readerName,configParamsString);                
                     break;
+		case ReaderModel.XR450:
+                    reader = new ReaderXR450(readerName,configParamsString);
+                    break;
+		case ReaderModel.RD5000:
+                    reader = new ReaderRD5000(readerName,configParamsString);
+                    break;
                 default :
 			throw new NotSupportedException("Not supported for the model "+ model);                                
             }
@@ -968,6 +979,10 @@ namespace TelbeLix
                     reader = new ReaderXR440(readerName, ipAddress, httpPort, tcpPort, notificationAddress, 
 						notificationPort, userName, password);
                     break;
+		case ReaderModel.XR450:
+                    reader = new ReaderXR450(readerName, ipAddress, httpPort, tcpPort, notificationAddress, 
+						notificationPort, userName, password);
+                    break;
                 default:
 			throw new NotSupportedException("Not supported for the model "+ model);                       
             }
@@ -1007,6 +1022,12 @@ namespace TelbeLix
                     break;
 		case ReaderModel.XR440:
                     reader = new ReaderXR440(readerName, ipAddress, tcpPort);
+                    break;
+		case ReaderModel.XR450:
+                    reader = new ReaderXR450(readerName, ipAddress, tcpPort);
+                    break;
+		case ReaderModel.RD5000:
+                    reader = new ReaderRD5000(readerName, ipAddress, tcpPort);
                     break;
                 default:
 			throw new NotSupportedException("Not supported for the model "+ model);
