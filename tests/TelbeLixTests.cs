@@ -56,5 +56,95 @@ namespace Tests
             Assert.Equal("Antenna2", tags[1].AntennaName);
             Assert.Equal(TagType.EPCClass1_GEN2, tags[0].TagType);
         }
+
+        [Fact]
+        public void Rd5000GetTagsWithDataLocationReadsTagMemory()
+        {
+            dir.Write("tags.txt", "300833B2DDD9014000000001 user=CAFEBABE0102\n");
+            IRFIDReader reader = Rd5000("rd-read");
+            IRFIDTag[] tags = reader.GetTags(new TagDataLoc(1, 2, MemoryBank.USER));
+            Assert.Equal("300833B2DDD9014000000001", Hex(tags[0].TagID));
+            Assert.Equal("BABE0102", Hex(tags[0].TagData));
+        }
+
+        [Fact]
+        public void Rd5000WritesTagMemoryAndTagId()
+        {
+            dir.Write("tags.txt", "300833B2DDD9014000000001 user=00000000\n");
+            IRFIDReader reader = Rd5000("rd-write");
+            Assert.True(reader.WriteTag(new TagDataLoc(1, 1, MemoryBank.USER), new byte[] { 0x12, 0x34 }));
+            Assert.Contains("user=00001234", Tags);
+            reader.WriteTagID("111122223333444455556666", 0);
+            Assert.Equal("111122223333444455556666", Hex(reader.GetTags()[0].TagID));
+        }
+
+        [Fact]
+        public void Rd5000AutonomousModeRaisesTagEvents()
+        {
+            dir.Write("tags.txt", "300833B2DDD9014000000007\n");
+            IRFIDReader reader = Rd5000("rd-auto");
+            TagEventArgs seen = null;
+            UiThread.Run(() => reader.TagEvent += (s, e) => seen = (TagEventArgs)e);
+            reader.ReadMode = ReadMode.AUTONOMOUS;
+            Assert.True(Wait.Until(() => seen != null));
+            Assert.Equal("300833B2DDD9014000000007", Hex(seen.Tags[0].TagID));
+            reader.ReadMode = ReadMode.ONDEMAND;
+            Assert.Equal(ReadMode.ONDEMAND, reader.ReadMode);
+        }
+
+        [Fact]
+        public void Rd5000SensorsRaiseProximityAndMotionEvents()
+        {
+            IRFIDReader reader = Rd5000("rd-sensors");
+            ProximityEventArgs proximity = null;
+            MotionEventArgs motion = null;
+            UiThread.Run(() =>
+            {
+                reader.ProximitySensorEvent += (s, e) => proximity = (ProximityEventArgs)e;
+                reader.MotionSensorEvent += (s, e) => motion = (MotionEventArgs)e;
+            });
+            dir.Write("proximity.txt", "42");
+            dir.Write("motion.txt", "1 2 3");
+            reader.EnableProximitySensor(100);
+            reader.EnableMotionSensor(100);
+            Assert.True(reader.IsProximitySensorOn && reader.IsMotionSensorOn);
+            Assert.True(Wait.Until(() => proximity != null && motion != null));
+            Assert.Equal(42, proximity.Proximity);
+            Assert.Equal(new ushort[] { 1, 2, 3 }, new[] { motion.XMotion, motion.YMotion, motion.ZMotion });
+            reader.DisableProximitySensor();
+            reader.DisableMotionSensor();
+            Assert.False(reader.IsProximitySensorOn || reader.IsMotionSensorOn);
+        }
+
+        [Fact]
+        public void Rd5000ModuleTimeInfoAndAntennas()
+        {
+            IRFIDReader reader = Rd5000("rd-settings");
+            reader.DisableRFIDModule();
+            Assert.False(reader.GetRFIDModuleStatus());
+            Assert.ThrowsAny<ReaderException>(() => reader.GetTags());
+            reader.EnableRFIDModule();
+            Assert.True(reader.GetRFIDModuleStatus());
+
+            DateTime time = new DateTime(2020, 5, 6, 7, 8, 9);
+            reader.DateTime = time;
+            Assert.InRange((reader.DateTime - time).TotalSeconds, 0, 5);
+
+            Assert.StartsWith("RD5000", reader.ReaderInfo.DeviceModelNumber);
+            Assert.Equal("2.1.0", reader.ReaderInfo.FirmwareVersion);
+
+            Assert.Equal(new uint[] { 25, 25 }, reader.Antennas.Select(a => a.TxPower).ToArray());
+            AntennaConfig antenna = reader.Antennas[1];
+            antenna.TxPower = 20;
+            reader.SetAntennaConfiguration(antenna);
+            Assert.Equal(20u, reader.Antennas[1].TxPower);
+        }
+
+        [Fact]
+        public void ReaderConfigWithoutAddressIsRefused()
+        {
+            string config = "<ReaderConfig><EthernetSettings><TcpPort>4000</TcpPort></EthernetSettings></ReaderConfig>";
+            Assert.Throws<ReaderException>(() => ReaderFactory.CreateReader("rd-bad", ReaderModel.RD5000, config));
+        }
     }
 }
