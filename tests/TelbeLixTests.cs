@@ -32,6 +32,28 @@ namespace Tests
             return UiThread.Run(() => ReaderFactory.CreateReader(name, ReaderModel.RD5000, config));
         }
 
+        private static string XrConfig(string name, ReaderModel model, XrReader device, string password)
+        {
+            return "<ReaderConfig><CommunicationSettings><IPAddress>127.0.0.1</IPAddress><TcpPort>" + device.TcpPort +
+                            "</TcpPort><HttpPort>" + device.HttpPort + "</HttpPort><NotificationPort>0</NotificationPort>" +
+                            "<NotificationAddress>127.0.0.1</NotificationAddress></CommunicationSettings><Authentification>" +
+                            "<UserName>admin</UserName><Password>" + password + "</Password></Authentification>" +
+                            "<ReaderInfo><ReaderName>" + name + "</ReaderName><Description>Dock door</Description><Model>" + model +
+                            "</Model></ReaderInfo></ReaderConfig>";
+        }
+
+        private IRFIDReader Xr(string name, ReaderModel model, XrReader device)
+        {
+            return UiThread.Run(() => ReaderFactory.CreateReader(name, model, XrConfig(name, model, device, "change")));
+        }
+
+        private XrReader XrDevice()
+        {
+            XrReader device = new XrReader("admin", "change");
+            readers.Add(device);
+            return device;
+        }
+
         private static string Hex(byte[] b)
         {
             return BitConverter.ToString(b).Replace("-", "");
@@ -145,6 +167,107 @@ namespace Tests
         {
             string config = "<ReaderConfig><EthernetSettings><TcpPort>4000</TcpPort></EthernetSettings></ReaderConfig>";
             Assert.Throws<ReaderException>(() => ReaderFactory.CreateReader("rd-bad", ReaderModel.RD5000, config));
+        }
+
+        [Fact]
+        public void XrConnectsWithLoginAndDisconnects()
+        {
+            IRFIDReader reader = Xr("xr-connect", ReaderModel.XR480, XrDevice());
+            Assert.Equal(ReaderStatus.ONLINE, reader.ReaderStatus);
+            Assert.Equal(ReaderModel.XR480, reader.Model);
+            reader.Disconnect();
+            Assert.Equal(ReaderStatus.OFFLINE, reader.ReaderStatus);
+            string wrong = XrConfig("xr-badpw", ReaderModel.XR400, XrDevice(), "wrong");
+            Assert.ThrowsAny<ReaderException>(() => ReaderFactory.CreateReader("xr-badpw", ReaderModel.XR400, wrong));
+        }
+
+        [Fact]
+        public void XrNameDescriptionDateTimeAndNtp()
+        {
+            XrReader device = XrDevice();
+            device.NtpServer = "10.1.2.3";
+            IRFIDReader reader = Xr("xr-info", ReaderModel.XR440, device);
+            Assert.Equal("xr-info", reader.ReaderName);
+            Assert.Equal("Dock door", reader.ReaderDescription);
+            Assert.InRange((reader.DateTime - DateTime.UtcNow).TotalMinutes, -1, 1);
+            Assert.Equal("10.1.2.3", reader.NTPServer);
+            Assert.Equal("2.1.0", reader.ReaderInfo.FirmwareVersion);
+        }
+
+        [Fact]
+        public void XrReadPointsAndAntennas()
+        {
+            IRFIDReader reader = Xr("xr-antennas", ReaderModel.XR480, XrDevice());
+            Assert.Equal(4, reader.Antennas.Length);
+            AntennaConfig antenna = reader.Antennas.First(a => a.PortNumber == 2);
+            Assert.True(antenna.IsEnabled);
+            antenna.IsEnabled = false;
+            reader.SetAntennaConfiguration(antenna);
+            Assert.False(reader.GetAntennaConfiguration(antenna.AntennaName).IsEnabled);
+        }
+
+        [Fact]
+        public void XrGetTagsOnDemand()
+        {
+            dir.Write("tags.txt", "300833B2DDD9014000000001 ant=1\n300833B2DDD9014000000002 ant=2\n");
+            IRFIDReader reader = Xr("xr-tags", ReaderModel.XR480, XrDevice());
+            Assert.Equal(2, reader.GetTags().Length);
+            IRFIDTag[] tags = reader.GetTags(2);
+            Assert.Equal("300833B2DDD9014000000002", Hex(tags.Single().TagID));
+        }
+
+        [Fact]
+        public void XrAutonomousModeNotifiesAndRaisesTagEvents()
+        {
+            XrReader device = XrDevice();
+            IRFIDReader reader = Xr("xr-auto", ReaderModel.XR480, device);
+            TagEventArgs seen = null;
+            UiThread.Run(() => reader.TagEvent += (s, e) => seen = (TagEventArgs)e);
+            reader.ReadMode = ReadMode.AUTONOMOUS;
+            Assert.True(device.Polling);
+            dir.Write("tags.txt", "300833B2DDD9014000000009 ant=3\n");
+            Assert.True(Wait.Until(() => seen != null, 10000));
+            Assert.Equal("300833B2DDD9014000000009", Hex(seen.Tags[0].TagID));
+            reader.ReadMode = ReadMode.ONDEMAND;
+            Assert.False(device.Polling);
+        }
+
+        [Fact]
+        public void XrWritesTagIdsAndRefusesGen2AccessAndSelectRecords()
+        {
+            dir.Write("tags.txt", "300833B2DDD9014000000001 ant=1\n");
+            IRFIDReader reader = Xr("xr-write", ReaderModel.XR480, XrDevice());
+            reader.WriteTagID("AAAABBBBCCCCDDDDEEEEFFFF", 1);
+            Assert.StartsWith("AAAABBBBCCCCDDDDEEEEFFFF", Tags);
+            reader.LockTag("AAAABBBBCCCCDDDDEEEEFFFF", 1);
+            Assert.Throws<TelbeLix.NotSupportedException>(() => reader.KillTagID(null));
+            Assert.Throws<TelbeLix.NotSupportedException>(() => reader.LockTagID(null));
+            Assert.Throws<TelbeLix.NotSupportedException>(() => reader.ReadTagID(null));
+            Assert.Throws<TelbeLix.NotSupportedException>(() => reader.SelectRecordAdd(new Gen2ParmSelectRecord()));
+            Gen2ParmSelectRecord[] records = null;
+            Assert.Throws<TelbeLix.NotSupportedException>(() => reader.SelectRecordList(ref records));
+            Assert.Throws<TelbeLix.NotSupportedException>(() => reader.SelectRecordRemove(0));
+        }
+
+        [Fact]
+        public void XrGpioPinsAndInputChangeEvents()
+        {
+            dir.Write("inputs.txt", "000000");
+            XrReader device = XrDevice();
+            IRFIDReader reader = Xr("xr-gpio", ReaderModel.XR480, device);
+            reader.SetOutputStatus(new[] { true, false, true, false, false, false }, new[] { true, false, true, false, false, false });
+            Assert.Equal(5, device.Outputs);
+            bool[] inputs, outputs;
+            reader.GetIOStatus(out inputs, out outputs);
+            Assert.True(outputs[0] && outputs[2] && !outputs[1]);
+            GPIStatusEventArgs seen = null;
+            UiThread.Run(() => reader.InputStatusNotifyEvent += (s, e) => seen = (GPIStatusEventArgs)e);
+            reader.EnableInputStatusNotification(new[] { true, true, true, true, true, true }, 100);
+            System.Threading.Thread.Sleep(300);
+            dir.Write("inputs.txt", "010000");
+            Assert.True(Wait.Until(() => seen != null));
+            Assert.True(seen.InputStatus[1] && !seen.InputStatus[0]);
+            reader.DisableInputStatusNotification();
         }
     }
 }

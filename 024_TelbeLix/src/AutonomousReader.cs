@@ -3015,12 +3015,12 @@ namespace TelbeLix
                         if (State == ReadMode.AUTONOMOUS)
                         {
                             errorcode = ENABLE_POLLING_SUCCESS_CODE;
-                            httpRequest = "GET coreProxy?oper=startPolling&onOff=1 HTTP/1.0\n\n";
+                            httpRequest = "GET /coreProxy?oper=startPolling&onOff=1 HTTP/1.0\n\n";
                         }
                         else if (State == ReadMode.ONDEMAND)
                         {
                             errorcode = DISABLE_POLLING_SUCCESS_CODE;
-                            httpRequest = "GET coreProxy?oper=startPolling&onoff=0 HTTP/1.0\n\n";
+                            httpRequest = "GET /coreProxy?oper=startPolling&onOff=0 HTTP/1.0\n\n";
                         }
                         response = (string)transport.SendCommand(httpRequest);
                         responsestatus = GetResponseStatus(response, errorcode, 0);

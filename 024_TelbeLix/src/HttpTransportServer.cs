@@ -122,8 +122,6 @@ namespace TelbeLix
                 // the success log.
                 if (!httpServerRunning)
                 {
-                    // Create the listening socket
-                    httpServerSocket = new Socket(AddressFamily.Unspecified, SocketType.Stream, ProtocolType.Tcp);
                     // Bind server to a given port and ip
                     string hostName = System.Net.Dns.GetHostName();
                     // The first address for the host name, used only when no notification address
@@ -136,6 +134,8 @@ namespace TelbeLix
                         // XRTransportException.
                         ipAddress = IPAddress.Parse(notificationAdress);
                     }
+                    // Create the listening socket, of the family of the address it binds to
+                    httpServerSocket = new Socket(ipAddress.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
                     httpServerSocket.Bind(new IPEndPoint(ipAddress, commSettings.LocalHttpPort));
                     hostIpAddress = ipAddress.ToString();
                     // Read back from the bound socket: when LocalHttpPort is 0 the system picks a

@@ -217,6 +217,14 @@ namespace TelbeLix
                 LLRPMessage.ParseHeaderRespByteArr(sendBuf, out cmdOpCode, out bytesCount, out messageId);
 
                 curCmdOpCode = cmdOpCode;
+                // These fields must be set before the command is written, so before the reply can
+                // arrive, because IsEventResponse on the receive thread compares each incoming
+                // packet against them. A reply that does not match is treated as an event.
+                curMessageType = cmdOpCode;
+                // The expected reply type is looked up from the command type. A command type
+                // missing from msgTypeCmdRespHash makes this cast throw.
+                curRetMessageType = (LLRPMessageType)ReaderRD5000.msgTypeCmdRespHash[curMessageType];
+                curMessageID = messageId;
                 try
                 {
                     // Connect runs for every command, so a link that has dropped is reopened here
@@ -245,15 +253,6 @@ namespace TelbeLix
 
                 try
                 {
-                    // These fields must be set before the reply can arrive, because
-                    // IsEventResponse on the receive thread compares each incoming packet against
-                    // them. A reply that does not match is treated as an event.
-                    curMessageType = cmdOpCode;
-                    // The expected reply type is looked up from the command type. A command type
-                    // missing from msgTypeCmdRespHash makes this cast throw, and that surfaces as
-                    // a TransportException.
-                    curRetMessageType = (LLRPMessageType)ReaderRD5000.msgTypeCmdRespHash[curMessageType];
-                    curMessageID = messageId;
                     // Wakes the receive thread if it is waiting for the connection.
                     Pulse();
 

@@ -119,6 +119,9 @@ namespace TelbeLix
                   		packet = SearchAndRemove(msgType, expMsgID);
                   		if (packet != null)
                   		{
+                  			// The packet's own signal is consumed here, so it cannot end the next
+                  			// wait before that command's reply has come.
+                  			packetRecievedEvent.Reset();
                   			return packet;
                   		}
                   	}
