@@ -98,6 +98,8 @@ namespace Tests
             Assert.Contains("user=00001234", Tags);
             reader.WriteTagID("111122223333444455556666", 0);
             Assert.Equal("111122223333444455556666", Hex(reader.GetTags()[0].TagID));
+            dir.Write("tags.txt", "");
+            Assert.ThrowsAny<ReaderException>(() => reader.WriteTagID("111122223333444455557777", 0));
         }
 
         [Fact]
@@ -197,7 +199,7 @@ namespace Tests
         [Fact]
         public void XrReadPointsAndAntennas()
         {
-            IRFIDReader reader = Xr("xr-antennas", ReaderModel.XR480, XrDevice());
+            IRFIDReader reader = Xr("xr-antennas", ReaderModel.XR450, XrDevice());
             Assert.Equal(4, reader.Antennas.Length);
             AntennaConfig antenna = reader.Antennas.First(a => a.PortNumber == 2);
             Assert.True(antenna.IsEnabled);
