@@ -1,3 +1,5 @@
+// TelbeLix desktop client (024 + eight 026 files): RD5000 over its LLRP-style TCP protocol and XR400/440/450/480
+// over HTTP and the TCP byte stream, through ReaderFactory, against the reader stand-ins in stubs/TelbeLixReaders.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -46,9 +46,6 @@ namespace TelbeLixReaders
 
         public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
 
-        /// <summary>Whether the RFID module is on, as the client last set it.</summary>
-        public bool RfidModule { get { lock (state) return rfidModule; } }
-
         public void Dispose()
         {
             running = false;
