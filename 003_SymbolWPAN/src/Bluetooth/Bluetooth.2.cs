@@ -296,6 +296,22 @@ namespace Symbol.WPAN.Bluetooth
         HEALTH_HEARTPULSERATEMONITOR = 0x4218,         // BTH_MINOR_DEVICE_CLASS_HEALTH_HEARTPULSERATEMONITOR 
         HEALTH_HEALTHDATADISPLAY = 0x431C,             // BTH_MINOR_DEVICE_CLASS_HEALTH_HEALTHDATADISPLAY 
         HEALTH_ALL = 0x4400,                           // BTH_MINOR_DEVICE_CLASS_HEALTH_ALL 
+
+
+        // Imaging minors with more than one imaging bit set (display 0x10, camera 0x20,
+        // scanner 0x40, printer 0x80); RemoteDevice.SetClassofDevice casts such values straight
+        // into this enum, and QueryClassOfDevice accepts them under IMAGING.
+        windows_mobile = 0x30,
+        windows_mobile_computer = 0x50,
+        windows_mobile_headgear = 0x60,
+        windows_mobile_phone = 0x70,
+        windows_mobile_pda = 0x90,
+        windows_mobile_printer = 0xA0,
+        windows_mobile_scanner = 0xB0,
+        windows_mobile_security = 0xC0,
+        windows_mobile_server = 0xD0,
+        windows_mobile_video = 0xE0,
+        windows_mobile_wearable = 0xF0,
         
         /// <summary>
         /// This matches MajorClassofDevice.UNKNOWN numerically, but the two are separate enum types

@@ -447,7 +447,7 @@ namespace Symbol.WPAN.Bluetooth
             {
                 regkey = Registry.LocalMachine.OpenSubKey("SOFTWARE", true);
                 RegistryKey nregkey = regkey.CreateSubKey("SymbolBluetooth");
-                nregkey.SetValue("SSStack", 1);
+                nregkey.SetValue("SSStack", (int)loadedStack);
                 nregkey.Close();
                 regkey.Close();
                 return true;

@@ -29,8 +29,8 @@ namespace Symbol.WPAN.Bluetooth
         internal struct BLOB
         {
             /// <summary>
-            /// DiscoverDevices writes this same layout by hand into 8 bytes: cbSize, then a 32-bit
-            /// data pointer.
+            /// DiscoverDevices writes this same layout by hand into 16 bytes: cbSize, then the 64-bit
+            /// data pointer at 8.
             /// </summary>
             internal uint cbSize;
             internal IntPtr pBlobData;
@@ -357,12 +357,12 @@ namespace Symbol.WPAN.Bluetooth
             byte[] querySet = new byte[1024];
             // The buffer is filled as a 32-bit WSAQUERYSET. dwSize is 60 at offset 0 and
             // dwNameSpace is at 20. The name pointer sits at 4, the CSADDR pointer at 48 and
-            // lpBlob at 56.
+            // lpBlob at 56; each pointer is stored in 8 bytes, as this host's pointers are.
             System.BitConverter.GetBytes(60).CopyTo(querySet, 0);
             System.BitConverter.GetBytes(NS_BTH).CopyTo(querySet, 20);
 
             //Make inquiry blob
-            IntPtr bhQueryAttr = Marshal.AllocHGlobal(8);
+            IntPtr bhQueryAttr = Marshal.AllocHGlobal(16);
             // The six-byte inquiry block holds a fixed 32-bit value at offset 0, the length byte
             // at 4 and the maximum response count at 5.
             IntPtr inquiryBlob = Marshal.AllocHGlobal(6);
@@ -373,11 +373,10 @@ namespace Symbol.WPAN.Bluetooth
             // A queryMaxDevices value above 255 makes Convert.ToByte throw OverflowException.
             Marshal.WriteByte(inquiryBlob, 5, Convert.ToByte(queryMaxDevices));
             Marshal.WriteInt32(bhQueryAttr, 0, 8);
-            // Pointers are stored as 32-bit integers here and at offset 56, so this layout assumes
-            // 32-bit addresses.
-            Marshal.WriteInt32(bhQueryAttr, 4, (inquiryBlob.ToInt32()));
+            // Pointers are stored as 64-bit integers here (at 8, as in BLOB) and at offset 56.
+            Marshal.WriteInt64(bhQueryAttr, 8, (inquiryBlob.ToInt64()));
 
-            System.BitConverter.GetBytes(bhQueryAttr.ToInt32()).CopyTo(querySet, 56);
+            System.BitConverter.GetBytes(bhQueryAttr.ToInt64()).CopyTo(querySet, 56);
 
             int resultsSize = 1024;
             int hResult = 0;
@@ -428,7 +427,7 @@ namespace Symbol.WPAN.Bluetooth
                 strAddress = "";
                 strName = "";
 
-                int lpszName = System.BitConverter.ToInt32(querySet, 4);
+                long lpszName = System.BitConverter.ToInt64(querySet, 4);
                 int loop = 0;
                 if (lpszName != 0)
                 {
@@ -445,16 +444,17 @@ namespace Symbol.WPAN.Bluetooth
                 }
 
                 strName = (System.Text.Encoding.Unicode.GetString(strBytes, 0, loop)).Trim(new char[]{'\0'});
-                IntPtr lpBlob = new IntPtr(System.BitConverter.ToInt32(querySet, 48));
-                // The int at offset 8 is used as a pointer to the address bytes, and the int at
-                // offset 12 as their byte count.
-                int length = Marshal.ReadInt32(lpBlob, 8);
-                int loopLength = Marshal.ReadInt32(lpBlob, 12);
+                IntPtr lpBlob = new IntPtr(System.BitConverter.ToInt64(querySet, 48));
+                // The pointer at offset 16 (the remote SOCKET_ADDRESS of a CSADDR_INFO with 8-byte
+                // pointers) is used as a pointer to the address bytes, and the int at offset 24
+                // as their byte count.
+                IntPtr length = Marshal.ReadIntPtr(lpBlob, 16);
+                int loopLength = Marshal.ReadInt32(lpBlob, 24);
                 byte[] blobData = new byte[loopLength];
 
                 for (int i = 0; i < loopLength; i++)
                 {
-                    blobData[i] = Marshal.ReadByte((IntPtr)length, i);
+                    blobData[i] = Marshal.ReadByte(length, i);
                 }
 
                 //If ADDR is of type 32 parse the blobData to get Address
@@ -467,7 +467,7 @@ namespace Symbol.WPAN.Bluetooth
                 }
 
                 //UnManaged to Managed code
-                IntPtr pBlob = new IntPtr(System.BitConverter.ToInt32(querySet, 56));
+                IntPtr pBlob = new IntPtr(System.BitConverter.ToInt64(querySet, 56));
                 BLOB btQueryAttr = (BLOB)Marshal.PtrToStructure(pBlob, typeof(BLOB));
                 // Only the class-of-device field of the inquiry result is used.
                 BthInquiryResult bthInquiry = (BthInquiryResult)Marshal.PtrToStructure(btQueryAttr.pBlobData, typeof(BthInquiryResult));
@@ -860,7 +860,7 @@ namespace Symbol.WPAN.Bluetooth
                 {
                     // For peripherals, an ALL sub-minor widens the mask. A specific sub-minor is
                     // merged into the value and the specific-minor mask is kept.
-                    if (queryCODFilter.SubMinorClass == SubMinorClassOfDevice.ALL)
+                    if (queryCODFilter.SubMinorClass == SubMinorClassOfDevice.PERIPHERAL_ALL)
                         COD_MASK = ClassofDeviceMasks.FILTERMASK_PERIPHERALMAJOR_ALLSUBMINORS;
                     else if (queryCODFilter.SubMinorClass != SubMinorClassOfDevice.UNUSED &&
                              queryCODFilter.SubMinorClass != SubMinorClassOfDevice.UNKNOWN)

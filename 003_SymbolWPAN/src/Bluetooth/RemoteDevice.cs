@@ -803,7 +803,7 @@ namespace Symbol.WPAN.Bluetooth
                             // Unlike the other classes, an unmatched imaging value is cast
                             // straight into MinorClassOfDevice instead of becoming UNKNOWN. The
                             // result can therefore be a value with no named member. Example: a
-                            // masked 0x30 stays 0x30.
+                            // masked 0x30 gives windows_mobile, and 0x31 stays 0x31.
                             m_ClassOfDevice.m_MinorClass = (MinorClassOfDevice)(cod & 0xF3);
                             break;
                     }

@@ -142,6 +142,7 @@ namespace Symbol.WPAN.Bluetooth
             ref DLL_VERSIONINFO dllVerisonInfo);
 
         private string m_Pin = "";
+        private BTP_Authentication_Callback m_AuthenticationCallback;
         internal string m_sBTExplorerVersion = String.Empty;
 
         internal BluetoothResults lDeleteFavResult = BluetoothResults.BTP_ERROR_SUCCESS;
@@ -667,8 +668,9 @@ namespace Symbol.WPAN.Bluetooth
                 // front through BTPSetOutgoingPIN.
                 if (!CheckEnhancedAPIAvailability())
                 {
-                    BTP_Authentication_Callback delegateCallback = new BTP_Authentication_Callback(Authentication_Callback);
-                    BTPSetAuthenticationCallback(ref rd.m_ConnectionInfo.BD_ADDR, delegateCallback, ref passkeyparam);
+                    // Kept in a field: the stack calls it when the remote device asks for the PIN.
+                    m_AuthenticationCallback = new BTP_Authentication_Callback(Authentication_Callback);
+                    BTPSetAuthenticationCallback(ref rd.m_ConnectionInfo.BD_ADDR, m_AuthenticationCallback, ref passkeyparam);
                 }
                 else
                 {

@@ -59,7 +59,7 @@ namespace Symbol.WPAN.Bluetooth
             m_bDisposed = false;
             // Only BTH_STACK_MS is queried. For any other stack the four HCI and LMP strings stay
             // "".
-            if (loadedStack == BTH_STACK.BTH_STACK_MS)
+            if (loadedStack == BTH_STACK.MS_STACK)
             {
                 byte hci_version = 0;
                 short hci_revision = 0;
@@ -71,7 +71,7 @@ namespace Symbol.WPAN.Bluetooth
                 BluetoothResults result = (BluetoothResults)MsBluetooth.BthReadLocalVersion(ref hci_version, ref hci_revision, ref lmp_version, ref lmp_subversion, ref manufacturer_name, ref lmp_features);
                 // A failed read throws with the result code from the constructor, so no Version
                 // object is created.
-                if (result != BluetoothResults.BTH_SUCCESS)
+                if (result != BluetoothResults.SUCCESS)
                 {
                     throw new Symbol.WPAN.Bluetooth.OperationFailureException("Version : " + Resources.GetString("ERROR_VERSION_FAIL"), result);
                 }
