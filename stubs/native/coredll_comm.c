@@ -1,6 +1,8 @@
 /* Stand-in for the serial port calls of the device's coredll.dll (CreateFileW on "COMn:", ReadFile, WriteFile,
    Get/SetCommState, SetCommTimeouts, PurgeComm; CloseHandle closes the port), used by the TelbeLix device API
    to reach its MPR reader module. A COM port is a host terminal device: the port's name maps to a path.
+   CreateFile (1-byte name, used by the Bluetooth API) opens the same ports; a port bound to a paired Bluetooth
+   device (coredll_bluetooth.c) reads and writes that device's data files instead.
    Reads: $DEVICE_STUB_DIR/comports.txt, lines "COM7=/dev/pts/3" (read when a port is opened). */
 #include "coredll.h"
 #include <errno.h>
@@ -22,11 +24,12 @@ typedef struct { DWORD ReadIntervalTimeout, ReadTotalTimeoutMultiplier, ReadTota
 typedef struct { DWORD DCBlength, BaudRate, Flags; uint16_t wReserved, XonLim, XoffLim;
                  uint8_t ByteSize, Parity, StopBits; char XonChar, XoffChar, ErrorChar, EofChar, EvtChar;
                  uint16_t wReserved1; } DCB;
-typedef struct { int fd; DCB dcb; COMMTIMEOUTS timeouts; } comm_port;
+typedef struct { int fd; DCB dcb; COMMTIMEOUTS timeouts; int wfd; } comm_port;
 
 static void comm_close(void *o)
 {
     comm_port *c = o;
+    if (c->wfd != c->fd) close(c->wfd);
     close(c->fd);
     free(c);
 }
@@ -47,20 +50,44 @@ static int port_path(const char *name, char *out, size_t size)
     return found;
 }
 
-EXPORT HANDLE CreateFileW(const WCHAR *name, DWORD access, DWORD share, void *sec, DWORD disposition, DWORD flags, HANDLE tmpl)
+int ce_bt_port_files(const char *port, char *in, char *out, size_t size);
+
+static HANDLE open_port(const char *n)
 {
-    char n[256], path[1024];
-    ce_wide_to_utf8(name, n, sizeof n);
-    if (strncasecmp(n, "COM", 3) || port_path(n, path, sizeof path)) { ce_set_last_error(2); return INVALID_HANDLE_VALUE; }
-    int fd = open(path, O_RDWR | O_NOCTTY);
-    if (fd < 0) { ce_set_last_error(errno == EBUSY ? 5 : 2); return INVALID_HANDLE_VALUE; }
-    struct termios t;
-    if (!tcgetattr(fd, &t)) { cfmakeraw(&t); tcsetattr(fd, TCSANOW, &t); }
+    char path[1024], out[1024];
+    int fd, wfd, bt = strncasecmp(n, "COM", 3) ? -1 : ce_bt_port_files(n, path, out, sizeof path);
+    if (bt > 0) { ce_set_last_error(bt); return INVALID_HANDLE_VALUE; }
+    if (!bt) {
+        fd = open(path, O_RDONLY | O_CREAT, 0644);
+        wfd = open(out, O_WRONLY | O_CREAT | O_APPEND, 0644);
+        if (fd < 0 || wfd < 0) { if (fd >= 0) close(fd); if (wfd >= 0) close(wfd); ce_set_last_error(2); return INVALID_HANDLE_VALUE; }
+    } else {
+        if (strncasecmp(n, "COM", 3) || port_path(n, path, sizeof path)) { ce_set_last_error(2); return INVALID_HANDLE_VALUE; }
+        wfd = fd = open(path, O_RDWR | O_NOCTTY);
+        if (fd < 0) { ce_set_last_error(errno == EBUSY ? 5 : 2); return INVALID_HANDLE_VALUE; }
+        struct termios t;
+        if (!tcgetattr(fd, &t)) { cfmakeraw(&t); tcsetattr(fd, TCSANOW, &t); }
+    }
     comm_port *c = calloc(1, sizeof *c);
     c->fd = fd;
+    c->wfd = wfd;
     c->dcb.DCBlength = sizeof(DCB); c->dcb.BaudRate = 9600; c->dcb.ByteSize = 8;
     ce_set_last_error(0);
     return ce_handle_new(CE_HANDLE_COMM, c, comm_close);
+}
+
+EXPORT HANDLE CreateFileW(const WCHAR *name, DWORD access, DWORD share, void *sec, DWORD disposition, DWORD flags, HANDLE tmpl)
+{
+    char n[256];
+    ce_wide_to_utf8(name, n, sizeof n);
+    return open_port(n);
+}
+
+EXPORT HANDLE CreateFile(const char *name, DWORD access, DWORD share, void *sec, DWORD disposition, DWORD flags, HANDLE tmpl)
+{
+    HANDLE h = open_port(name);
+    errno = (int)ce_get_last_error();
+    return h;
 }
 
 static comm_port *port(HANDLE h)
@@ -109,7 +136,7 @@ EXPORT BOOL WriteFile(HANDLE h, const uint8_t *buf, DWORD n, DWORD *done, void *
     if (!c) return 0;
     DWORD sent = 0;
     while (sent < n) {
-        ssize_t k = write(c->fd, buf + sent, n - sent);
+        ssize_t k = write(c->wfd, buf + sent, n - sent);
         if (k < 0 && errno == EINTR) continue;
         if (k < 0) { ce_set_last_error(29); break; }
         sent += (DWORD)k;
