@@ -709,12 +709,12 @@ namespace Symbol.MagStripe
             }
             Win32.SimulationFlagType eSimState;
             eSimState = Win32.GetSimulationFlag("\\SOFTWARE\\Symbol\\MagStripe\\Settings");
-            // AutoSimulate is handled exactly like Simulate.
+            // Auto stays Auto: with the core's names, Always adds the simulated entry and Auto adds it without hardware.
             if ((eSimState == Win32.SimulationFlagType.Auto))
             {
                 eSimState = Win32.SimulationFlagType.Auto;
             }
-            // Under Simulate, the simulated entry is added only when no hardware was found.
+            // Under Auto, the simulated entry is added only when no hardware was found.
             if (((eSimState == Win32.SimulationFlagType.Always) 
                         || ((eSimState == Win32.SimulationFlagType.Auto) 
                         && (aDevNames.Count == 0))))
