@@ -159,6 +159,7 @@ namespace Tests
             {
                 msr.Actions.Enable();
                 Symbol.MagStripe.MagStripeParams p = msr.Parameters;
+                p.Terminator = Symbol.MagStripe.TerminatorChars.NO_TERM_MODE;
                 string preamble = p.Preamble;
                 GenericUI f = Show<GenericUI>(() => GenericUI.Run(msr));
                 ComboList list = UiThread.Run(() => Find<ComboList>(f));
@@ -168,7 +169,7 @@ namespace Tests
                 {
                     Assert.Equal(msr.Text + " MagStripe Parameters", list.Text);
                     Assert.Equal("Terminator", list.GetLabel(0).Text);
-                    ((ComboBox)list.GetControl(0)).SelectedIndex = 1;
+                    ((ComboBox)list.GetControl(0)).SelectedItem = "CR";
                     Button edit = (Button)list.GetControl(1);
                     edit.PerformClick();
                     Find<TextBox>(list).Text = "AB";
@@ -183,7 +184,7 @@ namespace Tests
                 Assert.Equal(Symbol.MagStripe.TerminatorChars.NO_TERM_MODE, p.Terminator);
 
                 drill("MagStripe Parameters");
-                UiThread.Run(() => ((ComboBox)list.GetControl(0)).SelectedIndex = 2);
+                UiThread.Run(() => ((ComboBox)list.GetControl(0)).SelectedItem = "LF");
                 Press(f, "OK");
                 Assert.True(UiThread.Run(() => f.Visible));
                 Assert.Equal(msr.Text, UiThread.Run(() => list.Text));
