@@ -650,9 +650,14 @@ namespace Symbol.Barcode
 
 					// The flag is set here, before the thread starts, so a second call made before
 					// EventFiringThread runs does not start a second thread. The handles it waits
-					// on are created inside that thread, so they stay IntPtr.Zero for a short time
-					// after this returns.
+					// on are created here too, so an event raised before the thread runs is kept.
 					m_bEventFiringThreadRunning = true;
+
+					// Both events are manual-reset (manualReset = 1) and start non-signalled. Each must be
+					// reset explicitly after it wakes the wait, or WaitForMultipleObjects would return at
+					// once on every pass.
+					m_hFireEvent = CreateEvent( IntPtr.Zero, 1, 0, null );
+					m_hExitEventFiringThread = CreateEvent( IntPtr.Zero, 1, 0, null );
 					
 					(new Thread( new ThreadStart(EventFiringThread) )).Start();
 				}
@@ -662,8 +667,7 @@ namespace Symbol.Barcode
 		/// <summary>This function will stop the firing threads</summary>
 		internal void StopEventFiringThread() 
 		{
-			// Requires both the running flag and the exit handle. If the thread has not yet
-			// created its handles, nothing is signalled and the thread keeps running.
+			// Requires both the running flag and the exit handle.
 			if( m_bEventFiringThreadRunning && m_hExitEventFiringThread != IntPtr.Zero ) 
 			{
 				// Created before the exit event is set, so the thread finds it non-null when it
@@ -689,12 +693,6 @@ namespace Symbol.Barcode
 		private void EventFiringThread() 
 		{
 			m_bEventFiringThreadRunning = true;
-
-			// Both events are manual-reset (manualReset = 1) and start non-signalled. Each must be
-			// reset explicitly after it wakes the wait, or WaitForMultipleObjects would return at
-			// once on every pass.
-			m_hFireEvent = CreateEvent( IntPtr.Zero, 1, 0, null );
-			m_hExitEventFiringThread = CreateEvent( IntPtr.Zero, 1, 0, null );
 
 			IntPtr[] ht = new IntPtr[2];
 			ht[0] = m_hFireEvent;
