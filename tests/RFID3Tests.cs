@@ -48,9 +48,9 @@ namespace Tests
             r.Events.StatusNotify += (s, e) => { lock (status) status.Add(e.StatusEventData); };
             r.Events.NotifyReaderDisconnectEvent = true;
             dir.Write("rfid3_events.txt", "disconnect\n");
+            Assert.True(Wait.Until(() => { lock (status) return status.Exists(e => e.StatusEventType == Events.STATUS_EVENT_TYPE.DISCONNECTION_EVENT
+                && e.DisconnectionEventData.DisconnectEventInfo == DISCONNECTION_EVENT_TYPE.READER_INITIATED_DISCONNECTION); }));
             Assert.True(Wait.Until(() => !r.IsConnected));
-            Assert.Contains(status, e => e.StatusEventType == Events.STATUS_EVENT_TYPE.DISCONNECTION_EVENT
-                && e.DisconnectionEventData.DisconnectEventInfo == DISCONNECTION_EVENT_TYPE.READER_INITIATED_DISCONNECTION);
             r.Reconnect();
             Assert.True(r.IsConnected);
             r.Disconnect();
