@@ -119,16 +119,15 @@ namespace Microsoft.WindowsCE.Forms
                 WndProc(ref m);
                 return m.Result;
             }
+            if (context != null)
+            {
+                context.Send(_ => WndProc(ref m), null);
+                return m.Result;
+            }
             using (ManualResetEvent done = new ManualResetEvent(false))
             {
-                Action run = () => { try { WndProc(ref m); } finally { done.Set(); } };
-                if (context != null)
-                    context.Send(_ => run(), null);
-                else
-                {
-                    Post(run);
-                    done.WaitOne();
-                }
+                Post(() => { try { WndProc(ref m); } finally { done.Set(); } });
+                done.WaitOne();
             }
             return m.Result;
         }

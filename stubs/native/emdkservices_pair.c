@@ -91,6 +91,12 @@ static pairing *find_pairing(const char *address)
     return NULL;
 }
 
+static int port_taken(int port)
+{
+    for (int i = 0; i < MAX_PAIRED; i++) if (paired[i].address[0] && paired[i].local_com == port) return 1;
+    return 0;
+}
+
 static void remember(SCAN_INFO *s, PAIR_INFO *p, NOTIFY_INFO *n)
 {
     last_scan = *s;
@@ -113,13 +119,8 @@ EXPORT uint32_t ScanAndPairEx(SCAN_INFO *s, PAIR_INFO *p, NOTIFY_INFO *n)
             for (int i = 0; i < MAX_PAIRED && !pr; i++) if (!paired[i].address[0]) pr = &paired[i];
             if (!pr) rc = ERROR_BT_PAIR;
             else {
-                int port = p->local_com;
-                for (int used = 1; !port || used; ) {       /* the first free COM port from 5 up */
-                    if (!port) port = 5;
-                    used = 0;
-                    for (int i = 0; i < MAX_PAIRED; i++) if (paired[i].address[0] && paired[i].local_com == port) used = 1;
-                    if (used) port++;
-                }
+                int port = p->local_com ? p->local_com : 5;   /* the asked port, else from 5 up: the first free */
+                while (port_taken(port)) port++;
                 snprintf(pr->address, sizeof pr->address, "%s", address);
                 pr->local_com = port;
                 pr->rfcomm = p->rfcomm ? p->rfcomm : 1;
