@@ -135,10 +135,22 @@ namespace Tests
 
             reader.Actions.Read(rd);
             Assert.Throws<InvalidRequestException>(() => reader.Actions.Read(rd));
-            Assert.True(Wait.Until(() => reader.Info.PendingReads == 1));
             reader.Actions.Flush();
             Assert.False(rd.IsPending);
             Assert.Equal(Results.CANCELED, rd.Result);
+
+            // Several reads pending at once, each on its own pool thread, all end with one Flush.
+            ReaderData[] reads = { rd, (ReaderData)reader.Actions.NewReaderData(), (ReaderData)reader.Actions.NewReaderData() };
+            for (int round = 0; round < 10; round++)
+            {
+                foreach (ReaderData r in reads)
+                    reader.Actions.Read(r);
+                Assert.True(Wait.Until(() => reader.Info.PendingReads == 3));
+                reader.Actions.Flush();
+                Assert.Equal(0, reader.Info.PendingReads);
+                Assert.All(reads, r => Assert.Equal(Results.CANCELED, r.Result));
+                Assert.All(reads, r => Assert.False(r.IsPending));
+            }
         }
 
         [Fact]
@@ -169,6 +181,10 @@ namespace Tests
         public void KeepsScanAndUpcEanParameters()
         {
             Open();
+            ScanParamsAPI fresh = reader.Parameters;
+            Assert.Equal(ScanTypes.Foreground, fresh.ScanType);
+            Assert.Equal(FEEDBACKTYPES.LOCAL, fresh.FeedbackType);
+            Assert.Equal(new[] { 200, 2670, 3000 }, new[] { fresh.Feedback.Success.BeepTime, fresh.Feedback.Success.BeepFrequency, fresh.Feedback.Success.LedTime });
             reader.Parameters.CodeIdType = CodeIdTypes.AIM;
             reader.UPCEAN.SecurityLevel = UPCEAN.SecurityLevels.All;
             reader.UPCEAN.SupplementalRetries = 7;
@@ -242,13 +258,15 @@ namespace Tests
         public void GivesDeviceInfoAndVersions()
         {
             dir.Write("scanners.txt", "SCN1: imager internal Imager\n");
+            dir.Write("scanner_versions.txt", "hardware=0x00020015\ndecoder=0x00030001\npdd=0x00040002\nmdd=0x00050003\ncapi=0x00060004\n");
             Open();
             Assert.Contains(DecoderTypes.PDF417, reader.Info.Decoders);
             Assert.DoesNotContain(DecoderTypes.POINTER, reader.Info.Decoders);
             Assert.True(reader.Info.ViewFinderCapable);
             Assert.Equal(640, reader.Info.MaxImageRect.Right);
             Assert.Equal(READER_TYPE.READER_TYPE_IMAGER, reader.ReaderParameters.ReaderType);
-            Assert.Equal("1.00", reader.Version.CAPI);
+            var v = reader.Version;
+            Assert.Equal(new[] { "2.15", "3.01", "4.02", "5.03", "6.04" }, new[] { v.Hardware, v.Decoder, v.PDD, v.MDD, v.CAPI });
         }
 
         [Fact]

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using System.Threading;
 using Symbol;
 using Symbol.Attributes;
+using Symbol.Barcode;
 using Symbol.Marshaller;
 using Xunit;
 
@@ -115,50 +117,61 @@ namespace Tests
             Assert.Equal(Win32.SimulationFlagType.error, Win32.GetSimulationFlag("\\Software\\Missing"));
         }
 
-        private enum Beam { Narrow = 0, Wide = 1 }
-
-        private class Settings : API
+        [Fact]
+        public void PropertiesAreFoundSetSavedAndRestoredThroughTheirAttributes()
         {
-            public Beam beam = Beam.Narrow;
-            public int level = 10;
-            public override string Text { get { return "Settings"; } }
+            using (Reader reader = UiThread.Run(() => new Reader("SCN1:")))
+            {
+                reader.Actions.Enable();
+                UPCEANParamsAPI upcean = reader.UPCEAN;
+                PropertyAttribute[] props = upcean.GetProperties();
+                PropertyAttribute retries = PropertyAttribute.FindPropertyByString(props, "Supplemental Retries");
+                Assert.Equal(new[] { "2", "3", "4", "5", "6", "7", "8", "9", "10" }, retries.ValueStrings);
+                retries.SetIndex(3);
+                Assert.Equal(5, upcean.SupplementalRetries);
+                Assert.Equal(3, retries.GetIndex());
 
-            [PropertyName("Beam")]
-            [PropertyType(typeof(Beam), "enum")]
-            [PropertyValue("Narrow", Beam.Narrow)]
-            [PropertyValue("Wide", Beam.Wide)]
-            public Beam BeamWidth { get { return beam; } set { beam = value; } }
+                object saved = upcean.Changes.SaveEx(false);
+                PropertyAttribute level = PropertyAttribute.FindPropertyByString(props, "Security Level");
+                level.SetValue(UPCEAN.SecurityLevels.All);
+                retries.SetIndex(0);
+                Assert.Equal(UPCEAN.SecurityLevels.All, upcean.SecurityLevel);
+                upcean.Changes.Restore(saved);
+                Assert.Equal(UPCEAN.SecurityLevels.None, upcean.SecurityLevel);
+                Assert.Equal(5, upcean.SupplementalRetries);
+            }
+        }
 
-            [PropertyName("Level")]
-            [PropertyType(typeof(int), "int")]
-            [PropertyRange(10, 30, 5)]
-            public int Level { get { return level; } set { level = value; } }
+        [DllImport("coredll.dll")]
+        private static extern IntPtr SetCursor(IntPtr cursor);
+        [DllImport("coredll.dll")]
+        private static extern IntPtr LoadCursor(IntPtr instance, IntPtr id);
 
-            public int Hidden { get; set; }
-
-            protected override object Save(bool recurse) { return new object[] { beam, level }; }
-            protected override void Restore(object o) { object[] a = (object[])o; beam = (Beam)a[0]; level = (int)a[1]; }
+        /// <summary>The cursor the stand-in shows now (SetCursor gives back the one it replaces).</summary>
+        private static IntPtr ShownCursor()
+        {
+            IntPtr shown = SetCursor(IntPtr.Zero);
+            SetCursor(shown);
+            return shown;
         }
 
         [Fact]
-        public void PropertiesAreFoundAndSetThroughTheirAttributes()
+        public void WaitsForWhicheverOfSeveralEventsIsSet()
         {
-            Settings settings = new Settings();
-            PropertyAttribute[] props = settings.GetProperties();
-            Assert.Equal(2, props.Length);
-            PropertyAttribute level = PropertyAttribute.FindPropertyByString(props, "Level");
-            Assert.Equal(new[] { "10", "15", "20", "25", "30" }, level.ValueStrings);
-            level.SetIndex(3);
-            Assert.Equal(25, settings.Level);
-            Assert.Equal(3, level.GetIndex());
-
-            object saved = settings.Changes.Save();
-            PropertyAttribute beam = PropertyAttribute.FindPropertyByString(props, "Beam");
-            beam.SetValue(Beam.Wide);
-            Assert.Equal(Beam.Wide, settings.BeamWidth);
-            settings.Changes.Restore(saved);
-            Assert.Equal(Beam.Narrow, settings.BeamWidth);
-            Assert.Equal(25, settings.Level);
+            using (Win32.W32Event a = new Win32.W32Event(false, false), b = new Win32.W32Event(true, false), c = new Win32.W32Event(false, false))
+            {
+                Win32.W32Event[] all = { a, b, c };
+                Assert.Equal(258, Win32.W32WaitForMultipleObjects(all, false, 0));
+                b.SetEvent();
+                Assert.Equal(1, Win32.W32WaitForMultipleObjects(all, false, 100));
+                Assert.Equal(258, Win32.W32WaitForMultipleObjects(all, true, 0));
+                a.SetEvent();
+                c.SetEvent();
+                Assert.Equal(0, Win32.W32WaitForMultipleObjects(all, true, 100));
+                Assert.Equal(1, Win32.W32WaitForMultipleObjects(all, false, 0));
+                b.ResetEvent();
+                Assert.Equal(258, Win32.W32WaitForSingleObject(b, 0));
+            }
         }
 
         [Fact]
@@ -168,9 +181,9 @@ namespace Tests
             dir.Write("platform.txt", "Windows CE\n");
             Assert.Equal("Windows CE", Win32.PlatformType);
             Win32.WaitCursor = true;
-            Assert.True(Win32.WaitCursor);
+            Assert.Equal(LoadCursor(IntPtr.Zero, (IntPtr)32514), ShownCursor());
             Win32.WaitCursor = false;
-            Assert.False(Win32.WaitCursor);
+            Assert.Equal(IntPtr.Zero, ShownCursor());
         }
     }
 }

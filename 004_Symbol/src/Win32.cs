@@ -469,11 +469,11 @@ namespace Symbol
 			const int MAX_PATH = 1024;
 			// A fixed block of 1024 handle slots is allocated; the loop writes past it if more
 			// than 1024 events are passed.
-			IntPtr ipWaitArray = SymbolMarshal.AllocHGlobal(sizeof(int) * MAX_PATH);	
+			IntPtr ipWaitArray = SymbolMarshal.AllocHGlobal(IntPtr.Size * MAX_PATH);	
 			for (int i = 0; i < clsEvents.Length; i++)
 			{
-				// Each handle is stored as a 32-bit value, so slot i lies at byte offset i*4.
-				Marshal.WriteInt32(ipWaitArray, i * sizeof(int), (int)clsEvents[i].Handle);
+				// Each handle is stored in a pointer-sized slot, so slot i lies at byte offset i*IntPtr.Size.
+				Marshal.WriteIntPtr(ipWaitArray, i * IntPtr.Size, clsEvents[i].Handle);
 			}	
 			// The return value follows the Win32 convention: WAIT_OBJECT_0 plus the index of the
 			// signalled event, or WAIT_TIMEOUT.

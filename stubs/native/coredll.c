@@ -19,7 +19,6 @@ static __thread DWORD last_error;
 EXPORT void ce_set_last_error(DWORD e) { last_error = e; }
 EXPORT DWORD ce_get_last_error(void) { return last_error; }
 EXPORT DWORD GetLastError(void) { return last_error; }
-EXPORT void SetLastError(DWORD e) { last_error = e; }
 
 /* ---------- input files ---------- */
 EXPORT const char *ce_stub_path(const char *name, char *buf, size_t size)
@@ -195,11 +194,7 @@ static int event_modify(HANDLE h, int func)
 }
 
 EXPORT BOOL EventModify(HANDLE h, DWORD func) { return event_modify(h, (int)func); }
-EXPORT BOOL SetEvent(HANDLE h) { return event_modify(h, 3); }
-EXPORT BOOL ResetEvent(HANDLE h) { return event_modify(h, 2); }
-EXPORT BOOL PulseEvent(HANDLE h) { return event_modify(h, 1); }
 EXPORT int ce_event_set(HANDLE h) { return event_modify(h, 3); }
-EXPORT int ce_event_reset(HANDLE h) { return event_modify(h, 2); }
 
 static void deadline(struct timespec *ts, DWORD ms)
 {
@@ -241,17 +236,10 @@ EXPORT DWORD WaitForMultipleObjects(DWORD n, const HANDLE *hs, BOOL all, DWORD m
 }
 
 EXPORT DWORD WaitForSingleObject(HANDLE h, DWORD ms) { return WaitForMultipleObjects(1, &h, 0, ms); }
-EXPORT DWORD ce_wait(HANDLE h, DWORD ms) { return WaitForSingleObject(h, ms); }
 
 /* ---------- memory, time ---------- */
 EXPORT void *LocalAlloc(DWORD flags, size_t n) { return (flags & 0x40) ? calloc(1, n ? n : 1) : malloc(n ? n : 1); }
 EXPORT void *LocalFree(void *p) { free(p); return NULL; }
-EXPORT DWORD GetTickCount(void)
-{
-    struct timespec ts; clock_gettime(CLOCK_MONOTONIC, &ts);
-    return (DWORD)(ts.tv_sec * 1000 + ts.tv_nsec / 1000000);
-}
-EXPORT void Sleep(DWORD ms) { usleep((useconds_t)ms * 1000); }
 EXPORT BOOL QueryPerformanceFrequency(int64_t *f) { *f = 1000000; return 1; }
 EXPORT BOOL QueryPerformanceCounter(int64_t *c)
 {
@@ -506,20 +494,6 @@ EXPORT long RegQueryValueEx(HANDLE h, const void *name, DWORD *res, DWORD *type,
     return rc;
 }
 
-EXPORT long RegDeleteValue(HANDLE h, const void *name)
-{
-    char n[256];
-    arg_string(name, n, sizeof n);
-    pthread_mutex_lock(&reg_lock);
-    const char *p = key_path(h);
-    long rc = p ? 2 : 6;
-    regkey *k = p ? find_key(p) : NULL;
-    for (regval **t = k ? &k->vals : NULL; t && *t; t = &(*t)->next)
-        if (!strcasecmp((*t)->name, n)) { regval *v = *t; *t = v->next; free(v->data); free(v); rc = 0; break; }
-    pthread_mutex_unlock(&reg_lock);
-    return rc;
-}
-
 /* The direct subkeys of a key, in the order they were made. */
 static regkey *nth_child(const char *path, DWORD index)
 {
@@ -544,54 +518,6 @@ EXPORT long RegEnumKeyEx(HANDLE h, DWORD index, WCHAR *name, DWORD *cch, DWORD *
             if (*cch <= n) { rc = 234; *cch = (DWORD)n + 1; }
             else { memcpy(name, w, (n + 1) * 2); *cch = (DWORD)n; rc = 0; }
             if (ccls) *ccls = 0;
-        }
-    }
-    pthread_mutex_unlock(&reg_lock);
-    return rc;
-}
-
-EXPORT long RegEnumValue(HANDLE h, DWORD index, WCHAR *name, DWORD *cch, DWORD *res, DWORD *type, void *data, DWORD *size)
-{
-    pthread_mutex_lock(&reg_lock);
-    const char *p = key_path(h);
-    long rc = 6;
-    if (p) {
-        regkey *k = find_key(p);
-        regval *v = k ? k->vals : NULL;
-        while (v && index--) v = v->next;
-        if (!v) rc = 259;
-        else {
-            WCHAR w[256]; ce_utf8_to_wide(v->name, w, 256);
-            size_t n = ce_wcslen(w);
-            if (*cch <= n) rc = 234;
-            else { memcpy(name, w, (n + 1) * 2); *cch = (DWORD)n; rc = 0; }
-            if (type) *type = v->type;
-            if (rc == 0 && data && size && *size < v->size) rc = 234;
-            else if (rc == 0 && data) memcpy(data, v->data, v->size);
-            if (size) *size = v->size;
-        }
-    }
-    pthread_mutex_unlock(&reg_lock);
-    return rc;
-}
-
-EXPORT long RegDeleteKey(HANDLE h, const void *sub)
-{
-    char s[1024], full[1024];
-    arg_string(sub, s, sizeof s);
-    pthread_mutex_lock(&reg_lock);
-    const char *p = key_path(h);
-    long rc = p ? 2 : 6;
-    if (p) {
-        norm_join(p, s, full, sizeof full);
-        size_t l = strlen(full);
-        for (regkey **t = &keys; *t;) {
-            regkey *k = *t;
-            if (!strncasecmp(k->path, full, l) && (!k->path[l] || k->path[l] == '\\')) {
-                *t = k->next; rc = 0;
-                while (k->vals) { regval *v = k->vals; k->vals = v->next; free(v->data); free(v); }
-                free(k);
-            } else t = &k->next;
         }
     }
     pthread_mutex_unlock(&reg_lock);

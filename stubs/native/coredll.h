@@ -25,8 +25,6 @@ BOOL CloseHandle(HANDLE h);
 /* Events (as CreateEvent/EventModify): set from any thread of any stand-in. */
 HANDLE ce_event_create(int manual_reset, int initial_state);
 int ce_event_set(HANDLE h);
-int ce_event_reset(HANDLE h);
-DWORD ce_wait(HANDLE h, DWORD ms);
 
 void ce_set_last_error(DWORD err);
 DWORD ce_get_last_error(void);

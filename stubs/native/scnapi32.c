@@ -10,6 +10,8 @@
    - labels.txt: the labels given to the scanner, one a line, "<decoder type> <label text>" (a DecoderTypes name
      such as EAN13 or a number; a line without one is a label of type UNKNOWN). A pending read takes the first line
      and removes it from the file; the file is looked at every 20 ms while a read is pending.
+   - scanner_versions.txt (optional): the versions SCAN_GetVersionInfo gives, "<hardware|decoder|pdd|mdd|capi|build>=
+     <number>" lines (a 32-bit number, 0x... for hex, major in the high 16 bits); a version without a line is 1.00.
    - rsm.txt (optional, read when a scanner is first opened): its RSM attributes, one a line, "<ATTRIB_NUMBER name>
      <value>" (text, a number, or hex bytes such as 00:A0:96:12:34:56 for BT_ADDR); the value is the factory default.
    Writes: feedback.txt in $DEVICE_STUB_DIR, one line per SCAN_DoRemoteFeedback (what the scanner beeps and shows).
@@ -195,10 +197,10 @@ static void reset_device(device *d)
     d->n_enabled = n;
     memset(d->decparams, 0, sizeof d->decparams);
     memset(d->scan, 0, sizeof d->scan);
-    wr32(d->scan, 12, 1);      /* feedback type: local */
-    wr32(d->scan, 16, 200);    /* decode beep time */
-    wr32(d->scan, 20, 2670);   /* decode beep frequency */
-    wr32(d->scan, 24, 3000);   /* decode LED time */
+    wr32(d->scan, 16, 1);      /* feedback type: local */
+    wr32(d->scan, 20, 200);    /* decode beep time */
+    wr32(d->scan, 24, 2670);   /* decode beep frequency */
+    wr32(d->scan, 28, 3000);   /* decode LED time */
     memset(d->upcean, 0, sizeof d->upcean);
     wr32(d->upcean, 24, 10);   /* supplemental retries */
     memset(d->reader, 0, sizeof d->reader);
@@ -701,9 +703,18 @@ EXPORT RES SCAN_SetReaderParams(HANDLE h, const uint8_t *p)
 /* ---------- version and device info ---------- */
 EXPORT RES SCAN_GetVersionInfo(HANDLE h, uint8_t *v)
 {
+    static const char *keys[6] = {"hardware", "decoder", "pdd", "mdd", "capi", "build"};
+    char path[1024], line[256];
+    FILE *f;
     SCANNER_OR_FAIL
     wr32(v, 4, 32);
-    for (int i = 0; i < 6; i++) wr32(v, 8 + 4 * i, 1u << 16); /* this stand-in's versions: 1.00 */
+    for (int i = 0; i < 6; i++) wr32(v, 8 + 4 * i, 1u << 16); /* without a line: 1.00 */
+    f = fopen(ce_stub_path("scanner_versions.txt", path, sizeof path), "r");
+    while (f && fgets(line, sizeof line, f))
+        for (int i = 0; i < 6; i++)
+            if (!strncasecmp(line, keys[i], strlen(keys[i])) && line[strlen(keys[i])] == '=')
+                wr32(v, 8 + 4 * i, (uint32_t)strtoul(line + strlen(keys[i]) + 1, NULL, 0));
+    if (f) fclose(f);
     return SUCCESS;
 }
 

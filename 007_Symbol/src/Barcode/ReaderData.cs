@@ -220,7 +220,7 @@ namespace Symbol.Barcode
             Results res = Results.SUCCESS;
 			// Registered in the reader's pending list for the duration of the read, and removed
 			// before the event is queued.
-			m_clsReader.m_PendingReads.Add(this);
+			lock (m_clsReader.m_PendingReads) m_clsReader.m_PendingReads.Add(this);
 			if (this.HasReader == true && m_clsReader.Info.IsSimulating == false)
 			{
 				// Blocks until the driver completes or cancels this read.
@@ -240,7 +240,7 @@ namespace Symbol.Barcode
 			m_sEvent = "Scan Complete";
 			this.Result = res;
 			m_bPending = false;
-			m_clsReader.m_PendingReads.Remove(this);
+			lock (m_clsReader.m_PendingReads) m_clsReader.m_PendingReads.Remove(this);
 			// Serialises event raising for this object; the queue is locked separately because
 			// other items share it.
 			System.Threading.Monitor.Enter(RaiseEventLockObject);
