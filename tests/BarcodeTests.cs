@@ -141,7 +141,7 @@ namespace Tests
 
             // Several reads pending at once, each on its own pool thread, all end with one Flush.
             ReaderData[] reads = { rd, (ReaderData)reader.Actions.NewReaderData(), (ReaderData)reader.Actions.NewReaderData() };
-            for (int round = 0; round < 10; round++)
+            for (int round = 0; round < 40; round++)
             {
                 foreach (ReaderData r in reads)
                     reader.Actions.Read(r);
