@@ -138,8 +138,7 @@ namespace Symbol.RFID
 						// Ok, we got one. Create a new Device object and add it to the list
 						Device clsDevice = new Device(clsFindInfo);
 						clsDevices.Add(clsDevice);
-						// The loop stops after its first pass, so at most one device is recorded.
-						bMore = false;
+						bMore = RFIDMarshal.FindNext(hLib, clsFindInfo, hFind);
 
 					} while (bMore);
 					// All done with the find, close out the handle

@@ -731,6 +731,28 @@ namespace Symbol.RFID
 				return( (int)m_AccessTagList[AccessTagList.m_nReadTimeMS] );
 			}
 		}
+		//------------------------------------------------------------------------
+		/// <include file='Comments.xml' path='RFID/Class[@name="TagList"]/Item/*' />
+		public Tag this[int nIndex]
+		{
+			get
+			{
+				AccessTag clsAccessTag = ((AccessTagList.AccessTagArray)m_AccessTagList[AccessTagList.m_TagArray]).GetAccessTag( nIndex );
+				AccessTag.AccessSystemTime clsSeen = (AccessTag.AccessSystemTime)clsAccessTag[AccessTag.m_LastSeen];
+				Tag clsTag = new Tag();
+				clsTag.m_nStatus = (byte)clsAccessTag[AccessTag.m_nStatus];
+				clsTag.m_nAntennaNum = (byte)clsAccessTag[AccessTag.m_nAntennaNum];
+				clsTag.m_nDataLength = (byte)clsAccessTag[AccessTag.m_nDataLength];
+				// Copied, as the next read fills the record's ID in place.
+				((AccessTagID)clsAccessTag[AccessTag.m_TagID]).TAGID.CopyTo( clsTag.m_TagID, 0 );
+				clsTag.m_LastSeen = new DateTime( (int)clsSeen[AccessTag.AccessSystemTime.m_nYear], (int)clsSeen[AccessTag.AccessSystemTime.m_nMonth],
+					(int)clsSeen[AccessTag.AccessSystemTime.m_nDay], (int)clsSeen[AccessTag.AccessSystemTime.m_nHour], (int)clsSeen[AccessTag.AccessSystemTime.m_nMinute],
+					(int)clsSeen[AccessTag.AccessSystemTime.m_nSecond], (int)clsSeen[AccessTag.AccessSystemTime.m_nMilliseconds] );
+				clsTag.m_nReadCount = (int)clsAccessTag[AccessTag.m_nReadCount];
+				clsTag.m_nType = (int)clsAccessTag[AccessTag.m_nType];
+				return( clsTag );
+			}
+		}
 		#endregion
 	}
 	//************************************************************************
