@@ -1,8 +1,11 @@
 // Symbol.Fusion (011): the WLAN API against the FusionInterface.dll stand-in (networks in range from wlan_networks.txt).
 using System;
+using System.CodeDom.Compiler;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using Microsoft.CSharp;
 using Symbol.Exceptions;
 using Symbol.Fusion;
 using Symbol.Fusion.WLAN;
@@ -35,6 +38,25 @@ namespace Tests
                 Assert.Equal(FusionAccessType.COMMAND_MODE, w.AccessType);
                 Assert.Equal(1, w.Adapters.Length);
                 Assert.Equal(0, w.Profiles.Length);
+            }
+
+            // A program that opened sessions ends cleanly once its finalizers have run at exit.
+            string bin = Path.GetDirectoryName(typeof(Wlan).Assembly.Location), exe = Path.Combine(dir.Path, "session.exe");
+            CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(
+                new CompilerParameters(new[] { Path.Combine(bin, "Symbol.Fusion.dll") }, exe) { GenerateExecutable = true },
+                "using Symbol.Fusion.WLAN; class Session { static void Main() { using (new WLAN()) {} using (WLAN w = new WLAN()) {"
+                + " w.Profiles.CreateInfrastructureProfile(new InfrastructureProfileData(\"Office\", \"Lab\")).Connect(false);"
+                + " System.Console.Write(w.Adapters[0].ESSID); } } }");
+            Assert.Empty(built.Errors);
+            var start = new ProcessStartInfo("mono", exe) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            start.EnvironmentVariables["MONO_PATH"] = bin;
+            start.EnvironmentVariables["DEVICE_STUB_DIR"] = dir.Path;
+            using (Process session = Process.Start(start))
+            {
+                var error = session.StandardError.ReadToEndAsync();
+                Assert.Equal("Lab", session.StandardOutput.ReadToEnd());
+                session.WaitForExit();
+                Assert.True(session.ExitCode == 0, "exit code " + session.ExitCode + ": " + error.Result);
             }
         }
 

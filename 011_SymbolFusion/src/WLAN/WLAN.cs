@@ -243,6 +243,7 @@ namespace Symbol.Fusion.WLAN
 					m_clsProfiles.Dispose();
 					m_clsAction.Close(m_accessType);
 					m_clsUserCredsOverride.Dispose();
+					m_clsConfig.Dispose();
 
 				}
 				m_bDisposed = true;
