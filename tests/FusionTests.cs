@@ -293,13 +293,13 @@ namespace Tests
                 w.Profiles.Refresh();
                 Assert.Equal(0, w.Profiles.Length);
 
-                Assert.Equal(FusionResults.SUCCESS, c.AccessControl((LockOperation)1, "pin"));
+                Assert.Equal(FusionResults.SUCCESS, c.AccessControl(LockOperation.LOCK, "pin"));
                 var locked = Assert.Throws<OperationFailureException>(() => w.Adapters[0].CountryCode = "IT");
                 Assert.Contains("locked", locked.Message);
-                Assert.Equal(FusionResults.FAPI_FAILURE, c.AccessControl((LockOperation)0, "nope"));
-                Assert.Equal(FusionResults.SUCCESS, c.AccessControl((LockOperation)0, "pin"));
+                Assert.Equal(FusionResults.FAPI_FAILURE, c.AccessControl(LockOperation.UNLOCK, "nope"));
+                Assert.Equal(FusionResults.SUCCESS, c.AccessControl(LockOperation.UNLOCK, "pin"));
                 w.Adapters[0].CountryCode = "IT";
-                Assert.Equal(FusionResults.FINTRF_ERROR_AC_PASSWORD_LENGTH_HIGHER_THAN_64, c.AccessControl((LockOperation)1, new string('p', 65)));
+                Assert.Equal(FusionResults.FINTRF_ERROR_AC_PASSWORD_LENGTH_HIGHER_THAN_64, c.AccessControl(LockOperation.LOCK, new string('p', 65)));
             }
         }
 

@@ -108,6 +108,8 @@ namespace Symbol.Fusion
 	/// </summary>
 	public enum LockOperation
 	{
+		UNLOCK,
+		LOCK
 	}
 
 	internal enum FINTRF_FAPI_FILE_FORMAT

@@ -37,6 +37,9 @@
 #define R_FINTRF_ERROR_AC_PASSWORD_LENGTH_HIGHER_THAN_64 48
 #define R_FINTRF_ERROR_USERCERTIFICATE_HASH_LENGTH_HIGHER_THAN_65 50
 
+/* LockOperation (Symbol.Fusion) */
+enum { UNLOCK, LOCK };
+
 #define VERSION "04.04.003"
 #define ADAPTER 1u
 #define MAX_PROFILES 64
@@ -898,17 +901,17 @@ EXPORT int FusionInterfaceImportPAC(CTX *c, IMPORTPAC *pac)
     END
 }
 
-/* Access control: operation 1 locks the configuration with the password, 0 unlocks it with the same password. */
+/* Access control: LOCK locks the configuration with the password, UNLOCK unlocks it with the same password. */
 EXPORT int FusionInterfaceAccessControlAll(CTX *c, ACCESSCONTROL *ac)
 {
     BEGIN(c, 0, 0, 0)
     if (s->stats) { rc = R_ERROR_INVALID_ACCESS_TYPE; goto done; }
     if (strlen(ac->szPassword) > 64) { rc = R_FINTRF_ERROR_AC_PASSWORD_LENGTH_HIGHER_THAN_64; goto done; }
-    if (ac->dwLockOp == 1) {
+    if (ac->dwLockOp == LOCK) {
         if (st.locked) { rc = fail(s, "The configuration is locked"); goto done; }
         st.locked = 1;
         copystr(st.lock_password, sizeof st.lock_password, ac->szPassword);
-    } else if (ac->dwLockOp == 0) {
+    } else if (ac->dwLockOp == UNLOCK) {
         if (st.locked && strcmp(st.lock_password, ac->szPassword)) { rc = fail(s, "Wrong password"); goto done; }
         st.locked = 0;
     } else
