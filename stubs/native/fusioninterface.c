@@ -5,7 +5,7 @@
    profile's SSID; signal strength and quality, BSSID and SSID come from that access point at the time of the call.
    Reads: $DEVICE_STUB_DIR/wlan_networks.txt, read at each call: one network in range a line,
           "SSID,AA:BB:CC:DD:EE:FF,signal dBm,channel[,secure][,adhoc]" ('#' starts a comment).
-   Writes and reads the files the caller names for export/import (profiles, options, data store, log) and PAC.
+   Writes and reads the files the caller names for export/import (profiles, options, data store) and PAC.
    The state belongs to the $DEVICE_STUB_DIR it was made in: a new folder starts with a fresh adapter. */
 #include "coredll.h"
 #include <pthread.h>
@@ -93,20 +93,11 @@ static struct {
     char lock_password[160];
     USERCRED3 creds;
     int creds_set;
-    DWORD log_size;
-    char log[4096];
 } st;
 
 typedef struct { int used, stats; char last_error[256]; } SESSION;
 static SESSION sessions[64];
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
-
-static void logf_(const char *text)
-{
-    size_t n = strlen(st.log);
-    if (n + strlen(text) + 2 >= sizeof st.log) { st.log[0] = 0; n = 0; }
-    snprintf(st.log + n, sizeof st.log - n, "%s\n", text);
-}
 
 static void reset_options(void)
 {
@@ -123,7 +114,6 @@ static void ensure_state(void)
     memset(&st, 0, sizeof st);
     snprintf(st.dir, sizeof st.dir, "%s", dir);
     st.power = 1;
-    st.log_size = 128 * 1024;
     reset_options();
 }
 
@@ -256,7 +246,6 @@ static int open_session(const char *iface, DWORD type, char *version, CTX *c)
     return R_SUCCESS;
 }
 
-EXPORT int FusionInterfaceOpen(const char *iface, DWORD type, CTX *c) { return open_session(iface, type, NULL, c); }
 EXPORT int FusionInterfaceOpenEx(const char *iface, DWORD type, char *version, CTX *c) { return open_session(iface, type, version, c); }
 
 EXPORT int FusionInterfaceClose(CTX *c)
@@ -347,7 +336,6 @@ EXPORT int FusionInterfaceSetWLANAdapterPowerState(CTX *c, DWORD adapter, DWORD 
     BEGIN(c, 1, adapter, 1)
     if (power > 1) { rc = R_ERROR_INVALID_POWER_STATE; goto done; }
     st.power = power;
-    logf_(power ? "Adapter power on" : "Adapter power off");
     END
 }
 
@@ -396,7 +384,6 @@ EXPORT int FusionInterfaceRenewWLANIP(CTX *c, DWORD adapter)
     NET ap;
     BEGIN(c, 1, adapter, 1)
     rc = associated(&ap) ? R_SUCCESS : R_FAILURE;
-    if (!rc) logf_("DHCP renewed");
     END
 }
 
@@ -625,7 +612,6 @@ static int create_profile(CTX *c, BASICPROFILE *b, DWORD type, WCHAR *id_out)
     copystr(p->ssid, sizeof p->ssid, b->szSSID);
     copystr(p->country, sizeof p->country, b->szCountryCode);
     ce_utf8_to_wide(p->id, id_out, 40);
-    logf_("Profile created");
     END
 }
 
@@ -679,7 +665,7 @@ EXPORT int FusionInterfaceDeleteWLANProfile(CTX *c, const char *id)
 {
     PROFILE *p;
     BEGIN(c, 1, 0, 0)
-    if (!(rc = profile_arg(s, id, &p))) { remove_profile(p); logf_("Profile deleted"); }
+    if (!(rc = profile_arg(s, id, &p))) remove_profile(p);
     END
 }
 
@@ -717,7 +703,6 @@ EXPORT int FusionInterfaceConnectToWLANProfile(CTX *c, const char *id, DWORD per
     if (!p->enabled) { rc = fail(s, "The profile is disabled"); goto done; }
     copystr(st.active, sizeof st.active, p->id);
     st.persistent = persistent != 0;
-    logf_("Connect requested");
     rc = R_REQUEST_QUEUED_FOR_SUBMISSION;
     END
 }
@@ -937,42 +922,5 @@ EXPORT int FusionInterfaceUserCredentialWLANReset(CTX *c)
     if (!st.creds_set) { rc = fail(s, "No user credentials to reset"); goto done; }
     memset(&st.creds, 0, sizeof st.creds);
     st.creds_set = 0;
-    END
-}
-
-/* ---------- log ---------- */
-EXPORT int FusionInterfaceSaveWirelessLog(CTX *c, const char *file)
-{
-    BEGIN(c, 0, 0, 0)
-    FILE *f = file && *file ? fopen(file, "w") : NULL;
-    if (!f) { rc = fail(s, "Cannot open the file"); goto done; }
-    fputs(st.log, f);
-    fclose(f);
-    END
-}
-
-EXPORT int FusionInterfaceClearWirelessLog(CTX *c)
-{
-    BEGIN(c, 1, 0, 0)
-    st.log[0] = 0;
-    END
-}
-
-EXPORT int FusionInterfaceSetWirelessLogSize(CTX *c, DWORD size)
-{
-    BEGIN(c, 1, 0, 0)
-    if (size < 32 * 1024 || size > 1024 * 1024 || size % (32 * 1024)) { rc = fail(s, "Invalid log size"); goto done; }
-    st.log_size = size;
-    END
-}
-
-EXPORT int FusionInterfaceSaveDataStructModeText(CTX *c, const char *file)
-{
-    BEGIN(c, 0, 0, 0)
-    FILE *f = file && *file ? fopen(file, "w") : NULL;
-    if (!f) { rc = fail(s, "Cannot open the file"); goto done; }
-    write_options(f, 0);
-    for (int i = 0; i < st.nprofiles; i++) write_profile(f, 0, &st.profiles[i]);
-    fclose(f);
     END
 }
