@@ -169,11 +169,23 @@ namespace Tests
             using (Config c = new Config())
             {
                 w.Profiles.CreateAdhocProfile(new AdhocProfileData("Meet", "Peer"));
-                Profile office = w.Profiles.CreateInfrastructureProfile(new InfrastructureProfileData("Office", "Lab"));
+                var data = new InfrastructureProfileData("Office", "Lab");
+                data.IPSettings.AddressingMode = IPSettings.AddressingModes.STATIC;
+                data.IPSettings.IPAddress = "192.168.1.20";
+                data.IPSettings.SubnetMask = "255.255.255.0";
+                data.IPSettings.GateWay = "192.168.1.1";
+                data.IPSettings.DNS1 = "192.168.1.2";
+                data.Encryption.EncryptionType = Encryption.EncryptionTypes.AES;
+                data.Encryption.PassPhrase = "a long pass phrase";
+                data.Authentication.AuthenticationType = Authentication.AuthenticationTypes.PEAP_MSCHAPV2;
+                Profile office = w.Profiles.CreateInfrastructureProfile(data);
                 string officeId = office.ProfileID;
                 Assert.Equal(FusionResults.SUCCESS, w.Profiles.ExportAll(FileFormat.XML, Profiles.ExportImportOpMode.MULTIPLE_PROFILE, dir.Path, "all.xml"));
                 Assert.Equal(FusionResults.SUCCESS, office.Export(FileFormat.Text, dir.Path, "office.txt"));
                 Assert.Contains("Name=\"Office\"", File.ReadAllText(Path.Combine(dir.Path, "all.xml")));
+                string officeText = File.ReadAllText(Path.Combine(dir.Path, "office.txt"));
+                Assert.Contains(";" + (int)IPSettings.AddressingModes.STATIC + ";192.168.1.20,255.255.255.0,192.168.1.1,,192.168.1.2,,,;"
+                    + (int)Encryption.EncryptionTypes.AES + ";" + (int)Authentication.AuthenticationTypes.PEAP_MSCHAPV2, officeText);
                 w.Profiles.DeleteAll();
                 Assert.Equal(FusionResults.SUCCESS, w.Profiles.Import(FileFormat.Text, Profiles.ExportImportOpMode.SINGLE_PROFILE, dir.Path, "office.txt"));
                 w.Profiles.Refresh();
@@ -194,6 +206,8 @@ namespace Tests
                 Assert.Equal(FusionResults.SUCCESS, c.WLAN.ImportDataStore(FileFormat.XML, dir.Path, "store.xml"));
                 w.Profiles.Refresh();
                 Assert.Equal(2, w.Profiles.Length);
+                Assert.Equal(FusionResults.SUCCESS, w.Profiles[officeId].Export(FileFormat.Text, dir.Path, "again.txt"));
+                Assert.Equal(officeText, File.ReadAllText(Path.Combine(dir.Path, "again.txt")));
             }
         }
 

@@ -57,6 +57,8 @@ typedef struct { DWORD SsidLength; uint8_t Ssid[32]; } NDIS_SSID;
 typedef struct { DWORD Length, BeaconPeriod, ATIMWindow, DSConfig, FHLength, HopPattern, HopSet, DwellTime; } NDIS_CONFIG;
 typedef struct { DWORD Length; uint8_t MacAddress[6], pad[2]; NDIS_SSID Ssid; DWORD Privacy; int32_t Rssi; DWORD NetworkTypeInUse; NDIS_CONFIG Configuration; DWORD InfrastructureMode; uint8_t SupportedRates[16], IEs[32]; } NDIS_BSSID_EX;
 typedef struct { char szProfileName[64], szSSID[33], szCountryCode[4]; uint8_t r1, r2; DWORD dwPowerIndex, dwTxPower, dwIPAddressingMode, dwEncryptionType; } BASICPROFILE;
+typedef struct { char addr[8][16]; } STATICIP;  /* address, subnet mask, gateway, gateway 2, DNS 1, DNS 2, WINS 1, WINS 2 */
+typedef struct { DWORD dwAuthenticationType, dwCredentialFlags; } AUTHSETTINGS;  /* the certificates and credentials follow */
 typedef struct { int32_t bPrompt, bPrecedence; char identity[160], domain[160], password[160], certHash[65]; } USERCRED3;
 typedef struct { DWORD dwFlag, dwOutputFormat; char szProfileID[40], szFilePath[256], szFileName[256]; } EXPORTPROFILE;
 typedef struct { DWORD dwFlag, dwOutputFormat; char szFilePath[256], szFileName[256]; } IMPORTPROFILE;
@@ -67,7 +69,7 @@ typedef struct { char name[64], version[64]; } VERSIONINFO;
 typedef struct { DWORD dwComponentID, dwVersionLevel; char name[64], version[64]; } VERSIONEX;
 
 /* ---------- state ---------- */
-typedef struct { DWORD type; char name[64], id[40], ssid[33], country[4]; DWORD enabled; } PROFILE;
+typedef struct { DWORD type; char name[64], id[40], ssid[33], country[4]; DWORD enabled, addressing, encryption, authentication; STATICIP ip; } PROFILE;
 typedef struct { char ssid[33]; uint8_t mac[6]; int dbm, channel, secure, adhoc; } NET;
 
 static const char *option_names[] = { "RFBand", "IEEE80211d", "IPManagement", "AutoTimeConfig", "WLANManagement",
@@ -601,7 +603,7 @@ static PROFILE *new_profile(void)
     return p;
 }
 
-static int create_profile(CTX *c, BASICPROFILE *b, DWORD type, WCHAR *id_out)
+static int create_profile(CTX *c, BASICPROFILE *b, STATICIP *ip, AUTHSETTINGS *auth, DWORD type, WCHAR *id_out)
 {
     BEGIN(c, 1, 0, 0)
     if (!b->szProfileName[0] || !b->szSSID[0]) { rc = R_ERROR_NULL_ARGUMENT_NOT_ALLOWED; goto done; }
@@ -611,20 +613,24 @@ static int create_profile(CTX *c, BASICPROFILE *b, DWORD type, WCHAR *id_out)
     copystr(p->name, sizeof p->name, b->szProfileName);
     copystr(p->ssid, sizeof p->ssid, b->szSSID);
     copystr(p->country, sizeof p->country, b->szCountryCode);
+    p->addressing = b->dwIPAddressingMode;
+    p->encryption = b->dwEncryptionType;
+    p->authentication = auth ? auth->dwAuthenticationType : 0;
+    p->ip = *ip;
     ce_utf8_to_wide(p->id, id_out, 40);
     END
 }
 
-EXPORT int FusionInterfaceCreateWLANAdhocProfile_Fusion_H_3_40_and_X_2_0(CTX *c, BASICPROFILE *b, void *ip, void *enc,
+EXPORT int FusionInterfaceCreateWLANAdhocProfile_Fusion_H_3_40_and_X_2_0(CTX *c, BASICPROFILE *b, STATICIP *ip, void *enc,
     DWORD aesMixed, DWORD mixed, DWORD performance, DWORD channel, WCHAR *id)
 {
-    return create_profile(c, b, 0, id);
+    return create_profile(c, b, ip, NULL, 0, id);
 }
 
-EXPORT int FusionInterfaceCreateWLANInfrastructureProfile_Fusion_H_3_40_and_X_2_0(CTX *c, BASICPROFILE *b, void *ip, void *enc,
-    DWORD aesMixed, DWORD mixed, DWORD security, DWORD ccx, int32_t fastRoaming, DWORD performance, void *auth, WCHAR *id)
+EXPORT int FusionInterfaceCreateWLANInfrastructureProfile_Fusion_H_3_40_and_X_2_0(CTX *c, BASICPROFILE *b, STATICIP *ip, void *enc,
+    DWORD aesMixed, DWORD mixed, DWORD security, DWORD ccx, int32_t fastRoaming, DWORD performance, AUTHSETTINGS *auth, WCHAR *id)
 {
-    return create_profile(c, b, 1, id);
+    return create_profile(c, b, ip, auth, 1, id);
 }
 
 EXPORT int FusionInterfaceGetWLANProfiles(CTX *c, uint8_t *list)
@@ -732,12 +738,17 @@ static FILE *open_file(SESSION *s, const char *dir, const char *name, const char
     return f;
 }
 
+/* A profile's fields: ID, name, SSID, type, enabled, country, IP addressing mode, the eight static IP addresses
+   (comma-separated), encryption type, authentication type. */
 static void write_profile(FILE *f, DWORD format, PROFILE *p)
 {
+    char ip[sizeof p->ip] = "";
+    for (int i = 0; i < 8; i++) snprintf(ip + strlen(ip), sizeof ip - strlen(ip), "%s%s", i ? "," : "", p->ip.addr[i]);
     if (format == 1)
-        fprintf(f, "  <Profile ID=\"%s\" Name=\"%s\" SSID=\"%s\" Type=\"%u\" Enabled=\"%u\" Country=\"%s\"/>\n", p->id, p->name, p->ssid, p->type, p->enabled, p->country);
+        fprintf(f, "  <Profile ID=\"%s\" Name=\"%s\" SSID=\"%s\" Type=\"%u\" Enabled=\"%u\" Country=\"%s\" Addressing=\"%u\" IP=\"%s\" Encryption=\"%u\" Authentication=\"%u\"/>\n",
+            p->id, p->name, p->ssid, p->type, p->enabled, p->country, p->addressing, ip, p->encryption, p->authentication);
     else
-        fprintf(f, "Profile=%s;%s;%s;%u;%u;%s\n", p->id, p->name, p->ssid, p->type, p->enabled, p->country);
+        fprintf(f, "Profile=%s;%s;%s;%u;%u;%s;%u;%s;%u;%u\n", p->id, p->name, p->ssid, p->type, p->enabled, p->country, p->addressing, ip, p->encryption, p->authentication);
 }
 
 static void write_options(FILE *f, DWORD format)
@@ -762,18 +773,18 @@ static int xml_attr(const char *line, const char *key, char *out, size_t size)
 
 static int read_file(FILE *f, int profiles, int options, int single)
 {
-    char line[1024], name[64], value[200], f6[6][80];
+    char line[1024], name[64], value[200], field[10][sizeof(STATICIP)];
     int count = 0;
     while (fgets(line, sizeof line, f)) {
         line[strcspn(line, "\r\n")] = 0;
         int is_profile = 0;
         if (strstr(line, "<Profile ")) {
-            const char *keys[6] = { "ID", "Name", "SSID", "Type", "Enabled", "Country" };
-            for (int i = 0; i < 6; i++) if (xml_attr(line, keys[i], f6[i], sizeof f6[i])) f6[i][0] = 0;
+            const char *keys[10] = { "ID", "Name", "SSID", "Type", "Enabled", "Country", "Addressing", "IP", "Encryption", "Authentication" };
+            for (int i = 0; i < 10; i++) if (xml_attr(line, keys[i], field[i], sizeof field[i])) field[i][0] = 0;
             is_profile = 1;
         } else if (!strncmp(line, "Profile=", 8)) {
             char *p = line + 8;
-            for (int i = 0; i < 6; i++) { size_t n = strcspn(p, ";"); snprintf(f6[i], sizeof f6[i], "%.*s", (int)n, p); p += n; if (*p) p++; }
+            for (int i = 0; i < 10; i++) { size_t n = strcspn(p, ";"); snprintf(field[i], sizeof field[i], "%.*s", (int)n, p); p += n; if (*p) p++; }
             is_profile = 1;
         } else if (options) {
             if (strstr(line, "<Option ")) { if (xml_attr(line, "Name", name, sizeof name) || xml_attr(line, "Value", value, sizeof value)) continue; }
@@ -783,14 +794,19 @@ static int read_file(FILE *f, int profiles, int options, int single)
             count++;
         }
         if (is_profile && profiles && !(single && count)) {
-            PROFILE *p = find_profile(f6[0]);
-            if (!p && (p = new_profile()) && f6[0][0]) copystr(p->id, sizeof p->id, f6[0]);
+            PROFILE *p = find_profile(field[0]);
+            if (!p && (p = new_profile()) && field[0][0]) copystr(p->id, sizeof p->id, field[0]);
             if (!p) continue;
-            copystr(p->name, sizeof p->name, f6[1]);
-            copystr(p->ssid, sizeof p->ssid, f6[2]);
-            p->type = (DWORD)atoi(f6[3]);
-            p->enabled = (DWORD)atoi(f6[4]);
-            copystr(p->country, sizeof p->country, f6[5]);
+            copystr(p->name, sizeof p->name, field[1]);
+            copystr(p->ssid, sizeof p->ssid, field[2]);
+            p->type = (DWORD)atoi(field[3]);
+            p->enabled = (DWORD)atoi(field[4]);
+            copystr(p->country, sizeof p->country, field[5]);
+            p->addressing = (DWORD)atoi(field[6]);
+            char *ip = field[7];
+            for (int i = 0; i < 8; i++) { size_t n = strcspn(ip, ","); snprintf(p->ip.addr[i], 16, "%.*s", (int)n, ip); ip += n; if (*ip) ip++; }
+            p->encryption = (DWORD)atoi(field[8]);
+            p->authentication = (DWORD)atoi(field[9]);
             count++;
         }
     }
