@@ -1,8 +1,11 @@
 // Symbol.Fusion (011): the WLAN API against the FusionInterface.dll stand-in (networks in range from wlan_networks.txt).
 using System;
+using System.CodeDom.Compiler;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using Microsoft.CSharp;
 using Symbol.Exceptions;
 using Symbol.Fusion;
 using Symbol.Fusion.WLAN;
@@ -35,6 +38,25 @@ namespace Tests
                 Assert.Equal(FusionAccessType.COMMAND_MODE, w.AccessType);
                 Assert.Equal(1, w.Adapters.Length);
                 Assert.Equal(0, w.Profiles.Length);
+            }
+
+            // A program that opened sessions ends cleanly once its finalizers have run at exit.
+            string bin = Path.GetDirectoryName(typeof(Wlan).Assembly.Location), exe = Path.Combine(dir.Path, "session.exe");
+            CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(
+                new CompilerParameters(new[] { Path.Combine(bin, "Symbol.Fusion.dll") }, exe) { GenerateExecutable = true },
+                "using Symbol.Fusion.WLAN; class Session { static void Main() { using (new WLAN()) {} using (WLAN w = new WLAN()) {"
+                + " w.Profiles.CreateInfrastructureProfile(new InfrastructureProfileData(\"Office\", \"Lab\")).Connect(false);"
+                + " System.Console.Write(w.Adapters[0].ESSID); } } }");
+            Assert.Empty(built.Errors);
+            var start = new ProcessStartInfo("mono", exe) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            start.EnvironmentVariables["MONO_PATH"] = bin;
+            start.EnvironmentVariables["DEVICE_STUB_DIR"] = dir.Path;
+            using (Process session = Process.Start(start))
+            {
+                var error = session.StandardError.ReadToEndAsync();
+                Assert.Equal("Lab", session.StandardOutput.ReadToEnd());
+                session.WaitForExit();
+                Assert.True(session.ExitCode == 0, "exit code " + session.ExitCode + ": " + error.Result);
             }
         }
 
@@ -147,11 +169,23 @@ namespace Tests
             using (Config c = new Config())
             {
                 w.Profiles.CreateAdhocProfile(new AdhocProfileData("Meet", "Peer"));
-                Profile office = w.Profiles.CreateInfrastructureProfile(new InfrastructureProfileData("Office", "Lab"));
+                var data = new InfrastructureProfileData("Office", "Lab");
+                data.IPSettings.AddressingMode = IPSettings.AddressingModes.STATIC;
+                data.IPSettings.IPAddress = "192.168.1.20";
+                data.IPSettings.SubnetMask = "255.255.255.0";
+                data.IPSettings.GateWay = "192.168.1.1";
+                data.IPSettings.DNS1 = "192.168.1.2";
+                data.Encryption.EncryptionType = Encryption.EncryptionTypes.AES;
+                data.Encryption.PassPhrase = "a long pass phrase";
+                data.Authentication.AuthenticationType = Authentication.AuthenticationTypes.PEAP_MSCHAPV2;
+                Profile office = w.Profiles.CreateInfrastructureProfile(data);
                 string officeId = office.ProfileID;
                 Assert.Equal(FusionResults.SUCCESS, w.Profiles.ExportAll(FileFormat.XML, Profiles.ExportImportOpMode.MULTIPLE_PROFILE, dir.Path, "all.xml"));
                 Assert.Equal(FusionResults.SUCCESS, office.Export(FileFormat.Text, dir.Path, "office.txt"));
                 Assert.Contains("Name=\"Office\"", File.ReadAllText(Path.Combine(dir.Path, "all.xml")));
+                string officeText = File.ReadAllText(Path.Combine(dir.Path, "office.txt"));
+                Assert.Contains(";" + (int)IPSettings.AddressingModes.STATIC + ";192.168.1.20,255.255.255.0,192.168.1.1,,192.168.1.2,,,;"
+                    + (int)Encryption.EncryptionTypes.AES + ";" + (int)Authentication.AuthenticationTypes.PEAP_MSCHAPV2, officeText);
                 w.Profiles.DeleteAll();
                 Assert.Equal(FusionResults.SUCCESS, w.Profiles.Import(FileFormat.Text, Profiles.ExportImportOpMode.SINGLE_PROFILE, dir.Path, "office.txt"));
                 w.Profiles.Refresh();
@@ -172,6 +206,8 @@ namespace Tests
                 Assert.Equal(FusionResults.SUCCESS, c.WLAN.ImportDataStore(FileFormat.XML, dir.Path, "store.xml"));
                 w.Profiles.Refresh();
                 Assert.Equal(2, w.Profiles.Length);
+                Assert.Equal(FusionResults.SUCCESS, w.Profiles[officeId].Export(FileFormat.Text, dir.Path, "again.txt"));
+                Assert.Equal(officeText, File.ReadAllText(Path.Combine(dir.Path, "again.txt")));
             }
         }
 
@@ -271,13 +307,13 @@ namespace Tests
                 w.Profiles.Refresh();
                 Assert.Equal(0, w.Profiles.Length);
 
-                Assert.Equal(FusionResults.SUCCESS, c.AccessControl((LockOperation)1, "pin"));
+                Assert.Equal(FusionResults.SUCCESS, c.AccessControl(LockOperation.LOCK, "pin"));
                 var locked = Assert.Throws<OperationFailureException>(() => w.Adapters[0].CountryCode = "IT");
                 Assert.Contains("locked", locked.Message);
-                Assert.Equal(FusionResults.FAPI_FAILURE, c.AccessControl((LockOperation)0, "nope"));
-                Assert.Equal(FusionResults.SUCCESS, c.AccessControl((LockOperation)0, "pin"));
+                Assert.Equal(FusionResults.FAPI_FAILURE, c.AccessControl(LockOperation.UNLOCK, "nope"));
+                Assert.Equal(FusionResults.SUCCESS, c.AccessControl(LockOperation.UNLOCK, "pin"));
                 w.Adapters[0].CountryCode = "IT";
-                Assert.Equal(FusionResults.FINTRF_ERROR_AC_PASSWORD_LENGTH_HIGHER_THAN_64, c.AccessControl((LockOperation)1, new string('p', 65)));
+                Assert.Equal(FusionResults.FINTRF_ERROR_AC_PASSWORD_LENGTH_HIGHER_THAN_64, c.AccessControl(LockOperation.LOCK, new string('p', 65)));
             }
         }
 
