@@ -98,6 +98,7 @@ namespace Tests
                 Tap(labels[code39]);
                 Assert.False(types.Expand);
                 Assert.Equal("Full ASCII", pars.GetLabel(3).Text);
+                Assert.InRange(pars.GetControl(3).Right, 0, pars.Width);  // the value column lies inside the list
                 ((ComboBox)pars.GetControl(3)).SelectedIndex = 1;
                 Assert.True(d.CODE39.FullAscii);
                 ((ComboBox)pars.GetControl(0)).SelectedIndex ^= 1;  // Code 39's row 0, not the UPC/EAN list shown before

@@ -287,6 +287,8 @@ namespace Symbol.StandardForms
 			InitializeComponent();
 			MyReader = TheReader;
 			DoScale();
+			// Setting Menu in Load brings back the last client size set, so that is the scaled one.
+			ClientSize = ClientSize;
 			OKButton.Focus();
 		}
         
