@@ -168,8 +168,7 @@ namespace Tests
                 RemoteDevice scanner = new RemoteDevice("Scanner", "00AABBCCDDEE", 3u);
                 bt.RemoteDevices.Add(printer);
                 bt.RemoteDevices.Add(scanner);
-                if (stack == BTH_STACK.SS_STACK)
-                    scanner.LocalComPort = 11;   // the SS stack's taken ports are read from its profiles in the registry
+                int[] free = bt.LocalComPorts;
                 Assert.ThrowsAny<Exception>(() => printer.Pair("9999"));
                 Assert.False(printer.IsPaired);
                 printer.Pair("1234");
@@ -178,6 +177,7 @@ namespace Tests
                 Assert.NotEqual(printer.LocalComPort, scanner.LocalComPort);
                 bt.RemoteDevices.UnPairAll();
                 Assert.False(printer.IsPaired || scanner.IsPaired);
+                Assert.Equal(free, bt.LocalComPorts);   // the ports are free again
                 Assert.Throws<Exception>(() => new RemoteDevice("Other", "001122334466", "").Pair());   // not in the list
             }
         }

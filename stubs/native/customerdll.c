@@ -3,6 +3,10 @@
    (BTPFindFirstService/NextService/ServiceClose), the local device (BTPFindLocalDevice), PINs
    (BTPSetOutgoingPIN, or BTPSetAuthenticationCallback: the stack calls back for the PIN when it pairs) and the
    connection entries that bind a local COM port to a paired device (BTPCreateConnection/BTPDeleteConnection).
+   The stack lists its connection entries in the registry as Device Profiles, where the API reads the COM ports
+   taken; the API reads the registry through Mono's, so this writes Mono's file of that key:
+   $MONO_REGISTRY_PATH (default /etc/mono/registry)/LocalMachine/software/stonestreet one/btexplorer/device
+   profiles/values.xml, NumberProfiles and ProfileN = "PROFILE TYPE,NAME,ADDRESS,COM PORT" (other values are kept).
    Calls return the stack's codes: 1 success, 4 no more, 0 error, 3 invalid handle, 7 no COM port, 8 not running.
    Reads (through coredll_bluetooth.c): $DEVICE_STUB_DIR/bt_devices.txt, bt_classes.txt, bt_services.txt,
    bt_local.txt. A device with a PIN pairs only with that PIN. Structs follow Mono's sequential layout here. */
@@ -11,6 +15,8 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <strings.h>
+#include <sys/stat.h>
 
 enum { BTP_ERROR = 0, BTP_SUCCESS = 1, BTP_INVALID_PARAMETER = 2, BTP_INVALID_HANDLE = 3, BTP_NO_MORE = 4,
        BTP_NO_COM_PORT = 7, BTP_NOT_RUNNING = 8 };
@@ -209,6 +215,71 @@ EXPORT int BTPFindServiceClose(int32_t h)
     return BTP_SUCCESS;
 }
 
+/* ---------- Device Profiles in the registry ---------- */
+#define MAX_VALUES 64
+typedef struct { char name[64], type[16], text[512]; } reg_value;
+
+static reg_value *reg_find(reg_value *v, int *n, const char *name, const char *type)
+{
+    for (int i = 0; i < *n; i++) if (!strcasecmp(v[i].name, name)) return &v[i];
+    if (*n == MAX_VALUES) return NULL;
+    snprintf(v[*n].name, sizeof v->name, "%s", name);
+    snprintf(v[*n].type, sizeof v->type, "%s", type);
+    v[*n].text[0] = 0;
+    return &v[(*n)++];
+}
+
+/* Adds entry as the last ProfileN, or (entry NULL) drops the profile that ends in tail, the later ones moving up;
+   call with the lock held. Texts go into the file as they are, so the caller escapes what XML needs. */
+static void update_profiles(const char *entry, const char *tail)
+{
+    static char buf[65536];
+    static reg_value v[MAX_VALUES];
+    char path[1100], key[32];
+    reg_value *r = NULL, *prev = NULL;
+    int n = 0, off = 0, k = 0;
+    const char *store = getenv("MONO_REGISTRY_PATH");
+    snprintf(path, 1024, "%s/LocalMachine/software/stonestreet one/btexplorer/device profiles", store && *store ? store : "/etc/mono/registry");
+    for (char *p = path + 1; *p; p++) if (*p == '/') { *p = 0; mkdir(path, 0755); *p = '/'; }
+    mkdir(path, 0755);
+    strcat(path, "/values.xml");
+    FILE *f = fopen(path, "r");
+    size_t len = f ? fread(buf, 1, sizeof buf - 1, f) : 0;
+    if (f) fclose(f);
+    buf[len] = 0;
+    for (char *p = buf, *end; n < MAX_VALUES && (p = strstr(p, "<value ")) && (end = strstr(p, "</value>")); p = end) {
+        *end++ = 0, off = 0;
+        if (sscanf(p, "<value name=\"%63[^\"]\" type=\"%15[^\"]\">%n", v[n].name, v[n].type, &off) == 2 && off)
+            snprintf(v[n++].text, sizeof v->text, "%s", p + off);
+    }
+    reg_value *count = reg_find(v, &n, "NumberProfiles", "int");
+    if (!count) return;
+    int profiles = atoi(count->text);
+    if (entry) {
+        snprintf(key, sizeof key, "Profile%d", ++profiles);
+        if (!(r = reg_find(v, &n, key, "string"))) return;
+        snprintf(r->text, sizeof r->text, "%s", entry);
+    } else {
+        for (int i = 1; i <= profiles; i++) {
+            snprintf(key, sizeof key, "Profile%d", i);
+            if (!(r = reg_find(v, &n, key, "string"))) return;
+            size_t lt = strlen(tail), lr = strlen(r->text);
+            if (!k && lr >= lt && !strcmp(r->text + lr - lt, tail)) k = i;
+            if (prev) memcpy(prev->text, r->text, sizeof r->text);
+            prev = k ? r : NULL;
+        }
+        if (!k) return;
+        prev->name[0] = 0;
+        profiles--;
+    }
+    snprintf(count->text, sizeof count->text, "%d", profiles);
+    if (!(f = fopen(path, "w"))) return;
+    fputs("<values>\n", f);
+    for (int i = 0; i < n; i++) if (v[i].name[0]) fprintf(f, "<value name=\"%s\"\ntype=\"%s\">%s</value>\n", v[i].name, v[i].type, v[i].text);
+    fputs("</values>\n", f);
+    fclose(f);
+}
+
 /* ---------- PINs and connections ---------- */
 EXPORT int BTPSetOutgoingPIN(BTP_PIN_t *pin, BTP_PIN_t *old)
 {
@@ -261,8 +332,8 @@ static void offered_pin(uint64_t address, char out[17])
 EXPORT int BTPCreateConnection(BTP_Connection_Info_t *c)
 {
     bt_device d;
-    char pin[17], port[16], name[256];
-    int channel, found = 0;
+    char pin[17], port[16], name[256], text[13], entry[512];
+    int channel, found = 0, m;
     if (!is_running()) return BTP_NOT_RUNNING;
     uint64_t address = to_u64(&c->addr);
     if (ce_bt_device(address, &d)) return BTP_ERROR;
@@ -273,6 +344,11 @@ EXPORT int BTPCreateConnection(BTP_Connection_Info_t *c)
         if (strcmp(pin, d.pin)) return BTP_ERROR;
     }
     snprintf(port, sizeof port, "COM%d:", c->local_com);
+    m = snprintf(entry, sizeof entry, "%d,", c->profile);
+    for (const char *s = d.name; *s && m < 440; s++)
+        m += snprintf(entry + m, sizeof entry - m, *s == '&' ? "&amp;" : *s == '<' ? "&lt;" : *s == '>' ? "&gt;" : "%c", *s);
+    ce_bt_address_text(address, text);
+    snprintf(entry + m, sizeof entry - m, ",%s,%d", text, c->local_com);
     pthread_mutex_lock(&lock);
     int slot = -1;
     for (int i = 0; i < MAX_CONN && slot < 0; i++) if (!conns[i].id) slot = i;
@@ -281,6 +357,7 @@ EXPORT int BTPCreateConnection(BTP_Connection_Info_t *c)
         if (!++next_id) ++next_id;
         conns[slot].id = next_id; conns[slot].address = address; conns[slot].port = c->local_com;
         c->id = next_id;
+        update_profiles(entry, NULL);
     }
     pthread_mutex_unlock(&lock);
     if (rc == BTP_SUCCESS && d.pin[0]) ce_bt_set_authenticated(address, 1);
@@ -289,7 +366,7 @@ EXPORT int BTPCreateConnection(BTP_Connection_Info_t *c)
 
 EXPORT int BTPDeleteConnection(uint32_t id)
 {
-    char port[16];
+    char port[16], text[13], tail[32];
     uint64_t address = 0;
     int found = 0;
     pthread_mutex_lock(&lock);
@@ -298,6 +375,9 @@ EXPORT int BTPDeleteConnection(uint32_t id)
         if (id && conns[i].id == id) {
             snprintf(port, sizeof port, "COM%d:", conns[i].port);
             address = conns[i].address;
+            ce_bt_address_text(address, text);
+            snprintf(tail, sizeof tail, ",%s,%d", text, conns[i].port);
+            update_profiles(NULL, tail);
             memset(&conns[i], 0, sizeof conns[i]);
             found = 1;
         }
