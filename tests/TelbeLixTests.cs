@@ -94,14 +94,16 @@ namespace Tests
         [Fact]
         public void Rd5000WritesTagMemoryAndTagId()
         {
-            dir.Write("tags.txt", "300833B2DDD9014000000001 user=00000000\n");
+            dir.Write("tags.txt", "300833B2DDD9014000000001 user=00000000\n300833B2DDD9014000000002 ant=2\n");
             IRFIDReader reader = Rd5000("rd-write");
             Assert.True(reader.WriteTag(new TagDataLoc(1, 1, MemoryBank.USER), new byte[] { 0x12, 0x34 }));
             Assert.Contains("user=00001234", Tags);
-            reader.WriteTagID("111122223333444455556666", 0);
-            Assert.Equal("111122223333444455556666", Hex(reader.GetTags()[0].TagID));
-            dir.Write("tags.txt", "");
-            Assert.ThrowsAny<ReaderException>(() => reader.WriteTagID("111122223333444455557777", 0));
+            // Port 1 is Antenna2: only the tag there takes the new ID.
+            reader.WriteTagID("111122223333444455556666", 1);
+            Assert.Equal(new[] { "300833B2DDD9014000000001", "111122223333444455556666" }, reader.GetTags().Select(t => Hex(t.TagID)).ToArray());
+            dir.Write("tags.txt", "300833B2DDD9014000000001 ant=1\n");
+            Assert.ThrowsAny<ReaderException>(() => reader.WriteTagID("111122223333444455557777", 1));
+            Assert.Contains("300833B2DDD9014000000001", Tags);
         }
 
         [Fact]
@@ -244,6 +246,9 @@ namespace Tests
             reader.WriteTagID("AAAABBBBCCCCDDDDEEEEFFFF", 1);
             Assert.StartsWith("AAAABBBBCCCCDDDDEEEEFFFF", Tags);
             reader.LockTag("AAAABBBBCCCCDDDDEEEEFFFF", 1);
+            Assert.Contains("locked tag", Assert.Throws<ReaderException>(() => reader.WriteTagID("111122223333444455556666", 1)).Message);
+            Assert.StartsWith("AAAABBBBCCCCDDDDEEEEFFFF", Tags);
+            Assert.Throws<ReaderException>(() => reader.LockTag("111122223333444455556666", 1));
             Assert.Throws<TelbeLix.NotSupportedException>(() => reader.KillTagID(null));
             Assert.Throws<TelbeLix.NotSupportedException>(() => reader.LockTagID(null));
             Assert.Throws<TelbeLix.NotSupportedException>(() => reader.ReadTagID(null));

@@ -2755,8 +2755,8 @@ namespace TelbeLix
                 RespStatus status;
                 lock (executeLock)
                 {
-                    // The caller's port is sent as the antenna ID of the spec.
-                    accessSpecParams.antennaID = (ushort)antennaPort;
+                    // Port 0 is antenna 1 on the wire ("Antenna1"); antenna ID 0 would be every antenna.
+                    accessSpecParams.antennaID = (ushort)(antennaPort + 1);
                     accessSpecParams.accessSpecID = 1;
                     accessSpecParams.OperationCount = 1;
                     accessSpecParams.StopTriggerType = AccessSpecStopTriggerType.OperationCount;

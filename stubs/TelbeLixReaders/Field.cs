@@ -1,7 +1,8 @@
 // Stand-in part shared by the reader stand-ins: the tags in the reader's field.
 // Reads $DEVICE_STUB_DIR/tags.txt at the time of each call: one tag a line,
-//   <EPC hex> [ant=<antenna>] [user=<hex>] [tid=<hex>]
-// (antenna defaults to 1). A write to a tag rewrites its line, as the tag itself keeps what was written.
+//   <EPC hex> [ant=<antenna>] [user=<hex>] [tid=<hex>] [locked=1]
+// (antenna defaults to 1; locked=1: the tag's ID is locked). A write or lock rewrites the tag's line, as the tag
+// itself keeps what was written.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,6 +16,7 @@ namespace TelbeLixReaders
         public int Antenna = 1;
         public byte[] User = new byte[0];
         public byte[] Tid = new byte[0];
+        public bool Locked;
 
         /// <summary>Tag memory by bank: 0 reserved (passwords), 1 EPC (CRC, PC, EPC), 2 TID, 3 user.</summary>
         public byte[] Bank(int bank)
@@ -89,6 +91,7 @@ namespace TelbeLixReaders
             sb.Append(" ant=").Append(Antenna);
             if (User.Length > 0) sb.Append(" user=").Append(Hex(User));
             if (Tid.Length > 0) sb.Append(" tid=").Append(Hex(Tid));
+            if (Locked) sb.Append(" locked=1");
             return sb.ToString();
         }
     }
@@ -125,6 +128,7 @@ namespace TelbeLixReaders
                         if (kv[0] == "ant") t.Antenna = int.Parse(kv[1]);
                         else if (kv[0] == "user") t.User = FieldTag.FromHex(kv[1]);
                         else if (kv[0] == "tid") t.Tid = FieldTag.FromHex(kv[1]);
+                        else if (kv[0] == "locked") t.Locked = kv[1] == "1";
                     }
                     tags.Add(t);
                 }
@@ -132,7 +136,7 @@ namespace TelbeLixReaders
             }
         }
 
-        /// <summary>Stores the tags back (after a write to one of them).</summary>
+        /// <summary>Stores the tags back (after a write to or lock of one of them).</summary>
         public static void Save(List<FieldTag> tags)
         {
             lock (gate)

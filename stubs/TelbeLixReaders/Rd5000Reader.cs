@@ -180,7 +180,7 @@ namespace TelbeLixReaders
                     case 41: // DELETE_ACCESSSPEC
                         accessSpecs.Remove(BitConverter.ToUInt32(m, 8));
                         return Message(51, id, null);
-                    case 42: // ENABLE_ACCESSSPEC: a write is carried out now
+                    case 42: // ENABLE_ACCESSSPEC: a write is carried out now, on the first tag the spec selects
                         return EnableAccessSpec(id, BitConverter.ToUInt32(m, 8));
                     case 43: // DISABLE_ACCESSSPEC
                         return Message(53, id, null);
@@ -265,12 +265,38 @@ namespace TelbeLixReaders
             if (op.Write)
             {
                 List<FieldTag> tags = Field.Tags();
-                if (tags.Count == 0)
+                FieldTag target = tags.Find(t => Selects(spec, t));
+                if (target == null)
                     return Error(52, id, ErrTagNotFound);
-                tags[0].Write(op.Bank, op.WordPointer, op.Data);
+                target.Write(op.Bank, op.WordPointer, op.Data);
                 Field.Save(tags);
             }
             return Message(52, id, null);
+        }
+
+        /// <summary>
+        /// Whether an access spec selects a tag: its antenna ID (u16 at 8; 0 = every antenna), and the target tag
+        /// parameter of its tag spec (header, bank, match (3 bytes), u16 bit pointer, u16 mask length in bits, mask,
+        /// data): an empty mask selects every tag, else the tag whose bank bits under the mask equal the data, or
+        /// differ from it when match is off.
+        /// </summary>
+        private static bool Selects(byte[] spec, FieldTag tag)
+        {
+            int antenna = BitConverter.ToUInt16(spec, 8);
+            if (antenna != 0 && antenna != tag.Antenna)
+                return false;
+            int p = 12 + 8 + 4 + 4;
+            int bits = BitConverter.ToUInt16(spec, p + 10), pointer = BitConverter.ToUInt16(spec, p + 8);
+            int data = p + 12 + (BitConverter.ToUInt16(spec, p + 2) - 16) / 2;
+            byte[] mem = tag.Bank(spec[p + 4] & 3);
+            bool equal = true;
+            for (int i = 0, at = pointer; i < bits; i++, at++)
+            {
+                int bit = at / 8 < mem.Length ? (mem[at / 8] >> (7 - at % 8)) & 1 : 0;
+                if (((spec[p + 12 + i / 8] >> (7 - i % 8)) & 1) == 1 && bit != ((spec[data + i / 8] >> (7 - i % 8)) & 1))
+                    equal = false;
+            }
+            return bits == 0 || equal == ((spec[p + 5] & 1) != 0);
         }
 
         private sealed class Op

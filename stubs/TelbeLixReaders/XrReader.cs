@@ -1,6 +1,6 @@
 // Stand-in for an XR400/440/480 RFID reader on the network. It serves the reader's HTTP interface (one request a
 // connection, answered with a page and closed: login, reader tree and name, read points, date/time, NTP, polling,
-// notification link, queryTags/queryEvents, writeTag, purge, commit) and the on-demand TCP byte stream (full-field
+// notification link, queryTags/queryEvents, writeTag (a tag ID written or locked), purge, commit) and the on-demand TCP byte stream (full-field
 // reads, antenna parameter blocks, reader status, GPIO), framed as the client's ByteStreamTransport and
 // OnDemandReader lay out packets. While polling is on it watches the field, queues tag events and notifies the
 // client's listener (the link it was given); while input notification is on it reports input pin changes.
@@ -280,16 +280,24 @@ namespace TelbeLixReaders
                     }
                 case "writeTag":
                     {
+                        // A write programs the tag at the read point with the new ID; a lock locks the ID of the
+                        // tag there that has that ID, and a locked ID is not written again (223).
                         List<FieldTag> tags = Field.Tags();
                         int port = Array.IndexOf(new[] { "A0", "B0", "C0", "D0" }, q.ContainsKey("antenna") ? q["antenna"] : "") + 1;
-                        FieldTag target0 = tags.Find(t => port == 0 || t.Antenna == port);
+                        bool locking = q.ContainsKey("lockId");
+                        FieldTag target0 = tags.Find(t => (port == 0 || t.Antenna == port) &&
+                                                          (!locking || string.Equals(t.EpcHex, q["id"], StringComparison.OrdinalIgnoreCase)));
                         if (target0 == null)
                             return Status(110);
-                        if (q.ContainsKey("writeId"))
+                        if (locking)
+                            target0.Locked = true;
+                        else if (q.ContainsKey("writeId"))
                         {
+                            if (target0.Locked)
+                                return Status(223);
                             target0.Epc = FieldTag.FromHex(q["id"]);
-                            Field.Save(tags);
                         }
+                        Field.Save(tags);
                         return Status(3008);
                     }
                 default:
