@@ -203,6 +203,7 @@ namespace Tests
             Assert.Equal(new ushort[] { 10, 20, 30 }, new[] { motion.XMotion, motion.YMotion, motion.ZMotion });
             r.DisableProximitySensor();
             r.DisableMotionSensor();
+            Assert.False(r.IsProximitySensorOn || r.IsMotionSensorOn);
         }
 
         [Fact]

@@ -193,6 +193,7 @@ namespace TelbeLix
                 Logger.instance.info("Disabling Proximity Sensor");
                 this.sensor.DisableProximitySensor();
                 sensor.UnregisterProximityEventHandler(new ProximityEventHandler(this.ProximityEvent));
+                this.isProximitySensorOn = false;
                 Logger.instance.info("Proximity Sensor Disabled");
             }
             catch (Exception e)
@@ -258,6 +259,7 @@ namespace TelbeLix
                 Logger.instance.info("Disabling Motion Sensor");
                 this.sensor.DisableMotionSensor();
                 sensor.UnregisterMotionEventHandler(new MotionEventHandler(this.MotionEvent));
+                this.isMotionSensorOn = false;
                 Logger.instance.info("Motion Sensor Disabled");
             }
             catch (Exception e)
