@@ -121,7 +121,7 @@ namespace Tests
         {
             IRFIDReader r = Open(ReaderModel.RD5000, "");
             Assert.True(r.SelectRecords.Single().Default);
-            Gen2SelectRecordParameters record = new Gen2SelectRecordParameters((Gen2.SelectTarget)4, (Gen2.SelectAction)0, Gen2.MemoryBank.EPC, 32, 16, new byte[] { 0x30, 0x08 }, 0);
+            Gen2SelectRecordParameters record = new Gen2SelectRecordParameters(Gen2.SelectTarget.SL, Gen2.SelectAction.Assert_Deassert, Gen2.MemoryBank.EPC, 32, 16, new byte[] { 0x30, 0x08 }, 0);
             Assert.Equal(0, r.SelectRecordAdd(record));
             Assert.Equal(1, r.SelectRecordAdd(record));
             Assert.Equal(2, r.SelectRecords.Count);

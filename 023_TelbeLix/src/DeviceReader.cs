@@ -62,7 +62,7 @@ namespace TelbeLix
                     m_WjReader.Gen2InventoryParameters[i].StartingQ = DefaultStartingQ_;
                     m_WjReader.Gen2InventoryParameters[i].SelectFlag = Gen2.InventorySelectFlag.Ignore_SL;
                     m_WjReader.Gen2InventoryParameters[i].SessionFlag = Gen2.SessionFlag.S0;
-                    m_WjReader.Gen2InventoryParameters[i].TargetFlag = Gen2.TargetFlag.A;
+                    m_WjReader.Gen2InventoryParameters[i].TargetFlag = Gen2.TargetFlag.Bit_A;
                     // Every set antenna starts at the highest transmit power the device reports.
                     m_WjReader.AntennaConfiguration[i].TxPower = m_WjReader.TxPowerMax;
                 }

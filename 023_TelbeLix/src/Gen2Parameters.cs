@@ -112,7 +112,7 @@ namespace TelbeLix
         {
             sel = Gen2.InventorySelectFlag.Ignore_SL;
             session = Gen2.SessionFlag.S0;
-            target = Gen2.TargetFlag.A;
+            target = Gen2.TargetFlag.Bit_A;
             startingQ = 4;
         }
 
@@ -304,8 +304,8 @@ namespace TelbeLix
         public Gen2ParmWrite()
             : base((Gen2.InventorySelectFlag)0, (Gen2.SessionFlag)0, (Gen2.TargetFlag)0, 3, (uint)0, Gen2.MemoryBank.EPC, 2, 6)
         {
-            wrtOpts = Gen2ParmWriteOpts.None;
-            lockOpt = Gen2ParmWriteLockOpts.None;
+            wrtOpts = Gen2ParmWriteOpts.NORMAL_WRITE;
+            lockOpt = Gen2ParmWriteLockOpts.DONT_LOCK;
             newData = null;
         }
 
