@@ -173,15 +173,38 @@ namespace Tests
             using (Imager imager = Open())
             {
                 imager.ImageFormat.FlipHorizontal = true;
+                imager.ImageFormat.CropRect = new Rectangle(10, 10, 100, 80);
+                imager.ImageFormat.Rotate = 180;
                 imager.AcqParams.ExposureTime = 300;
+                imager.AcqParams.AutoExposureSettings.Brightness = 70;
                 imager.StartAcquisition();
                 imager.GetImage().Dispose();
+                imager.ImageFormat.FlipHorizontal = false;
+                imager.ImageFormat.CropRect = new Rectangle(0, 0, 50, 40);
+                imager.ImageFormat.Rotate = 0;
+                imager.AcqParams.ExposureTime = 500;
+                imager.AcqParams.AutoExposure = false;
+                imager.AcqParams.AutoExposureSettings.Brightness = 20;
+
+                // The settings the image was taken with; the focus group is not supported and is skipped.
                 ImageFormat format = imager.GetLastImageFormat();
                 Assert.True(format.FlipHorizontal);
+                Assert.Equal(new Rectangle(10, 10, 100, 80), format.CropRect);
+                Assert.Equal(180, format.Rotate);
                 Assert.Equal(FileFormats.BMP, format.FileFormat);
                 AcquisitionParams acq = imager.GetLastAcqParams();
                 Assert.Equal(300, acq.ExposureTime);
                 Assert.True(acq.AutoExposure);
+                Assert.Equal(70, acq.AutoExposureSettings.Brightness);
+
+                // The device keeps the settings made since, and the next image follows them.
+                Assert.Equal(new Rectangle(0, 0, 50, 40), imager.ImageFormat.CropRect);
+                Assert.False(imager.ImageFormat.FlipHorizontal);
+                Assert.Equal(500, imager.AcqParams.ExposureTime);
+                Assert.Equal(20, imager.AcqParams.AutoExposureSettings.Brightness);
+                Size size;
+                ImagerInput.Pixel(imager.GetImage(), 0, 0, out size);
+                Assert.Equal(new Size(50, 40), size);
             }
         }
 

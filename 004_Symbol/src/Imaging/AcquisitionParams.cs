@@ -46,6 +46,9 @@ namespace Symbol.Imaging
             m_clsAESettings = new AutoExposureSettings(imager);
         }
 
+        // Without an imager (for GetLastAcqParams), each property reads and writes only the cached fields.
+        internal AcquisitionParams() { m_clsAESettings = new AutoExposureSettings(); }
+
         /// <summary>
         /// Gets/Sets the focus value of the imager (if imager focus property has been specified).
         /// </summary>

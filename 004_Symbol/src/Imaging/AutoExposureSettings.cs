@@ -27,6 +27,8 @@ namespace Symbol.Imaging
             m_clsImager = imager;
         }
 
+        internal AutoExposureSettings() { }
+
         /// <summary>
         /// Gets/sets Auto-exposure frame skip count.
         /// </summary>

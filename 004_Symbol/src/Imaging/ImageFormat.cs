@@ -11,7 +11,7 @@ namespace Symbol.Imaging
         /// <summary>
         /// When this is null, each property reads and writes only the cached fields below. When it
         /// is set, each property goes straight to the device and the cached field is not used. The
-        /// constructor rejects null, so only code in this assembly could produce the null case.
+        /// public constructor rejects null; the internal one makes the null case for GetLastImageFormat.
         /// </summary>
         private Imager m_clsImager;
         internal FileFormats m_fileFormat;
@@ -40,6 +40,8 @@ namespace Symbol.Imaging
 
             m_clsImager = imager;
         }
+
+        internal ImageFormat() { }
 
         /// <summary>
         /// Gets or sets the image file format.

@@ -151,9 +151,9 @@ namespace Symbol.Imaging
         /// <returns>A new instance of the ImageFormat class.</returns>
         public ImageFormat GetLastImageFormat()
         {
-            // The new ImageFormat starts with default field values. Any group below that the
-            // device reports as unsupported keeps those defaults.
-            ImageFormat format = new ImageFormat(this);
+            // The new ImageFormat has no imager, so its properties read only the fields filled below.
+            // Any group that the device reports as unsupported keeps the default field values.
+            ImageFormat format = new ImageFormat();
             // Each try block is one group of reads. A NOSUPPORT result on any read skips the rest
             // of that group, and those fields stay at their defaults.
             try
@@ -221,7 +221,7 @@ namespace Symbol.Imaging
         {
             // Works like GetLastImageFormat: unsupported groups keep the defaults of a fresh
             // AcquisitionParams, and other failures propagate.
-            AcquisitionParams acqparams = new AcquisitionParams(this);
+            AcquisitionParams acqparams = new AcquisitionParams();
             try
             {
                 // Both aiming fields come from the same LASTAIMINGTYPE value. The flag is true for
