@@ -9,7 +9,7 @@
      top ('#' starts a comment).
    The image is scaled to the resolution cap (10011, default 160x120), cropped (40003-40006, in pixels of that
    resolution; width/height 0 = to the edge), flipped (40008/40009), rotated clockwise (40010: 0/90/180/270),
-   made negative (40011), turned grey for colour format MONO8 (10004), and encoded as cap 40000 says:
+   made negative (40011), and encoded as cap 40000 says:
    BMP (2, 24-bit), DIB (99, the BMP without its file header) or TIFF (0, uncompressed RGB).
    Stand-in values: the sensor is 640x480, versions (20000-20004) are fixed numbers, there is no focus control
    (30000 is not supported). */
@@ -51,7 +51,7 @@ static const capdef caps[] = {
     { 10001, T_DWORD, C_ENUM, 3, 0, 0, 0, 0, E(0, 1, 3), "Power mode" },
     { 10002, T_DWORD, C_ONE, 640, 1, 0, 0, 0, {0}, 0, "X native resolution" },
     { 10003, T_DWORD, C_ONE, 480, 1, 0, 0, 0, {0}, 0, "Y native resolution" },
-    { 10004, T_DWORD, C_ENUM, 8, 0, 0, 0, 0, E(3, 8), "Color format" },
+    { 10004, T_DWORD, C_ENUM, 8, 1, 0, 0, 0, E(8), "Color format" },
     { 10005, T_DWORD, C_ENUM, 0, 0, 0, 0, 0, E(0, 1), "Bit order" },
     { 10006, T_DWORD, C_ENUM, 0, 0, 0, 0, 0, E(0), "Plane or chunky" },
     { 10007, T_DWORD, C_ENUM, 3, 0, 0, 0, 0, E(3, 4), "Light source" },
@@ -512,7 +512,6 @@ EXPORT DWORD IMAGE_GetImage(HANDLE h, int *size, void **buf)
     if (q.a) replace(&p, transform(&p, q.a == 2 ? p.w : p.h, q.a == 2 ? p.h : p.w, map_rotate, &q));
     for (size_t i = 0; i < (size_t)p.w * p.h; i++) {
         unsigned char *px = p.px + i * 3;
-        if (capv(im, 10004) == 3) px[0] = px[1] = px[2] = (unsigned char)((px[0] * 30 + px[1] * 59 + px[2] * 11) / 100);
         if (capv(im, 40011)) { px[0] = 255 - px[0]; px[1] = 255 - px[1]; px[2] = 255 - px[2]; }
     }
     free(im->image);
