@@ -60,14 +60,23 @@ namespace Tests
             Assert.Equal(new[] { DEVICETYPES.INTERNAL_IMAGER1, DEVICETYPES.INTERNAL_CAMERA1 }, devices.Select(d => d.DeviceType).ToArray());
             Assert.Equal("Color Camera", devices[1].FriendlyName);
 
-            foreach (Imaging2 i in new[] { Make(() => new Imaging2()), Make(() => new Imaging2("CAM1:")), Make(() => new Imaging2(devices[1])),
-                Make(() => new Imaging2(DEVICETYPES.INTERNAL_CAMERA1)) })
+            // Which device each construction opened shows in whom its lock keeps out: that device's probe, not the other's.
+            Imaging2 img = Make(() => new Imaging2("IMG1:")), cam = Make(() => new Imaging2("CAM1:"));
+            img.Enable();
+            cam.Enable();
+            foreach (var (i, opened, other) in new[] { (Make(() => new Imaging2()), img, cam), (Make(() => new Imaging2("CAM1:")), cam, img),
+                (Make(() => new Imaging2(devices[1])), cam, img), (Make(() => new Imaging2(DEVICETYPES.INTERNAL_CAMERA1)), cam, img) })
             {
                 Assert.False(i.IsEnabled);
                 i.Enable();
                 Assert.True(i.IsEnabled);
+                i.LockImager();
+                Assert.Equal((int)IMGResults.E_IMG_LOCKFAILED, Assert.Throws<OperationFailureException>(() => opened.CaptureImageNow()).Result);
+                Assert.Equal(IMGResults.SUCCESS, other.CaptureImageNow().Results);
                 Close(i);
             }
+            Close(img);
+            Close(cam);
             var e = Assert.Throws<OperationFailureException>(() => new Imaging2(DEVICETYPES.BT_IMAGER1));
             Assert.Equal((int)IMGResults.E_IMG_INVALIDDEVICE, e.Result);
             Assert.Equal("Invalid device. The device being accessed is invalid.", e.Message);
