@@ -110,21 +110,27 @@ namespace Tests
         {
             Device device = Find("Never", AudioType.StandardAudio);
             List<ChangeType> changes = new List<ChangeType>();
-            StandardAudio audio = UiThread.Run(() => new StandardAudio(device));
-            try
+            using (StandardAudio other = new StandardAudio(device))
             {
-                audio.BeeperVolume = 1;
-                UiThread.Run(() => audio.ChangeNotify += (s, e) => { lock (changes) changes.Add(((Controller)s).GetNextStatus().Change); });
-                System.Threading.Thread.Sleep(600);
-                lock (changes) changes.Clear();
-                audio.BeeperVolume = 2;
-                Assert.True(Wait.Until(() => { lock (changes) return changes.Contains(ChangeType.BeeperVolume); }));
-                audio.EarSaveDelay = audio.EarSaveDelay + 100;
-                Assert.True(Wait.Until(() => { lock (changes) return changes.Contains(ChangeType.EarSaveDelay); }));
-            }
-            finally
-            {
-                UiThread.Run(() => audio.Dispose());
+                // Settings other than the fields' zero, so a poll that started from zero would report them.
+                other.BeeperVolume = 1;
+                StandardAudio audio = UiThread.Run(() => new StandardAudio(device));
+                try
+                {
+                    UiThread.Run(() => audio.ChangeNotify += (s, e) => { lock (changes) changes.Add(((Controller)s).GetNextStatus().Change); });
+                    System.Threading.Thread.Sleep(600);
+                    lock (changes) Assert.Empty(changes);
+                    other.BeeperVolume = 2;
+                    Assert.True(Wait.Until(() => { lock (changes) return changes.Count == 1; }));
+                    other.EarSaveDelay = other.EarSaveDelay + 100;
+                    Assert.True(Wait.Until(() => { lock (changes) return changes.Count == 2; }));
+                    System.Threading.Thread.Sleep(600);
+                    lock (changes) Assert.Equal("BeeperVolume,EarSaveDelay", string.Join(",", changes));
+                }
+                finally
+                {
+                    UiThread.Run(() => audio.Dispose());
+                }
             }
         }
 

@@ -101,22 +101,31 @@ namespace Tests
         {
             Device device = Find("Never", DisplayType.StandardDisplay);
             List<ChangeType> changes = new List<ChangeType>();
-            StandardDisplay display = UiThread.Run(() => new StandardDisplay(device));
-            try
+            using (StandardDisplay other = new StandardDisplay(device))
             {
-                display.BacklightState = BacklightState.ON;
-                display.ContrastLevel = 2;
-                UiThread.Run(() => display.ChangeNotify += (s, e) => { lock (changes) changes.Add(((Controller)s).GetNextStatus().Change); });
-                System.Threading.Thread.Sleep(600);
-                lock (changes) changes.Clear();
-                display.BacklightState = BacklightState.OFF;
-                Assert.True(Wait.Until(() => { lock (changes) return changes.Contains(ChangeType.BACKLIGHT); }));
-                display.ContrastLevel = 3;
-                Assert.True(Wait.Until(() => { lock (changes) return changes.Contains(ChangeType.CONTRAST); }));
-            }
-            finally
-            {
-                UiThread.Run(() => display.Dispose());
+                // Settings other than the fields' zero, so a poll that started from zero would report them.
+                other.BacklightState = BacklightState.ON;
+                other.BacklightIntensityLevel = 3;
+                other.ContrastLevel = 2;
+                StandardDisplay display = UiThread.Run(() => new StandardDisplay(device));
+                try
+                {
+                    UiThread.Run(() => display.ChangeNotify += (s, e) => { lock (changes) changes.Add(((Controller)s).GetNextStatus().Change); });
+                    System.Threading.Thread.Sleep(600);
+                    lock (changes) Assert.Empty(changes);
+                    other.BacklightState = BacklightState.OFF;
+                    Assert.True(Wait.Until(() => { lock (changes) return changes.Count == 1; }));
+                    other.BacklightIntensityLevel = 1;
+                    Assert.True(Wait.Until(() => { lock (changes) return changes.Count == 2; }));
+                    other.ContrastLevel = 3;
+                    Assert.True(Wait.Until(() => { lock (changes) return changes.Count == 3; }));
+                    System.Threading.Thread.Sleep(600);
+                    lock (changes) Assert.Equal("BACKLIGHT,INTENSITY,CONTRAST", string.Join(",", changes));
+                }
+                finally
+                {
+                    UiThread.Run(() => display.Dispose());
+                }
             }
         }
 

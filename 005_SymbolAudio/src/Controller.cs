@@ -67,7 +67,14 @@ namespace Symbol.Audio
 			}
 
 			m_clsStatusMW = new SymbolMessageWindow(OnChangeNotify);
+		}
 
+		/// <summary>
+		/// Queues the event thread; each derived constructor calls it last, once it has filled the
+		/// cached values the thread starts from.
+		/// </summary>
+		internal void StartEventThread()
+		{
 			m_bCloseThread = false;
 			if(ThreadPool.QueueUserWorkItem(EventThread) == false)
 			{
@@ -283,8 +290,8 @@ namespace Symbol.Audio
 				// Cleared while the thread runs; the finally block signals it again even if the
 				// loop throws, so Dispose cannot wait forever.
 				m_hCloseEvent.Reset();
-				// Starts from the current values so the first poll does not report the existing
-				// settings as changes.
+				// Starts from the values the constructor read from the device, so the first poll
+				// does not report the existing settings as changes.
 				iPrevAudioBeeperVolume = m_BeeperVolume;
 				iPrevAudioEarSaveDelay = m_EarSaveDelay;
 				while(m_bCloseThread == false)

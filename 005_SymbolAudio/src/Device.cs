@@ -141,9 +141,9 @@ namespace Symbol.Audio
 
 			switch(eFlag)
 			{
-					//If Not Set to any flag
+					//If set to always
 				case Win32.SimulationFlagType.Always:
-					// With no flag set, both devices are offered and the caller chooses.
+					// Always offers both devices and the caller chooses.
 					Device[] _Device = new Device[2];
 					_Device[0] = Device.StandardAudio;
 					_Device[1] = Device.SimulatedAudio;

@@ -41,6 +41,7 @@ namespace Symbol.Audio
 			// DefaultSetting runs first so missing registry values are seeded before anything
 			// reads them.
 			m_Version = new Version(Device);
+			StartEventThread();
 		}
 
 		/// <summary>

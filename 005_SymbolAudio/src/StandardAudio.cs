@@ -53,6 +53,7 @@ namespace Symbol.Audio
 			m_BeeperVolume = BeeperVolume;
 			m_EarSaveDelay = EarSaveDelay;
 			m_Version = new Version(Device);
+			StartEventThread();
 		}
 
 		/// <summary>

@@ -18,7 +18,7 @@ namespace Symbol.Display
 		private EventHandler m_eChange = null;
 
 		/// <summary>
-		/// Starts true so the thread loop is not considered running until the constructor clears
+		/// Starts true so the thread loop is not considered running until StartEventThread clears
 		/// it.
 		/// </summary>
 		private bool m_bCloseThread = true;
@@ -86,6 +86,14 @@ namespace Symbol.Display
 			}
 
             m_clsStatusMW = new SymbolMessageWindow(new SymbolMessageWindow.MessageWindowNotify(this.OnChangeNotify));
+		}
+
+		/// <summary>
+		/// Each derived constructor calls this last, once it has filled the cached fields the
+		/// polling thread takes its baselines from.
+		/// </summary>
+		internal void StartEventThread()
+		{
 			m_bCloseThread = false;
             // The polling thread runs on the thread pool and stops only when m_bCloseThread
             // becomes true.
@@ -159,7 +167,8 @@ namespace Symbol.Display
             try
             {
                 m_hCloseEvent.Reset();
-                // The baselines are taken from the cached fields, while the loop reads the virtual
+                // The baselines are the cached fields the derived constructor read from the device,
+                // so the existing settings are not reported as changes; the loop reads the virtual
                 // properties that the derived classes fetch from hardware or the registry.
                 BacklightState PreviousBacklightState = m_BacklightState;
                 Int32 PreviousBacklightIntensityLevel = m_BacklightIntensityLevel;

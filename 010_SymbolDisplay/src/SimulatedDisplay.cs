@@ -14,8 +14,6 @@ namespace Symbol.Display
 			//confirm the right device is provided////
 			if(Device!=Symbol.Display.Device.SimulatedDisplay)
 			{
-				// The base constructor has already started the polling thread when this check
-				// throws.
 				throw new Symbol.Exceptions.InvalidDataTypeException("SimulatedDisplay required");
 			}
  
@@ -24,6 +22,7 @@ namespace Symbol.Display
 			DefaultSetting(m_sKeyPath); 
 
 			m_Version = new Version(Device);
+			StartEventThread();
 		}
 
 

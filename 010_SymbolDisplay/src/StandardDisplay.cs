@@ -25,6 +25,7 @@ namespace Symbol.Display
 			m_ContrastLevel = this.ContrastLevel;;
 
 			m_Version = new Version(Device);
+			StartEventThread();
 		}
 
 
