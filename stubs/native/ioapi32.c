@@ -7,9 +7,9 @@
    wired to the inputs, "name=value" lines: di=<bits of the closed digital inputs>, si=<bits of the system inputs
    that are on> (bit 0 ignition, 1 battery door, 2 SIM door, 3 heater, 6 and 7 power supplies), an0= .. an7=<analog
    reading>, power=car|wall|lighter (or 0..2). An input not given reads 0; no power line is an unknown power source.
-   Notification: a registered port's event (IO_REGISTER_INFO.hEvent) is set, and its message posted to hWnd if one
-   is given, when its digital or system input changes, or when its analog reading changes to a value outside the
-   port's configured thresholds (the watcher takes a reading once two polls in a row agree).
+   Notification: a registered port's event (IO_REGISTER_INFO.hEvent) is set when its digital or system input changes,
+   or when its analog reading changes to a value outside the port's configured thresholds (the watcher takes a
+   reading once two polls in a row agree).
    Return codes as IOResults: 0 = success, 0xA00010nn errors. */
 #include "coredll.h"
 #include <pthread.h>
@@ -196,7 +196,6 @@ static io_inputs io_last;
 static void io_signal(const io_reg *r)
 {
     if (r->info.event) ce_event_set(r->info.event);
-    if (r->info.hwnd) ce_post_message(r->info.hwnd, r->info.msg, r->type, (intptr_t)r->port);
 }
 
 /* A reading counts once two polls in a row agree, so a file caught while being written is not taken as a change. */
@@ -235,7 +234,7 @@ static void *io_watch(void *unused)
 EXPORT DWORD IO_RegisterNotification(int32_t type, DWORD port, const IO_REGISTER_INFO *info, intptr_t *handle)
 {
     if (!info || !handle) return E_IO_NULLPTR;
-    if (!info->event && !info->hwnd) return E_IO_INVALIDPARAM;
+    if (!info->event) return E_IO_INVALIDPARAM;
     if (type == IO_DIGITAL_OUTPUT) return E_IO_NOTSUPPORTED;       /* outputs change only when told to */
     if (type == IO_DIGITAL_INPUT ? port_of_mask(port) < 0 : (type != IO_ANALOG_INPUT && type != IO_SYSTEM_INPUT) || port > 7)
         return E_IO_INVALIDPARAM;

@@ -1,11 +1,11 @@
 /* Stand-in for the device's RcmAPI32.dll (resource coordinator: terminal configuration, unit id, ESN, smart battery,
-   temperature, version, and the triggers). rcm2api32.c builds the same code as Rcm2API32.dll, which adds
+   version, and the triggers). rcm2api32.c builds the same code as Rcm2API32.dll, which adds
    RCM_Open/RCM_Close; the two libraries keep their own state.
    Reads, at the time of each call, from $DEVICE_STUB_DIR:
      terminal.txt  the terminal's data, "name=value" lines: the configuration items by their ConfigType name
                    (scanner, display, keyboard, uart, terminal, trigger, audio, touch, bluetooth, usb, dsp, wlan,
                    camera, wan, flashsize, ramsize, decoder, config_param_data_offset, locale, gps; numbers, 0x hex
-                   allowed), uuid=<hex bytes>, esn=<text>, temperature=<n>, battery.serial=, battery.part=,
+                   allowed), uuid=<hex bytes>, esn=<text>, battery.serial=, battery.part=,
                    battery.cycles=, battery.capacity=, battery.date=YYYY-MM-DD, battery.health=<0..100>.
                    A value that is not there is not supported by the terminal (E_RCM_NOTSUPPORTED).
      trigger.txt   trigger presses, one a line as they happen: "<trigger> stage1|stage2|release", trigger 1..7 or
@@ -154,17 +154,6 @@ EXPORT DWORD RCM_GetSmartBatteryStatus(void *p)
     memcpy(b + 84, &packed, 4);
     b[115] = (uint8_t)health;
     ((STRUCT_INFO *)p)->used = 116;
-    return E_RCM_SUCCESS;
-}
-
-/* Temperature: STRUCT_INFO, then one DWORD. */
-EXPORT DWORD RCM_GetTemperatureInfo(void *p)
-{
-    DWORD t, rc = check_buffer(p, 12);
-    if (rc) return rc;
-    if (!terminal_number("temperature", &t)) return E_RCM_NOTSUPPORTED;
-    memcpy((uint8_t *)p + 8, &t, 4);
-    ((STRUCT_INFO *)p)->used = 12;
     return E_RCM_SUCCESS;
 }
 
