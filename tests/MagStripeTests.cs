@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using Symbol.Exceptions;
 using Symbol.MagStripe;
 using Xunit;
@@ -33,6 +34,14 @@ namespace Tests
             });
         }
 
+        /// <summary>Runs the action on the UI thread; false when it has not returned within 5 s.</summary>
+        private static bool ReturnsOnUiThread(Action a)
+        {
+            Thread t = new Thread(() => UiThread.Run(a)) { IsBackground = true };
+            t.Start();
+            return t.Join(5000);
+        }
+
         private T Next<T>() where T : class
         {
             T found = null;
@@ -54,6 +63,7 @@ namespace Tests
         public void SwipedCardIsReadWithTheSettingsSent()
         {
             Reader reader = Open(0);
+            Assert.True(Wait.Until(() => { lock (events) return events.Contains(States.STOPPED); }));   // the first status
             reader.Actions.Enable();
             Assert.True(Wait.Until(() => { lock (events) return events.Contains(States.IDLE); }));
             Assert.True(reader.Info.IsEnabled);
@@ -66,39 +76,74 @@ namespace Tests
             p.Terminator = TerminatorChars.CR_LF_MODE;
             p.TrackSelection = TrackSelections.TRACK_1_2;
             p.TrackSeparator = ';';
+            p.LRCSetting = LRCSettings.SEND_LRC;
+            p.DecoderMode = DecoderModes.GENERIC_DECODE;
+            p.Track1Format = "%B";
+            p.Track2Format = ";";
+            p.Track3Format = "+";
             Assert.Throws<OperationFailureException>(() => p.Preamble = "12345678901");
             Assert.Throws<OperationFailureException>(() => p.TrackSeparator = 256);
+            Assert.Throws<OperationFailureException>(() => p.Track1Format = "123456");
 
-            dir.Write("cards.txt", "%B4111111111111111^DOE/JOHN?|;4111111111111111=2512?|;0123?\n");
+            string card1 = "%B4111111111111111^DOE/JOHN?|;4111111111111111=2512?|;0123?\n";
+            dir.Write("cards.txt", card1);
             ReaderData rd = (ReaderData)reader.Actions.NewReaderData();
             reader.Actions.Read(rd);
             ReaderData data = Next<ReaderData>();
             Assert.Same(rd, data);
             Assert.Equal(Symbol.Results.SUCCESS, data.Result);
-            Assert.Equal("<%B4111111111111111^DOE/JOHN?;;4111111111111111=2512?>\r\n", data.Text);
+            // The LRC '^' is the XOR of the characters before it.
+            Assert.Equal("<%B4111111111111111^DOE/JOHN?;;4111111111111111=2512?^>\r\n", data.Text);
             Assert.Equal(0, reader.Info.PendingReads);
 
             reader.Actions.Disable();          // the reader keeps the settings sent
             reader.Actions.Enable();
-            Assert.Equal(TrackSelections.TRACK_1_2, reader.Parameters.TrackSelection);
-            Assert.Equal("<", reader.Parameters.Preamble);
-            Assert.Equal(';', reader.Parameters.TrackSeparator);
+            p = reader.Parameters;
+            Assert.Equal("<", p.Preamble);
+            Assert.Equal(">", p.Postamble);
+            Assert.Equal(TerminatorChars.CR_LF_MODE, p.Terminator);
+            Assert.Equal(TrackSelections.TRACK_1_2, p.TrackSelection);
+            Assert.Equal(';', p.TrackSeparator);
+            Assert.Equal(LRCSettings.SEND_LRC, p.LRCSetting);
+            Assert.Equal(DecoderModes.GENERIC_DECODE, p.DecoderMode);
+            Assert.Equal(new[] { "%B", ";", "+" }, new[] { p.Track1Format, p.Track2Format, p.Track3Format });
+
+            // A card read before the Disable is not read again: the next read takes the next card swiped.
+            dir.Write("cards.txt", card1 + "%B5500000000000004^ROE/JANE?|;5500000000000004=2612?|\n");
+            reader.Actions.Read(rd);
+            Assert.Equal("<%B5500000000000004^ROE/JANE?;;5500000000000004=2612?H>\r\n", Next<ReaderData>().Text);
             reader.Dispose();
         }
 
         [Fact]
-        public void FlushCancelsThePendingRead()
+        public void FlushAndDisposeOnTheUiThreadCancelThePendingReads()
         {
             Reader reader = Open(0);
             reader.Actions.Enable();
-            ReaderData rd = (ReaderData)reader.Actions.NewReaderData();
-            reader.Actions.Read(rd);
-            Assert.Equal(1, reader.Info.PendingReads);
-            Assert.Throws<InvalidRequestException>(() => reader.Actions.Read(rd));
-            reader.Actions.Flush();
+            ReaderData first = (ReaderData)reader.Actions.NewReaderData(), second = (ReaderData)reader.Actions.NewReaderData();
+            reader.Actions.Read(first);
+            Assert.Throws<InvalidRequestException>(() => reader.Actions.Read(first));
+            reader.Actions.Read(second);
+            Assert.Equal(2, reader.Info.PendingReads);
+            // On the thread the read events go to, as a button of the application would call it.
+            Assert.True(ReturnsOnUiThread(() => reader.Actions.Flush()));
             Assert.Equal(0, reader.Info.PendingReads);
-            Assert.Equal(Symbol.Results.CANCELED, Next<ReaderData>().Result);
-            reader.Dispose();
+            Assert.Same(first, Next<ReaderData>());
+            Assert.Same(second, Next<ReaderData>());
+            Assert.Equal(Symbol.Results.CANCELED, first.Result);
+            Assert.Equal(Symbol.Results.CANCELED, second.Result);
+
+            ReaderData third = (ReaderData)reader.Actions.NewReaderData(), fourth = (ReaderData)reader.Actions.NewReaderData();
+            Assert.True(ReturnsOnUiThread(() =>
+            {
+                reader.Actions.Read(third);
+                reader.Actions.Read(fourth);
+                reader.Dispose();
+            }));
+            Assert.Same(third, Next<ReaderData>());
+            Assert.Same(fourth, Next<ReaderData>());
+            Assert.Equal(Symbol.Results.CANCELED, third.Result);
+            Assert.Equal(Symbol.Results.CANCELED, fourth.Result);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Threading;
 using Symbol;
 using Symbol.Exceptions;
@@ -15,7 +16,6 @@ namespace Symbol.MagStripe
     {
         private Reader m_clsReader;
         private Thread m_ReadThread;
-        private bool m_bFlush;
         private int m_nSimRead;
 
         public Actions(Reader clsReader)
@@ -40,24 +40,31 @@ namespace Symbol.MagStripe
             if (!m_clsReader.m_bIsEnabled)
                 return;
             Flush();
-            if (!m_clsReader.m_bIsSimulated)
-                m_clsReader.m_clsMarshal.Close();
-            m_clsReader.m_bIsEnabled = false;
+            lock (m_clsReader.m_PendingReads)
+            {
+                if (!m_clsReader.m_bIsSimulated)
+                    m_clsReader.m_clsMarshal.Close();
+                m_clsReader.m_bIsEnabled = false;
+            }
             m_clsReader.SignalEvent(States.STOPPED);
         }
 
-        /// <summary>Flushes the reader's buffer and ends every pending read with Results.CANCELED.</summary>
+        /// <summary>Flushes the reader's buffer and ends every pending read with Results.CANCELED, on the
+        /// caller's thread, so it returns on the UI thread too.</summary>
         public override void Flush()
         {
             if (!m_clsReader.m_bIsEnabled)
                 return;
-            if (!m_clsReader.m_bIsSimulated)
-                m_clsReader.m_clsMarshal.Flush();
-            if (m_clsReader.m_PendingReads.Count == 0)
-                return;
-            m_bFlush = true;
-            while (m_clsReader.m_PendingReads.Count > 0)
-                Thread.Sleep(1);
+            ArrayList reads;
+            lock (m_clsReader.m_PendingReads)
+            {
+                if (!m_clsReader.m_bIsSimulated)
+                    m_clsReader.m_clsMarshal.Flush();
+                reads = new ArrayList(m_clsReader.m_PendingReads);
+                m_clsReader.m_PendingReads.Clear();
+            }
+            foreach (ReaderData rd in reads)
+                Complete(rd, Results.CANCELED);
         }
 
         public override void Read(Symbol.Generic.ReaderData clsReaderData)
@@ -117,6 +124,8 @@ namespace Symbol.MagStripe
             for (;;)
             {
                 ReaderData rd;
+                string sData = null;
+                // The device is polled under the lock, so Flush and Disable's close never meet a poll half done.
                 lock (m_clsReader.m_PendingReads)
                 {
                     if (m_clsReader.m_PendingReads.Count == 0 || !m_clsReader.m_bIsEnabled)
@@ -125,38 +134,38 @@ namespace Symbol.MagStripe
                         break;
                     }
                     rd = (ReaderData)m_clsReader.m_PendingReads[0];
+                    if (!m_clsReader.m_bIsSimulated)
+                    {
+                        bool t1 = false, t2 = false, t3 = false, d1 = false, d2 = false, d3 = false;
+                        try
+                        {
+                            m_clsReader.m_clsMarshal.GetStatus(ref t1, ref t2, ref t3, ref d1, ref d2, ref d3);
+                            if (d1 || d2 || d3)
+                                m_clsReader.m_clsMarshal.ReadUnbuffer(ref sData);
+                        }
+                        catch (OperationFailureException)
+                        {
+                            sData = null;
+                        }
+                        if (sData != null)
+                            m_clsReader.m_PendingReads.Remove(rd);
+                    }
                 }
-                if (m_bFlush)
-                {
-                    Complete(rd, Results.CANCELED);
-                    lock (m_clsReader.m_PendingReads)
-                        m_bFlush = m_clsReader.m_PendingReads.Count > 0;
-                    continue;
-                }
-                string sData = null;
                 if (m_clsReader.m_bIsSimulated)
                 {
                     Thread.Sleep(500);
+                    lock (m_clsReader.m_PendingReads)
+                    {
+                        if (!m_clsReader.m_PendingReads.Contains(rd))
+                            continue;           // a flush took it and ended it as canceled
+                        m_clsReader.m_PendingReads.Remove(rd);
+                    }
                     sData = (++m_nSimRead).ToString();
                 }
-                else
+                else if (sData == null)
                 {
-                    bool t1 = false, t2 = false, t3 = false, d1 = false, d2 = false, d3 = false;
-                    try
-                    {
-                        m_clsReader.m_clsMarshal.GetStatus(ref t1, ref t2, ref t3, ref d1, ref d2, ref d3);
-                        if (d1 || d2 || d3)
-                            m_clsReader.m_clsMarshal.ReadUnbuffer(ref sData);
-                    }
-                    catch (OperationFailureException)
-                    {
-                        sData = null;
-                    }
-                    if (sData == null)
-                    {
-                        Thread.Sleep(50);
-                        continue;
-                    }
+                    Thread.Sleep(50);
+                    continue;
                 }
                 rd.m_sText = sData;
                 Complete(rd, Results.SUCCESS);
@@ -170,8 +179,6 @@ namespace Symbol.MagStripe
             rd.m_Result = result;
             rd.m_sSource = m_clsReader.m_clsDevice.DeviceName + ":" + m_clsReader.m_clsDevice.PortName;
             rd.m_TimeStamp = DateTime.Now;
-            lock (m_clsReader.m_PendingReads)
-                m_clsReader.m_PendingReads.Remove(rd);
             m_clsReader.RaiseReadEvent(rd);
         }
     }

@@ -56,7 +56,7 @@ namespace Symbol.MagStripe
     /// is pending, CLOSING while it is disposed.</summary>
     public enum States
     {
-        STOPPED,
+        STOPPED = 1,
         READY,
         IDLE,
         CLOSING

@@ -39,6 +39,12 @@ namespace Symbol.MagStripe
         private EventHandler  m_eRead;
         internal Control  m_ReadInvokeControl = new Control();
         internal Control  m_StatusInvokeControl = new Control();
+        /// <summary>
+        /// Whether the creating thread runs a message loop. There every status goes to that thread,
+        /// which looks for the handler itself, so a handler added right after the constructor still
+        /// gets the first STOPPED.
+        /// </summary>
+        private bool  m_bMessageLoop = Application.MessageLoop;
         
         /// <summary>
         /// Opens the first enumerated device.
@@ -121,8 +127,13 @@ namespace Symbol.MagStripe
                 this.m_bAllowEvents = false;
                 this.SignalEvent(States.CLOSING);
                 // Blocks until the event thread has handled the CLOSING state above and set the
-                // close event.
-                this.m_hCloseEvent.WaitOne();
+                // close event. On the UI thread the wait handles messages, so a status the event
+                // thread is invoking onto this thread gets through.
+                if (this.m_StatusInvokeControl.InvokeRequired)
+                    this.m_hCloseEvent.WaitOne();
+                else
+                    while (!this.m_hCloseEvent.WaitOne(10))
+                        Application.DoEvents();
                 if (disposing)
                 {
                     this.m_clsDevice.IsOpen = false;
@@ -391,11 +402,16 @@ namespace Symbol.MagStripe
         
         protected virtual void OnStatusNotify(EventArgs e)
         {
-            if ((this.m_eStatus != null))
+            if (((this.m_eStatus != null) 
+                        || this.m_bMessageLoop))
             {
-                this.m_StatusInvokeControl.Invoke(this.m_eStatus, new object[] {
-                            this,
-                            e});
+                this.m_StatusInvokeControl.Invoke(new MethodInvoker(() =>
+                {
+                    if ((this.m_eStatus != null))
+                    {
+                        this.m_eStatus(this, e);
+                    }
+                }));
             }
         }
         
@@ -709,11 +725,6 @@ namespace Symbol.MagStripe
             }
             Win32.SimulationFlagType eSimState;
             eSimState = Win32.GetSimulationFlag("\\SOFTWARE\\Symbol\\MagStripe\\Settings");
-            // Auto stays Auto: with the core's names, Always adds the simulated entry and Auto adds it without hardware.
-            if ((eSimState == Win32.SimulationFlagType.Auto))
-            {
-                eSimState = Win32.SimulationFlagType.Auto;
-            }
             // Under Auto, the simulated entry is added only when no hardware was found.
             if (((eSimState == Win32.SimulationFlagType.Always) 
                         || ((eSimState == Win32.SimulationFlagType.Auto) 

@@ -2,7 +2,8 @@
    Reads: $DEVICE_STUB_DIR/msr_devices.txt (the readers: "DEVICE PORT FRIENDLY NAME" a line, e.g.
    "MSR3000.DLL COM1: Card reader"; without it one reader MSR3000.DLL on COM1:), $DEVICE_STUB_DIR/cards.txt (the cards
    swiped, one a line: "track1|track2|track3", an empty field being an empty track; a line added is a new swipe,
-   counted from MSR_Open), $DEVICE_STUB_DIR/pin.txt (the PIN the card holder types for MSR_GetPINBlock).
+   read once: the count of cards taken is kept across opens, as the settings are, and starts anew with another
+   input folder), $DEVICE_STUB_DIR/pin.txt (the PIN the card holder types for MSR_GetPINBlock).
    The 4096-byte settings block is kept as sent; a read formats the selected tracks with its preamble, track
    separator, postamble and terminator. The PIN block is the ISO 9564 format-0 block (PIN field XOR PAN field),
    not encrypted: the stand-in holds no key. */
@@ -25,12 +26,14 @@ typedef struct { WCHAR device[STR], port[STR], friendly[STR], registry[STR]; } M
 typedef struct { WCHAR dll[STR], firmware[STR], api[STR]; } MSR_VERSIONINFO;
 
 typedef struct { int next; } finder;
-typedef struct { unsigned char settings[SETTINGS]; int consumed; char device[STR], port[STR]; } reader;
+typedef struct { unsigned char settings[SETTINGS]; char device[STR], port[STR]; } reader;
 
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 static int open_count;
 static unsigned char saved_settings[SETTINGS];
 static int settings_init;
+static int consumed;                            /* the cards of cards.txt read or flushed so far */
+static char cards_path[1024];                   /* the cards.txt they were counted in */
 
 static int device_line(int index, char *dev, char *port, char *friendly)
 {
@@ -107,6 +110,8 @@ EXPORT uint32_t MSR_Open(const char *dll, const char *port, HANDLE *h)
         for (int i = S_LRC + 1; i <= 28; i++) saved_settings[i] = '0';
         settings_init = 1;
     }
+    char path[1024];
+    if (strcmp(ce_stub_path("cards.txt", path, sizeof path), cards_path)) { strcpy(cards_path, path); consumed = 0; }
     open_count++;
     pthread_mutex_unlock(&lock);
     reader *r = calloc(1, sizeof *r);
@@ -140,7 +145,7 @@ EXPORT uint32_t MSR_GetVersion(HANDLE h, MSR_VERSIONINFO *vi)
     return MSR_SUCCESS;
 }
 
-/* The next card swiped since the reader was opened, split into its three tracks; 0 when none is waiting. */
+/* The next card swiped and not yet taken, split into its three tracks; 0 when none is waiting. */
 static int next_card(reader *r, char tracks[3][256])
 {
     char path[1024], line[1024];
@@ -148,7 +153,7 @@ static int next_card(reader *r, char tracks[3][256])
     int i = 0, found = 0;
     if (!f) return 0;
     while (!found && fgets(line, sizeof line, f))
-        if (i++ == r->consumed) {
+        if (i++ == consumed) {
             line[strcspn(line, "\r\n")] = 0;
             char *p = line;
             for (int t = 0; t < 3; t++) {
@@ -197,7 +202,7 @@ EXPORT uint32_t MSR_ReadUnbuffer(HANDLE h, WCHAR *data, uint32_t timeout)
     char tracks[3][256], out[1024] = "";
     if (!r) return MSR_ERR_NOTOPEN;
     if (!next_card(r, tracks)) return MSR_ERR_NODATA;
-    r->consumed++;
+    consumed++;
     const unsigned char *st = r->settings;
     char sep = (char)st[S_TRACKSEP];
     size_t n = strlen(strncat(out, (const char *)st + S_PRE, 10));
@@ -226,7 +231,7 @@ EXPORT uint32_t MSR_Flush(HANDLE h)
     reader *r = get(h);
     char tracks[3][256];
     if (!r) return MSR_ERR_NOTOPEN;
-    while (next_card(r, tracks)) r->consumed++;   /* cards swiped but not read are dropped */
+    while (next_card(r, tracks)) consumed++;   /* cards swiped but not read are dropped */
     return MSR_SUCCESS;
 }
 
