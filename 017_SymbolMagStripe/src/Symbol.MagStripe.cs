@@ -39,12 +39,7 @@ namespace Symbol.MagStripe
         private EventHandler  m_eRead;
         internal Control  m_ReadInvokeControl = new Control();
         internal Control  m_StatusInvokeControl = new Control();
-        /// <summary>
-        /// Whether the creating thread runs a message loop. There every status goes to that thread,
-        /// which looks for the handler itself, so a handler added right after the constructor still
-        /// gets the first STOPPED.
-        /// </summary>
-        private bool  m_bMessageLoop = Application.MessageLoop;
+        private SynchronizationContext  m_CreatorContext;
         
         /// <summary>
         /// Opens the first enumerated device.
@@ -402,16 +397,11 @@ namespace Symbol.MagStripe
         
         protected virtual void OnStatusNotify(EventArgs e)
         {
-            if (((this.m_eStatus != null) 
-                        || this.m_bMessageLoop))
+            if ((this.m_eStatus != null))
             {
-                this.m_StatusInvokeControl.Invoke(new MethodInvoker(() =>
-                {
-                    if ((this.m_eStatus != null))
-                    {
-                        this.m_eStatus(this, e);
-                    }
-                }));
+                this.m_StatusInvokeControl.Invoke(this.m_eStatus, new object[] {
+                            this,
+                            e});
             }
         }
         
@@ -430,6 +420,7 @@ namespace Symbol.MagStripe
             // The controls exist only to Invoke the events on this thread, so they get their handles now.
             this.m_ReadInvokeControl.CreateControl();
             this.m_StatusInvokeControl.CreateControl();
+            this.m_CreatorContext = SynchronizationContext.Current;
             // Actions are created before anything that reads parameters through the reader.
             this.m_clsActions = new Actions(this);
             this.m_clsInfo = new Info(this);
@@ -508,6 +499,21 @@ namespace Symbol.MagStripe
             {
                 this.m_StatusEventQ.Enqueue(o);
             }
+            // Without a handler yet (the first STOPPED comes before the creator can add one) the
+            // handler is looked for on the creating thread once it is done with what it is doing,
+            // so a handler added there right after the constructor gets it.
+            if ((this.m_eStatus == null))
+            {
+                this.m_CreatorContext.Post(new SendOrPostCallback(this.NotifyStatus), o);
+            }
+            else
+            {
+                this.NotifyStatus(o);
+            }
+        }
+
+        private void NotifyStatus(object o)
+        {
             try
             {
                 this.OnStatusNotify(EventArgs.Empty);
