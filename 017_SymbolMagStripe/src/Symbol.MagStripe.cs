@@ -39,6 +39,7 @@ namespace Symbol.MagStripe
         private EventHandler  m_eRead;
         internal Control  m_ReadInvokeControl = new Control();
         internal Control  m_StatusInvokeControl = new Control();
+        private SynchronizationContext  m_CreatorContext;
         
         /// <summary>
         /// Opens the first enumerated device.
@@ -121,8 +122,13 @@ namespace Symbol.MagStripe
                 this.m_bAllowEvents = false;
                 this.SignalEvent(States.CLOSING);
                 // Blocks until the event thread has handled the CLOSING state above and set the
-                // close event.
-                this.m_hCloseEvent.WaitOne();
+                // close event. On the UI thread the wait handles messages, so a status the event
+                // thread is invoking onto this thread gets through.
+                if (this.m_StatusInvokeControl.InvokeRequired)
+                    this.m_hCloseEvent.WaitOne();
+                else
+                    while (!this.m_hCloseEvent.WaitOne(10))
+                        Application.DoEvents();
                 if (disposing)
                 {
                     this.m_clsDevice.IsOpen = false;
@@ -414,6 +420,7 @@ namespace Symbol.MagStripe
             // The controls exist only to Invoke the events on this thread, so they get their handles now.
             this.m_ReadInvokeControl.CreateControl();
             this.m_StatusInvokeControl.CreateControl();
+            this.m_CreatorContext = SynchronizationContext.Current;
             // Actions are created before anything that reads parameters through the reader.
             this.m_clsActions = new Actions(this);
             this.m_clsInfo = new Info(this);
@@ -492,6 +499,21 @@ namespace Symbol.MagStripe
             {
                 this.m_StatusEventQ.Enqueue(o);
             }
+            // Without a handler yet (the first STOPPED comes before the creator can add one) the
+            // handler is looked for on the creating thread once it is done with what it is doing,
+            // so a handler added there right after the constructor gets it.
+            if ((this.m_eStatus == null))
+            {
+                this.m_CreatorContext.Post(new SendOrPostCallback(this.NotifyStatus), o);
+            }
+            else
+            {
+                this.NotifyStatus(o);
+            }
+        }
+
+        private void NotifyStatus(object o)
+        {
             try
             {
                 this.OnStatusNotify(EventArgs.Empty);
@@ -709,11 +731,6 @@ namespace Symbol.MagStripe
             }
             Win32.SimulationFlagType eSimState;
             eSimState = Win32.GetSimulationFlag("\\SOFTWARE\\Symbol\\MagStripe\\Settings");
-            // Auto stays Auto: with the core's names, Always adds the simulated entry and Auto adds it without hardware.
-            if ((eSimState == Win32.SimulationFlagType.Auto))
-            {
-                eSimState = Win32.SimulationFlagType.Auto;
-            }
             // Under Auto, the simulated entry is added only when no hardware was found.
             if (((eSimState == Win32.SimulationFlagType.Always) 
                         || ((eSimState == Win32.SimulationFlagType.Auto) 
