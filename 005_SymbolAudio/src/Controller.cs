@@ -67,6 +67,9 @@ namespace Symbol.Audio
 			}
 
 			m_clsStatusMW = new SymbolMessageWindow(OnChangeNotify);
+			// A derived controller starts the thread itself once it has read the device.
+			if(GetType() == typeof(Controller))
+				StartEventThread();
 		}
 
 		/// <summary>

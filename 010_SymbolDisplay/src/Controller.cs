@@ -86,6 +86,9 @@ namespace Symbol.Display
 			}
 
             m_clsStatusMW = new SymbolMessageWindow(new SymbolMessageWindow.MessageWindowNotify(this.OnChangeNotify));
+            // A derived controller starts the thread itself once it has read the device.
+            if(GetType() == typeof(Controller))
+                StartEventThread();
 		}
 
 		/// <summary>
