@@ -1,4 +1,4 @@
-// Stand-in part shared by the reader stand-ins: the tags in the reader's field.
+// Stand-in part shared by the reader stand-ins: the tags in the reader's field, and the reading of input files and client streams.
 // Reads $DEVICE_STUB_DIR/tags.txt at the time of each call: one tag a line,
 //   <EPC hex> [ant=<antenna>] [user=<hex>] [tid=<hex>] [locked=1]
 // (antenna defaults to 1; locked=1: the tag's ID is locked). A write or lock rewrites the tag's line, as the tag
@@ -146,6 +146,21 @@ namespace TelbeLixReaders
                     sb.Append(t).Append('\n');
                 File.WriteAllText(TagFile, sb.ToString());
             }
+        }
+
+        /// <summary>Reads count bytes of a client's stream, or null if the client closes it first.</summary>
+        public static byte[] ReadExactly(Stream stream, int count)
+        {
+            byte[] buffer = new byte[count];
+            int read = 0;
+            while (read < count)
+            {
+                int n = stream.Read(buffer, read, count - read);
+                if (n <= 0)
+                    return null;
+                read += n;
+            }
+            return buffer;
         }
 
         /// <summary>Reads a text input file of the stand-ins, or null if it is not there.</summary>

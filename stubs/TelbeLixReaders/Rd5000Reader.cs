@@ -88,13 +88,13 @@ namespace TelbeLixReaders
                 NetworkStream stream = new NetworkStream(s);
                 while (running)
                 {
-                    byte[] header = ReadExactly(stream, 8);
+                    byte[] header = Field.ReadExactly(stream, 8);
                     if (header == null)
                         break;
                     int type = BitConverter.ToUInt16(header, 0) >> 6;
                     int length = BitConverter.ToUInt16(header, 2);
                     uint id = BitConverter.ToUInt32(header, 4);
-                    byte[] body = ReadExactly(stream, Math.Max(0, length - 8));
+                    byte[] body = Field.ReadExactly(stream, Math.Max(0, length - 8));
                     if (body == null)
                         break;
                     byte[] message = new byte[8 + body.Length];
@@ -112,20 +112,6 @@ namespace TelbeLixReaders
                 lock (clients) clients.Remove(s);
                 try { s.Close(); } catch (Exception) { }
             }
-        }
-
-        private static byte[] ReadExactly(Stream stream, int count)
-        {
-            byte[] buffer = new byte[count];
-            int read = 0;
-            while (read < count)
-            {
-                int n = stream.Read(buffer, read, count - read);
-                if (n <= 0)
-                    return null;
-                read += n;
-            }
-            return buffer;
         }
 
         private static void Send(Connection c, byte[] message)

@@ -413,10 +413,10 @@ namespace TelbeLixReaders
                 NetworkStream stream = new NetworkStream(s);
                 while (running)
                 {
-                    byte[] head = ReadExactly(stream, 3);
+                    byte[] head = Field.ReadExactly(stream, 3);
                     if (head == null)
                         return;
-                    byte[] rest = ReadExactly(stream, head[2] + 1 - 3);
+                    byte[] rest = Field.ReadExactly(stream, head[2] + 1 - 3);
                     if (rest == null)
                         return;
                     byte[] command = new byte[head[2] + 1];
@@ -434,20 +434,6 @@ namespace TelbeLixReaders
             {
                 lock (tcpClients) tcpClients.Remove(s);
             }
-        }
-
-        private static byte[] ReadExactly(Stream stream, int count)
-        {
-            byte[] buffer = new byte[count];
-            int read = 0;
-            while (read < count)
-            {
-                int n = stream.Read(buffer, read, count - read);
-                if (n <= 0)
-                    return null;
-                read += n;
-            }
-            return buffer;
         }
 
         /// <summary>0x01, node 0, length - 1, opcode, flags (bit 0: more follow), status, payload, checksum.</summary>
