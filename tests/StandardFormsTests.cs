@@ -172,6 +172,7 @@ namespace Tests
                     Assert.Equal("Terminator", list.GetLabel(0).Text);
                     ((ComboBox)list.GetControl(0)).SelectedItem = "CR";
                     Button edit = (Button)list.GetControl(1);
+                    Assert.NotEqual(edit.ForeColor.ToArgb(), edit.BackColor.ToArgb());  // its text is readable on the black list
                     edit.PerformClick();
                     Find<TextBox>(list).Text = "AB";
                     edit.PerformClick();

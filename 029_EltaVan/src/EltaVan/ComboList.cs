@@ -62,6 +62,7 @@ namespace EltaVan
 			{
 				Button btn = new Button();
 				btn.Text = s;
+				btn.BackColor = SystemColors.Control;
 				btn.Click += new EventHandler(Button_Click);
 				m_ControlList.Add(btn);
 			}
