@@ -190,6 +190,7 @@ EXPORT DWORD IO_AnReadPort(DWORD port, DWORD *value)
 typedef struct { intptr_t handle; int type; DWORD port; IO_REGISTER_INFO info; } io_reg;
 static io_reg io_regs[MAX_IO_REGS];
 static int io_nregs, io_watching;
+static pthread_t io_watcher;
 static intptr_t io_next_handle = 0x10C000;
 static io_inputs io_last;
 
@@ -220,11 +221,12 @@ static void io_poll(void)
     io_last = now;
 }
 
+/* Runs until the last registration is removed or a newer watcher takes over; that removal joins it. */
 static void *io_watch(void *unused)
 {
     for (;;) {
         pthread_mutex_lock(&io_lock);
-        if (!io_nregs) { io_watching = 0; pthread_mutex_unlock(&io_lock); return NULL; }
+        if (!io_watching || !pthread_equal(io_watcher, pthread_self())) { pthread_mutex_unlock(&io_lock); return NULL; }
         io_poll();
         pthread_mutex_unlock(&io_lock);
         usleep(20000);
@@ -246,11 +248,7 @@ EXPORT DWORD IO_RegisterNotification(int32_t type, DWORD port, const IO_REGISTER
         io_reg r = { io_next_handle++, type, port, *info };
         io_regs[io_nregs++] = r;
         *handle = r.handle;
-        if (!io_watching) {
-            pthread_t t;
-            io_watching = 1;
-            if (pthread_create(&t, NULL, io_watch, NULL)) io_watching = 0; else pthread_detach(t);
-        }
+        if (!io_watching) io_watching = !pthread_create(&io_watcher, NULL, io_watch, NULL);
     }
     pthread_mutex_unlock(&io_lock);
     return rc;
@@ -259,9 +257,13 @@ EXPORT DWORD IO_RegisterNotification(int32_t type, DWORD port, const IO_REGISTER
 EXPORT DWORD IO_UnRegisterNotification(intptr_t handle)
 {
     DWORD rc = E_IO_INVALIDHANDLE;
+    int last = 0;
+    pthread_t t;
     pthread_mutex_lock(&io_lock);
     for (int i = 0; i < io_nregs; i++)
         if (io_regs[i].handle == handle) { io_regs[i] = io_regs[--io_nregs]; rc = E_IO_SUCCESS; break; }
+    if (rc == E_IO_SUCCESS && !io_nregs && io_watching) { io_watching = 0; last = 1; t = io_watcher; }
     pthread_mutex_unlock(&io_lock);
+    if (last) pthread_join(t, NULL);                               /* outside the lock: a new registration starts its own watcher */
     return rc;
 }
