@@ -26,6 +26,7 @@ void ce_keyboard_set_state(DWORD s);
 typedef struct { intptr_t hwnd; DWORD msg; } kb_window;
 static kb_window alpha_windows[MAX_WINDOWS], state_windows[MAX_WINDOWS];
 static int nalpha, nstate, watching;
+static pthread_t watcher;
 static pthread_mutex_t kb_lock = PTHREAD_MUTEX_INITIALIZER;
 static char seen_path[1024];
 static long seen_offset;
@@ -65,11 +66,12 @@ static void kb_poll(void)
     fclose(f);
 }
 
+/* Runs until the last window is unregistered or a newer watcher takes over; that unregistration joins it. */
 static void *kb_watch(void *unused)
 {
     for (;;) {
         pthread_mutex_lock(&kb_lock);
-        if (!nalpha && !nstate) { watching = 0; pthread_mutex_unlock(&kb_lock); return NULL; }
+        if (!watching || !pthread_equal(watcher, pthread_self())) { pthread_mutex_unlock(&kb_lock); return NULL; }
         kb_poll();
         pthread_mutex_unlock(&kb_lock);
         usleep(20000);
@@ -85,22 +87,21 @@ static DWORD kb_register(kb_window *w, int *n, intptr_t hwnd, DWORD msg)
     for (i = 0; i < *n && w[i].hwnd != hwnd; i++) ;
     DWORD ok = i < MAX_WINDOWS;
     if (ok) { w[i].hwnd = hwnd; w[i].msg = msg; if (i == *n) (*n)++; }
-    if (ok && !watching) {
-        pthread_t t;
-        watching = 1;
-        if (pthread_create(&t, NULL, kb_watch, NULL)) watching = 0; else pthread_detach(t);
-    }
+    if (ok && !watching) watching = !pthread_create(&watcher, NULL, kb_watch, NULL);
     pthread_mutex_unlock(&kb_lock);
     return ok;
 }
 
 static DWORD kb_unregister(kb_window *w, int *n, intptr_t hwnd)
 {
-    DWORD ok = 0;
+    DWORD ok = 0, last = 0;
+    pthread_t t;
     pthread_mutex_lock(&kb_lock);
     for (int i = 0; i < *n; i++)
         if (w[i].hwnd == hwnd) { w[i] = w[--*n]; ok = 1; break; }
+    if (ok && !nalpha && !nstate && watching) { watching = 0; last = 1; t = watcher; }
     pthread_mutex_unlock(&kb_lock);
+    if (last) pthread_join(t, NULL);                        /* outside the lock: a new registration starts its own watcher */
     return ok;
 }
 

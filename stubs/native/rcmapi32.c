@@ -175,6 +175,7 @@ typedef struct { intptr_t handle; DWORD mask; int exclusive; intptr_t hwnd; DWOR
 static pthread_mutex_t trig_lock = PTHREAD_MUTEX_INITIALIZER;
 static trig_reg regs[MAX_REGS];
 static int nregs, watching;
+static pthread_t watcher;
 static intptr_t next_handle = 0x7C000;
 static DWORD status;
 static char seen_path[1024];
@@ -206,11 +207,12 @@ static void trig_poll(void)
     fclose(f);
 }
 
+/* Runs until the last registration is removed or a newer watcher takes over; that removal joins it. */
 static void *trig_watch(void *unused)
 {
     for (;;) {
         pthread_mutex_lock(&trig_lock);
-        if (!nregs) { watching = 0; pthread_mutex_unlock(&trig_lock); return NULL; }
+        if (!watching || !pthread_equal(watcher, pthread_self())) { pthread_mutex_unlock(&trig_lock); return NULL; }
         trig_poll();
         pthread_mutex_unlock(&trig_lock);
         usleep(20000);
@@ -253,11 +255,7 @@ EXPORT DWORD RCM_RegisterTriggerMessage(DWORD mask, DWORD exclusive, intptr_t hw
         trig_reg r = { next_handle++, mask, exclusive != 0, hwnd, msg };
         regs[nregs++] = r;
         *handle = r.handle;
-        if (!watching) {
-            pthread_t t;
-            watching = 1;
-            if (pthread_create(&t, NULL, trig_watch, NULL)) watching = 0; else pthread_detach(t);
-        }
+        if (!watching) watching = !pthread_create(&watcher, NULL, trig_watch, NULL);
     }
     pthread_mutex_unlock(&trig_lock);
     return rc;
@@ -266,10 +264,14 @@ EXPORT DWORD RCM_RegisterTriggerMessage(DWORD mask, DWORD exclusive, intptr_t hw
 EXPORT DWORD RCM_DeregisterTrigger(intptr_t handle)
 {
     DWORD rc = E_RCM_INVALIDHANDLE;
+    int last = 0;
+    pthread_t t;
     pthread_mutex_lock(&trig_lock);
     for (int i = 0; i < nregs; i++)
         if (regs[i].handle == handle) { regs[i] = regs[--nregs]; rc = E_RCM_SUCCESS; break; }
+    if (rc == E_RCM_SUCCESS && !nregs && watching) { watching = 0; last = 1; t = watcher; }
     pthread_mutex_unlock(&trig_lock);
+    if (last) pthread_join(t, NULL);                        /* outside the lock: a new registration starts its own watcher */
     return rc;
 }
 
