@@ -78,9 +78,9 @@ namespace Symbol.Marshaller
 		protected void ObjAcc(ObjectAccessor oacc)
 		{
 			if(oacc is FixedSizeObjectAccessor)
-				Sizeables[GetOIndex()] = false;	
+				Sizeables[OIndex] = false;	
 			else
-				Sizeables[GetOIndex()] = true;	
+				Sizeables[OIndex] = true;	
 
 			Accessors[OIndex + UIndex] = oacc;
             OIndex += 1;
@@ -156,7 +156,7 @@ namespace Symbol.Marshaller
 						// fills up to MarshalSize.
 						Array.Copy(data, 0, rawb, offset,acc.Index == Accessors.Length-1 
 							? MarshalSize - offset : FixedAccessSize(acc));
-						offset += data.Length;
+						offset += FixedAccessSize(acc);
 					}
 					else
 					{
