@@ -637,6 +637,10 @@ namespace Symbol.WPAN.Bluetooth
             {
                 throw new System.Exception("Write : " + Resources.GetString("ERROR_WRITE_FAIL") + " : " + Marshal.GetLastWin32Error());
             }
+            if (nNumberOfBytesWritten != StreamData.Length)
+            {
+                throw new System.Exception("Write : " + Resources.GetString("ERROR_WRITE_FAIL"));
+            }
         }//end of Write method. 
         /// <summary>
         /// Writes the data passed in as Stream Data. Use this method to write specific 
