@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Threading;
 using Microsoft.Win32;
 using Symbol.WPAN.Bluetooth;
 using Xunit;
@@ -138,6 +139,23 @@ namespace Tests
                 bt.RemoteDevices.Refresh();
                 Assert.True(Wait.Until(() => { lock (seen) return seen.Contains(RefreshStatus.CANCELLED); }));
                 Assert.Equal(1, count);
+            }
+        }
+
+        [Theory, InlineData(BTH_STACK.MS_STACK), InlineData(BTH_STACK.SS_STACK)]
+        public void RefreshEndsQuietlyWhenTheLastHandlerLeaves(BTH_STACK stack)
+        {
+            using (BT bt = Open(stack))
+            {
+                RemoteDevices rds = bt.RemoteDevices;
+                ManualResetEvent gone = new ManualResetEvent(false);
+                RemoteDevices.RefreshNotifyEventHandler once = null;
+                once = (s, e) => { if (e.Status == RefreshStatus.INPROGRESS) { rds.RefreshNotify -= once; gone.Set(); } };
+                rds.RefreshNotify += once;
+                rds.Refresh();
+                Assert.True(gone.WaitOne(5000));
+                Thread.Sleep(200);   // the run ends with no handler left
+                Assert.Equal(1, rds.Length);   // cancelled after the first device
             }
         }
 

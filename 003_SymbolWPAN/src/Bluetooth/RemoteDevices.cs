@@ -352,7 +352,11 @@ namespace Symbol.WPAN.Bluetooth
             if (m_bIsAsync == true)
             {
                 e = new RefreshNotifyEventArgs(null, RefreshStatus.STARTED, 0, BluetoothResults.SUCCESS);
-                m_RefreshNotifyHandler(this, e);
+                RefreshNotifyEventHandler handler = m_RefreshNotifyHandler;
+                if (handler != null)
+                {
+                    handler(this, e);
+                }
                 lock(m_AccessCancelFlag)
                 {
                     m_bCancelFlag = m_Bluetooth.m_TheBluetoothStack.m_bCancelRefresh;
@@ -361,7 +365,11 @@ namespace Symbol.WPAN.Bluetooth
                 // m_bDiscover and the filter flag keep their previous state.
                 if (m_bCancelFlag == true)
                 {
-                    m_RefreshNotifyHandler(this, new RefreshNotifyEventArgs(null, RefreshStatus.CANCELLED, 0, BluetoothResults.SUCCESS));
+                    handler = m_RefreshNotifyHandler;
+                    if (handler != null)
+                    {
+                        handler(this, new RefreshNotifyEventArgs(null, RefreshStatus.CANCELLED, 0, BluetoothResults.SUCCESS));
+                    }
                     return;
                 }
             }
@@ -422,9 +430,10 @@ namespace Symbol.WPAN.Bluetooth
                         isDisposeCancel = m_Bluetooth.m_bIsDisposeCancel;
                     }
                     // No CANCELLED event is raised when the cancel came from Dispose.
-                    if (false == isDisposeCancel)
+                    RefreshNotifyEventHandler handler = m_RefreshNotifyHandler;
+                    if (false == isDisposeCancel && handler != null)
                     {
-                        m_RefreshNotifyHandler(this, new RefreshNotifyEventArgs(null, RefreshStatus.CANCELLED, m_RemoteDevices.Count, BluetoothResults.SUCCESS));
+                        handler(this, new RefreshNotifyEventArgs(null, RefreshStatus.CANCELLED, m_RemoteDevices.Count, BluetoothResults.SUCCESS));
                     }                    
                 }
                 // Cleared at the end of every asynchronous run that reaches discovery.
