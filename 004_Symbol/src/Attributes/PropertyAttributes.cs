@@ -998,7 +998,18 @@ namespace Symbol.Attributes
                 nTmpVal = ValueRange.min + i * ValueRange.inc;
             }
 
-            SetValue(a, nTmpVal);
+            if (m_PropertyInfo.PropertyType == typeof(bool))
+            {
+                SetValue(a, nTmpVal != 0);
+            }
+            else if (m_PropertyInfo.PropertyType == typeof(uint))
+            {
+                SetValue(a, (uint)nTmpVal);
+            }
+            else
+            {
+                SetValue(a, nTmpVal);
+            }
 		}
 
         /// <summary>

@@ -221,7 +221,9 @@ namespace Symbol.Attributes
             {
                 n = ValueRange.min + (i*ValueRange.inc);
             }
-            SetValue(a, n);
+            if (m_PropertyInfo.PropertyType == typeof(bool)) SetValue(a, n != 0);
+            else if (m_PropertyInfo.PropertyType == typeof(uint)) SetValue(a, (uint)n);
+            else SetValue(a, n);
         }
 
         public void SetValue(object oValue) { SetValue(m_owner, oValue); }
