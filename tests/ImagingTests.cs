@@ -259,6 +259,11 @@ namespace Tests
         [Fact]
         public void ComponentCapturesOnTriggerAndSavesTheImage()
         {
+            // With no such imager, enabling fails and the component stays disabled.
+            var missing = UiThread.Run(() => new global::Imaging.Imaging { DeviceName = "IMG9:" });
+            UiThread.Run(() => Assert.Throws<OperationFailureException>(() => missing.EnableImager = true));
+            Assert.False(missing.EnableImager);
+
             string file = Path.Combine(dir.Path, "shot.bmp");
             var statuses = new System.Collections.Concurrent.ConcurrentQueue<global::Imaging.IMAGING_STATUSCODES>();
             long streamLength = 0;

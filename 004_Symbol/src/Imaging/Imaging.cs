@@ -84,8 +84,8 @@ namespace Imaging
                     if (Site != null && Site.DesignMode == true)
                         return;
 
-                    // Exceptions are swallowed here, so EnableImager can read true even when
-                    // Enable failed.
+                    // On failure the previous flag is restored and the exception is passed on to
+                    // the caller.
                     try
                     {
                         if (value == true)
@@ -95,6 +95,8 @@ namespace Imaging
                     }
                     catch
                     {
+                        privateEnableImager = !value;
+                        throw;
                     }
                 }
             }

@@ -103,7 +103,10 @@ namespace Symbol.Imaging2.Design
 							Disable();
 						}
                     }
-                    catch {}				                    
+                    catch {
+						pbEnableImager = !value;
+						throw;
+					}
 				}
 			}
 		}
