@@ -700,14 +700,16 @@ namespace Symbol.Imaging
                         m_aAllowedValues = Array.CreateInstance(typeof(bool), aDataItems.Length);
                         for (int i = 0; i < aDataItems.Length; i++)
                             m_aAllowedValues.SetValue((0 == aDataItems[i]) ? false : true, i);
-                        m_oDefaultValue = (0 == dwRetVal) ? false : true;
+                        if (m_oDefaultValue == null)
+                            m_oDefaultValue = (0 == dwRetVal) ? false : true;
                     }
                     else
                     {
                         // Other capabilities expose the raw int values. This is null for a range
                         // container, where AllowedValueRange holds the limits instead.
                         m_aAllowedValues = aDataItems;
-                        m_oDefaultValue = dwRetVal;
+                        if (m_oDefaultValue == null)
+                            m_oDefaultValue = dwRetVal;
                     }
                     break;
             }
