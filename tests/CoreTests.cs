@@ -102,6 +102,18 @@ namespace Tests
         }
 
         [Fact]
+        public void AStringThatFillsItsFieldReadsBackWithoutTheNextField()
+        {
+            IntPtr block = SymbolMarshal.AllocHGlobal(16);
+            int next = SymbolMarshal.MarshalStringTo(block, 0, "abcd", 4);
+            SymbolMarshal.MarshalStringTo(block, next, "xy", 4);
+            string s = null;
+            Assert.Equal(next, SymbolMarshal.UnmarshalStringFrom(block, 0, ref s, 4));
+            Assert.Equal("abcd", s);
+            SymbolMarshal.FreeHGlobal(block);
+        }
+
+        [Fact]
         public void SimulationFlagComesFromTheRegistry()
         {
             dir.Registry("[HKEY_LOCAL_MACHINE\\Software\\A]\n\"Simulation\"=\"Always\"\n" +

@@ -363,9 +363,15 @@ namespace Symbol.Marshaller
             if (bAscii != true)
             {
                 IntPtr ptr = new IntPtr(pPtr.ToInt64() + nOffset);
-                // The string ends at the first zero character in memory, not at nSize characters.
-                // nSize only decides how far the returned offset moves.
-                s = Marshal.PtrToStringUni(ptr);
+                // The string ends at the first zero character or after nSize characters,
+                // whichever comes first.
+                s = "";
+                for (int i = 0; i < nSize; i++)
+                {
+                    char x = (char)Marshal.ReadInt16(ptr, i * WcharSize);
+                    if (x == 0) break;
+                    s += x;
+                }
                 return nOffset + nSize * WcharSize;
             }
             else
