@@ -51,6 +51,17 @@ namespace Tests
         }
 
         [Fact]
+        public void EachNoticeWithTheSharedEmptyArgsReachesTheHandler()
+        {
+            int calls = 0;
+            SymbolMessageWindow window = null;
+            window = UiThread.Run(() => new SymbolMessageWindow(e => { window.GetNextObject(); calls++; }));
+            UiThread.Run(() => { window.DoNotify(EventArgs.Empty); window.DoNotify(EventArgs.Empty); });
+            Assert.True(Wait.Until(() => UiThread.Run(() => calls) == 2));
+            window.Dispose();
+        }
+
+        [Fact]
         public void EventHandlerHelpersAddOnceAndRemoveAll()
         {
             int calls = 0;

@@ -135,11 +135,12 @@ namespace Symbol.Marshaller
                             // Peek throws on an empty queue; the empty catch swallows that and any
                             // handler exception.
                             o = m_EventQ.Peek();
+                            int nCount = m_EventQ.Count;
                             if(m_delMWN != null)m_delMWN(EventArgs.Empty);
                             // The handler may already have drained the item through GetNextObject,
-                            // so the head is dequeued only if it is still the same object,
+                            // so the head is dequeued only if the queue still holds as many items,
                             // preventing a second removal.
-                            if(!(m_EventQ.Count == 0) && o == m_EventQ.Peek())
+                            if(!(m_EventQ.Count == 0) && m_EventQ.Count == nCount)
                                 m_EventQ.Dequeue();
                         }
                         catch

@@ -166,6 +166,7 @@ namespace Symbol.Marshaller
 						{				
 							// peek at the message that is about to be processed
 							o = m_EventQ.Peek ();
+							int nCount = m_EventQ.Count;
 
 							if (m_delMWN != null)
 							{
@@ -177,7 +178,7 @@ namespace Symbol.Marshaller
 							// if that is case.
 							if (m_EventQ.Count != 0)
 								// Only remove the message if it has not been handled yet.
-								if (o == m_EventQ.Peek ())
+								if (m_EventQ.Count == nCount)
 									m_EventQ.Dequeue ();
 						}
 						catch
