@@ -788,6 +788,7 @@ namespace Symbol.ResourceCoordination
 
 			sKey = "Trigger";
 			rc = Win32.W32RegQueryDword (hkey, sKey, out dw);
+			Win32.W32RegCloseKey (hkey);
 			if (rc != 0)
 			{
 				return false;
