@@ -270,7 +270,7 @@ namespace Symbol.ResourceCoordination
                 m_eStage1Notify -= value;
                 // Deregistration happens only when the last handler is removed. The shared window
                 // is kept while the other stage still has handlers.
-                if (m_eStage1Notify == null)
+                if (m_eStage1Notify == null && m_hStage1Handle != IntPtr.Zero)
                 {
                     ResCoordMarshal.DeregisterTrigger(m_hStage1Handle);
                     m_hStage1Handle = IntPtr.Zero;
@@ -311,7 +311,7 @@ namespace Symbol.ResourceCoordination
             remove
             {
                 m_eStage2Notify -= value;
-                if (m_eStage2Notify == null)
+                if (m_eStage2Notify == null && m_hStage2Handle != IntPtr.Zero)
                 {
                     ResCoordMarshal.DeregisterTrigger(m_hStage2Handle);
                     m_hStage2Handle = IntPtr.Zero;
