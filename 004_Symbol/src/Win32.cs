@@ -175,8 +175,8 @@ namespace Symbol
 			// The byte count sent to RegSetValueEx is the fixed 260-byte buffer, not the string
 			// length, so the stored value always occupies 260 bytes.
 			const int size = MAX_PATH;
-			IntPtr ipValue		= SymbolMarshal.AllocHGlobal(MAX_PATH);
-			// The string is copied at offset 0 of a 260-byte block; the copy covers sValue.Length
+			IntPtr ipValue		= SymbolMarshal.AllocHGlobal(Math.Max(MAX_PATH, (sValue.Length + 1) * 2));
+			// The string is copied at offset 0 of a block of at least 260 bytes; the copy covers sValue.Length
 			// characters and sValue must not be null.
 			SymbolMarshal.MarshalStringTo(ipValue, 0, sValue, sValue.Length);
 			int nResult = RegSetValueEx(hKey,sValueName,0, (int)RegTypes.REG_SZ, ipValue, size);
@@ -211,7 +211,7 @@ namespace Symbol
 				return nResult;
 			}
 			// Only reached on success; on failure sData keeps whatever the caller passed in.
-			SymbolMarshal.UnmarshalStringFrom(ipData, 0, ref sData, cbData);
+			SymbolMarshal.UnmarshalStringFrom(ipData, 0, ref sData, cbData / 2);
 			SymbolMarshal.FreeHGlobal(ipData);
 			return 0;
 		}
@@ -257,9 +257,9 @@ namespace Symbol
 		{
 			const int MAX_PATH = 260;
 			IntPtr ipData = new IntPtr();
-			ipData = SymbolMarshal.AllocHGlobal(MAX_PATH);
+			ipData = SymbolMarshal.AllocHGlobal(Math.Max(MAX_PATH, (sData.Length + 1) * 2));
 			SymbolMarshal.MarshalStringTo(ipData, 0, sData, sData.Length);
-			// nDataSize is passed through unchanged and is not checked against the 260-byte
+			// nDataSize is passed through unchanged and is not checked against the allocated
 			// buffer.
 			int nRetVal = RegSetValueEx(iphKey, sValueName, nReserved, nType, ipData, nDataSize);
 			SymbolMarshal.FreeHGlobal(ipData);
@@ -283,7 +283,7 @@ namespace Symbol
             // sSubKey stays null whenever the enumeration fails, including once the index passes
             // the last subkey.
             sSubKey = null;
-            IntPtr ipName = SymbolMarshal.AllocHGlobal(MAX_PATH);
+            IntPtr ipName = SymbolMarshal.AllocHGlobal(MAX_PATH * 2);
             nRetVal = RegEnumKeyEx(hKey, (uint)nIndex, ipName, ref cbLen, 0, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero);
 			if(nRetVal != 0)
 			{
