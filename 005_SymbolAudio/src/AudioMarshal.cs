@@ -100,9 +100,9 @@ namespace Symbol.Audio
 		/// <param name="uSoundFlag">SoundFlags</param>
 		public static void PlayWaveFile(string WaveFileName, uint uSoundFlag)
 		{
-			// ToCharArray adds no terminating null to the array. A null WaveFileName throws
+			// The name is padded with a terminating null before ToCharArray. A null WaveFileName throws
 			// NullReferenceException.
-			bool bRetVal = sndPlaySound(WaveFileName.ToCharArray(),uSoundFlag);
+			bool bRetVal = sndPlaySound(WaveFileName.PadRight(WaveFileName.Length + 1, '\0').ToCharArray(),uSoundFlag);
 			if(bRetVal == false)
 			{
 				throw new OperationFailureException("SndPlaySound Failed", Results.E_DEVICE_NOTFOUND);
