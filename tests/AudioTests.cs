@@ -167,6 +167,9 @@ namespace Tests
                 File.WriteAllBytes(Path.Combine(dir.Path, "Windows", "decode.wav"), new byte[] { 0x52, 0x49, 0x46, 0x46, 0, 0, 0, 0, 0x57, 0x41, 0x56, 0x45 });
                 audio.PlayAudio(100, 100);
                 Assert.Equal(new[] { "wave \\Windows\\decode.wav 12" }, Sounds());
+                File.WriteAllBytes(Path.Combine(dir.Path, "Windows", "beep.wav"), new byte[] { 0x52, 0x49, 0x46, 0x46, 0, 0, 0, 0, 0x57, 0x41, 0x56, 0x45, 0 });
+                audio.PlayAudio(100, 100, "\\Windows\\beep.wav");
+                Assert.Equal("wave \\Windows\\beep.wav 13", Sounds().Last());
             }
         }
     }

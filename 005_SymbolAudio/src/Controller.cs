@@ -225,7 +225,7 @@ namespace Symbol.Audio
 		}
 
 		/// <summary>
-		/// This method will play the default decode sound.
+		/// This method will play the given wave file, or the default decode sound for null.
 		/// </summary>
 		/// <param name="Duration">[in]The Duration in Milliseconds of the tone.</param>
 		/// <param name="Frequency">[in]The Frequency in Hertz of the tone.</param>
@@ -237,7 +237,7 @@ namespace Symbol.Audio
 				throw new InvalidUsageException("Negative values are not allowed...");
 			}
 			else
-				AudioMarshal.PlayWaveFile("\\Windows\\decode.wav", 0);
+				AudioMarshal.PlayWaveFile(WaveFileName != null ? WaveFileName : "\\Windows\\decode.wav", 0);
 		}
 
 		/// <summary>
