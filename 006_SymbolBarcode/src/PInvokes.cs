@@ -210,7 +210,7 @@ namespace Symbol.Barcode
 		[DllImport("SCNAPI32.dll", EntryPoint = "SCAN_Flush")]
 		private static extern Results SCAN_Flush(IntPtr hReader);
 
-		[DllImport("SCNAPI32.dll", EntryPoint = "SCAN_Ioctl")]
+		[DllImport("SCNAPI32.dll", EntryPoint = "SCAN_Ioctl", SetLastError = true)]
 
 		private static extern Results SCAN_Ioctl(IntPtr hReader, Int32 dwIoctlCode, IntPtr lpvInBuf,
 		UInt32 dwInBufSize, IntPtr lpvOutBuf, UInt32 dwOutBufSize, IntPtr lpdwActualOut);

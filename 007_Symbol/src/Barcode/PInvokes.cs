@@ -126,7 +126,7 @@ namespace Symbol.Barcode
 		//--------------------------
 		//  PInvoke for IOCTL
 		//--------------------------
-		[DllImport("SCNAPI32.dll", CharSet=CharSet.Unicode, SetLastError=false, CallingConvention=CallingConvention.StdCall, EntryPoint="SCAN_Ioctl")]
+		[DllImport("SCNAPI32.dll", CharSet=CharSet.Unicode, SetLastError=true, CallingConvention=CallingConvention.StdCall, EntryPoint="SCAN_Ioctl")]
         private static extern Results SCAN_Ioctl(
 			IntPtr hReader, 
 			int dwIoctlCode, 
