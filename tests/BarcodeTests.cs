@@ -84,6 +84,8 @@ namespace Tests
         {
             reader = UiThread.Run(() => new Reader("SCN1:"));
             Assert.Throws<InvalidUsageException>(() => reader.Actions.Read(reader.Actions.NewReaderData()));
+            Assert.Equal(INTERFACE_TYPE.INTERFACE_TYPE_QSNAC, reader.InterfaceParameters.InterfaceType);
+            reader.Actions.SetParameters();  // before Enable only changed interface parameters go to the scanner
             reader.Actions.Enable();
             Assert.True(reader.Info.IsEnabled);
             reader.Actions.Disable();

@@ -308,9 +308,10 @@ namespace Symbol.Barcode
 
 			//How the parameters are set depends on what context they are being set in.
 			//CASE I: The scanner is not enabled, only the interface parameters are set.
-			if(!m_clsReader.m_bEnabled && m_clsReader.m_clsInterfaceParameters.IsModified)
+			if(!m_clsReader.m_bEnabled)
 			{
-				m_clsReader.m_clsInterfaceParameters.SetInterfaceParams();
+				if(m_clsReader.m_clsInterfaceParameters.IsModified)
+					m_clsReader.m_clsInterfaceParameters.SetInterfaceParams();
 
 			//CASE II:	A read is pending, so first flush the pending read, and then start a new read. This will 
 			//			SetParameters() as well.
