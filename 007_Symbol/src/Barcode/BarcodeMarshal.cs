@@ -851,9 +851,9 @@ namespace Symbol.Barcode
 			//Convert the managed String wave file Path to a null Terminated unmanaged char[]
 			int addr = dwWaveFileOffset;
 			// Characters are written two bytes each with no explicit terminator. Termination
-			// depends on the allocated memory already being zeroed, and the path must stay under
-			// 260 characters to stay inside its field.
-			for(int i=0; i<remoteFeedbackParams.m_sWaveFile.Length; i++)
+			// depends on the allocated memory already being zeroed, and a longer path is cut to
+			// 259 characters to stay inside its field.
+			for(int i=0; i<remoteFeedbackParams.m_sWaveFile.Length && i<259; i++)
 			{
 				Marshal.WriteInt16(iphRemoteFeedbackParams, addr, remoteFeedbackParams.m_sWaveFile[i]);
 				addr += 2;
