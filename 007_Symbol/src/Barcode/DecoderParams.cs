@@ -27,7 +27,7 @@ namespace Barcode
 		private dpD2OF5										m_dpD2OF5;
 		private DisabledEnabled						m_I2OF5						= DisabledEnabled.Enabled;
 		private dpI2OF5										m_dpI2OF5;
-		private DisabledEnabled						m_KOREAN_3OF5			= DisabledEnabled.Enabled;
+		private DisabledEnabled						m_KOREAN_3OF5			= DisabledEnabled.Disabled;
 		private dpKOREAN_3OF5							m_dpKOREAN_3OF5;		
         
 		

@@ -857,7 +857,7 @@ namespace Barcode
 			}
 		}
 
-		private DisabledEnabled m_KOREAN_3OF5 = DisabledEnabled.Enabled;
+		private DisabledEnabled m_KOREAN_3OF5 = DisabledEnabled.Disabled;
 		/// <summary>
 		/// Compare this DefaultValue with the field initializer above before changing either. The
 		/// designer decides whether to save the value by comparing the current value against this
