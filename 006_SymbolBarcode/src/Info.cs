@@ -299,10 +299,15 @@ namespace Symbol.Barcode
 		/// </summary>
         public BEAM_WIDTH[] SupportedBeamWidths
         {
-            // Unlike the other capability getters, this one does not trigger the device query. It
-            // returns whatever the field holds, which is null until something else assigns it.
+            // Like the other capability getters, this one triggers the device query on first use.
             get
             {
+                if (!m_bGetDeviceInfoCalled)
+                {
+		            m_clsReader.Actions.GetDeviceInfo(this);
+		            m_bGetDeviceInfoCalled = true;
+                }
+
                 return this.m_SupportedBeamWidths;
             }
         }

@@ -339,10 +339,17 @@ namespace Symbol.Barcode
 		/// </summary>
 		public BEAM_WIDTH[] SupportedBeamWidths
 		{
-			// Unlike the other capability getters this one never calls GetDeviceInfo, so it
-			// returns whatever was cached earlier and is null until another capability property
-			// has been read.
-			get { return m_SupportedBeamWidths; }
+			// Like the other capability getters this one calls GetDeviceInfo on first use, so it
+			// returns the reader's beam widths even when no other capability property was read.
+			get 
+			{
+				if(!m_bGetDeviceInfoCalled)
+				{
+					m_clsReader.Actions.GetDeviceInfo(this);
+					m_bGetDeviceInfoCalled = true;
+				}
+				return m_SupportedBeamWidths; 
+			}
 		}
 		#endregion
 
