@@ -245,6 +245,7 @@ namespace Tests
             Open();
             Assert.Equal(READER_TYPE.READER_TYPE_LASER, reader.ReaderParameters.ReaderType);
             reader.ReaderParameters.ReaderSpecific.LaserSpecific.BeamTimer = 2500;
+            reader.ReaderParameters.ReaderSpecific.LaserSpecific.SameSymbolTimeout = 700;
             Assert.Equal(INTERFACE_TYPE.INTERFACE_TYPE_QSNAC, reader.InterfaceParameters.InterfaceType);
             reader.InterfaceParameters.InterfaceSpecific.QSNACSpecific.EnableSettlingTime = 40;
             reader.Actions.SetParameters();
@@ -252,6 +253,7 @@ namespace Tests
             {
                 other.Actions.Enable();
                 Assert.Equal(2500, other.ReaderParameters.ReaderSpecific.LaserSpecific.BeamTimer);
+                Assert.Equal(700, other.ReaderParameters.ReaderSpecific.LaserSpecific.SameSymbolTimeout);
                 Assert.Equal(40u, other.InterfaceParameters.InterfaceSpecific.QSNACSpecific.EnableSettlingTime);
             }
         }

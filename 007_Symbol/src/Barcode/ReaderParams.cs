@@ -134,7 +134,7 @@ namespace Symbol.Barcode
 				ReaderSpecific.LaserSpecific.PointerTimer = Marshal.ReadInt32(pReaderParameters,Position+=4);
 				ReaderSpecific.LaserSpecific.RasterHeight = Marshal.ReadInt32(pReaderParameters,Position+=4);
 				ReaderSpecific.LaserSpecific.DBPMode = (DBP_MODE)Marshal.ReadInt32(pReaderParameters,Position+=4);
-				Position+=4;	//  DBP_MODE_SETTINGS_EX is not applicable for laser scanners
+				Position+=8;	//  DBP_MODE_SETTINGS_EX is not applicable for laser scanners
 				// The trailing fields are read only while Used leaves at least 4 more bytes, so a
 				// driver that fills a shorter structure leaves these properties at their earlier
 				// values instead of reading past its data.
@@ -194,7 +194,7 @@ namespace Symbol.Barcode
 				ReaderSpecific.ImagerSpecific.VFFeedback = (VIEWFINDER_FEEDBACK)Marshal.ReadInt32(pReaderParameters,Position+=4);
 				ReaderSpecific.ImagerSpecific.VFFeedbackTime = Marshal.ReadInt32(pReaderParameters,Position+=4);
 				ReaderSpecific.ImagerSpecific.Inverse1DMode = (INVERSE1D_MODE)Marshal.ReadInt32(pReaderParameters,Position+=4);
-				Position+=4;	//  dwReserved1 is not applicable for imagers 
+				Position+=8;	//  dwReserved1 is not applicable for imagers 
 				// This uses the same Used-based guard as the laser block. SameSymbolTimeout,
 				// DifferentSymbolTimeout and LCDMode are taken only when the driver reported
 				// enough bytes for them.
