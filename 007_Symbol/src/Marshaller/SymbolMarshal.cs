@@ -206,7 +206,7 @@ namespace Symbol.Marshaller
 			if (true == bAscii)
 			{
 				int nWriteOffset = nOffset;
-				for(int i=0;i < s.Length;i++)
+				for(int i=0;i < s.Length && i < nSize;i++)
 				{
 					Marshal.WriteByte (pPtr, nWriteOffset, (byte)(s[i]));
 					++nWriteOffset;
@@ -224,7 +224,7 @@ namespace Symbol.Marshaller
 			{
 				int nWriteOffset = nOffset;
 				// Multi-byte string, walk the string
-				for(int i=0;i < s.Length;i++)
+				for(int i=0;i < s.Length && i < nSize;i++)
 				{
 					Marshal.WriteInt16  (pPtr, nWriteOffset, (short)s[i]);
 					nWriteOffset += WcharSize;
@@ -276,9 +276,14 @@ namespace Symbol.Marshaller
 			{
 				IntPtr pWchar = new System.IntPtr(pPtr.ToInt32() + nOffset);
 	
-                // Reads until a zero char with no nSize limit, so an unterminated field runs into
-                // the following data.
-                s = Marshal.PtrToStringUni(pWchar);
+                // Reads at most nSize chars and stops at the first zero char, so an unterminated
+                // field still ends at its width.
+                s = Marshal.PtrToStringUni(pWchar, nSize);
+                int nNull = s.IndexOf('\0');
+                if (nNull >= 0)
+                {
+                    s = s.Substring(0, nNull);
+                }
 				
                 return nOffset + nSize * WcharSize;
 			}
