@@ -223,13 +223,18 @@ namespace Symbol.Barcode
 			}
 		}
 		/// <summary>
-		/// Unlike the other capability properties, this one does not trigger the device-info fetch,
-		/// so it returns whatever was last stored, or null if nothing has set it yet.
+		/// Like the other capability properties, this one triggers the device-info fetch on first read
+		/// and then returns the cached value.
 		/// </summary>
 		public BEAM_WIDTH[] SupportedBeamWidths
 		{
 			get
 			{
+				if (false == m_bGetDeviceInfoCalled)
+				{
+					m_clsReader.Actions.GetDeviceInfo(this);
+					m_bGetDeviceInfoCalled = true;
+				}
 				return m_SupportedBeamWidths;
 			}
 		}
