@@ -684,7 +684,8 @@ namespace Symbol.StandardForms
             FeedbackValue.Visible = false;
             FeedbackLabelValue.Visible = false;
             API SubAPI = FeedbackParams.MyFeedbackSubAPI;
-            PropertyAttribute prop = FeedbackParams.MyFeedbackPropertyAttribute[FeedbackParams.SelectedIndex];
+            PropertyAttribute prop = PropertyAttribute.FindPropertyByString(FeedbackParams.MyFeedbackPropertyAttribute,
+                (string)FeedbackParams.SelectedItem);
             // The last property is stored per list, so each tab remembers its own selection
             // separately. Reselecting the same property does not rebuild the value controls.
             if (FeedbackParams.MyLastPropertyAttribute != prop)
@@ -732,7 +733,8 @@ namespace Symbol.StandardForms
             MyListBox FeedbackValues = (MyListBox)sender;
             MyListBox FeedbackParams = FeedbackValues.MyParentListBox;
             // The value list's index is passed straight through as the property's value index.
-            FeedbackParams.MyFeedbackPropertyAttribute[FeedbackParams.SelectedIndex].SetIndex(
+            PropertyAttribute.FindPropertyByString(FeedbackParams.MyFeedbackPropertyAttribute,
+                (string)FeedbackParams.SelectedItem).SetIndex(
                 FeedbackParams.MyFeedbackSubAPI, FeedbackValues.SelectedIndex);
         }
 
@@ -740,7 +742,8 @@ namespace Symbol.StandardForms
         {
             MyTextBox FeedbackValue = (MyTextBox)sender;
             MyListBox FeedbackParams = FeedbackValue.MyParentListBox;
-            FeedbackParams.MyFeedbackPropertyAttribute[FeedbackParams.SelectedIndex].SetValue(
+            PropertyAttribute.FindPropertyByString(FeedbackParams.MyFeedbackPropertyAttribute,
+                (string)FeedbackParams.SelectedItem).SetValue(
                 FeedbackParams.MyFeedbackSubAPI, FeedbackValue.Text);
         }
 
