@@ -60,6 +60,12 @@ namespace Symbol.StandardForms
 		[DllImport("coredll.dll")]
 		internal static extern int GetCapture();
 
+		[DllImport("coredll.dll")]
+		private static extern IntPtr GetDC(IntPtr hWnd);
+
+		[DllImport("coredll.dll")]
+		private static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+
 		/// <summary>
 		/// Maximized forms are not capped. On Windows CE the current form size becomes the
 		/// reference, so the first factor is the working area relative to the form.
@@ -244,19 +250,21 @@ namespace Symbol.StandardForms
 
         private static float GetDPIX()
         {
-            System.IntPtr hdc = (IntPtr)GetCapture();
+            System.IntPtr hdc = GetDC(IntPtr.Zero);
             // LOGPIXELSX gives logical pixels per inch along the width.
             const int LOGPIXELSX = 88;
             float dpiX = GetDeviceCaps(hdc, LOGPIXELSX);
+            ReleaseDC(IntPtr.Zero, hdc);
             return dpiX;
         }
 
         private static float GetDPIY()
         {
-            System.IntPtr hdc = (IntPtr)GetCapture();
+            System.IntPtr hdc = GetDC(IntPtr.Zero);
             // LOGPIXELSY gives logical pixels per inch along the height.
             const int LOGPIXELSY = 90;
             float dpiY = GetDeviceCaps(hdc, LOGPIXELSY);
+            ReleaseDC(IntPtr.Zero, hdc);
             return dpiY;
         }
 
@@ -574,16 +582,23 @@ namespace Symbol.StandardForms
 			{
 				// get the combo box that changed
 				ComboBox cb = (ComboBox)sender;
-				// RowIndex is used directly as an index into MyPropertyAttributes. The combo rows
-				// must therefore line up one-to-one with that array, which holds only when every
-				// property has value strings.
+				// RowIndex counts only the properties with value strings, since only those get a
+				// combo row.
 				if (e.RowIndex != (-1))
 				{
 					// SelectedIndex -1 means no selection, so nothing is written.
 					if (cb.SelectedIndex != (-1))
 					{
 						// change the  investigated items value
-						MyPropertyAttributes[e.RowIndex].SetIndex(MyAPI, cb.SelectedIndex);
+						int k = e.RowIndex;
+						foreach (PropertyAttribute p in MyPropertyAttributes)
+						{
+							if (p.HasValueStrings && k-- == 0)
+							{
+								p.SetIndex(MyAPI, cb.SelectedIndex);
+								break;
+							}
+						}
 					}
 				}
 			}
@@ -595,8 +610,8 @@ namespace Symbol.StandardForms
 			{
 				// get the combo box that changed
 				ComboBox cb = (ComboBox)sender;
-				// RowIndex indexes MyUpceanPropertyAttributes, with the same one-to-one rule as
-				// the decoder rows.
+				// RowIndex indexes MyUpceanPropertyAttributes directly, one combo row per
+				// property.
 				if (e.RowIndex != (-1))
 				{
 					if (cb.SelectedIndex != (-1))

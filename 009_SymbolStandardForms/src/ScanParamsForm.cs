@@ -59,6 +59,12 @@ namespace Symbol.StandardForms
         [DllImport("coredll.dll")]
         internal static extern int GetCapture();		// get the handle of the window in where the mouse has been captured
 
+        [DllImport("coredll.dll")]
+        private static extern IntPtr GetDC(IntPtr hWnd);
+
+        [DllImport("coredll.dll")]
+        private static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+
         public void DoScale()
         {
             // Set portrait orientation
@@ -259,8 +265,9 @@ namespace Symbol.StandardForms
 
         static private float GetDPIX()
         {
-            IntPtr hDC = (System.IntPtr)GetCapture();
+            IntPtr hDC = GetDC(IntPtr.Zero);
             float sizeX = (float)GetDeviceCaps(hDC, 88);  
+            ReleaseDC(IntPtr.Zero, hDC);
 
             return sizeX;
         }
@@ -268,8 +275,9 @@ namespace Symbol.StandardForms
 
         static private float GetDPIY()
         {
-            IntPtr hDC = (System.IntPtr)GetCapture();
+            IntPtr hDC = GetDC(IntPtr.Zero);
             float sizeY = (float)GetDeviceCaps(hDC, 90);
+            ReleaseDC(IntPtr.Zero, hDC);
 
             return sizeY;
         }
