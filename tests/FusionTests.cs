@@ -44,7 +44,8 @@ namespace Tests
             string bin = Path.GetDirectoryName(typeof(Wlan).Assembly.Location), exe = Path.Combine(dir.Path, "session.exe");
             CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(
                 new CompilerParameters(new[] { Path.Combine(bin, "Symbol.Fusion.dll") }, exe) { GenerateExecutable = true },
-                "using Symbol.Fusion.WLAN; class Session { static void Main() { using (new WLAN()) {} using (WLAN w = new WLAN()) {"
+                "using Symbol.Fusion.WLAN; class Session { static void Main() { using (new WLAN()) {} for (int i = 0; i < 3; i++) new Symbol.Fusion.Config();"
+                + " using (WLAN w = new WLAN()) {"
                 + " w.Profiles.CreateInfrastructureProfile(new InfrastructureProfileData(\"Office\", \"Lab\")).Connect(false);"
                 + " System.Console.Write(w.Adapters[0].ESSID); } } }");
             Assert.Empty(built.Errors);

@@ -250,7 +250,7 @@ namespace Symbol.Fusion
 			}
 
 			/// <summary>
-			/// Unlike Config, this disposes its children on both paths, the finalizer included.
+			/// Like Config, this disposes its children only on an explicit Dispose, not in the finalizer.
 			/// </summary>
 			void Dispose(bool disposing)
 			{
@@ -258,10 +258,13 @@ namespace Symbol.Fusion
 				{
 					m_clsConfig = null;
 					
-					m_clsOptions.Dispose();
+					if(disposing)
+					{
+						m_clsOptions.Dispose();
+						m_clsPAC.Dispose();
+					}
 					m_clsOptions = null;
 
-					m_clsPAC.Dispose();
 					m_clsPAC = null;
 
 
