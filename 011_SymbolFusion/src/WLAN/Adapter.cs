@@ -947,8 +947,13 @@ namespace Symbol.Fusion.WLAN
                     return;
                 }
 
-                // CF get BSSID.  May have to optimize to not use Adater[0] here
-                bssid = m_clsWlan.Adapters[0].NDIS.BSSID.BSSID;
+                // CF get BSSID of this adapter; skip while its NDIS info is not available yet
+                NDISInfo clsNDIS = NDIS;
+                if (clsNDIS == null)
+                {
+                    return;
+                }
+                bssid = clsNDIS.BSSID.BSSID;
 
                 if (
                         ((bssid != m_OldBSSID) || (!m_bFiredStatAPOnce))
