@@ -160,6 +160,12 @@ namespace Tests
                 Assert.Null(w.Adapters[0].ActiveProfile);
                 Assert.Equal(FusionResults.SUCCESS, w.Profiles.DeleteAll());
                 Assert.Equal(0, w.Profiles.Length);
+
+                var data = new InfrastructureProfileData("Token", "Lab");
+                data.Authentication.LoginOperation = Authentication.ProfileLoginOperation.TOKEN_PASSWORD;
+                data.Authentication.LoginOperation = Authentication.ProfileLoginOperation.AUTO;   // no token password now
+                data.Authentication.AuthenticationType = Authentication.AuthenticationTypes.PEAP_MSCHAPV2;
+                Assert.Equal("Token", w.Profiles.CreateInfrastructureProfile(data).Name);
             }
         }
 

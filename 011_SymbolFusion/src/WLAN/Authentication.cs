@@ -129,9 +129,12 @@ namespace Symbol.Fusion.WLAN
                 m_CredentialFlags.LoginOperation = value;
                 if (value == ProfileLoginOperation.TOKEN_PASSWORD)
                 {
-                    // This is never reset here, so once TOKEN_PASSWORD has been set,
-                    // UseTokenpasswd stays true after a switch back to AUTO or MANUAL.
+                    // Any other value resets this, so UseTokenpasswd follows the login operation.
                     UseTokenpasswd = true;
+                }
+                else
+                {
+                    UseTokenpasswd = false;
                 }
             }
         }
@@ -225,8 +228,7 @@ namespace Symbol.Fusion.WLAN
             CredentialFlags.UseUserCertificate = UserCertificate.IsSet();
             CredentialFlags.ValidateServerCertificate = ServerCertificate.Validate;
             CredentialFlags.RequireServerCertificate = ServerCertificate.IsSet();
-            // Here BIT7 is written from UseTokenpasswd, which can differ from what the
-            // LoginOperation setter last wrote to the same bit.
+            // Here BIT7 is written from UseTokenpasswd, which follows the LoginOperation setter.
             CredentialFlags.UseTokenPassword = UseTokenpasswd;
         }
 
