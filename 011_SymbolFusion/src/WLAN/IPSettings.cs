@@ -248,9 +248,20 @@ namespace Symbol.Fusion.WLAN
 			// "1.2.3.4.5" both pass.
 			foreach(string sAddr in address.Split(delimiters))
 			{
-				// int.Parse throws on an empty piece such as the one "1..2" gives, or on letters,
-				// instead of returning false.
-				buff = int.Parse(sAddr);
+				// An empty piece such as the one "1..2" gives, letters, or too many digits make
+				// int.Parse throw, and the address is then reported as invalid.
+				try
+				{
+					buff = int.Parse(sAddr);
+				}
+				catch(FormatException)
+				{
+					return false;
+				}
+				catch(OverflowException)
+				{
+					return false;
+				}
 				if( buff < 0 || 255 < buff)
 				{
 					return false;
