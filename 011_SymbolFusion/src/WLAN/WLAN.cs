@@ -195,7 +195,10 @@ namespace Symbol.Fusion.WLAN
 
 			// The instance is registered before StartStatusEvents, so the immediate first tick
 			// includes it.
-			WlanObjects.Add(this);
+			lock(WlanObjects)
+			{
+				WlanObjects.Add(this);
+			}
 
             StartStatusEvents();
 		}
@@ -223,7 +226,10 @@ namespace Symbol.Fusion.WLAN
 				// path.
 				while(m_bConnectionStatusGetIssued)
                     Thread.Sleep(100);
-                WlanObjects.Remove(this);
+                lock(WlanObjects)
+                {
+                    WlanObjects.Remove(this);
+                }
 				if(disposing)
 				{
 					// Holding the adapter lock keeps any running signal callback out of adapter
@@ -475,9 +481,12 @@ namespace Symbol.Fusion.WLAN
 		{
 			try
 			{
-				foreach(WLAN wlan in WlanObjects)
+				lock(WlanObjects)
 				{
-					wlan.GenerateStatusEvents();
+					foreach(WLAN wlan in WlanObjects)
+					{
+						wlan.GenerateStatusEvents();
+					}
 				}
 			}
 			catch
@@ -492,7 +501,10 @@ namespace Symbol.Fusion.WLAN
 		/// </summary>
 		internal void FireStatusEvents(StatusChangeEventArgs statusChange)
 		{
-			m_StatusEventQueue.Enqueue(statusChange);
+			lock(m_StatusEventQueue)
+			{
+				m_StatusEventQueue.Enqueue(statusChange);
+			}
 			m_clsStatusMW.DoNotify(this);			
 		}
 
@@ -502,7 +514,11 @@ namespace Symbol.Fusion.WLAN
 		{
 			// The entry is dequeued before the handler check, so the queue stays balanced when no
 			// handler is attached. An empty queue makes Dequeue throw.
-			StatusChangeEventArgs statusChange = (StatusChangeEventArgs) m_StatusEventQueue.Dequeue();
+			StatusChangeEventArgs statusChange;
+			lock(m_StatusEventQueue)
+			{
+				statusChange = (StatusChangeEventArgs) m_StatusEventQueue.Dequeue();
+			}
 
 			if(m_StatusChangeHandlers != null)
 			{
@@ -540,9 +556,12 @@ namespace Symbol.Fusion.WLAN
                     m_AdapterPower = value;
                     if (m_AdapterPower)
                     {
-                        foreach (WLAN wlan in WlanObjects)
+                        lock (WlanObjects)
                         {
-                            wlan.InitializeAdapterPowerMonitors();
+                            foreach (WLAN wlan in WlanObjects)
+                            {
+                                wlan.InitializeAdapterPowerMonitors();
+                            }
                         }
                     }    
                 }
@@ -560,9 +579,12 @@ namespace Symbol.Fusion.WLAN
                     m_AccessPoint = value;
                     if (m_AccessPoint)
                     {
-                        foreach (WLAN wlan in WlanObjects)
+                        lock (WlanObjects)
                         {
-                            wlan.InitializeAccesspointMonitors();
+                            foreach (WLAN wlan in WlanObjects)
+                            {
+                                wlan.InitializeAccesspointMonitors();
+                            }
                         }
                     }
                 }
