@@ -55,7 +55,7 @@ namespace Symbol.Imaging
 			// branch below read its Length, so those paths need an ENUMERATION, ARRAY or ONEVALUE
 			// container.
 			int[] anResults = null;
-			// Only the DWORD branch writes this; in every other case the enum casts below get 0.
+			// Filled from the device default unless the container is an ARRAY; then the enum casts below get 0.
 			int nDefault = 0;
 
 			switch (nContainerType)
@@ -83,7 +83,8 @@ namespace Symbol.Imaging
 				switch (nDataType)
 				{
 					case CapDataTypes.BOOL:
-						m_oDefaultValue = (IMGMarshal.GetCapDfltValue(imager.Handle, (int) capId) == 0) ? false : true;
+						nDefault = IMGMarshal.GetCapDfltValue(imager.Handle, (int) capId);
+						m_oDefaultValue = (nDefault == 0) ? false : true;
 						m_clsValueType = typeof(bool);
 						break;
 
@@ -94,7 +95,8 @@ namespace Symbol.Imaging
 						break;
 
 					default:
-						m_oDefaultValue = IMGMarshal.GetCapDfltValue(imager.Handle, (int) capId);
+						nDefault = IMGMarshal.GetCapDfltValue(imager.Handle, (int) capId);
+						m_oDefaultValue = nDefault;
 						m_clsValueType = typeof(object);
 						break;
 				}
