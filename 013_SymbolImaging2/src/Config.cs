@@ -812,8 +812,8 @@ namespace Symbol.Imaging2
         // This stays null for container types with no case below. It is also null for RANGE, where
         // the limits go into pRange instead of a list.
         int[] arrayOfInts = null;
-        // This is 0 unless the DWORD branch below fills it. The conversion switch reads it as the
-        // default for enum and int capabilities.
+        // This is 0 for an ARRAY container; otherwise the branch below fills it. The conversion
+        // switch reads it as the default for enum, bool and int capabilities.
         int intValue=0;
         
         //Get the container contents based on the container type
@@ -855,7 +855,8 @@ namespace Symbol.Imaging2
             case CapDataTypes.BOOL:
             {
               // Any nonzero native default maps to true.
-              this.pDefaultValue = (this.Pinvoke.GetCapDfltValue((int)capId)==0)?false:true;
+              intValue = this.Pinvoke.GetCapDfltValue((int)capId);
+              this.pDefaultValue = (intValue==0)?false:true;
               pValueType = typeof(Boolean);
               break;
             }
@@ -871,7 +872,8 @@ namespace Symbol.Imaging2
             {
               // Other data types keep the raw int boxed as the default, with ValueType set to
               // Object.
-              this.pDefaultValue = this.Pinvoke.GetCapDfltValue((int)capId);
+              intValue = this.Pinvoke.GetCapDfltValue((int)capId);
+              this.pDefaultValue = intValue;
               pValueType = typeof(Object);
               break;
             }
@@ -892,7 +894,7 @@ namespace Symbol.Imaging2
             {
               pAllowedValues.SetValue((BitOrders)arrayOfInts[i],i);
             }
-            // The enum default comes from intValue. That is 0 unless the data type was DWORD.
+            // The enum default comes from intValue. That is 0 for an ARRAY container.
             this.pDefaultValue = (BitOrders)intValue;
             break;
           }

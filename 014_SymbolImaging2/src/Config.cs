@@ -845,7 +845,8 @@ namespace Symbol.Imaging2 {
 						// Other data types keep the raw native default, boxed, with object as the
 						// value type.
 						default:
-							pDefaultValue = Pinvoke.GetCapDfltValue((int)capId);
+							nDefaultValue = Pinvoke.GetCapDfltValue((int)capId);
+							pDefaultValue = nDefaultValue;
 							pValueType = typeof(object);
 							break;
 					}
