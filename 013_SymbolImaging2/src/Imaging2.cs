@@ -586,7 +586,8 @@ namespace Symbol.Imaging2
                 GlobalImage = CaptureImageNow();
                 // With OverWrite false, FileMode.CreateNew throws IOException if the file appeared
                 // after the check above.
-                ImageToFile(GlobalImage, fileName, OverWrite);
+                if (GlobalImage.pResult != IMGResults.PENDING)
+                    ImageToFile(GlobalImage, fileName, OverWrite);
 
             }
             return GlobalImage;
@@ -697,7 +698,20 @@ namespace Symbol.Imaging2
 					
 					// Registered activators signal ipTriggerNotifyEvent, which the worker thread
 					// waits on.
-					SetupActivators(ipTriggerNotifyEvent);
+					try
+					{
+						SetupActivators(ipTriggerNotifyEvent);
+					}
+					catch
+					{
+						PInvokes.CloseHandle_W(ipTriggerNotifyEvent);
+						ipTriggerNotifyEvent = System.IntPtr.Zero;
+						PInvokes.CloseHandle_W(ipAsyncStopEvent);
+						ipAsyncStopEvent = System.IntPtr.Zero;
+						pbIsCapturePending = false;
+						this.pCaptureState = CaptureState.None;
+						throw;
+					}
 					ThreadStart threadStart = delegate { AsyncTriggerWithCallback(fileName, OverWrite); };
 						new Thread(threadStart).Start();
 
@@ -987,7 +1001,20 @@ namespace Symbol.Imaging2
             }
 			catch
 			{
+				lock (AccessCapturePending)
+				{
+					pbIsCapturePending = false;
+				}
+
+				lock (_CaptureLocker)
+				{
+					pCaptureState = CaptureState.None;
+				}
+
 				AsyncCaptureThreadRunning = false;
+
+				if (pAsyncCaptureThreadCompletedEvent != null)
+					pAsyncCaptureThreadCompletedEvent.Set();
 			}
 
 		}

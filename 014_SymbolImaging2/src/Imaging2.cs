@@ -516,7 +516,10 @@ namespace Symbol.Imaging2
 				return GlobalImage;
 			}
 			GlobalImage					 = CaptureImageNow();
-			ImageToFile(GlobalImage, fileName, OverWrite);
+			if (GlobalImage.pResult != IMGResults.PENDING)
+			{
+				ImageToFile(GlobalImage, fileName, OverWrite);
+			}
 			return GlobalImage;
 		}
 
@@ -582,7 +585,20 @@ namespace Symbol.Imaging2
 				
 					ipTriggerNotifyEvent			 = PInvokes.CreateEventWrapper(IntPtr.Zero, 1, 0, null);	//Auto reset event
 					ipAsyncStopEvent				 = PInvokes.CreateEventWrapper(IntPtr.Zero, 1, 0, null);	//Auto reset event
-					SetupActivators(ipTriggerNotifyEvent);
+					try
+					{
+						SetupActivators(ipTriggerNotifyEvent);
+					}
+					catch
+					{
+						PInvokes.CloseHandle_W(ipTriggerNotifyEvent);
+						ipTriggerNotifyEvent			 = IntPtr.Zero;
+						PInvokes.CloseHandle_W(ipAsyncStopEvent);
+						ipAsyncStopEvent				 = IntPtr.Zero;
+						pbIsCapturePending				 = false;
+						pCaptureState					 = CaptureState.None;
+						throw;
+					}
 
 					ThreadStart ts					 = new ThreadStart(delegate() {AsyncTriggerWithCallback(fileName, OverWrite);});
 					new Thread(ts).Start();
@@ -829,6 +845,10 @@ namespace Symbol.Imaging2
 			catch
 			{
 				AsyncCaptureThreadRunning										 = false;
+				if(pAsyncCaptureThreadCompletedEvent != null)
+				{
+					pAsyncCaptureThreadCompletedEvent.Set();
+				}
 			}
 		}
 
