@@ -126,6 +126,7 @@ namespace Tests
                 Assert.Equal(IMGResults.PENDING, imaging.CaptureImage(file, true));
                 Assert.Equal(IMGResults.PENDING, imaging.CaptureImageNow().Results);
                 Assert.Equal(IMGResults.PENDING, imaging.CaptureImageNow(File("now.bmp"), true).Results);
+                Assert.Equal(IMGResults.PENDING, imaging.CaptureImage());
                 Press("key 112");
                 Assert.True(Wait.Until(() => !System.IO.File.Exists(File("activator.txt"))));
                 Press("key 13");

@@ -732,6 +732,7 @@ namespace Symbol.Imaging2
 			}
 			else
 			{
+				FileCheckFlag = true;
 				return IMGResults.PENDING;
 			}
 

@@ -619,6 +619,7 @@ namespace Symbol.Imaging2
 			}
 			else
 			{
+				FileCheckFlag		= true;			//Changing back to default value
 				return IMGResults.PENDING;
 			}
 		}
@@ -844,6 +845,14 @@ namespace Symbol.Imaging2
 			}
 			catch
 			{
+				lock(AccessCapturePending)
+				{
+					pbIsCapturePending=false;
+				}
+				lock(_CaptureLocker)
+				{
+					pCaptureState												 = CaptureState.None;
+				}
 				AsyncCaptureThreadRunning										 = false;
 				if(pAsyncCaptureThreadCompletedEvent != null)
 				{
