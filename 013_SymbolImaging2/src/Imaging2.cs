@@ -1088,6 +1088,8 @@ namespace Symbol.Imaging2
 		private void SetupActivators(IntPtr activatorNotify)
 		{
             ACTIVATORS_INFO activatorInfo = new ACTIVATORS_INFO();
+            activatorInfo.StructInfo.dwAllocated = (uint)Marshal.SizeOf(typeof(ACTIVATORS_INFO));
+            activatorInfo.StructInfo.dwUsed = activatorInfo.StructInfo.dwAllocated;
             activatorInfo.hCallbackEvent = activatorNotify;
             
             // pConfig is read directly here. CaptureImage reads Config before calling this, which

@@ -940,6 +940,8 @@ namespace Symbol.Imaging2
 		private void SetupActivators(nint activatorNotify)
 		{
 			ACTIVATORS_INFO triggerActivator	 = new ACTIVATORS_INFO();
+			triggerActivator.StructInfo.dwAllocated	 = (uint)Marshal.SizeOf(typeof(ACTIVATORS_INFO));
+			triggerActivator.StructInfo.dwUsed	 = triggerActivator.StructInfo.dwAllocated;
 			triggerActivator.hCallbackEvent		 = activatorNotify;
 			int i;
 			if(pConfig.Activators.Keys != null)

@@ -84,6 +84,8 @@ namespace Imaging
             // TriggerThread resets it after the handler returns.
             m_hNotifyEvent = CreateEvent(IntPtr.Zero, 1, 0, null);
             ACTIVATORS_INFO activatorInfo = new ACTIVATORS_INFO();
+            activatorInfo.StructInfo.dwAllocated = (uint)Marshal.SizeOf(typeof(ACTIVATORS_INFO));
+            activatorInfo.StructInfo.dwUsed = activatorInfo.StructInfo.dwAllocated;
             activatorInfo.hCallbackEvent = m_hNotifyEvent;
             activatorInfo.uKeyCodes = new uint[5];
             activatorInfo.dwTriggerID = m_uTrigID;
