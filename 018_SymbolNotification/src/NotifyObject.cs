@@ -218,6 +218,8 @@ namespace Symbol.Notification
 			m_clsStatusMW = new SymbolMessageWindow(new SymbolMessageWindow.MessageWindowNotify(OnStateChange));
 			// Cleared before queuing, or the polling loop would exit at once.
 			m_bCloseThread = false;
+			m_bThreadStarted = true;
+			m_hCloseEvent.Reset();
 			ThreadPool.QueueUserWorkItem(new WaitCallback(EventThread));
 		}
 
