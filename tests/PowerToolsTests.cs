@@ -68,8 +68,10 @@ namespace Tests
             dir.Write("gps.txt", "51.0000 7.0000\n");
             LocateAndLaunchTool lal = new LocateAndLaunchTool();
             List<ActionResult> results = new List<ActionResult>();
+            ActionResult current = null;
             lal.OnAction += collection =>
             {
+                current = collection.Current;
                 foreach (ActionResult r in collection) { r.DeleteAction = true; lock (results) results.Add(r); }
             };
             lal.Start();
@@ -86,6 +88,7 @@ namespace Tests
             dir.Write("gps.txt", "51.5010 7.2500\n");
             Assert.True(Wait.Until(() => { lock (results) return results.Count == 1; }));
             ActionResult result = results[0];
+            Assert.Same(result, current);
             Assert.Equal("Depot", result.FriendlyName);
             Assert.Equal("arrived", result.ActionString);
             Assert.Equal(LAL_ACTION_RESULT.COMPLETED, result.Result);

@@ -54,7 +54,7 @@ namespace Symbol.PowerTools
         /// </summary>
         public ActionResult Current 
         {
-            get { return GetEnumerator().Current; }
+            get { IEnumerator<ActionResult> e = GetEnumerator(); return e.MoveNext() ? e.Current : default(ActionResult); }
         }
 
         /// <summary>
