@@ -67,6 +67,7 @@ namespace Symbol.Printing
             // Font.Size is in points and is truncated to a whole number; 10.5 becomes 10.
             this[height] = (uint)clsFont.Size;
             this[faceName] = clsFont.Name;
+            this[weight] = (FontStyle.Bold & clsFont.Style) != 0 ? 700u : 0u;
             this[italic] = (FontStyle.Italic & clsFont.Style) != 0;
             this[underline] = (FontStyle.Underline & clsFont.Style) != 0;
             this[strikeOut] = (FontStyle.Strikeout & clsFont.Style) != 0;
