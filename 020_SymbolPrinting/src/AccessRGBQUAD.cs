@@ -8,12 +8,11 @@ namespace Symbol.Printing
     internal class AccessRGBQUAD : Symbol.Marshaller.Accessable
     {
         /// <summary>
-        /// Accessor names do not follow storage order: r is index 0, yet it is the first byte
-        /// written.
+        /// The bytes are stored blue, green, red, as in RGBQUAD: b is index 0, r is index 2.
         /// </summary>
-        public static Symbol.Marshaller.UintAccessor r = new Symbol.Marshaller.UintAccessor(0);
+        public static Symbol.Marshaller.UintAccessor r = new Symbol.Marshaller.UintAccessor(2);
         public static Symbol.Marshaller.UintAccessor g = new Symbol.Marshaller.UintAccessor(1);
-        public static Symbol.Marshaller.UintAccessor b = new Symbol.Marshaller.UintAccessor(2);
+        public static Symbol.Marshaller.UintAccessor b = new Symbol.Marshaller.UintAccessor(0);
 
         private static int UintCount
         {
@@ -56,9 +55,9 @@ namespace Symbol.Printing
         public AccessRGBQUAD(byte uR, byte uG, byte uB)
             : base(UintCount)
         {
-            m_uParams[0] = uR;
+            m_uParams[0] = uB;
             m_uParams[1] = uG;
-            m_uParams[2] = uB;
+            m_uParams[2] = uR;
         }
 
         public override int MarshalTo(IntPtr pPtr, int nOffset)
