@@ -348,15 +348,15 @@ namespace Symbol.Printing
 				Marshal.FreeHGlobal(m_lpBmpInfo);
 				m_lpBmpInfo = IntPtr.Zero;
 			}
-			if (m_hBitmap != IntPtr.Zero)
-			{
-				DeleteObject(m_hBitmap);
-				m_hBitmap = IntPtr.Zero;
-			}
 			if (m_hSrcDC != IntPtr.Zero)
 			{
 				DeleteDC(m_hSrcDC);
 				m_hSrcDC = IntPtr.Zero;
+			}
+			if (m_hBitmap != IntPtr.Zero)
+			{
+				DeleteObject(m_hBitmap);
+				m_hBitmap = IntPtr.Zero;
 			}
 		}
 	}
