@@ -152,14 +152,17 @@ namespace Tests
         {
             Font font = new Font(FontFamily.GenericMonospace, 10, FontStyle.Italic);
             SymbolFont symbolFont = new SymbolFont(24, 12, "Swiss") { Weight = 700, Underline = true };
+            Font bold = new Font(FontFamily.GenericSansSerif, 8, FontStyle.Bold);
             Document(g =>
             {
                 g.DrawString("World", symbolFont, Brushes.Black, new RectangleF(10, 40, 200, 30), FormatFlags.RIGHT);
                 g.DrawString("Hello", font, Brushes.Black, new RectangleF(10, 10, 100, 20), FormatFlags.CENTER);
+                g.DrawString("Bold", bold, Brushes.Black, new RectangleF(10, 80, 100, 20));
             }).Print();
             string[] lines = Printout();
             Assert.Equal("TEXT 10,10,110,30 font=\"" + font.Name + "\" height=10 width=0 weight=0 italic=1 underline=0 strikeout=0 family=0 format=1 \"Hello\"", lines[2]);
             Assert.Equal("TEXT 10,40,210,70 font=\"Swiss\" height=24 width=12 weight=700 italic=0 underline=1 strikeout=0 family=0 format=2 \"World\"", lines[3]);
+            Assert.Equal("TEXT 10,80,110,100 font=\"" + bold.Name + "\" height=8 width=0 weight=700 italic=0 underline=0 strikeout=0 family=0 format=0 \"Bold\"", lines[4]);
         }
 
         [Fact]

@@ -89,6 +89,7 @@ namespace Symbol.Printing
             // The point size is truncated toward zero, so a 9.5 pt font gives an lfHeight of 9.
             clsLogFont.lfHeight = (int)clsFont.Size;
             clsLogFont.lfFaceName = clsFont.Name;
+            clsLogFont.lfWeight = ((clsFont.Style & FontStyle.Bold) != 0) ? 700 : 0;
             
             clsLogFont.lfItalic = Convert.ToByte((clsFont.Style & FontStyle.Italic) != 0);
             clsLogFont.lfUnderline = Convert.ToByte((clsFont.Style & FontStyle.Underline) != 0);
