@@ -93,6 +93,7 @@ namespace Tests
             settings.PrinterName = "Missing";
             Assert.False(settings.IsValid);
             Assert.Null(settings.PaperSizes);
+            Assert.Null(settings.DefaultFont);
         }
 
         [Fact]

@@ -700,7 +700,7 @@ namespace Symbol.Printing
 			}
 
 			// for symbol modular printer backward compatibility
-			if (m_clsDefaultFont == null && !m_clsVersions.CAPIVersion.StartsWith("1."))
+			if (m_clsDefaultFont == null && m_clsVersions.CAPIVersion != null && !m_clsVersions.CAPIVersion.StartsWith("1."))
 			{
 				try
 				{
