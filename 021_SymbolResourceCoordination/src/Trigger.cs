@@ -288,13 +288,16 @@ namespace Symbol.ResourceCoordination
 
 				// Deregistration happens when the last stage 1 handler goes. The window is
 				// disposed only when neither stage has handlers.
-				if( m_eStage1Notify == null ) //that's all for stage 1, deregister
+				if( m_eStage1Notify == null && m_hStage1Handle != IntPtr.Zero ) //that's all for stage 1, deregister
 				{
 					ResCoordMarshal.DeregisterTrigger(m_hStage1Handle);
 					m_hStage1Handle = IntPtr.Zero;
 
 					if( m_eStage2Notify == null )
+					{
 						m_clsMessageWindow.Dispose();
+						m_clsMessageWindow = null;
+					}
 				}		
 			}
 		}
@@ -331,13 +334,16 @@ namespace Symbol.ResourceCoordination
 			{
 				m_eStage2Notify -= value;
 
-				if( m_eStage2Notify == null ) //that's all for stage 2, deregister
+				if( m_eStage2Notify == null && m_hStage2Handle != IntPtr.Zero ) //that's all for stage 2, deregister
 				{
 					ResCoordMarshal.DeregisterTrigger(m_hStage2Handle);
 					m_hStage2Handle = IntPtr.Zero;
 
 					if( m_eStage1Notify == null )
+					{
 						m_clsMessageWindow.Dispose();
+						m_clsMessageWindow = null;
+					}
 				}				
 			}
 		}
