@@ -186,6 +186,9 @@
       [DllImport("RfidApi32.dll", CallingConvention = CallingConvention.Winapi)]
       extern static UInt32 RFID_GetCapDfltValue(IntPtr hReader, UInt32 dwCapId, ref UInt32 pdwNumItems, UInt32 dwValueBufSize, IntPtr pvValueBuf);
 
+      [DllImport("RfidApi32.dll", EntryPoint = "RFID_GetCapDfltValue", CallingConvention = CallingConvention.Winapi)]
+      extern static UInt32 RFID_GetCapDfltOneValue(IntPtr hReader, UInt32 dwCapId, ref UInt32 pdwNumItems, UInt32 dwValueBufSize, ref UInt32 dwValueBuf);
+
       [DllImport("RfidApi32.dll", CallingConvention = CallingConvention.Winapi)]
       extern static UInt32 RFID_SetCapDfltValue(IntPtr hReader, UInt32 dwCapId);
 
@@ -935,9 +938,9 @@
 
         try
         {
-          // Passes nReturn as the item-count argument with no value buffer, so the returned number
-          // is whatever count the native side writes back. A count of zero means none was written.
-          UInt32 stat = RFID_GetCapDfltValue(hReader, capId, ref nReturn, (UInt32)sizeof(UInt32), IntPtr.Zero);
+          // Passes nReturn by reference as the single value buffer, with an item count of one.
+          UInt32 nNumItems = 1;
+          UInt32 stat = RFID_GetCapDfltOneValue(hReader, capId, ref nNumItems, (UInt32)sizeof(UInt32), ref nReturn);
           if (Enum.IsDefined(typeof(RFIDResults), (Int32)stat))
           {
             results = (RFIDResults)stat;
