@@ -54,10 +54,9 @@ namespace Symbol.RFID
 		/// <include file='Comments.xml' path='RFID/Class[@name="Reader"]/Constructor1/*' />
 		~Reader()
 		{
-			// The finalizer calls the public Dispose. Because of that, the managed windows and the
-			// native handle are also released on the finalizer thread, not only the unmanaged
-			// handle.
-			Dispose();
+			// The finalizer releases the native handle only. The managed windows and the device
+			// object are left to their own finalization.
+			Dispose( false );
 		}
 		#endregion
 		//-----------------------------------------------------------------
@@ -89,10 +88,10 @@ namespace Symbol.RFID
 				{
 					if( m_clsTriggerMW != null ) m_clsTriggerMW.Dispose() ;
 					if( m_clsReadMW != null ) m_clsReadMW.Dispose() ;
-					RFIDMarshal.Close( m_hReader );
 					m_clsDevice.IsOpen = false;
 					m_clsDevice = null;
 				}
+				RFIDMarshal.Close( m_hReader );
 			}
 			catch 
 			{}
@@ -150,10 +149,9 @@ namespace Symbol.RFID
                     m_eStage2Notify += value;
                     if (m_clsTriggerMW == null)
                     {
-                        // The window holds a delegate built from the chain as it is at this
-                        // moment. Handlers added after this go into m_eStage2Notify, but the
-                        // window still invokes its own stored copy.
-                        m_clsTriggerMW = new TriggerMessageWindow(new TriggerMessageWindow.MessageWindowNotify(m_eStage2Notify));
+                        // The window calls OnTriggerNotify, which invokes the chain as it is when
+                        // the message arrives, so handlers added later also receive events.
+                        m_clsTriggerMW = new TriggerMessageWindow(new TriggerMessageWindow.MessageWindowNotify(this.OnTriggerNotify));
                     }
                     // The mask 0xFF00 matches the high byte that GetState checks to report STAGE2.
                     RFIDMarshal.EnableTriggerMessage(this, ref m_hStage2Handle, true, TriggerMessageWindow.UM_NOTIFY2, 0xFF00);
@@ -184,6 +182,13 @@ namespace Symbol.RFID
                     m_clsTriggerMW = null;
                 }
             }
+        }
+        //------------------------------------------------------------------------
+        private void OnTriggerNotify( Object sender, TriggerEventArgs e )
+        {
+            TriggerEventHandler handler = m_eStage2Notify;
+            if (handler != null)
+                handler(sender, e);
         }
         /// <include file='Comments.xml' path='RFID/Class[@name="Reader"]/Info/*' />
         public Info Info
