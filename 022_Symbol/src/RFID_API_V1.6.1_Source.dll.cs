@@ -167,7 +167,7 @@ namespace Symbol
 			{
 				get
 				{
-					return AccessTagList.MarshalBlockSize;
+					return 100 + ((AccessTagList.AccessTagArray) ((object[]) (this.m_Objects))[7]).MarshalSize;
 				}
 			}
 
@@ -258,6 +258,7 @@ namespace Symbol
 				}
 
 				private static int m_nNumTags = 0;
+				private int m_nArrayNumTags = 0;
 				internal static int MarshalBlockSize
 				{
 					get
@@ -275,7 +276,7 @@ namespace Symbol
 				{
 					get
 					{
-						return AccessTagList.AccessTagArray.MarshalBlockSize;
+						return AccessTag.MarshalBlockSize * this.m_nArrayNumTags;
 					}
 				}
 
@@ -302,6 +303,7 @@ namespace Symbol
 						base(AccessTagList.AccessTagArray.UintCount, new object[nNumTags])
 				{
 					AccessTagList.AccessTagArray.m_nNumTags = nNumTags;
+					this.m_nArrayNumTags = nNumTags;
 					for (int i = 0; i < nNumTags; ++i)
 					{
 						((object[]) (this.m_Objects))[i] = new AccessTag();
