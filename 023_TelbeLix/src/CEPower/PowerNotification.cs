@@ -62,7 +62,7 @@ namespace CEPower
         {
             powerBroadcastType = SafeNativeMethods.PowerBroadcastTypes.NOTIFY_ALL;
             stopThreadEvent = SafeNativeMethods.CECreateEvent(
-                IntPtr.Zero, false, false, "Stop");
+                IntPtr.Zero, false, false, null);
             if (stopThreadEvent == IntPtr.Zero)
                 throw new ApplicationException(new StringBuilder("CreateEvent failed with an error code of: ") +
                    Marshal.GetLastWin32Error().ToString());
@@ -71,7 +71,7 @@ namespace CEPower
         {
             powerBroadcastType = type;
             stopThreadEvent = SafeNativeMethods.CECreateEvent(
-                IntPtr.Zero, false, false, "Stop");
+                IntPtr.Zero, false, false, null);
             if (stopThreadEvent == IntPtr.Zero)
                 throw new ApplicationException(new StringBuilder("CreateEvent failed with an error code of: ")
                     + Marshal.GetLastWin32Error().ToString());
