@@ -28,9 +28,9 @@ namespace TelbeLix
         /// <returns>The channel number it represents in our protocol</returns>
         private static ushort channelLookup(ushort Channel)
         {
-            // Raw channels 0-49 index the 50-entry table, and subtracting one gives a 0-based
+            // Raw channels 0-49 index the 50-entry table, whose entries are the 1-based
             // result. Values of 50 or more throw.
-            return (ushort)(InventorySummary.channelNumber[Channel] - 1);
+            return InventorySummary.channelNumber[Channel];
         }
 
 
