@@ -69,7 +69,7 @@ namespace Tests
         [Fact]
         public void ReadTagMemory()
         {
-            IRFIDReader r = Open(ReaderModel.RD5000, "epc=" + Epc1 + " tid=E2003412013AFF00 user=0102030405060708\n");
+            IRFIDReader r = Open(ReaderModel.RD5000, "epc=" + Epc1 + " tid=E2003412013AFF00 user=0102030405060708 rssi=700\n");
             IRFIDTag tag = r.GetTags(new TagDataLoc(Gen2.MemoryBank.USER, 1, 2)).Single();
             Assert.Equal("03040506", Hex(tag.TagData));
             Assert.Equal(0UL, tag.AccessStatus);
@@ -79,6 +79,10 @@ namespace Tests
             tag = r.GetTags(new TagDataLoc(Gen2.MemoryBank.USER, 3, 2)).Single();
             Assert.Equal(3UL, tag.AccessStatus);
             Assert.Empty(tag.TagData);
+            // With RSSI on, the tag keeps the data it gave next to its RSSI.
+            tag = r.ReadTagID(new Gen2ParmRead(new Gen2Parameters { RSSIEnabled = true }, 0, Gen2.MemoryBank.USER, 1, 2)).Single();
+            Assert.Equal("03040506", Hex(tag.TagData));
+            Assert.Equal(700, tag.RSSI);
         }
 
         [Fact]

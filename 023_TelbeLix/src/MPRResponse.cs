@@ -72,6 +72,7 @@ namespace TelbeLix
 				RFIDTag tag = new RFIDTag(msg.DataBytes.subList(++i, i + epcLenBits));
 				i += epcLenBits - 1;
 
+				tagEvent = new TagReadEvent(timestamp, antennaIndex);
 				tagEvent.AccessStatus = (Gen2AccessStatus)msg.DataBytes[++i];
 				// The two bytes after the status byte give the count of access data elements that
 				// follow.
@@ -99,15 +100,17 @@ namespace TelbeLix
 				RFIDTag tag = new RFIDTag(msg.DataBytes.subList(++i, i + epcLenBits));
 				i += epcLenBits - 1;
 
-				tagEvent.AccessStatus = (Gen2AccessStatus)msg.DataBytes[++i];
+				Gen2AccessStatus accessStatus = (Gen2AccessStatus)msg.DataBytes[++i];
 				ushort accessDataLenBytes = Helpers.b2us(msg.DataBytes[++i], msg.DataBytes[++i]);
-				tagEvent.AccessData = msg.DataBytes.subList(++i, i + accessDataLenBytes);
+				var accessData = msg.DataBytes.subList(++i, i + accessDataLenBytes);
 				// This leaves i on the last access data element, so any RSSI fields are read right
 				// after it.
 				i += accessDataLenBytes - 1;
 
 				tag.TagEvent = ((absRssiFlagIsPresent) ? (tagEvent = new TagReadEvent(timestamp, antennaIndex, channelNo, (UInt16)Helpers.b2us(msg.DataBytes[++i], msg.DataBytes[++i])))
-									 : ((relRssiFlagIsPresent) ? (tagEvent = new TagReadEvent(timestamp, antennaIndex, channelNo, (Int16)Helpers.b2us(msg.DataBytes[++i], msg.DataBytes[++i]), (Int16)Helpers.b2us(msg.DataBytes[++i], msg.DataBytes[++i]))) : tagEvent));
+									 : ((relRssiFlagIsPresent) ? (tagEvent = new TagReadEvent(timestamp, antennaIndex, channelNo, (Int16)Helpers.b2us(msg.DataBytes[++i], msg.DataBytes[++i]), (Int16)Helpers.b2us(msg.DataBytes[++i], msg.DataBytes[++i]))) : (tagEvent = new TagReadEvent(timestamp, antennaIndex))));
+				tagEvent.AccessStatus = accessStatus;
+				tagEvent.AccessData = accessData;
 				yield return tag;
 			}
 		}
