@@ -374,7 +374,7 @@ namespace TelbeLix
                     string readerEvengArgs = "Acync call for ReaderEventHandler ";
                     // The handler itself is passed as the async state so the completion callback
                     // can call EndInvoke on the same delegate and unsubscribe it if it failed.
-                    tmp.BeginInvoke(readerEvengArgs, args, asyncCallback, tmp);
+                    tmp.BeginInvoke(this, args, asyncCallback, tmp);
                 }
                 catch
                 {
@@ -1529,7 +1529,7 @@ namespace TelbeLix
                 // This overload loads the schema from the given file name or URI; the other takes
                 // an XmlReader.
                 settings.Schemas.Add(null, xsdFileName);
-                settings.ValidationType = ValidationType.Auto;
+                settings.ValidationType = ValidationType.Schema;
                 settings.ValidationEventHandler += new ValidationEventHandler(ValidationCallBack);
                 XmlReader settingsReader = XmlReader.Create(sr, settings);
                 // Schema validation happens only as nodes are read, so the whole document is read
@@ -1553,7 +1553,7 @@ namespace TelbeLix
             {
                 XmlReaderSettings settings = new XmlReaderSettings();
                 settings.Schemas.Add(null, validateXsdStr);
-                settings.ValidationType = ValidationType.Auto;
+                settings.ValidationType = ValidationType.Schema;
                 settings.ValidationEventHandler += new ValidationEventHandler(ValidationCallBack);
                 XmlReader settingsReader = XmlReader.Create(sr, settings);
                 do
