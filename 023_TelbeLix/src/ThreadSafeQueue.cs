@@ -69,6 +69,10 @@ namespace TelbeLix
         /// </summary>
         private volatile Node<T> writeTo_ = new Node<T>();
 
+        private readonly object writeLock_ = new object();
+
+        private readonly object readLock_ = new object();
+
         /// <summary>
         /// An event for the queue manager that alerts it when there is new data inserted into the queue
         /// When new data is inserted, the event is set, and the data is processed
@@ -229,7 +233,7 @@ namespace TelbeLix
                 throw new Exception("Shutdown");
             }
             
-            lock (writeTo_)
+            lock (writeLock_)
             {
                 // Grow the ring first, and only wait when growth is refused at maxCapacity_.
                 if (isFull && !addNode())
@@ -266,7 +270,7 @@ namespace TelbeLix
                 throw new Exception("Shutdown");
             }
 
-            lock (writeTo_)
+            lock (writeLock_)
             {
                 // Each pass either grows the ring or moves readFrom_ on, which discards the oldest
                 // unread item. Discarded items are not counted in Extracted.
@@ -274,8 +278,8 @@ namespace TelbeLix
                 {
                     if (!addNode())
                     {
-                        // Takes the same lock that extract takes on the current read node.
-                        lock (readFrom_)
+                        // Takes the same read lock that extract takes.
+                        lock (readLock_)
                         {
                             readFrom_ = readFrom_.next_;
                         }
@@ -311,7 +315,7 @@ namespace TelbeLix
             }
 
             T retVal;
-            lock (readFrom_)
+            lock (readLock_)
             {
                 if (isEmpty)
                 {
