@@ -294,7 +294,7 @@ namespace TelbeLix
 			}
 
 			int eoi; // end of index
-			eoi = response.IndexOf(META_TAG_END);
+			eoi = response.IndexOf(META_TAG_END, index);
 			response = response.Substring(index, eoi - index + 1);
 			Hashtable urlHash = new Hashtable();
 
@@ -675,7 +675,6 @@ namespace TelbeLix
 								tagReadHandler.Invoke(this, new TagListArgs(TagEventType.NewTag, tagList));
 							}
 							lastReportTime = time;
-							tagCache.Clear();
 						}
 					}
 					catch (ThreadAbortException)
@@ -2770,9 +2769,9 @@ namespace TelbeLix
 			StringBuilder str = new StringBuilder();
 			str.Append("GET /coreProxy?oper=cpswd");
 			str.Append("&user=" + transport.GetCommunicationSettings().UserName);
-			str.Append("&oldPswd=change" + transport.GetCommunicationSettings().Password);
+			str.Append("&oldPswd=" + transport.GetCommunicationSettings().Password);
 			str.Append("&newPswd1=" + newPswd);
-			str.Append("&newPswd2=admin" + newPswd);
+			str.Append("&newPswd2=" + newPswd);
 			str.Append("  HTTP/1.0\n\n");
 			string httpRequest = str.ToString();
 			logger.Verbose("Command: GET /coreProxy?oper=cpswd&user=" + transport.GetCommunicationSettings().UserName);
