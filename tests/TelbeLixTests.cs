@@ -276,6 +276,10 @@ namespace Tests
             dir.Write("inputs.txt", "010000");
             Assert.True(Wait.Until(() => seen != null));
             Assert.True(seen.InputStatus[1] && !seen.InputStatus[0]);
+            seen = null;
+            dir.Write("inputs.txt", "001000");
+            Assert.True(Wait.Until(() => seen != null));
+            Assert.True(seen.InputStatus[2] && !seen.InputStatus[1]);
             reader.DisableInputStatusNotification();
         }
     }

@@ -230,6 +230,11 @@ namespace TelbeLix
 
         private void StartReceiveThread()
         {
+            // Called from the receive thread itself, the running thread just carries on.
+            if (receiveResponseThread == Thread.CurrentThread)
+            {
+                return;
+            }
             // Any running receive thread is stopped first, so only one thread reads from the
             // stream.
             if (receiveResponseThread != null)
@@ -335,17 +340,31 @@ namespace TelbeLix
                         }
                     }
                     // The opcode is byte 3 of the first packet of the reply.
-                    int opCode = ((byte[])packets[0])[3];
+                    byte[] firstPacket;
+                    lock (executeStateLock)
+                    {
+                        firstPacket = (byte[])packets[0];
+                    }
+                    int opCode = firstPacket[3];
                     if (opCode == curCmdOpCode)
                     {
                         // Wakes SendCommand, which takes the collected packets.
                         executeEvent.Set();
                     }
-                    else if (opCode == inputStatusNotification)
+                    else
                     {
-                        // Unsolicited pin-change packets are decoded here and never wake
-                        // SendCommand.
-                        ParseInputStatusNotification((byte[])packets[0]);
+                        // Packets of a reply nobody waits for are dropped, so the next reply
+                        // starts the list.
+                        lock (executeStateLock)
+                        {
+                            packets = null;
+                        }
+                        if (opCode == inputStatusNotification)
+                        {
+                            // Unsolicited pin-change packets are decoded here and never wake
+                            // SendCommand.
+                            ParseInputStatusNotification(firstPacket);
+                        }
                     }
                 }
                 catch (XRTransportException)
@@ -353,12 +372,24 @@ namespace TelbeLix
                     // Dropping the stream makes Connect build a new NetworkStream on the existing
                     // socket.
                     stream = null;
-                    Connect();
+                    try
+                    {
+                        Connect();
+                    }
+                    catch
+                    {
+                    }
                 }
                 catch (OnDemandModeException)
                 {
                     stream = null;
-                    Connect();
+                    try
+                    {
+                        Connect();
+                    }
+                    catch
+                    {
+                    }
                 }
                 catch (ThreadAbortException)
                 {
@@ -402,17 +433,22 @@ namespace TelbeLix
                     if (commSettings.GetReaderIpAddress() != null)
                         clientSocket.Connect(commSettings.GetReaderIpAddress(), commSettings.ReaderByteStreamPort);
                     else
+                    {
+                        CloseFailedSocket();
                         throw new ApiException("No remote address specified.");
+                    }
                     // Set only after a successful connect, and cleared only by Disconnect.
                     connected = true;
                 }
                 catch (ObjectDisposedException odex)
                 {
+                    CloseFailedSocket();
                     String excMsg = "failed to connect to the reader\n" + odex.Message;
                     throw new XRTransportException("Lost connectivity to the reader", 1);
                 }
                 catch (SocketException sex)
                 {
+                    CloseFailedSocket();
                     String excMsg = "failed to connect to the reader\n" + sex.Message;
                     throw new XRTransportException(excMsg);
                 }
@@ -435,9 +471,25 @@ namespace TelbeLix
                     throw (exception);
                 }
             }
-            // Every successful Connect restarts the receive thread and replaces any running one.
+            // Every successful Connect from outside the receive thread restarts it and replaces
+            // any running one.
             StartReceiveThread();
             return 0;
+        }
+
+        private void CloseFailedSocket()
+        {
+            try
+            {
+                if (clientSocket != null)
+                {
+                    clientSocket.Close();
+                }
+            }
+            catch
+            {
+            }
+            clientSocket = null;
         }
 
         /// <summary>
@@ -716,6 +768,10 @@ namespace TelbeLix
 
                 // A short read moves the offset on. Example: 8 wanted and 5 read, so the next Read
                 // asks for 3 at offset 5.
+                if (localBytesRead == 0)
+                {
+                    throw new XRTransportException("Connection to the reader closed", 1);
+                }
                 if (localBytesRead != bytesToRead)
                 {
                     bytesRead += localBytesRead;
