@@ -499,6 +499,8 @@ namespace TelbeLix
                 {
                     arrayEndVal++;
                 }
+                // The masked bits start at bit (bitPointer % 8) of the first copied byte.
+                arrayEndVal = Math.Max(arrayEndVal, ((bitPointer % 8) + bitLength + 7) / 8);
 
                 //Getting the 8 bits,required for scanning
                 byte[] bitArray = new byte[arrayEndVal];
@@ -541,15 +543,15 @@ namespace TelbeLix
                     bitMask = new BitArray(maskBytes);
                 }
                 //Extract & compare the bits
-                int bitPtr = ((bitMask.Length) - bitPointer - 1);
+                int bitPtr = bitPointer % 8;
                 //Perform checking
                 for (int index = 0; index < bitLength; index++)
                 {
-                    if (bitSN[bitPtr] != bitMask[bitPtr])
+                    if (bitSN[bitPtr] != bitMask[index])
                     {
                         return false;
                     }
-                    bitPtr--;
+                    bitPtr++;
                 }
                 return true;
             }
