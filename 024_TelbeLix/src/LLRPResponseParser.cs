@@ -970,6 +970,8 @@ namespace TelbeLix
         internal static CustomParameter ParseReaderEventNotification(byte[] respByteArray, out RespStatus status, out ErrorCode errorType)
         {
             CustomParameter eventParam = null;
+            errorType = ErrorCode.No_Error;
+            status = RespStatus.SUCCESS;
             try
             {
 
@@ -987,6 +989,7 @@ namespace TelbeLix
                 // A 12-byte notification is read as the header plus an error code.
                 if (msgLength == 12)
                 {
+                    status = RespStatus.ROSPEC_ERROR;
                     errorType = ParseErrorResponse(respByteArray);
                 }
                 else
@@ -1038,12 +1041,7 @@ namespace TelbeLix
                         status = RespStatus.ROSPEC_ERROR;
                     }
                 }
-                // These assignments run on every path, so the status and error code set in the
-                // branches above never reach the caller. An unsupported or non-custom event shows
-                // up only as a null return.
-                errorType = ErrorCode.No_Error;
-                status = RespStatus.SUCCESS;
-
+                // An unsupported or non-custom event also returns null, with the status set above.
                 return eventParam;
             }
             catch (Exception ex)
