@@ -29,7 +29,7 @@ namespace TelbeLix
         /// <summary>
         /// PacketsStore variables
         /// </summary>
-        private static ArrayList packets = new ArrayList();
+        private ArrayList packets = new ArrayList();
         /// <summary>
         /// Set by abort and cleared by the next Enque. Deque reads it without the lock, so a check
         /// can race with a concurrent abort.
@@ -128,12 +128,25 @@ namespace TelbeLix
                 
                 try
                 {
-                    // Only one wake-up is awaited. If the packet that arrives does not match, the
-                    // call ends with "No Packet Exception" rather than waiting again for the rest
-                    // of the timeout.
-                    if (!(packetRecievedEvent.WaitOne(timeOut, false)))
+                    // Waits again for the rest of the timeout whenever a wake-up brings no
+                    // matching packet; stops on abort or when the time runs out.
+                    int start = Environment.TickCount;
+                    while (true)
                     {
-                        throw new LLRPException("Packet TimeOut.");
+                        int remaining = timeOut;
+                        if (timeOut >= 0)
+                        {
+                            remaining = Math.Max(0, timeOut - (Environment.TickCount - start));
+                        }
+                        if (!packetRecievedEvent.WaitOne(remaining, false) || aborted)
+                        {
+                            break;
+                        }
+                        packet = SearchAndRemove(msgType, expMsgID);
+                        if (packet != null)
+                        {
+                            return packet;
+                        }
                     }
 				}
                 catch {}
