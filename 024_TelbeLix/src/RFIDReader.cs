@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
 using System.Text;
+using System.Globalization;
 
 namespace TelbeLix
 {
@@ -47,6 +48,7 @@ namespace TelbeLix
         /// </summary>
         private TagReadEventHandler tagReadEventHandler;
         private ManagementEventHandler mgmtReadEventHandler;
+        private GPIStatusEventHandler gpiInternalStatusEventHandler;
         private OnDemandReader onDemandReader;
         private AutonomousReader autonomousReader;
         private String hostNotificationLink;
@@ -131,12 +133,11 @@ namespace TelbeLix
                 this.mgmtReadEventHandler = new ManagementEventHandler(this.HandleManagementEvent);
             }
 
-            if (this.gpiStatusEventHandler == null)
+            if (this.gpiInternalStatusEventHandler == null)
             {
-                // If the application has already registered a GPIO handler, that delegate is
-                // passed to the on-demand connection as it is. HandleGPIOEvent is used only when
-                // nobody has registered yet.
-                this.gpiStatusEventHandler = new GPIStatusEventHandler(this.HandleGPIOEvent);
+                // HandleGPIOEvent forwards input pin changes to the handlers registered
+                // through RegisterForGPIOEvents.
+                this.gpiInternalStatusEventHandler = new GPIStatusEventHandler(this.HandleGPIOEvent);
             }
 
             if (this.autonomousReader == null)
@@ -173,7 +174,7 @@ namespace TelbeLix
             {
                 onDemandReader.ConnectReader();
                 onDemandReader.RegisterForManagementEvents(this.mgmtReadEventHandler);
-                onDemandReader.RegisterForGPIStatusEvents(this.gpiStatusEventHandler);
+                onDemandReader.RegisterForGPIStatusEvents(this.gpiInternalStatusEventHandler);
             }
             catch (Exception ex)
             {
@@ -374,14 +375,14 @@ namespace TelbeLix
                     byte minInterval = 20;
                     onDemandReader.SetInputChangeNotification(statusChangeRef,
                         minInterval);
-                    this.onDemandReader.RegisterForGPIStatusEvents(this.gpiStatusEventHandler);
+                    this.onDemandReader.RegisterForGPIStatusEvents(this.gpiInternalStatusEventHandler);
                 }
             }
             else
             {
                 bool[] statusChangeRef = new bool[6];
                 onDemandReader.SetInputChangeNotification(statusChangeRef, 0);
-                this.onDemandReader.UnRegisterForGPIStatusEvents(this.gpiStatusEventHandler);
+                this.onDemandReader.UnRegisterForGPIStatusEvents(this.gpiInternalStatusEventHandler);
             }
             // Recorded only after both device calls return, so a failure leaves the previous
             // setting in place.
@@ -476,9 +477,9 @@ namespace TelbeLix
                     this.onDemandReader.UnRegisterForManagementEvents(this.mgmtReadEventHandler);
                 }
 
-                if (this.gpiStatusEventHandler != null)
+                if (this.gpiInternalStatusEventHandler != null)
                 {
-                    this.onDemandReader.UnRegisterForGPIStatusEvents(this.gpiStatusEventHandler);
+                    this.onDemandReader.UnRegisterForGPIStatusEvents(this.gpiInternalStatusEventHandler);
                 }
             }
         }
@@ -861,13 +862,13 @@ namespace TelbeLix
             {
                 int status = autonomousReader.SetHostNotificationLink(link);
                 // The cached link, which NotificationHost and NotificationPort depend on, is
-                // updated only when the device returns 0. The method itself returns 0 either way.
+                // updated only when the device returns 0. The device status is returned.
                 if (status == 0)
                 {
                     this.hostNotificationLink = link;
                 }
 
-                return 0;
+                return status;
             }
             catch (ApiException e)
             {
@@ -948,9 +949,8 @@ namespace TelbeLix
                 String[] tokens = this.hostNotificationLink.Split(':');
                 if (tokens.Length == 3)
                 {
-                    // Only trailing slashes are trimmed. "8080/" gives 8080, while any other text
-                    // after the port reaches Convert.ToInt32 unchanged.
-                    notificationPort = Convert.ToInt32(tokens[2].TrimEnd('/'));
+                    // Any path after the port is dropped. "8080/" and "8080/notification" give 8080.
+                    notificationPort = Convert.ToInt32(tokens[2].Split('/')[0]);
                 }
 
                 return notificationPort;
@@ -1071,9 +1071,9 @@ namespace TelbeLix
                 dt.Append(":");
                 dt.Append(hh[2]);
 
-                // The string "MM/d/yyyy HH:mm:ss" is parsed with the current culture's rules. The
+                // The string "MM/d/yyyy HH:mm:ss" is parsed with the invariant culture's rules. The
                 // result is then converted from local time to UTC.
-                DateTime date1 = DateTime.Parse(dt.ToString());
+                DateTime date1 = DateTime.Parse(dt.ToString(), CultureInfo.InvariantCulture);
                 date1 = date1.ToUniversalTime();
                 dt = new StringBuilder();
                 // Each field is zero-padded to the device layout MMddHHmmyyyy.ss.
@@ -2128,7 +2128,7 @@ namespace TelbeLix
             for (int i = 0; i < antennaStatuses.Length; i++)
             {
                 int AntennaStatus = antennaStatuses[i];
-                if (AntennaStatus > 0)
+                if ((AntennaStatus & 0x01) > 0)
                 {
                     if (IsAntennaValid(i + 1))
                     {
@@ -2230,9 +2230,9 @@ namespace TelbeLix
             {
                 // Following format - “Mon Dec 19 07:43:24 2007”
                 deviceDateTime = autonomousReader.DeviceDateTime;
-                // Expects, for example, "Mon Dec 19 07:43:24 2007". The invariant culture is not
-                // forced, because the provider is null.
-                dateTime = DateTime.ParseExact(deviceDateTime, "ddd MMM dd HH:mm:ss yyyy", null);
+                // Expects, for example, "Mon Dec 19 07:43:24 2007". The invariant culture is
+                // used, so English day and month names are parsed.
+                dateTime = DateTime.ParseExact(deviceDateTime, "ddd MMM dd HH:mm:ss yyyy", CultureInfo.InvariantCulture);
                 return dateTime;
             }
             catch (Exception ae)
