@@ -1621,7 +1621,10 @@ namespace TelbeLix
                 {
                     throw new CommunicationException("Reader not initialized");
                 }
-                status = EnableROSpec(roSpecOnDemand.roSpecID);
+                lock (executeLock)
+                {
+                    status = EnableROSpec(roSpecOnDemand.roSpecID);
+                }
                 // A successful enable proves the module is on, so the flag is set; this also
                 // reloads antennas and info if it was off.
                 RfidModuleStatus = true;
@@ -2182,7 +2185,14 @@ namespace TelbeLix
                     }
                     // The session close message is sent before the socket closes, since it needs
                     // the link.
-                    CloseConnection();
+                    try
+                    {
+                        CloseConnection();
+                    }
+                    catch (Exception ce)
+                    {
+                        logger.Error(m_ReaderName + ": Error in disconnecting reader." + ce.Message);
+                    }
                     transport.Disconnect();
                     // Status goes OFFLINE before the module flag is cleared; clearing it sends
                     // nothing to the reader.
@@ -2476,7 +2486,10 @@ namespace TelbeLix
 
                     try
                     {
-                        DeleteAccessSpec(accessSpecParams.accessSpecID);
+                        lock (executeLock)
+                        {
+                            DeleteAccessSpec(accessSpecParams.accessSpecID);
+                        }
                     }
                     catch (Exception e)
                     {
@@ -2841,7 +2854,10 @@ namespace TelbeLix
                 {
                     try
                     {
-                        DeleteAccessSpec(accessSpecParams.accessSpecID);
+                        lock (executeLock)
+                        {
+                            DeleteAccessSpec(accessSpecParams.accessSpecID);
+                        }
                     }
                     catch (Exception e)
                     {
@@ -3580,8 +3596,8 @@ namespace TelbeLix
         }
 
         /// <summary>
-        /// Reads the reader clock and parses the reply with Convert.ToDateTime, which uses the
-        /// current culture, so the reply text must parse under the host's culture.
+        /// Reads the reader clock and parses the reply with Convert.ToDateTime under the invariant
+        /// culture, the format SetReaderTime sends.
         /// </summary>
         private DateTime GetReaderTime()
         {
@@ -3639,7 +3655,7 @@ namespace TelbeLix
                 }
                 logger.Info(m_ReaderName + ": GetReaderTime: Completed Successfully........ ");
                 // The reply's text is parsed as it is; no time zone conversion is done here.
-                return Convert.ToDateTime (UTCTimeStampPara.dateTimeString);
+                return Convert.ToDateTime (UTCTimeStampPara.dateTimeString, System.Globalization.CultureInfo.InvariantCulture);
             }
             catch (LLRPException le)
             {
@@ -3677,10 +3693,9 @@ namespace TelbeLix
                     {
                         throw new CommunicationException("Reader is disconnected");
                     }
-                    // ToString with a custom format still uses the current culture's date
-                    // separator for "/"; for a fixed slash the invariant culture would be needed,
-                    // so the host culture decides what is sent.
-                    byte[] commandBytes = LLRPCmdFormatter.FormatSetReaderTime(LLRPMessage.vendorID, sysTime.ToString("MM/dd/yyyy HH:mm:ss"));
+                    // ToString with a custom format uses the given culture's date separator for
+                    // "/"; the invariant culture keeps it a slash whatever the host culture is.
+                    byte[] commandBytes = LLRPCmdFormatter.FormatSetReaderTime(LLRPMessage.vendorID, sysTime.ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
                     IList respList = null;
                     try
                     {
@@ -3773,7 +3788,7 @@ namespace TelbeLix
        /// </summary>
        internal override void ValidateReaderDesc(string readerdesc)
         {
-            string strRegEx = @"((\w)*(\s)*(\w)+)*([.]?\s*)$";
+            string strRegEx = @"(?:[\w\s]*\w)?[.]?\s*$";
 
             if (readerdesc.Length > 50)
             {
