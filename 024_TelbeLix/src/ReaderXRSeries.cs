@@ -539,11 +539,11 @@ namespace TelbeLix
                 epcTag.TagType = this.GetTagType(rfidTag.TagType);
                 epcTag.SetReaderName(base.m_ReaderName);
                 // The antenna name defaults to "Antenna" followed by the tag source. It is
-                // replaced only when a configured antenna's port number text equals that string.
+                // replaced only when a configured antenna's port number text equals the tag source.
                 string antPort = "Antenna" + rfidTag.TagSource.ToString();
                 foreach (AntennaConfig item in m_Antennas)
                 {
-                    if(item.PortNumber.ToString() == antPort)
+                    if(item.PortNumber.ToString() == rfidTag.TagSource.ToString())
                     {
                         antPort = item.AntennaName;
                         break;
@@ -723,7 +723,7 @@ namespace TelbeLix
         /// </remarks>
         internal override void ValidateReaderDesc(string readerdesc)
         {
-            string pattern = @"((\w)*(\s)*(\w)+)*([.]?\s*)$";
+            string pattern = @"([\w\s]*\w)?([.]?\s*)$";
             // An empty description passes both checks.
             if (readerdesc.Length > 32)
             {
@@ -942,13 +942,15 @@ namespace TelbeLix
                     catch (ApiException e)
                     {
                         // Only an ApiException whose message contains "Timed out" is turned into
-                        // TIMEOUT. Any other ApiException is swallowed, and the method still
-                        // reports success.
+                        // TIMEOUT. Any other ApiException reverts to ondemand mode and is
+                        // reported as an internal error.
                         if (e.Message.Contains("Timed out"))
                         {
                             ReaderFactory.logger.Error(m_ReaderName + ":TimeOut");
                             throw new ReaderException("TIMEOUT");
                         }
+                        m_ReadMode = ReadMode.ONDEMAND;
+                        throw new InternalErrorException("Error in Starting Autonomous mode", e);
                     }
                     catch (Exception e)
                     {
@@ -1475,12 +1477,13 @@ namespace TelbeLix
                 catch (ApiException e)
                 {
                     // Only an ApiException whose message contains "TIMEOUT" is rethrown. Other API
-                    // errors are swallowed after part of the update may already have been applied.
+                    // errors are reported as ReaderException, though part of the update may already have been applied.
                     if (e.Message.Contains("TIMEOUT"))
                     {
                         ReaderFactory.logger.Error(m_ReaderName + "TimeOut");
                         throw e;
                     }
+                    throw new ReaderException("Error in SetAntennaConfiguration : " + e.Message);
                 }
                 catch (Exception e)
                 {
@@ -2338,8 +2341,8 @@ namespace TelbeLix
                 }
                 catch (Exception e)
                 {
-                    // A failure that does not mention "Timed out" is swallowed, and the call is
-                    // still reported as successful.
+                    // A failure that does not mention "Timed out" is rethrown and reported as an
+                    // internal error.
                     if (e.Message.Contains("Timed out"))
                     {
                         ReaderFactory.logger.Error(m_ReaderName + ":TimeOut");
@@ -2349,6 +2352,7 @@ namespace TelbeLix
                     {
                         throw new ReaderException("TIMEOUT");
                     }
+                    throw;
                 }
                 ReaderFactory.logger.Info(m_ReaderName + ": SetOutputStatus :Executed Successfully");
             }
@@ -2455,6 +2459,7 @@ namespace TelbeLix
                         ReaderFactory.logger.Error(m_ReaderName + ":TimeOut");
                         throw new ReaderException("TIMEOUT");
                     }
+                    throw;
                 }
                 ReaderFactory.logger.Info(m_ReaderName + ": EnableInputStatusNotification :Executed Successfully");
             }
@@ -2519,6 +2524,7 @@ namespace TelbeLix
                         ReaderFactory.logger.Error(m_ReaderName + ":TimeOut");
                         throw new ReaderException("TIMEOUT");
                     }
+                    throw;
                 }
                 ReaderFactory.logger.Info(m_ReaderName + ": EnableInputStatusNotification :Executed Successfully");
             }
