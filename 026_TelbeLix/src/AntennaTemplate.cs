@@ -139,13 +139,13 @@ namespace TelbeLix
             templateName = GetAttributeValue(node, "name");
             antennaType = GetAttributeValue(node, "type");
             scanPeriod = Int32.Parse(GetAttributeValue(node, "scan"));
-            writeGain = Int32.Parse(GetAttributeValue(node, "gain"));
+            writeGain = Int32.Parse(GetAttributeValue(node, "writeGain"));
             retryCount = Int32.Parse(GetAttributeValue(node, "retry"));
             tagFilter = GetAttributeValue(node, "filter");
             epcType = Int32.Parse(GetAttributeValue(node, "protocol"));
-            // The value for readGain is taken from the "writeGain" attribute, while writeGain
-            // comes from "gain".
-            readGain = Int32.Parse(GetAttributeValue(node, "writeGain"));
+            // The value for readGain is taken from the "gain" attribute, while writeGain
+            // comes from "writeGain".
+            readGain = Int32.Parse(GetAttributeValue(node, "gain"));
             string temp = GetAttributeValue(node, "motion");
             if (temp != null)
                 useMotionDetector = Int32.Parse(temp);
