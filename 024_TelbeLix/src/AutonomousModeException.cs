@@ -20,5 +20,10 @@ namespace TelbeLix
         {
             this.errcode = errcode;
         }
+
+        public override int ErrorCode
+        {
+            get { return errcode; }
+        }
     }
 }

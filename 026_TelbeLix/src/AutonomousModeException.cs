@@ -8,8 +8,7 @@ namespace TelbeLix
     internal class AutonomousModeException : ApiException
     {
         /// <summary>
-        /// The errcode is stored, but this class exposes it through nothing. ErrorCode still
-        /// returns the value from ApiException, which is 0 because no code is passed to the base.
+        /// The errcode is stored, and ErrorCode returns this code.
         /// </summary>
         private int errcode;
 
@@ -29,6 +28,11 @@ namespace TelbeLix
         {
             this.errcode = errcode;
         }
+
+        public override int ErrorCode
+        {
+            get { return errcode; }
+        }
     }
 
     /// Class inherits the ApiException and represents the exceptions
@@ -37,7 +41,7 @@ namespace TelbeLix
     internal class OnDemandModeException : ApiException
     {
         /// <summary>
-        /// As with AutonomousModeException, ErrorCode returns 0 rather than this stored code.
+        /// As with AutonomousModeException, ErrorCode returns this stored code.
         /// </summary>
         private int errcode;
 
@@ -56,6 +60,11 @@ namespace TelbeLix
              : base(message, e)
         {
             this.errcode = errcode;
+        }
+
+        public override int ErrorCode
+        {
+            get { return errcode; }
         }
     }
 }
