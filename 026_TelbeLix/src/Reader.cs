@@ -475,8 +475,7 @@ namespace TelbeLix
                         // status.
                         if (!disconnecting)
                         {
-                            CheckReaderStatus();
-                            m_ReaderStatus = ReaderStatus.ONLINE;
+                            m_ReaderStatus = CheckReaderStatus() ? ReaderStatus.ONLINE : ReaderStatus.OFFLINE;
                         }
 
                     }
@@ -667,9 +666,9 @@ namespace TelbeLix
                 {
                     string mismatchAws = "Acync call for ReaderEventHandler ";
                     // Each subscriber is started on a separate asynchronous delegate call. The
-                    // callback receives the async result, and the state object passed here is
-                    // null.
-                    innerHandler.BeginInvoke(mismatchAws, args, asyncCallback, null);
+                    // callback receives the async result, and the handler itself is passed as the
+                    // state object.
+                    innerHandler.BeginInvoke(this, args, asyncCallback, innerHandler);
                 }
                 catch { }//failure of firing an event to one participant should not affect others.
             }
@@ -1034,12 +1033,10 @@ namespace TelbeLix
                     // Get the receive sensitivity.                    
                     int noOfSensitivityLevels = rfid3Reader.ReaderCapabilities.ReceiveSensitivityValues.Length;
                     // The library settings are turned into the 0–255 scale used by AntennaConfig.
-                    // The integer division yields 255 when the index is below the number of
-                    // levels.
-                    uint rxSensitivity = (uint)(255 - (antennaConfig.ReceiveSensitivityIndex / noOfSensitivityLevels) * 255);
+                    uint rxSensitivity = (uint)(255 - (antennaConfig.ReceiveSensitivityIndex * 255) / noOfSensitivityLevels);
                     // Get the transmit power.
                     int noOfTxLevels = rfid3Reader.ReaderCapabilities.TransmitPowerLevelValues.Length;
-                    uint txPower = (uint)(255 - (antennaConfig.TransmitFrequencyIndex / noOfTxLevels) * 255);
+                    uint txPower = (uint)(255 - (antennaConfig.TransmitPowerIndex * 255) / noOfTxLevels);
                     // Get the physical properties of the antenna port.
                     PhysicalProperties physProperties = rfid3Reader.Config.Antennas[antID].GetPhysicalProperties();
                     // Is the antenna connected?
@@ -1104,10 +1101,19 @@ namespace TelbeLix
                         throw new InvalidParameterException("Connect failed. \nReader with settings : " + newAddr + " is already connected.");
                     }
                     #endregion AddingReaderToHash
-                    // The status is set to online before the library connect call. If that call
-                    // throws, the status is left as online while the exception propagates.
+                    // The status is set to online after the library connect call. If that call
+                    // throws, the address is released while the exception propagates.
+                    try
+                    {
+                        rfid3Reader.Connect();
+                    }
+                    catch
+                    {
+                        m_ReaderStatus = ReaderStatus.OFFLINE;
+                        ReaderFactory.RemoveFromReaderIpHash(this);
+                        throw;
+                    }
                     m_ReaderStatus = ReaderStatus.ONLINE;
-                    rfid3Reader.Connect();
                     rfid3Reader.Events.StatusNotify += new Symbol.RFID3.Events.StatusNotifyHandler(Events_StatusNotify);
                     rfid3Reader.Events.NotifyInventoryStartEvent = true;
                     rfid3Reader.Events.NotifyInventoryStopEvent = true;
@@ -1396,7 +1402,6 @@ namespace TelbeLix
                     readParams.ByteCount = (ushort)(dataLoc.dataLoc.WordCount * 2);
                     readParams.MemoryBank = dataLoc.dataLoc.MemBank;
                     readParams.ByteOffset = (ushort)(dataLoc.dataLoc.WordPointer * 2);
-                    rfid3Reader.Actions.TagAccess.ReadEvent(readParams, null, antennas);
                     if (gen2Params != null)
                     {
                         // The singulation settings of antenna 1 are saved before the temporary
@@ -1423,6 +1428,7 @@ namespace TelbeLix
                             rfid3Reader.Config.Antennas[i].SetSingulationControl(singConfig);
                         }
                     }
+                    rfid3Reader.Actions.TagAccess.ReadEvent(readParams, null, antennas);
                 }
                 // Blocks until the reader reports that the inventory or access operation has
                 // stopped, or until the stop trigger's own timeout of 10000 ms passes. Either way,
@@ -1446,15 +1452,6 @@ namespace TelbeLix
                     tags = new EPCTag[tagList.Count];
                     tags = (EPCTag[])tagList.ToArray(typeof(EPCTag));
                 }
-                // This puts the saved singulation settings back. It runs only when the read
-                // finished without an exception.
-                if (gen2Params != null)
-                {
-                    for (int i = 1; i <= rfid3Reader.ReaderCapabilities.NumAntennaSupported; i++)
-                    {
-                        rfid3Reader.Config.Antennas[i].SetSingulationControl(original);
-                    }
-                }
             }
             catch (Symbol.RFID3.OperationFailureException oe)
             {
@@ -1467,6 +1464,20 @@ namespace TelbeLix
                 ReaderFactory.logger.Error(m_ReaderName + ": GetTags() Error : " + ex.Message);
                 ReaderFactory.logger.Error(m_ReaderName + ": Error : " + ex.StackTrace);
                 throw new ReaderException("Error in reading Tags", ex);
+            }
+            finally
+            {
+                // This puts the saved singulation settings back, whether or not the read
+                // finished without an exception.
+                if (original != null)
+                {
+                    for (int i = 1; i <= rfid3Reader.ReaderCapabilities.NumAntennaSupported; i++)
+                    {
+                        rfid3Reader.Config.Antennas[i].SetSingulationControl(original);
+                    }
+                }
+                if (m_ReadMode == ReadMode.AUTONOMOUS)
+                    rfid3Reader.Events.ReadNotify += new Symbol.RFID3.Events.ReadNotifyHandler(Events_ReadNotify);
             }
             return tags;
         }
@@ -1530,7 +1541,13 @@ namespace TelbeLix
                 writeParams.ByteOffset = 4;
                 writeParams.WriteData = tagID;
                 writeParams.MemoryBank = MEMORY_BANK.MEMORY_BANK_EPC;
-                rfid3Reader.Actions.TagAccess.WriteEvent(writeParams, null, null);
+                AntennaInfo antennas = null;
+                if (antennaPort > 0)
+                {
+                    antennas = new AntennaInfo();
+                    antennas.AntennaID = new ushort[] { (ushort)antennaPort };
+                }
+                rfid3Reader.Actions.TagAccess.WriteEvent(writeParams, null, antennas);
                 // This waits without a timeout for the access stop event. It returns only after
                 // the status handler sets the event.
                 m_AccessComplete.WaitOne();
@@ -1571,6 +1588,10 @@ namespace TelbeLix
                 writeParams.WriteData = data;
                 rfid3Reader.Actions.TagAccess.WriteEvent(writeParams, null, null);
                 m_AccessComplete.WaitOne();
+                uint tagsProcessed = 0, accessError = 0;
+                rfid3Reader.Actions.TagAccess.GetLastAccessResult(ref tagsProcessed, ref accessError);
+                if (tagsProcessed >= 1)
+                    result = true;
             }
             catch (Symbol.RFID3.OperationFailureException oe)
             {
@@ -1607,7 +1628,7 @@ namespace TelbeLix
             try
             {
                 // The current singulation settings are saved and applied to every antenna during
-                // the write. They are restored only when the write returns normally.
+                // the write. They are restored after the write, whether or not it succeeds.
                 original = rfid3Reader.Config.Antennas[1].GetSingulationControl();
                 SingulationControl singConfig = new SingulationControl();
                 singConfig.Session = (SESSION)gen2Params.session;
@@ -1628,10 +1649,16 @@ namespace TelbeLix
                 }
                 // The write runs under the temporary singulation settings, and only afterwards are
                 // the saved settings written back.
-                result = api3WriteTag(dataLoc, tagData, accessPassword);
-                for (int i = 1; i <= rfid3Reader.ReaderCapabilities.NumAntennaSupported; i++)
+                try
                 {
-                    rfid3Reader.Config.Antennas[i].SetSingulationControl(original);
+                    result = api3WriteTag(dataLoc, tagData, accessPassword);
+                }
+                finally
+                {
+                    for (int i = 1; i <= rfid3Reader.ReaderCapabilities.NumAntennaSupported; i++)
+                    {
+                        rfid3Reader.Config.Antennas[i].SetSingulationControl(original);
+                    }
                 }
             }
             catch (Symbol.RFID3.OperationFailureException oe)
@@ -1771,12 +1798,12 @@ namespace TelbeLix
 
         public virtual void EnableInputStatusNotification(IOPins[] SelectedPins, int interval)
         {
-            m_SelectedGPIPinsForNotification = new bool[SelectedPins.Length];
+            m_SelectedGPIPinsForNotification = new bool[m_NumGPIs];
             for (int i = 0; i < m_SelectedGPIPinsForNotification.Length; i++)
             {
-                // A position is treated as enabled only when the pin stored at that position has
-                // the same number as the position.
-                if (i == (int)SelectedPins[i])
+                // A position is treated as enabled when its pin number appears among the
+                // selected pins.
+                if (Array.IndexOf(SelectedPins, (IOPins)i) >= 0)
                 {
                     m_SelectedGPIPinsForNotification[i] = true;
                     rfid3Reader.Config.GPI[i + 1].Enable = true;
@@ -2213,8 +2240,8 @@ namespace TelbeLix
                     Symbol.RFID3.Antennas.Config antennaConf = rfid3Reader.Config.Antennas[i + 1].GetConfig();
                     // The transmit power, in the range 0–255, is mapped onto the reader's power
                     // index table. With 11 levels, noOfTxLevels is 10, so a power of 255 gives
-                    // index 0 and any lower value gives index 10, because of the integer division.
-                    antennaConf.TransmitFrequencyIndex = (ushort)(noOfTxLevels - ((m_Antennas[i].TxPower / 255) * noOfTxLevels));
+                    // index 0 and a power of 0 gives index 10.
+                    antennaConf.TransmitPowerIndex = (ushort)(noOfTxLevels - ((m_Antennas[i].TxPower * noOfTxLevels) / 255));
                     rfid3Reader.Config.Antennas[i + 1].SetConfig(antennaConf);
                     break;
                 }
