@@ -277,10 +277,10 @@ namespace TelbeLix
 
                 //Set the notification Address
                 System.Net.IPHostEntry he = System.Net.Dns.GetHostEntry(System.Net.Dns.GetHostName());
-                // The first address the local host resolves to becomes the address the reader
-                // sends notifications to. On a host with several interfaces this is whichever
-                // comes first in the DNS list.
-                notificationAddress = he.AddressList[0];
+                // The first IPv4 address the local host resolves to, or the first address if there
+                // is none, becomes the address the reader sends notifications to. On a host with
+                // several interfaces this is whichever comes first in the DNS list.
+                notificationAddress = Array.Find(he.AddressList, a => a.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork) ?? he.AddressList[0];
                 this.userName = "admin";
                 this.password = "change";
 

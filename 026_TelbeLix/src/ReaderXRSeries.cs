@@ -4,6 +4,7 @@ using System.Xml;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Net;
+using System.Net.Sockets;
 
 namespace TelbeLix
 {
@@ -198,11 +199,11 @@ namespace TelbeLix
 
                 httpPort = 80;
                 notificationPort = 4000;
-                // The notification address is the first entry the local host name resolves to.
-                // Which entry comes first depends on DNS order, so on a multi-homed host it may be
-                // an address the reader cannot reach.
+                // The notification address is the first IPv4 entry the local host name resolves to,
+                // or the first entry if there is none. Which entry comes first depends on DNS order,
+                // so on a multi-homed host it may be an address the reader cannot reach.
                 IPHostEntry host =  Dns.GetHostEntry(Dns.GetHostName());
-                notificationAddress = host.AddressList[0];
+                notificationAddress = Array.Find(host.AddressList, a => a.AddressFamily == AddressFamily.InterNetwork) ?? host.AddressList[0];
                 userName ="admin";
                 password = "change";
 
@@ -271,7 +272,7 @@ namespace TelbeLix
             // the schema minimum of 1 does not apply to this path. The pattern is anchored with
             // '$', so a match that starts later and runs to the end gives a shorter length and is
             // rejected.
-            string ReaderDescPattern = @"((\w)*(\s)*(\w)+)*([.]?\s*)$";
+            string ReaderDescPattern = @"([\w\s]*\w)?([.]?\s*)$";
             if (readerdesc.Length > 32)
             {
                 throw new InvalidParameterException("Invalid Reader Description : The valid length of the string is 1 to 32");
