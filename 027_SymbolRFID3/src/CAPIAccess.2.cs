@@ -27,6 +27,9 @@ namespace Symbol.RFID3
             // Shared by write and block write operations
             WRITE_ACCESS_PARAMS writeParams = new WRITE_ACCESS_PARAMS();
 
+            // Mask or burst write data buffer, freed after the native call
+            IntPtr extraBuffer = IntPtr.Zero;
+
             // Allocate memory for opCode-specific parameters
             switch (operation.AccessOperationCode)
             {
@@ -179,6 +182,7 @@ namespace Symbol.RFID3
                             // the mask buffer is allocated.
                             System.Buffer.BlockCopy(operation.BlockPermaLockAccessParams.Mask, 0, data, 0, blockPermaLockParams.maskLength);
                             blockPermaLockParams.pMask = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * (int)operation.BlockPermaLockAccessParams.MaskLength);
+                            extraBuffer = blockPermaLockParams.pMask;
                             Marshal.Copy(data, 0, blockPermaLockParams.pMask, blockPermaLockParams.maskLength);
                         }
 
@@ -323,7 +327,16 @@ namespace Symbol.RFID3
                         burstWriteParams.pBurstWriteData = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * burstWriteParams.burstWriteDataLength);
                         // BurstWriteData must hold at least burstWriteDataLength bytes, or
                         // Marshal.Copy throws after the data buffer has already been allocated.
-                        Marshal.Copy(operation.BurstWriteParams.BurstWriteData, 0, burstWriteParams.pBurstWriteData, (int)burstWriteParams.burstWriteDataLength);
+                        extraBuffer = burstWriteParams.pBurstWriteData;
+                        try
+                        {
+                            Marshal.Copy(operation.BurstWriteParams.BurstWriteData, 0, burstWriteParams.pBurstWriteData, (int)burstWriteParams.burstWriteDataLength);
+                        }
+                        catch
+                        {
+                            Marshal.FreeHGlobal(extraBuffer);
+                            throw;
+                        }
 
                         // Update the opParams reference
                         opCodeParams.opParams = Marshal.AllocHGlobal(Marshal.SizeOf(burstWriteParams));
@@ -465,6 +478,7 @@ namespace Symbol.RFID3
                 // skipped.
                 Marshal.FreeHGlobal(writeParams.pWriteData);
             }
+            Marshal.FreeHGlobal(extraBuffer);
 
             // Every supported case sets opParams to a fresh block, so this runs for all of them.
             // The default case returns before any allocation, so it never gets here.
