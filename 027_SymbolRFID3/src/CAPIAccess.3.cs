@@ -126,6 +126,7 @@ namespace Symbol.RFID3
                             {
                                 results = RFID_Write(readerHandle, pTagID, byteCount, ref writeParams, pAccessFilter, pAntennaInfo, rsvd);
                             }
+                            System.Runtime.InteropServices.Marshal.FreeHGlobal(writeParams.pWriteData);
                         }
                         break;
                     case ACCESS_OPERATION_CODE.ACCESS_OPERATION_KILL:
@@ -215,6 +216,8 @@ namespace Symbol.RFID3
                             }
 
                             results = RFID_BlockPermalock(readerHandle, pTagID, byteCount, ref blockPermalockParams, pAccessFilter, pAntennaInfo, lpTagData, rsvd);
+                            if (blockPermalockParams.pMask != IntPtr.Zero)
+                                System.Runtime.InteropServices.Marshal.FreeHGlobal(blockPermalockParams.pMask);
                             if ((tagID != String.Empty) && (results == RFIDResults.RFID_API_SUCCESS))
                             {
                                 ConvertTagDataToManagedType(lpTagData, tagData, isUTCClockSupported);
@@ -338,6 +341,7 @@ namespace Symbol.RFID3
                             System.Runtime.InteropServices.Marshal.Copy(accessOperationParams.m_BurstWriteParams.BurstWriteData, 0, FujituBurstWriteParams.pBurstWriteData, (int)(FujituBurstWriteParams.burstWriteDataLength));
 
                             results = RFID_FujitsuBurstWrite(readerHandle, pTagID, byteCount, ref FujituBurstWriteParams, pAccessFilter, pAntennaInfo, lpTagData, rsvd);
+                            System.Runtime.InteropServices.Marshal.FreeHGlobal(FujituBurstWriteParams.pBurstWriteData);
                             if ((tagID != String.Empty) && (results == RFIDResults.RFID_API_SUCCESS))
                             {
                                 ConvertTagDataToManagedType(lpTagData, tagData, isUTCClockSupported);
@@ -571,6 +575,7 @@ namespace Symbol.RFID3
                 }
             }       
                      
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(writeSpecificFieldAccessParams.pWriteData);
             // The antenna list and the structure are freed only when antennaInfo was supplied,
             // matching what ConvertAntennaInfoToUnmanagedType was given.
             if (null != antennaInfo)
