@@ -276,11 +276,15 @@ namespace Symbol.RFID3
 			// readable here for freeing after the call.
 			ConvertPostFilterToPtr(postFilter, ref lpPostFilter, ref postFilterStruct, ref stTagPatternA, ref stTagPatternB);
 			// ANTENNA_INFO is passed by value, so the pAntennaList written inside the helper does
-			// not come back to antennaInfoStruct.
+			// not come back to antennaInfoStruct; it is read back from lpAntennaInfo.
 			ConvertAntennaInfoToUnmanagedType(antennaInfo, antennaInfoStruct, ref lpAntennaInfo);
-			// TRIGGER_INFO is passed by value, so pointers set inside the helper are not visible
-			// in triggerInfoStruct here.
+			if (lpAntennaInfo != IntPtr.Zero)
+				antennaInfoStruct = (ANTENNA_INFO)Marshal.PtrToStructure(lpAntennaInfo, typeof(ANTENNA_INFO));
+			// TRIGGER_INFO is passed by value, so pointers set inside the helper are read back
+			// from lpTriggerInfo into triggerInfoStruct here.
 			ConvertTriggerInfoToUnmanagedType(triggerInfo, triggerInfoStruct, ref lpTriggerInfo);
+			if (lpTriggerInfo != IntPtr.Zero)
+				triggerInfoStruct = (TRIGGER_INFO)Marshal.PtrToStructure(lpTriggerInfo, typeof(TRIGGER_INFO));
 
 			RFIDResults result = RFID_PerformInventory(readerHandle, 
 													   lpPostFilter, 
@@ -332,6 +336,7 @@ namespace Symbol.RFID3
 			if(antennaInfo != null)
 			{						
 				Marshal.FreeHGlobal(antennaInfoStruct.pAntennaList);					
+				Marshal.FreeHGlobal(antennaInfoStruct.pAntennaOpList);
 				Marshal.FreeHGlobal(lpAntennaInfo);
 			}
 
@@ -340,7 +345,8 @@ namespace Symbol.RFID3
 				// The startTime pointer is only allocated for a periodic start trigger. In other
 				// cases it reads whatever shares that union slot.
 				Marshal.FreeHGlobal(triggerInfoStruct.lpTagEventReportInfo);
-				Marshal.FreeHGlobal(triggerInfoStruct.startTrigger.value.periodic.startTime);
+				if (triggerInfoStruct.startTrigger.type == START_TRIGGER_TYPE.START_TRIGGER_TYPE_PERIODIC)
+					Marshal.FreeHGlobal(triggerInfoStruct.startTrigger.value.periodic.startTime);
 				Marshal.FreeHGlobal(lpTriggerInfo);
 			}
 
@@ -356,6 +362,8 @@ namespace Symbol.RFID3
 			IntPtr tagIDptr =IntPtr.Zero;
 			ANTENNA_INFO antennaInfoStruct = new ANTENNA_INFO();
 			ConvertAntennaInfoToUnmanagedType(antennaInfo, antennaInfoStruct, ref lpAntennaInfo);
+			if (lpAntennaInfo != IntPtr.Zero)
+				antennaInfoStruct = (ANTENNA_INFO)Marshal.PtrToStructure(lpAntennaInfo, typeof(ANTENNA_INFO));
 			byte[] tagIDarray = null;
 			uint tagIDLength = 0;
 			// For an empty tag ID, a zero pointer and zero length are passed to native code. A
@@ -385,6 +393,7 @@ namespace Symbol.RFID3
 			if(antennaInfo != null)
 			{						
 				Marshal.FreeHGlobal(antennaInfoStruct.pAntennaList);					
+				Marshal.FreeHGlobal(antennaInfoStruct.pAntennaOpList);
 				Marshal.FreeHGlobal(lpAntennaInfo);
 			}
 			// This repeats the empty-string test used for allocation, so the buffer is only freed
@@ -411,14 +420,36 @@ namespace Symbol.RFID3
 
 			CovertPortalDirectionalityParamsIntoUnmanagedType(portalDirectionalityParams, ref portalDirectionalityParamsStruct, ref lpPortalDirectionalityParams);
 			ConvertTriggerInfoToUnmanagedType(triggerInfo, triggerInfoStruct, ref lpTriggerInfo);
+			if (lpTriggerInfo != IntPtr.Zero)
+				triggerInfoStruct = (TRIGGER_INFO)Marshal.PtrToStructure(lpTriggerInfo, typeof(TRIGGER_INFO));
 
-			// None of the native blocks built above are freed in this method after the call
+			// The native blocks built above are freed in this method after the call
 			// returns.
-			return RFID_PerformPortalDirectionality(readerHandle,
+			RFIDResults result = RFID_PerformPortalDirectionality(readerHandle,
 													 lpPortalDirectionalityParams,
 													 lpTriggerInfo,
 													 (IntPtr)0,
 													 (IntPtr)0);
+			if (lpPortalDirectionalityParams != IntPtr.Zero)
+			{
+				for (int i = 0; i < portalDirectionalityParams.m_PortalDirectionalitySourceList.Count; i++)
+				{
+					PORTAL_DIRECTIONALITY_SOURCE portalDirectionalitySourceStruct = (PORTAL_DIRECTIONALITY_SOURCE)Marshal.PtrToStructure(new IntPtr(portalDirectionalityParamsStruct.lpPortalDirectionalitySourceList.ToInt64() + i * Marshal.SizeOf(typeof(PORTAL_DIRECTIONALITY_SOURCE))), typeof(PORTAL_DIRECTIONALITY_SOURCE));
+					Marshal.FreeHGlobal(portalDirectionalitySourceStruct.lpPortalDirectionalityAntennaList);
+				}
+				Marshal.FreeHGlobal(portalDirectionalityParamsStruct.lpPortalDirectionalitySourceList);
+				Marshal.FreeHGlobal(lpPortalDirectionalityParams);
+			}
+
+			if (lpTriggerInfo != IntPtr.Zero)
+			{
+				Marshal.FreeHGlobal(triggerInfoStruct.lpTagEventReportInfo);
+				if (triggerInfoStruct.startTrigger.type == START_TRIGGER_TYPE.START_TRIGGER_TYPE_PERIODIC)
+					Marshal.FreeHGlobal(triggerInfoStruct.startTrigger.value.periodic.startTime);
+				Marshal.FreeHGlobal(lpTriggerInfo);
+			}
+
+			return result;
 		}
 
 		internal static RFIDResults StopPortalDirectionality([In] System.IntPtr readerHandle)
@@ -439,6 +470,10 @@ namespace Symbol.RFID3
 
     		ConvertAntennaInfoToUnmanagedType(antennaInfo, antennaInfoStruct, ref lpAntennaInfo);
             ConvertTriggerInfoToUnmanagedType(triggerInfo, triggerInfoStruct, ref lpTriggerInfo);
+            if (lpAntennaInfo != IntPtr.Zero)
+                antennaInfoStruct = (ANTENNA_INFO)Marshal.PtrToStructure(lpAntennaInfo, typeof(ANTENNA_INFO));
+            if (lpTriggerInfo != IntPtr.Zero)
+                triggerInfoStruct = (TRIGGER_INFO)Marshal.PtrToStructure(lpTriggerInfo, typeof(TRIGGER_INFO));
 
     		RFIDResults result = RFID_PerformNXPEASScan(readerHandle,
     													 lpAntennaInfo,
@@ -453,10 +488,13 @@ namespace Symbol.RFID3
     			Marshal.FreeHGlobal(lpAntennaInfo);
     		}
 
+            Marshal.FreeHGlobal(antennaInfoStruct.pAntennaOpList);
+
             if (triggerInfo != null)
             {
                 Marshal.FreeHGlobal(triggerInfoStruct.lpTagEventReportInfo);
-                Marshal.FreeHGlobal(triggerInfoStruct.startTrigger.value.periodic.startTime);
+                if (triggerInfoStruct.startTrigger.type == START_TRIGGER_TYPE.START_TRIGGER_TYPE_PERIODIC)
+                    Marshal.FreeHGlobal(triggerInfoStruct.startTrigger.value.periodic.startTime);
                 Marshal.FreeHGlobal(lpTriggerInfo);
             }
 
