@@ -44,6 +44,7 @@ namespace Tests
         {
             RFIDReader r = Open();
             Assert.True(r.IsConnected);
+            Assert.Throws<InvalidUsageException>(() => r.Connect());
             var status = new List<Events.StatusEventData>();
             r.Events.StatusNotify += (s, e) => { lock (status) status.Add(e.StatusEventData); };
             r.Events.NotifyReaderDisconnectEvent = true;

@@ -219,6 +219,7 @@ namespace Symbol.RFID3
 						// The tag buffer is freed through the reader handle, so this must run
 						// before the native disconnect.
 						CAPIAccess.DeallocateTag(m_hReaderHandle, m_pTagDataStruct);
+						m_pTagDataStruct = IntPtr.Zero;
 					}
 				}
 				m_bDisposed = true;
@@ -435,6 +436,7 @@ namespace Symbol.RFID3
 		{
 			// InitRFID runs first, so Connect also works on an object created with host, port and
 			// timeout values.
+			IntPtr hPreviousHandle = m_hReaderHandle;
 			InitRFID();
 			if (m_bDisposed)
 			{
@@ -445,6 +447,7 @@ namespace Symbol.RFID3
 			if (m_Events.RfidConnectionState != RfidConnectionState.CONNECTION_IDLE 
 				&& m_Events.RfidConnectionState != RfidConnectionState.READER_INITIATED_DISCONNECTION)
 			{
+				m_hReaderHandle = hPreviousHandle;
 				throw new InvalidUsageException("Connect : ", Resources.GetString("ERROR_CONNECTION_NOT_IDLE"));
 			}
 			
@@ -472,6 +475,7 @@ namespace Symbol.RFID3
 		public void AcceptConnection(Socket readerSocket)
 		{
   
+			IntPtr hPreviousHandle = m_hReaderHandle;
 			InitRFID();
 			if (m_bDisposed)
 			{
@@ -481,6 +485,7 @@ namespace Symbol.RFID3
 			if (m_Events.RfidConnectionState != RfidConnectionState.CONNECTION_IDLE 
 				&& m_Events.RfidConnectionState != RfidConnectionState.READER_INITIATED_DISCONNECTION)
 			{
+				m_hReaderHandle = hPreviousHandle;
 				throw new InvalidUsageException("Accept : ", Resources.GetString("ERROR_CONNECTION_NOT_IDLE"));
 			}
 
