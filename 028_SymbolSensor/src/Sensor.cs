@@ -1051,7 +1051,7 @@ namespace Symbol.Sensor
             // If data returned then the used and allocated bytes
             // will be greater than 0 otherwise
             // both will be 0
-            if (sensorData.StructInfo.Used >= Marshal.SizeOf(sensorData))
+            if (sensorData.StructInfo.Used > 0)
             {
                 // A single reading has a count of 1 and no drops.
                 return new SensorDataCollection(ipSensorHandle, pDevice.SensorType,
