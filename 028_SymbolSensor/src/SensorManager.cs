@@ -292,7 +292,10 @@ namespace Symbol.Sensor
                 // Set first, so a repeated Dispose returns at once and public members throw
                 // ObjectDisposedException, even if deleting the sensors throws.
                 pIsDisposed = true;
-                DeleteAllSensorsHelper();
+                if (isUserCall)
+                {
+                    DeleteAllSensorsHelper();
+                }
             }
             finally
             {
@@ -300,7 +303,7 @@ namespace Symbol.Sensor
                 // From here on the list is null, which is why every public member checks for
                 // disposal first.
                 this.addedSensors = null;
-                if(this.pSupportedDevices != null)
+                if(isUserCall && this.pSupportedDevices != null)
                 {
                     this.pSupportedDevices.Dispose();
                     this.pSupportedDevices = null;
