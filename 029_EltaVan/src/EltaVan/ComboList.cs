@@ -230,6 +230,8 @@ namespace EltaVan
 			{
 			ComboBox comboBox = (ComboBox)m_ControlList[nIndex];
 			int n = comboBox.SelectedIndex + 1;
+				if( comboBox.Items.Count==0 )
+					return;
 				if( comboBox.Items.Count<=n )
 					comboBox.SelectedIndex=0;
 				else
