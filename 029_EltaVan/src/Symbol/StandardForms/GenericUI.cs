@@ -420,6 +420,7 @@ namespace Symbol.StandardForms
 
                 // Groups show a "Properties" entry, strings a text row and enumerations a choice
                 // row. Attributes of any other kind get no row.
+                ArrayList shownAttributes = new ArrayList();
                 foreach (PropertyAttribute attr in MyPropertyAttribute)
                 {
                     if (attr.IsClass)
@@ -428,7 +429,10 @@ namespace Symbol.StandardForms
                         MyComboList.AddString(attr.Name.s, attr.GetString(TheAPI), attr.IsReadOnly);
                     else if (attr.HasValueStrings)
                         MyComboList.AddCombo(attr.Name.s, attr.ValueStrings, attr.GetIndex(TheAPI), attr.IsReadOnly);
+                    if (attr.IsClass || attr.IsString || attr.HasValueStrings)
+                        shownAttributes.Add(attr);
                 }
+                MyPropertyAttribute = (PropertyAttribute[])shownAttributes.ToArray(typeof(PropertyAttribute));
                 MyComboList.UpdateControl();
                 MyComboList.Show();
             }
