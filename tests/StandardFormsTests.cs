@@ -204,6 +204,7 @@ namespace Tests
                 Assert.Equal("My App", f.Text);
                 Assert.NotNull(Find<Label>(f, l => l.Text == "Does things."));
                 Assert.Contains("All rights reserved.", Find<ListBox>(f).Items.Cast<string>());
+                Assert.True(Find<ListBox>(f).Width > f.ClientSize.Width / 2);  // scaled by the screen's dpi, not collapsed
             });
             Close(f, "OK");
         }

@@ -18,6 +18,12 @@ namespace Symbol.StandardForms
 
 		[DllImport("coredll.dll")]
 		internal static extern int GetCapture();
+
+		[DllImport("coredll.dll")]
+		private static extern IntPtr GetDC(IntPtr hWnd);
+
+		[DllImport("coredll.dll")]
+		private static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
 		#endregion Windows API
 
 		#region Constants
@@ -191,15 +197,17 @@ namespace Symbol.StandardForms
 
 		private static float GetDPIX()
 		{
-			IntPtr sipObj = (IntPtr)About.GetCapture();
+			IntPtr sipObj = About.GetDC(IntPtr.Zero);
 			float DPIX = About.GetDeviceCaps(sipObj, 88);
+			About.ReleaseDC(IntPtr.Zero, sipObj);
 			return DPIX;
 		}
 
 		private static float GetDPIY()
 		{
-			IntPtr sipObj = (IntPtr)About.GetCapture();
+			IntPtr sipObj = About.GetDC(IntPtr.Zero);
 			float DPIY = About.GetDeviceCaps(sipObj, 90);
+			About.ReleaseDC(IntPtr.Zero, sipObj);
 			return DPIY;
 		}
 		#endregion Methods

@@ -37,6 +37,12 @@ namespace Symbol.StandardForms
         [DllImport("coredll.dll")]
         internal static extern int GetCapture();
 
+        [DllImport("coredll.dll")]
+        private static extern IntPtr GetDC(IntPtr hWnd);
+
+        [DllImport("coredll.dll")]
+        private static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+
         //***********************************************************************
         //---------------------DPI Scaling Functions---------------------
         //***********************************************************************
@@ -271,8 +277,9 @@ namespace Symbol.StandardForms
 
         private static float GetDPIX()
         {
-            IntPtr hdc = (IntPtr)GetCapture(); 
+            IntPtr hdc = GetDC(IntPtr.Zero);
             float dpiX = GetDeviceCaps(hdc, 88 /* LOGPIXELSX */);
+            ReleaseDC(IntPtr.Zero, hdc);
             return dpiX;
         }
 
@@ -280,8 +287,9 @@ namespace Symbol.StandardForms
         //This function gets Y dpi
         private static float GetDPIY()
         {
-            IntPtr hdc = (IntPtr)GetCapture(); 
+            IntPtr hdc = GetDC(IntPtr.Zero);
             float dpiY = GetDeviceCaps(hdc, 90 /* LOGPIXELSY */);
+            ReleaseDC(IntPtr.Zero, hdc);
             return dpiY;
         }
 
