@@ -278,16 +278,16 @@ namespace Symbol.Telemetry
     }
 
     /// <summary>
-    /// The filter flags travel in SourceAddress2. On return, eParamInfo holds the packed word with
+    /// The filter flags travel in SourceAddress. On return, eParamInfo holds the packed word with
     /// the address, priority and wake-up fields updated.
     /// </summary>
     internal static void SetJ1939TFilterInfo(ref VBus.EnabledParameters.EParamInfo eParamInfo)
     {
         J1939_TFILTER_INFO J1939TFilterInfo = new J1939_TFILTER_INFO();
 
-        // Seeding dwSA with the current SourceAddress2 keeps bits 8 to 25, which no setter
+        // Seeding dwSA with the current SourceAddress keeps bits 8 to 25, which no setter
         // touches.
-        J1939TFilterInfo.dwSA = eParamInfo.J1939Info.SourceAddress2;
+        J1939TFilterInfo.dwSA = eParamInfo.J1939Info.SourceAddress;
 
         // Each setter touches only its own bits, so the three calls could run in any order and
         // give the same result.
@@ -296,7 +296,7 @@ namespace Symbol.Telemetry
         SetJ1939TFilterWakeUp(ref J1939TFilterInfo, eParamInfo.J1939Info.WakeUpOnIncomingMsg);
 
         // Writing back through the ref parameter makes the packed word visible to the caller.
-        eParamInfo.J1939Info.SourceAddress2 = J1939TFilterInfo.dwSA;
+        eParamInfo.J1939Info.SourceAddress = J1939TFilterInfo.dwSA;
     }
 
     /// <summary>

@@ -14,11 +14,12 @@ namespace Symbol.Telemetry
         }
 
         /// <summary>
-        /// J1939 filter of an enabled parameter: SourceAddress2 carries the source address and, once
-        /// CAPIAccess.SetJ1939TFilterInfo has run, the packed filter word.
+        /// J1939 filter of an enabled parameter: SourceAddress is the packed filter word that
+        /// CAPIAccess.SetJ1939TFilterInfo updates, SourceAddress2 the source address to filter on.
         /// </summary>
         internal struct J1939Info
         {
+            internal int SourceAddress;
             internal int SourceAddress2;
             internal int Priority;
             internal bool WakeUpOnIncomingMsg;
