@@ -46,13 +46,10 @@ namespace Symbol.Telemetry
       updateInfo = new VBUS_UPDATE_INFO();
       enType = VBUS_TPARAM_TYPE.TPARAM_NOT_SUPPORTED;
       int64Arr = new Int64[nLength];
-      // The count covers the Int64 array plus the header fields. For example, nLength 256
-      // contributes 2048 bytes before the header is added. The short cast wraps once the total
+      // The count covers the Int64 array only. For example, nLength 256
+      // gives 2048 bytes. The short cast wraps once the total
       // exceeds 32767.
-      nBytesAllocated =  (short)(nLength * Marshal.SizeOf(typeof(Int64)) + 
-                                 Marshal.SizeOf(typeof(VBUS_UPDATE_INFO)) + 
-                                 Marshal.SizeOf(typeof(VBUS_TPARAM_TYPE)) + 
-                                 2 * Marshal.SizeOf(typeof(short)));
+      nBytesAllocated =  (short)(nLength * Marshal.SizeOf(typeof(Int64)));
       // nBytesUsed stays 0 until a native query reports how many bytes were actually written.
       nBytesUsed = 0;
     }
