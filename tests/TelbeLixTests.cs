@@ -228,12 +228,14 @@ namespace Tests
             XrReader device = XrDevice();
             IRFIDReader reader = Xr("xr-auto", ReaderModel.XR480, device);
             TagEventArgs seen = null;
-            UiThread.Run(() => reader.TagEvent += (s, e) => seen = (TagEventArgs)e);
+            object sender = null;
+            UiThread.Run(() => reader.TagEvent += (s, e) => { sender = s; seen = (TagEventArgs)e; });
             reader.ReadMode = ReadMode.AUTONOMOUS;
             Assert.True(device.Polling);
             dir.Write("tags.txt", "300833B2DDD9014000000009 ant=3\n");
             Assert.True(Wait.Until(() => seen != null, 10000));
             Assert.Equal("300833B2DDD9014000000009", Hex(seen.Tags[0].TagID));
+            Assert.Same(reader, sender);
             reader.ReadMode = ReadMode.ONDEMAND;
             Assert.False(device.Polling);
         }

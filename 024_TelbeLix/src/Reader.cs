@@ -680,14 +680,11 @@ namespace TelbeLix
                 //It is upto the upper level application to handle it properly
                 try
                 {
-                    // On the asynchronous path the sender is this fixed string, not the reader.
-                    // Handlers must not cast sender to a reader here.
-                    Object sender = "Acync call for ReaderEventHandler ";
                     // Each handler is started with BeginInvoke and passed as its own async state,
                     // so the callback can call EndInvoke on the same delegate. Delegate
                     // BeginInvoke exists only on .NET Framework. The call returns without waiting
                     // for the handler.
-                    evHandler.BeginInvoke(sender, args, asyncCallback, evHandler);
+                    evHandler.BeginInvoke(this, args, asyncCallback, evHandler);
                 }
                 catch
                 {
