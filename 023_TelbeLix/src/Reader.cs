@@ -371,7 +371,6 @@ namespace TelbeLix
                 tmp = (ReaderEventHandler)d;
                 try
                 {
-                    string readerEvengArgs = "Acync call for ReaderEventHandler ";
                     // The handler itself is passed as the async state so the completion callback
                     // can call EndInvoke on the same delegate and unsubscribe it if it failed.
                     tmp.BeginInvoke(this, args, asyncCallback, tmp);

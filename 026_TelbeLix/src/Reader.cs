@@ -664,7 +664,6 @@ namespace TelbeLix
                 ReaderEventHandler innerHandler = (ReaderEventHandler)handlerDelegate;
                 try
                 {
-                    string mismatchAws = "Acync call for ReaderEventHandler ";
                     // Each subscriber is started on a separate asynchronous delegate call. The
                     // callback receives the async result, and the handler itself is passed as the
                     // state object.
