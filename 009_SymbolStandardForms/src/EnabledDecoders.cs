@@ -58,9 +58,6 @@ namespace Symbol.StandardForms
 		internal static extern int GetDeviceCaps(IntPtr hdc, int index);
 
 		[DllImport("coredll.dll")]
-		internal static extern int GetCapture();
-
-		[DllImport("coredll.dll")]
 		private static extern IntPtr GetDC(IntPtr hWnd);
 
 		[DllImport("coredll.dll")]

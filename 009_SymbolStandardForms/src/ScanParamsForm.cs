@@ -57,9 +57,6 @@ namespace Symbol.StandardForms
         internal static extern int GetDeviceCaps(IntPtr hdc, int index);
 
         [DllImport("coredll.dll")]
-        internal static extern int GetCapture();		// get the handle of the window in where the mouse has been captured
-
-        [DllImport("coredll.dll")]
         private static extern IntPtr GetDC(IntPtr hWnd);
 
         [DllImport("coredll.dll")]
