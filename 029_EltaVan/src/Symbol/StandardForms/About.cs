@@ -197,17 +197,17 @@ namespace Symbol.StandardForms
 
 		private static float GetDPIX()
 		{
-			IntPtr sipObj = About.GetDC(IntPtr.Zero);
-			float DPIX = About.GetDeviceCaps(sipObj, 88);
-			About.ReleaseDC(IntPtr.Zero, sipObj);
+			IntPtr hdc = About.GetDC(IntPtr.Zero);
+			float DPIX = About.GetDeviceCaps(hdc, 88);
+			About.ReleaseDC(IntPtr.Zero, hdc);
 			return DPIX;
 		}
 
 		private static float GetDPIY()
 		{
-			IntPtr sipObj = About.GetDC(IntPtr.Zero);
-			float DPIY = About.GetDeviceCaps(sipObj, 90);
-			About.ReleaseDC(IntPtr.Zero, sipObj);
+			IntPtr hdc = About.GetDC(IntPtr.Zero);
+			float DPIY = About.GetDeviceCaps(hdc, 90);
+			About.ReleaseDC(IntPtr.Zero, hdc);
 			return DPIY;
 		}
 		#endregion Methods
