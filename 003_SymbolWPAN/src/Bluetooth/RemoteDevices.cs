@@ -352,11 +352,7 @@ namespace Symbol.WPAN.Bluetooth
             if (m_bIsAsync == true)
             {
                 e = new RefreshNotifyEventArgs(null, RefreshStatus.STARTED, 0, BluetoothResults.SUCCESS);
-                RefreshNotifyEventHandler handler = m_RefreshNotifyHandler;
-                if (handler != null)
-                {
-                    handler(this, e);
-                }
+                RaiseRefreshNotify(e);
                 lock(m_AccessCancelFlag)
                 {
                     m_bCancelFlag = m_Bluetooth.m_TheBluetoothStack.m_bCancelRefresh;
@@ -365,11 +361,7 @@ namespace Symbol.WPAN.Bluetooth
                 // m_bDiscover and the filter flag keep their previous state.
                 if (m_bCancelFlag == true)
                 {
-                    handler = m_RefreshNotifyHandler;
-                    if (handler != null)
-                    {
-                        handler(this, new RefreshNotifyEventArgs(null, RefreshStatus.CANCELLED, 0, BluetoothResults.SUCCESS));
-                    }
+                    RaiseRefreshNotify(new RefreshNotifyEventArgs(null, RefreshStatus.CANCELLED, 0, BluetoothResults.SUCCESS));
                     return;
                 }
             }
@@ -409,7 +401,7 @@ namespace Symbol.WPAN.Bluetooth
                 if ((m_bIsAsync) && !m_bCancelFlag)
                 {
                     e = new RefreshNotifyEventArgs((RemoteDevice)m_RemoteDevices[(m_RemoteDevices.Count) - 1], RefreshStatus.INPROGRESS, m_RemoteDevices.Count, BluetoothResults.SUCCESS);
-                    m_RefreshNotifyHandler(this, e);
+                    RaiseRefreshNotify(e);
                     lock(m_AccessCancelFlag)
                     {
                         m_bCancelFlag = m_Bluetooth.m_TheBluetoothStack.m_bCancelRefresh;
@@ -420,7 +412,7 @@ namespace Symbol.WPAN.Bluetooth
             {
                 if (m_bCancelFlag == false)
                 {
-                    m_RefreshNotifyHandler(this, new RefreshNotifyEventArgs(null, RefreshStatus.COMPLETED, m_RemoteDevices.Count, BluetoothResults.SUCCESS));
+                    RaiseRefreshNotify(new RefreshNotifyEventArgs(null, RefreshStatus.COMPLETED, m_RemoteDevices.Count, BluetoothResults.SUCCESS));
                 }
                 else
                 {
@@ -430,10 +422,9 @@ namespace Symbol.WPAN.Bluetooth
                         isDisposeCancel = m_Bluetooth.m_bIsDisposeCancel;
                     }
                     // No CANCELLED event is raised when the cancel came from Dispose.
-                    RefreshNotifyEventHandler handler = m_RefreshNotifyHandler;
-                    if (false == isDisposeCancel && handler != null)
+                    if (false == isDisposeCancel)
                     {
-                        handler(this, new RefreshNotifyEventArgs(null, RefreshStatus.CANCELLED, m_RemoteDevices.Count, BluetoothResults.SUCCESS));
+                        RaiseRefreshNotify(new RefreshNotifyEventArgs(null, RefreshStatus.CANCELLED, m_RemoteDevices.Count, BluetoothResults.SUCCESS));
                     }                    
                 }
                 // Cleared at the end of every asynchronous run that reaches discovery.
@@ -446,6 +437,19 @@ namespace Symbol.WPAN.Bluetooth
             m_SearchDeviceName = "";
         }
 		
+        /// <summary>
+        /// Calls the handlers subscribed at this moment. The last handler may be removed while a
+        /// refresh runs, so the field is read once and may be null.
+        /// </summary>
+        private void RaiseRefreshNotify(RefreshNotifyEventArgs e)
+        {
+            RefreshNotifyEventHandler handler = m_RefreshNotifyHandler;
+            if (handler != null)
+            {
+                handler(this, e);
+            }
+        }
+
         private void RefreshThread()
         {
             RefreshDevices();
