@@ -240,6 +240,11 @@ namespace Tests
                     list.Clear();
                     Assert.False(list.VerticalScrollBar.Visible);
                     Assert.Equal(0, list.VisiblePanel.Top);
+                    // A row of three, the last 2 down in its cell: each starts where the one before ends; Remove takes the row.
+                    list.Add(new Control[] { new Label { Width = 20 }, new Label { Width = 20 }, new Label { Width = 20, Top = 2 } });
+                    Assert.Equal(new[] { -1, 18, 37 }, Rows<Label>(list).Select(c => c.Left).OrderBy(x => x).ToArray());
+                    list.Remove();
+                    Assert.Empty(list.VisiblePanel.Controls);
 
                     // CheckList: a tapped box or label names its row; one label is highlighted at a time; Expand shows the panel below.
                     CheckList checks = new CheckList("Types", panels[1], panels[2], 20);

@@ -165,7 +165,7 @@ namespace EltaVan
 					m_ListPanel.Controls.Add(c);
 					c.BringToFront();
 
-					ctrlWidthOffset += c.Width + c.Location.X - m_NegateBorder;
+					ctrlWidthOffset = c.Width + c.Location.X - m_NegateBorder;
 				}
 			}
 
@@ -187,9 +187,9 @@ namespace EltaVan
 			
 			for (int i = 0; i < m_ListPanel.Controls.Count; i++ )
 			{
-				// Rows are found by Y position. The decrement keeps the index valid after RemoveAt
-				// shifts later controls down.
-				if (m_iVPosition - m_RowHeight == m_ListPanel.Controls[i].Location.Y)
+				// Rows are found by Y position: the last row's controls sit at its top or, by their inset,
+				// below it. The decrement keeps the index valid after RemoveAt shifts later controls down.
+				if (m_iVPosition - m_RowHeight <= m_ListPanel.Controls[i].Location.Y)
 				{
 					m_ListPanel.Controls.RemoveAt(i);
 					i--;
