@@ -139,14 +139,13 @@ namespace Symbol.Telemetry
     }
 
     /// <summary>
-    /// The high part is declared before the low part, which is the reverse of the usual FILETIME
-    /// order; the driver reads the fields in this order, so they must stay as they are.
+    /// The native FILETIME layout: the low part comes before the high part.
     /// </summary>
     [StructLayout(LayoutKind.Sequential)]
     internal struct FILETIME
     {
-        internal uint dwHighDateTime;
         internal uint dwLowDateTime;
+        internal uint dwHighDateTime;
     }
     
     /// <summary>
