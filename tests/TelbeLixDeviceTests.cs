@@ -64,6 +64,9 @@ namespace Tests
             Assert.Equal(new[] { Epc1, Epc2 }, tags.Select(t => Hex(t.TagID)).ToArray());
             Assert.Equal("Antenna 0", tags[0].AntennaName);
             Assert.Equal(TagType.EPCClass1_GEN2, tags[0].TagType);
+            // A module that does not answer the inventory: no tags this time.
+            dir.Write("mprmodule.txt", "silent=1\n");
+            Assert.Empty(r.GetInventory(new Gen2Parameters()));
         }
 
         [Fact]

@@ -754,6 +754,7 @@ namespace TelbeLix
 					this.Execute(msg);
 					New = this.ReceiveInventory_New(antennaIndex, 1000, out summary);
 				}
+                if (New == null) return new RFIDTag[0];
                 // ChannelNo is used only when the final frame reports extended data.
                 if (summary.ExtendedDataAvailable)
                 {
@@ -799,6 +800,7 @@ namespace TelbeLix
                     this.Execute(msg);
                     New = this.ReceiveInventory_New(antennaIndex, 1000, out summary);
                 }
+                if (New == null) return new RFIDTag[0];
                 if (summary.ExtendedDataAvailable)
                 {
                     return MPRResponse.parseAccess(DateTime.Now, antennaIndex, summary.ChannelNo, New);
@@ -843,6 +845,7 @@ namespace TelbeLix
 					this.Execute(msg);
 					New = this.ReceiveInventory_New(antennaIndex, 1000, out summary);
 				}
+                if (New == null) return new RFIDTag[0];
                 if (summary.ExtendedDataAvailable)
                 {
                     return MPRResponse.parseAccess(DateTime.Now, antennaIndex, summary.ChannelNo, New);
@@ -889,6 +892,7 @@ namespace TelbeLix
                     this.Execute(msg);
                     New = this.ReceiveInventory_New(antennaIndex, 1000, out summary);
                 }
+                if (New == null) return new RFIDTag[0];
                 if (summary.ExtendedDataAvailable)
                 {
                     return MPRResponse.parseAccess(DateTime.Now, antennaIndex, summary.ChannelNo, New);
@@ -935,6 +939,7 @@ namespace TelbeLix
                     this.Execute(msg);
                     New = this.ReceiveInventory_New(antennaIndex, 1000, out summary);
                 }
+                if (New == null) return new RFIDTag[0];
                 if (summary.ExtendedDataAvailable)
                 {
                     return MPRResponse.parseAccess(DateTime.Now, antennaIndex, summary.ChannelNo, New);
@@ -978,6 +983,7 @@ namespace TelbeLix
                     this.Execute(msg);
                     New = this.ReceiveInventory_New(antennaIndex, 1000, out summary);
                 }
+                if (New == null) return new RFIDTag[0];
                 if (summary.ExtendedDataAvailable)
                 {
                     return MPRResponse.parseAccess(DateTime.Now, antennaIndex, summary.ChannelNo, New);

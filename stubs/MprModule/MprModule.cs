@@ -8,7 +8,8 @@
 //                 [ant=0|1] [rssi=N] [i=N q=N] [lock=HEX] [killed=1] [pl<bank>=HEX]"; writes, locks, kills and
 //                 permalocks change the tag's line, as they change the tag.
 //   mprmodule.txt the module's identity, "key=value" lines: model, serial, hardware, date, maker, firmware (MM.mm),
-//                 bootloader (MM.mm), power (min-max dBm). Defaults: an MPR7000, firmware 01.05, power 18-30.
+//                 bootloader (MM.mm), power (min-max dBm), silent (any value: no answer to tag operations).
+//                 Defaults: an MPR7000, firmware 01.05, power 18-30.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -291,6 +292,7 @@ namespace Stubs
         private void TagOperation(byte code, byte[] p)
         {
             Dictionary<string, string> s = Settings();
+            if (s.ContainsKey("silent")) return;
             string[] power = s["power"].Split('-');
             int antenna = p[0], tx = p[1], select = p[2];
             if (antenna > 1 || (code == 0x11 || code == 0x12) && p[10] > 3) { Send(Error, 0xF0); return; }
