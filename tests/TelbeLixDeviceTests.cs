@@ -142,6 +142,9 @@ namespace Tests
             Assert.Equal(4, r.SelectRecords.Count);
             Assert.Equal(0, r.SelectRecordRemove(0xFF));
             Assert.Equal(0, module.SelectRecordCount);
+            // Setting five records at once: the full list rejects the fifth, which is not counted.
+            object mpr = r.GetType().BaseType.GetField("m_WjReader", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(r);
+            Assert.Equal(4, mpr.GetType().GetMethod("setSelectRecords").Invoke(mpr, new object[] { Enumerable.Repeat(record, 5) }));
         }
 
         [Fact]

@@ -113,12 +113,13 @@ namespace TelbeLix
 			{
 				try
 				{
-					SelectListAdd(selectRecord);
+					int retVal = SelectListAdd(selectRecord);
+					if (retVal < 0 || retVal >= 4) break;
 				}
 				catch
 				{
-					// Stops at the first exception, so records after it are never tried and are
-					// not counted.
+					// Stops at the first exception or rejected record, so records after it are
+					// never tried and are not counted.
 					break;
 				}
 				numAdded++;
