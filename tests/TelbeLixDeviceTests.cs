@@ -53,6 +53,10 @@ namespace Tests
             Assert.Equal(18, r.MinTxPower);
             Assert.Equal(24, r.MaxTxPower);
             Assert.All(r.Antennas, a => Assert.Equal(24, a.TxPower));
+            // A WJR7181 with firmware past 04.0B (here 05.02) has the 18-30 dBm range.
+            dir.Write("mprmodule.txt", "model=WJR7181\nfirmware=05.02\n");
+            r.Connect();
+            Assert.Equal(new[] { 18, 30 }, new[] { r.MinTxPower, r.MaxTxPower });
         }
 
         [Fact]

@@ -362,9 +362,9 @@ namespace TelbeLix
 		/// </summary>
 		void RecomputeTxPowerLimits()
 		{
-			// Major and minor are tested separately, so 5.02 does not match this branch. A WJR7181
-			// that fails it drops into the next branch and gets 0–255.
-			if(FirmwareMajorVersion>=4&&FirmwareMinorVersion>=11&&_DeviceModelNumber.Trim()=="WJR7181")
+			// Firmware 04.0B and later, 5.02 included. A WJR7181 with older firmware drops into
+			// the next branch and gets 0–255.
+			if((FirmwareMajorVersion>4||FirmwareMajorVersion==4&&FirmwareMinorVersion>=11)&&_DeviceModelNumber.Trim()=="WJR7181")
 			{
 				txPowerMin=18;
 				txPowerMax=30;
