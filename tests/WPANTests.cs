@@ -261,6 +261,9 @@ namespace Tests
         {
             dir.Write("oeminfo.txt", "Other Maker\n");
             Assert.Throws<Exception>(() => new BT());
+            // Its finalizer runs on an object left as the throw leaves it (the test host swallows finalizer exceptions).
+            BT half = (BT)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(BT));
+            typeof(BT).GetMethod("Finalize", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(half, null);
             dir.Write("oeminfo.txt", "symbol device\n");
             BT bt = Open(BTH_STACK.SS_STACK);
             QueryClassOfDevice q = bt.RemoteDevices.QueryClassofDevice;

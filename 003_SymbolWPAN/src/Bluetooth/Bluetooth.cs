@@ -362,8 +362,9 @@ namespace Symbol.WPAN.Bluetooth
             {               
                 // A non-zero handle means an asynchronous Refresh was started at some point. The
                 // dispose flag is set before cancelling so the refresh thread raises no CANCELLED
-                // event. The wait lasts up to MAX_WAIT (180000 ms, three minutes).
-                if (m_RemoteDevices.m_hCancelWaitEvent != IntPtr.Zero)
+                // event. The wait lasts up to MAX_WAIT (180000 ms, three minutes). There is no
+                // RemoteDevices when the constructor threw, and the finalizer still runs.
+                if (m_RemoteDevices != null && m_RemoteDevices.m_hCancelWaitEvent != IntPtr.Zero)
                 {
                     uint result;
                     lock (m_RemoteDevices.m_AccessCancelFlag)
