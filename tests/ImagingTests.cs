@@ -273,6 +273,10 @@ namespace Tests
                 c.ConfigureFormatParams.Negative = true;
                 c.OnStatus += (s, code) => statuses.Enqueue(code);
                 c.OnStage2TriggerPress += (s, ms) => streamLength = ms.Length;
+                c.ConfigureFormatParams.JPEGQuality = 101;   // the imager rejects it: enabling fails
+                Assert.Throws<OperationFailureException>(() => c.EnableImager = true);
+                Assert.False(c.EnableImager);
+                c.ConfigureFormatParams.JPEGQuality = 100;
                 c.EnableImager = true;
                 return c;
             });

@@ -158,8 +158,8 @@ namespace Imaging
         }
 
         /// <summary>
-        /// Copies ConfigureFormatParams into the imager. A failing assignment silently skips the
-        /// rest, while the earlier ones stay applied.
+        /// Copies ConfigureFormatParams into the imager. A failing assignment is passed on to Enable's
+        /// caller, so acquisition does not start with part of the formats; the earlier ones stay applied.
         /// </summary>
         private void SetParameters()
         {
@@ -176,6 +176,7 @@ namespace Imaging
             }
             catch
             {
+                throw;
             }
 
         }
