@@ -293,6 +293,10 @@ namespace Tests
                 c.Config.Trigger = Triggers.TRIGGER2;
                 c.Config.ImageFormat.Negative = Symbol.Imaging2.Design.BOOL_VALUES.True;
                 c.OnCapture += (s, d) => seen.Enqueue(d);
+                c.Config.ImageFormat.JPEGQuality = 101;   // the imager rejects it: enabling fails
+                Assert.Throws<OperationFailureException>(() => c.EnableImager = true);
+                Assert.False(c.EnableImager);
+                c.Config.ImageFormat.JPEGQuality = -1;
                 c.EnableImager = true;
                 return c;
             });

@@ -145,8 +145,8 @@ namespace Symbol.Imaging2.Design
 		private void SetParameters() {
 			try {
 				// A setting is pushed only when it differs from its "not set" marker (Default or
-				// -1), so the device keeps its own value otherwise. One try covers them all, so
-				// the first failure skips the rest.
+				// -1), so the device keeps its own value otherwise. The first failure goes to
+				// EnableImager's caller, and the settings after it are not applied.
 				if (pConfig.ImageFormat.FileFormat != FileFormats.Default) {
 					pImaging2.Config.ImageCapability.FileFormat.Value = (Symbol.Imaging2.FileFormats)pConfig.ImageFormat.FileFormat;
 				}
@@ -169,7 +169,7 @@ namespace Symbol.Imaging2.Design
 					pImaging2.Config.ImageCapability.Negative.Value = Convert.ToBoolean((int)pConfig.ImageFormat.Negative);
 				}
 			}
-			catch {}
+			catch { throw; }
 		}
 		#endregion
 		#region "CALLED CALLBACKS"
