@@ -6,7 +6,7 @@ namespace Symbol.ResourceCoordination
 	public enum CCDTypes : int
 	{	
 		/// <summary>
-		/// ConfigData.CCD and CAMERA both return the value read for index 13.
+		/// ConfigData.CCD and CAMERA both return the value read for index 12 (CAMERA).
 		/// </summary>
 		NONE			= 0x00,
         CAMERA			= 0x01,

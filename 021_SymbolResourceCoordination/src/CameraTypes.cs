@@ -6,7 +6,7 @@ namespace Symbol.ResourceCoordination
 	public enum CameraTypes : int
 	{	
 		/// <summary>
-		/// ConfigData.CAMERA returns the index 13 value, not index 12.
+		/// ConfigData.CAMERA returns the value read for index 12.
 		/// </summary>
 		NONE			= 0x00,
         TYPE0			= 0x01,

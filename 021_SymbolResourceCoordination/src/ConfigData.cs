@@ -67,9 +67,9 @@ namespace Symbol.ResourceCoordination
 			try{dsp = (int)ResCoordMarshal.GetConfigurationData(10);} catch { dsp = -1; }
 			// WLAN and S24 share index 11, so this one read feeds both properties.
 			try{wlan = (int)ResCoordMarshal.GetConfigurationData((int)ConfigType.WLAN);} catch { wlan = -1; }
-			// This reads ConfigType.CCD (13), not CAMERA (12). Both the CCD and CAMERA properties
-			// return this value.
-			try{camera = (int)ResCoordMarshal.GetConfigurationData((int)ConfigType.CCD);} catch { camera = -1; }
+			// This reads ConfigType.CAMERA (12). Both the CCD and CAMERA properties return this
+			// value.
+			try{camera = (int)ResCoordMarshal.GetConfigurationData((int)ConfigType.CAMERA);} catch { camera = -1; }
 			try{wan = (int)ResCoordMarshal.GetConfigurationData((int)ConfigType.WAN);} catch { wan = -1; }
 			// The unchecked cast turns sizes of 2^31 bytes or more negative, e.g. 0x80000000
 			// becomes -2147483648. Only -1 marks a failed read.
