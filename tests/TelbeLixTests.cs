@@ -89,6 +89,8 @@ namespace Tests
             IRFIDTag[] tags = reader.GetTags(new TagDataLoc(1, 2, MemoryBank.USER));
             Assert.Equal("300833B2DDD9014000000001", Hex(tags[0].TagID));
             Assert.Equal("BABE0102", Hex(tags[0].TagData));
+            tags = reader.GetTags(new TagDataLoc((byte)MemoryBank.USER, 1, 2));
+            Assert.Equal("BABE0102", Hex(tags[0].TagData));
         }
 
         [Fact]

@@ -37,15 +37,14 @@ namespace TelbeLix
         }
 
         /// <summary>
-        /// Constructor of Tag Data Location. This constructor takes starting offset in the tag and the no. of word to perfom the tag access operation. Memory Bank is chosen to be the EPC memory bank.
+        /// Constructor of Tag Data Location. This constructor takes the memory bank number, starting offset in the tag and the no. of word to perfom the tag access operation.
         /// </summary>
         /// <param name="aWordPointer">Specifies the starting address in the tag for the tag access operation to execute.</param>
         /// <param name="aWordCount">Specifies the no. of word to perform the tag access operation.</param>
         public TagDataLoc(byte memBank, UInt16 aWordPointer, byte aWordCount)
         {
-            // The memBank argument is ignored, so this always selects the EPC bank; use the
-            // MemoryBank overload to choose another bank.
-            this.memBank = MemoryBank.EPC;
+            // The memBank argument is the Gen2 bank number, 0 to 3, as in MemoryBank.
+            this.memBank = (MemoryBank)memBank;
             this.wordPointer = aWordPointer;
             this.wordCount = aWordCount;
         }
