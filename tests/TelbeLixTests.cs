@@ -168,6 +168,10 @@ namespace Tests
             antenna.TxPower = 20;
             reader.SetAntennaConfiguration(antenna);
             Assert.Equal(20u, reader.Antennas[1].TxPower);
+
+            // 71 percent lies between 79 (239) and 63 (231) in the power table.
+            object code = typeof(ReaderFactory).Assembly.GetType("TelbeLix.Util").GetMethod("ConverPercentagePowerToDB").Invoke(null, new object[] { 71 });
+            Assert.InRange((int)code, 232, 238);
         }
 
         [Fact]

@@ -93,7 +93,7 @@ namespace TelbeLix
             }
             else if (power == 71)
             {
-                return 79;
+                return 235;
             }
             else if (power == 63)
             {
