@@ -68,6 +68,14 @@ namespace Tests
             Assert.Equal(ReaderStatus.ONLINE, reader.ReaderStatus);
             Assert.Equal(ReaderModel.RD5000, reader.Model);
             Assert.Equal("127.0.0.1", reader.IpAddress);
+
+            // The reader log takes lines from two threads at once.
+            string logName = "telbelix-test-" + Guid.NewGuid().ToString("N") + ".txt";
+            BaseLogger log = (BaseLogger)Activator.CreateInstance(typeof(BaseLogger).Assembly.GetType("TelbeLix.ReaderLogger"), logName, 2000, Level.Error);
+            log.CurrentLevel = Level.Error;
+            Action write = () => { for (int i = 0; i < 300; i++) log.Error("line " + i); };
+            System.Threading.Tasks.Task.WaitAll(System.Threading.Tasks.Task.Run(write), System.Threading.Tasks.Task.Run(write));
+            File.Delete(Path.Combine(Path.GetDirectoryName(typeof(BaseLogger).Assembly.Location), logName));
         }
 
         [Fact]

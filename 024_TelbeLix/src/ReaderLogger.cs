@@ -85,12 +85,12 @@ namespace TelbeLix
                     {
                         sw = logFileInfo_.AppendText();
                     }
+                    sw.WriteLine(DateTime.Now.ToString() + "(" + Environment.TickCount + "):" + writeText);
+                    sw.Close();
+                    // FileInfo caches Exists and Length. Without this refresh, the rotation check
+                    // above would keep seeing the stale state.
+                    logFileInfo_.Refresh(); /*used to refresh the size of the file after every write*/
                 }
-                sw.WriteLine(DateTime.Now.ToString() + "(" + Environment.TickCount + "):" + writeText);
-                sw.Close();
-                // FileInfo caches Exists and Length. Without this refresh, the rotation check
-                // above would keep seeing the stale state.
-                logFileInfo_.Refresh(); /*used to refresh the size of the file after every write*/
             }
 
         }
