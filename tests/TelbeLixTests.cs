@@ -87,6 +87,13 @@ namespace Tests
             Assert.Equal(new[] { "300833B2DDD9014000000001", "300833B2DDD9014000000002" }, tags.Select(t => Hex(t.TagID)).ToArray());
             Assert.Equal("Antenna2", tags[1].AntennaName);
             Assert.Equal(TagType.EPCClass1_GEN2, tags[0].TagType);
+
+            // The reader stays idle longer than the command timeout, then is asked again.
+            reader.CommandTimeout = 500;
+            reader.Disconnect();
+            reader.Connect();
+            System.Threading.Thread.Sleep(1500);
+            Assert.Equal(2, reader.GetTags().Length);
         }
 
         [Fact]

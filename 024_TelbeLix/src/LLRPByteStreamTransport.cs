@@ -273,9 +273,10 @@ namespace TelbeLix
                 }
                 finally
                 {
-                    // The expected type and message ID are reset even on failure, so a late reply
-                    // is then routed as an event rather than matched to a later command.
+                    // The expected type, opcode and message ID are reset even on failure, so a late
+                    // reply is then routed as an event rather than matched to a later command.
                     curMessageType = LLRPMessageType.UNKNOWN_MESSAGE;
+                    curCmdOpCode = LLRPMessageType.UNKNOWN_MESSAGE;
                     this.curMessageID = 0;
                 }
                 logger.Verbose("Leaving SendCommand()");
@@ -362,14 +363,14 @@ namespace TelbeLix
                     }
                     catch
                     {
-                        // When a read fails with no command outstanding, the thread pauses 200 ms
-                        // before exiting, and it ends after that sleep.
+                        // A read that times out or fails goes back to reading; with no command
+                        // outstanding, the thread pauses 200 ms first instead of spinning.
                         if ( curCmdOpCode == LLRPMessageType.UNKNOWN_MESSAGE)
                         {
                             Thread.Sleep(200);
                         }
 
-                        break;
+                        continue;
                     }
 
                     if ((headerBuffer == null) || (headerBuffer.Length != bytesToRead))
