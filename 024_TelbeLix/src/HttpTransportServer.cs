@@ -270,6 +270,7 @@ namespace TelbeLix
             }
             catch (Exception)
             {
+                clientConnectEvent.Set();
             }
         }
 
@@ -289,9 +290,9 @@ namespace TelbeLix
                 try
                 {
                     httpServerSocket.BeginAccept(socketCallbackHandler, null);
-                    // Blocks until socketCallback has accepted a connection, so only one
-                    // BeginAccept is outstanding at a time; without the wait the loop would post
-                    // accepts with no bound.
+                    // Blocks until socketCallback has accepted a connection or failed to, so only
+                    // one BeginAccept is outstanding at a time; without the wait the loop would
+                    // post accepts with no bound.
                     clientConnectEvent.WaitOne();
                 }
                 catch (SocketException socketException)
