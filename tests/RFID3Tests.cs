@@ -99,6 +99,9 @@ namespace Tests
             RFIDReader r = Open();
             var read = new List<TagData>();
             r.Events.ReadNotify += (s, e) => { lock (read) read.Add(e.ReadEventData.TagData); };
+            Events.StatusNotifyHandler status = (s, e) => { };
+            r.Events.StatusNotify += status;
+            r.Events.StatusNotify -= status;
             r.Actions.Inventory.Perform();
             Assert.True(Wait.Until(() => { lock (read) return read.Any(t => t.TagID == Tag1) && read.Any(t => t.TagID == Tag2); }));
             r.Actions.Inventory.Stop();

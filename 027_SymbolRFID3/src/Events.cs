@@ -546,6 +546,7 @@ namespace Symbol.RFID3
 
                 // At zero, UnRegisterForNotification(STATUS_EVENT) deregisters every registered
                 // entry, including the internal disconnection one, and not just the status types.
+                // The tag read entry stays while read handlers remain.
                 if (m_nStatusEventHandlersAdded == 0)
                 {
                     UnRegisterForNotification(EVENT_TYPE.STATUS_EVENT);
@@ -721,14 +722,16 @@ namespace Symbol.RFID3
                                 System.Collections.IDictionaryEnumerator enumerator = m_RegisteredEvents.GetEnumerator();
                                 while (enumerator.MoveNext())
                                 {
-                                    if (((EventInfo)((System.Collections.DictionaryEntry)(enumerator.Current)).Value).m_bIsRegistered)
+                                    if (((EventInfo)((System.Collections.DictionaryEntry)(enumerator.Current)).Value).m_bIsRegistered &&
+                                        !(((EventInfo)((System.Collections.DictionaryEntry)(enumerator.Current)).Value).m_eEventType == RFID_EVENT_TYPE.TAG_READ_EVENT && m_nReadEventHandlersAdded > 0))
                                     {
                                         EventInfo tt = (EventInfo)((System.Collections.DictionaryEntry)(enumerator.Current)).Value;
                                         UnRegisterEvent(ref tt);
                                         // The removal inside UnRegisterEvent invalidates the
                                         // enumerator, so the walk restarts from the beginning. It
                                         // ends once no registered entry remains. Unregistered
-                                        // entries are skipped and stay in the table.
+                                        // entries, and the tag read entry while read handlers
+                                        // remain, are skipped and stay in the table.
                                         enumerator = m_RegisteredEvents.GetEnumerator();
                                     }
                                 }
