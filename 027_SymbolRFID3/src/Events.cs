@@ -892,12 +892,13 @@ namespace Symbol.RFID3
                     // list or sets the flag again afterwards.
                     lock (m_AccessRegisteredEvents)  //Prevent deadlocks in the Wait due to problems when 
                     {                               //unregistering with events appearing just afterwards.
-                        CAPIAccess.ResetEvent(m_hCancelAndReWaitEvent);
-
                         //Initialise wait handle array
-                        if (waitEvents == null)
+                        if (waitEvents == null || CAPIAccess.WaitForSingleObject(m_hCancelAndReWaitEvent, 0) == 0)
                         {
-                            // Built only on the first pass. Later rebuilds happen in case 1.
+                            // Built on the first pass, and again whenever the rebuild flag was set
+                            // while this thread was not waiting on it (e.g. while it queued an
+                            // event), so the flag is never reset without a rebuild.
+                            CAPIAccess.ResetEvent(m_hCancelAndReWaitEvent);
                             waitEvents = InitNotificationWaitHandles(waitEvents, ref numWaitEvents);
                         }
                     }
