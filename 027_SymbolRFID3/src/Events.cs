@@ -1193,17 +1193,25 @@ namespace Symbol.RFID3
 
                                         // StatusNotify is raised only when the disconnection entry
                                         // has m_bNotifyDotNetApp set. The entry Init creates
-                                        // internally does not raise it. This walk does not hold
-                                        // m_AccessRegisteredEvents.
-                                        foreach (System.Collections.DictionaryEntry dicEntry in m_RegisteredEvents)
+                                        // internally does not raise it. This walk holds
+                                        // m_AccessRegisteredEvents; the handlers run after it.
+                                        bool notifyApp = false;
+                                        lock (m_AccessRegisteredEvents)
                                         {
-                                            if (((EventInfo)dicEntry.Value).m_eEventType == RFID_EVENT_TYPE.DISCONNECTION_EVENT)
+                                            foreach (System.Collections.DictionaryEntry dicEntry in m_RegisteredEvents)
                                             {
-                                                if (((EventInfo)dicEntry.Value).m_bNotifyDotNetApp)
-                                                { 
-                                                    OnStatusNotify(new StatusEventArgs(eventDissConnData));
-                                                } 
+                                                if (((EventInfo)dicEntry.Value).m_eEventType == RFID_EVENT_TYPE.DISCONNECTION_EVENT)
+                                                {
+                                                    if (((EventInfo)dicEntry.Value).m_bNotifyDotNetApp)
+                                                    { 
+                                                        notifyApp = true;
+                                                    } 
+                                                }
                                             }
+                                        }
+                                        if (notifyApp)
+                                        {
+                                            OnStatusNotify(new StatusEventArgs(eventDissConnData));
                                         }
                                     }
 
