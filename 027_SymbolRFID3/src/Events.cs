@@ -1020,6 +1020,10 @@ namespace Symbol.RFID3
                                 continue;
                         }
 
+                        // The reset comes before the drain, so an item enqueued after the last
+                        // Dequeue sets the signal again and the next wait returns at once.
+                        CAPIAccess.ResetEvent(m_hNotifyReadDataAndFireEventThread);
+
                         // The count is read without the lock. The lock is taken only for the
                         // Dequeue itself. The monitor thread only adds items, so a positive count
                         // remains true until this thread dequeues.
@@ -1032,222 +1036,227 @@ namespace Symbol.RFID3
                                 eventType = (RFID_EVENT_TYPE)m_ReceivedEvents.Dequeue();
                             }
 
-                            switch (eventType)
+                            // A failure in one event drops that event only; the loop goes on with the next.
+                            try
                             {
-                                case RFID_EVENT_TYPE.TAG_READ_EVENT:
-                                    if (m_bAttachTagDataWithReadEvent)
-                                    {
-                                        TagData[] tagData = null;
-                                        // Pulls tags in batches of up to 100 until GetReadTags
-                                        // returns null. One signal can therefore cover many tags,
-                                        // and each tag raises its own ReadNotify.
+                                switch (eventType)
+                                {
+                                    case RFID_EVENT_TYPE.TAG_READ_EVENT:
+                                        if (m_bAttachTagDataWithReadEvent)
+                                        {
+                                            TagData[] tagData = null;
+                                            // Pulls tags in batches of up to 100 until GetReadTags
+                                            // returns null. One signal can therefore cover many tags,
+                                            // and each tag raises its own ReadNotify.
+                                            while (true)
+                                            {
+                                                tagData = CAPIAccess.GetReadTags(m_hReaderHandle, 100, m_IsUTCClockSupported);
+                                                if (tagData != null)
+                                                {
+                                                    for (int i = 0; i < tagData.Length; i++)
+                                                    {
+                                                        //Send the received event with tagData to App through window message
+                                                        ReadEventData eventData = new ReadEventData(tagData[i]);
+
+                                                        // dispatch the event to registered delegates
+                                                        OnReadNotify(new ReadEventArgs(eventData));
+                                                    }
+                                                }
+                                                else
+                                                {
+                                                    break;
+                                                }
+                                            }
+                                        }
+                                        else
+                                        {
+                                            // dispatch the event to registered delegates
+                                            OnReadNotify(new ReadEventArgs(new ReadEventData(null)));
+                                        }
+                                        break;
+
+                                    case RFID_EVENT_TYPE.ACCESS_START_EVENT:
+                                        StatusEventData eventStartAccessData = new StatusEventData();
+                                        eventStartAccessData.StatusEventType = STATUS_EVENT_TYPE.ACCESS_START_EVENT;
+                                        OnStatusNotify(new StatusEventArgs(eventStartAccessData));
+                                        break;
+
+                                    case RFID_EVENT_TYPE.ACCESS_STOP_EVENT:
+                                        StatusEventData eventStopAccessData = new StatusEventData();
+                                        eventStopAccessData.StatusEventType = STATUS_EVENT_TYPE.ACCESS_STOP_EVENT;
+                                        OnStatusNotify(new StatusEventArgs(eventStopAccessData));
+                                        break;
+
+                                    case RFID_EVENT_TYPE.ANTENNA_EVENT:
+                                        StatusEventData eventAntennaData;
+                                        RFIDResults rdrRetAntenna;
+                                        // Repeats until GetEventData stops returning success, because
+                                        // one signal can stand for several queued antenna events. Each
+                                        // one gets a fresh StatusEventData.
                                         while (true)
                                         {
-                                            tagData = CAPIAccess.GetReadTags(m_hReaderHandle, 100, m_IsUTCClockSupported);
-                                            if (tagData != null)
-                                            {
-                                                for (int i = 0; i < tagData.Length; i++)
-                                                {
-                                                    //Send the received event with tagData to App through window message
-                                                    ReadEventData eventData = new ReadEventData(tagData[i]);
+                                            eventAntennaData = new StatusEventData();
+                                            eventAntennaData.StatusEventType = STATUS_EVENT_TYPE.ANTENNA_EVENT;
+                                            rdrRetAntenna = CAPIAccess.GetEventData(m_hReaderHandle, eventType, eventAntennaData.AntennaEventData);
+                                            if (rdrRetAntenna != RFIDResults.RFID_API_SUCCESS)
+                                                break;
+                                            OnStatusNotify(new StatusEventArgs(eventAntennaData));
+                                        }
+                                        break;
 
-                                                    // dispatch the event to registered delegates
-                                                    OnReadNotify(new ReadEventArgs(eventData));
+                                    case RFID_EVENT_TYPE.BUFFER_FULL_WARNING_EVENT:
+                                        StatusEventData eventBufferFullWarningData = new StatusEventData();
+                                        eventBufferFullWarningData.StatusEventType = STATUS_EVENT_TYPE.BUFFER_FULL_WARNING_EVENT;
+                                        OnStatusNotify(new StatusEventArgs(eventBufferFullWarningData));
+                                        break;
+
+                                    case RFID_EVENT_TYPE.BUFFER_FULL_EVENT:
+                                        StatusEventData eventBufferFullData = new StatusEventData();
+                                        eventBufferFullData.StatusEventType = STATUS_EVENT_TYPE.BUFFER_FULL_EVENT;
+                                        OnStatusNotify(new StatusEventArgs(eventBufferFullData));
+                                        break;
+
+                                    case RFID_EVENT_TYPE.GPI_EVENT:
+                                        StatusEventData eventGPIData;
+                                        RFIDResults rdrRetGPI;
+                                        while (true)
+                                        {
+                                            eventGPIData = new StatusEventData();
+                                            eventGPIData.StatusEventType = STATUS_EVENT_TYPE.GPI_EVENT;
+                                            rdrRetGPI = CAPIAccess.GetEventData(m_hReaderHandle, eventType, eventGPIData.GPIEventData);
+                                            if (rdrRetGPI != RFIDResults.RFID_API_SUCCESS)
+                                                break;
+                                            OnStatusNotify(new StatusEventArgs(eventGPIData));
+                                        }
+                                        break;
+
+                                    case RFID_EVENT_TYPE.HANDHELD_TRIGGER_EVENT:
+                                        StatusEventData eventHandHeldData;
+                                        RFIDResults rdrRetHandHeld;
+                                        while (true)
+                                        {
+                                            eventHandHeldData = new StatusEventData();
+                                            eventHandHeldData.StatusEventType = STATUS_EVENT_TYPE.HANDHELD_TRIGGER_EVENT;
+                                            rdrRetHandHeld = CAPIAccess.GetEventData(m_hReaderHandle, eventType, eventHandHeldData.HandheldTriggerEventData);
+                                            if (rdrRetHandHeld != RFIDResults.RFID_API_SUCCESS)
+                                                break;
+                                            OnStatusNotify(new StatusEventArgs(eventHandHeldData));
+                                        }
+                                        break;
+
+                                    case RFID_EVENT_TYPE.INVENTORY_START_EVENT:
+                                        StatusEventData evenInvStrtData = new StatusEventData();
+                                        evenInvStrtData.StatusEventType = STATUS_EVENT_TYPE.INVENTORY_START_EVENT;
+                                        OnStatusNotify(new StatusEventArgs(evenInvStrtData));
+                                        break;
+
+                                    case RFID_EVENT_TYPE.INVENTORY_STOP_EVENT:
+                                        StatusEventData evenInvStopData = new StatusEventData();
+                                        evenInvStopData.StatusEventType = STATUS_EVENT_TYPE.INVENTORY_STOP_EVENT;
+                                        OnStatusNotify(new StatusEventArgs(evenInvStopData));
+                                        break;
+
+                                    case RFID_EVENT_TYPE.READER_EXCEPTION_EVENT:
+                                        StatusEventData eventReaderExceptionData;
+                                        RFIDResults rdrRetReaderException;
+                                        while (true)
+                                        {
+                                            eventReaderExceptionData = new StatusEventData();
+                                            eventReaderExceptionData.StatusEventType = STATUS_EVENT_TYPE.READER_EXCEPTION_EVENT;
+                                            rdrRetReaderException = CAPIAccess.GetEventData(m_hReaderHandle, eventType, eventReaderExceptionData.ReaderExceptionEventData);
+                                            if (rdrRetReaderException != RFIDResults.RFID_API_SUCCESS)
+                                                break;
+                                            OnStatusNotify(new StatusEventArgs(eventReaderExceptionData));
+                                        }
+                                        break;
+
+                                    case RFID_EVENT_TYPE.DISCONNECTION_EVENT:
+                                        StatusEventData eventDissConnData = new StatusEventData();
+                                        eventDissConnData.StatusEventType = STATUS_EVENT_TYPE.DISCONNECTION_EVENT;
+
+                                        // If GetEventData fails, the connection state is left
+                                        // unchanged and no event is raised.
+                                        RFIDResults rdrRet = CAPIAccess.GetEventData(m_hReaderHandle, eventType, eventDissConnData.DisconnectionEventData);
+                                        if (rdrRet == RFIDResults.RFID_API_SUCCESS)
+                                        {
+                                            DISCONNECTION_EVENT_TYPE disconnection_info = eventDissConnData.DisconnectionEventData.DisconnectEventInfo;
+                                            // UnRegisterEvent reads this state. After CONNECTION_LOST
+                                            // or READER_INITIATED_DISCONNECTION it skips the native
+                                            // deregister.
+                                            switch (disconnection_info)
+                                            {
+                                                case DISCONNECTION_EVENT_TYPE.CONNECTION_LOST:
+                                                    m_RfidConnectionState = RfidConnectionState.CONNECTION_LOST;
+                                                    break;
+
+                                                case DISCONNECTION_EVENT_TYPE.READER_EXCEPTION:
+                                                    m_RfidConnectionState = RfidConnectionState.READER_EXCEPTION;
+                                                    break;
+
+                                                case DISCONNECTION_EVENT_TYPE.READER_INITIATED_DISCONNECTION:
+                                                    m_RfidConnectionState = RfidConnectionState.READER_INITIATED_DISCONNECTION;
+                                                    break;
+                                            }
+
+                                            // StatusNotify is raised only when the disconnection entry
+                                            // has m_bNotifyDotNetApp set. The entry Init creates
+                                            // internally does not raise it. This walk holds
+                                            // m_AccessRegisteredEvents; the handlers run after it.
+                                            bool notifyApp = false;
+                                            lock (m_AccessRegisteredEvents)
+                                            {
+                                                foreach (System.Collections.DictionaryEntry dicEntry in m_RegisteredEvents)
+                                                {
+                                                    if (((EventInfo)dicEntry.Value).m_eEventType == RFID_EVENT_TYPE.DISCONNECTION_EVENT)
+                                                    {
+                                                        if (((EventInfo)dicEntry.Value).m_bNotifyDotNetApp)
+                                                        { 
+                                                            notifyApp = true;
+                                                        } 
+                                                    }
                                                 }
                                             }
-                                            else
+                                            if (notifyApp)
                                             {
-                                                break;
+                                                OnStatusNotify(new StatusEventArgs(eventDissConnData));
                                             }
                                         }
-                                    }
-                                    else
-                                    {
-                                        // dispatch the event to registered delegates
-                                        OnReadNotify(new ReadEventArgs(new ReadEventData(null)));
-                                    }
-                                    break;
 
-                                case RFID_EVENT_TYPE.ACCESS_START_EVENT:
-                                    StatusEventData eventStartAccessData = new StatusEventData();
-                                    eventStartAccessData.StatusEventType = STATUS_EVENT_TYPE.ACCESS_START_EVENT;
-                                    OnStatusNotify(new StatusEventArgs(eventStartAccessData));
-                                    break;
+                                        break;
 
-                                case RFID_EVENT_TYPE.ACCESS_STOP_EVENT:
-                                    StatusEventData eventStopAccessData = new StatusEventData();
-                                    eventStopAccessData.StatusEventType = STATUS_EVENT_TYPE.ACCESS_STOP_EVENT;
-                                    OnStatusNotify(new StatusEventArgs(eventStopAccessData));
-                                    break;
-
-                                case RFID_EVENT_TYPE.ANTENNA_EVENT:
-                                    StatusEventData eventAntennaData;
-                                    RFIDResults rdrRetAntenna;
-                                    // Repeats until GetEventData stops returning success, because
-                                    // one signal can stand for several queued antenna events. Each
-                                    // one gets a fresh StatusEventData.
-                                    while (true)
-                                    {
-                                        eventAntennaData = new StatusEventData();
-                                        eventAntennaData.StatusEventType = STATUS_EVENT_TYPE.ANTENNA_EVENT;
-                                        rdrRetAntenna = CAPIAccess.GetEventData(m_hReaderHandle, eventType, eventAntennaData.AntennaEventData);
-                                        if (rdrRetAntenna != RFIDResults.RFID_API_SUCCESS)
-                                            break;
-                                        OnStatusNotify(new StatusEventArgs(eventAntennaData));
-                                    }
-                                    break;
-
-                                case RFID_EVENT_TYPE.BUFFER_FULL_WARNING_EVENT:
-                                    StatusEventData eventBufferFullWarningData = new StatusEventData();
-                                    eventBufferFullWarningData.StatusEventType = STATUS_EVENT_TYPE.BUFFER_FULL_WARNING_EVENT;
-                                    OnStatusNotify(new StatusEventArgs(eventBufferFullWarningData));
-                                    break;
-
-                                case RFID_EVENT_TYPE.BUFFER_FULL_EVENT:
-                                    StatusEventData eventBufferFullData = new StatusEventData();
-                                    eventBufferFullData.StatusEventType = STATUS_EVENT_TYPE.BUFFER_FULL_EVENT;
-                                    OnStatusNotify(new StatusEventArgs(eventBufferFullData));
-                                    break;
-
-                                case RFID_EVENT_TYPE.GPI_EVENT:
-                                    StatusEventData eventGPIData;
-                                    RFIDResults rdrRetGPI;
-                                    while (true)
-                                    {
-                                        eventGPIData = new StatusEventData();
-                                        eventGPIData.StatusEventType = STATUS_EVENT_TYPE.GPI_EVENT;
-                                        rdrRetGPI = CAPIAccess.GetEventData(m_hReaderHandle, eventType, eventGPIData.GPIEventData);
-                                        if (rdrRetGPI != RFIDResults.RFID_API_SUCCESS)
-                                            break;
-                                        OnStatusNotify(new StatusEventArgs(eventGPIData));
-                                    }
-                                    break;
-
-                                case RFID_EVENT_TYPE.HANDHELD_TRIGGER_EVENT:
-                                    StatusEventData eventHandHeldData;
-                                    RFIDResults rdrRetHandHeld;
-                                    while (true)
-                                    {
-                                        eventHandHeldData = new StatusEventData();
-                                        eventHandHeldData.StatusEventType = STATUS_EVENT_TYPE.HANDHELD_TRIGGER_EVENT;
-                                        rdrRetHandHeld = CAPIAccess.GetEventData(m_hReaderHandle, eventType, eventHandHeldData.HandheldTriggerEventData);
-                                        if (rdrRetHandHeld != RFIDResults.RFID_API_SUCCESS)
-                                            break;
-                                        OnStatusNotify(new StatusEventArgs(eventHandHeldData));
-                                    }
-                                    break;
-
-                                case RFID_EVENT_TYPE.INVENTORY_START_EVENT:
-                                    StatusEventData evenInvStrtData = new StatusEventData();
-                                    evenInvStrtData.StatusEventType = STATUS_EVENT_TYPE.INVENTORY_START_EVENT;
-                                    OnStatusNotify(new StatusEventArgs(evenInvStrtData));
-                                    break;
-
-                                case RFID_EVENT_TYPE.INVENTORY_STOP_EVENT:
-                                    StatusEventData evenInvStopData = new StatusEventData();
-                                    evenInvStopData.StatusEventType = STATUS_EVENT_TYPE.INVENTORY_STOP_EVENT;
-                                    OnStatusNotify(new StatusEventArgs(evenInvStopData));
-                                    break;
-
-                                case RFID_EVENT_TYPE.READER_EXCEPTION_EVENT:
-                                    StatusEventData eventReaderExceptionData;
-                                    RFIDResults rdrRetReaderException;
-                                    while (true)
-                                    {
-                                        eventReaderExceptionData = new StatusEventData();
-                                        eventReaderExceptionData.StatusEventType = STATUS_EVENT_TYPE.READER_EXCEPTION_EVENT;
-                                        rdrRetReaderException = CAPIAccess.GetEventData(m_hReaderHandle, eventType, eventReaderExceptionData.ReaderExceptionEventData);
-                                        if (rdrRetReaderException != RFIDResults.RFID_API_SUCCESS)
-                                            break;
-                                        OnStatusNotify(new StatusEventArgs(eventReaderExceptionData));
-                                    }
-                                    break;
-
-                                case RFID_EVENT_TYPE.DISCONNECTION_EVENT:
-                                    StatusEventData eventDissConnData = new StatusEventData();
-                                    eventDissConnData.StatusEventType = STATUS_EVENT_TYPE.DISCONNECTION_EVENT;
-
-                                    // If GetEventData fails, the connection state is left
-                                    // unchanged and no event is raised.
-                                    RFIDResults rdrRet = CAPIAccess.GetEventData(m_hReaderHandle, eventType, eventDissConnData.DisconnectionEventData);
-                                    if (rdrRet == RFIDResults.RFID_API_SUCCESS)
-                                    {
-                                        DISCONNECTION_EVENT_TYPE disconnection_info = eventDissConnData.DisconnectionEventData.DisconnectEventInfo;
-                                        // UnRegisterEvent reads this state. After CONNECTION_LOST
-                                        // or READER_INITIATED_DISCONNECTION it skips the native
-                                        // deregister.
-                                        switch (disconnection_info)
+                                    case RFID_EVENT_TYPE.NXP_EAS_ALARM_EVENT:
+                                        StatusEventData eventEASAlarmEvent;
+                                        RFIDResults rdrRetEASAlarmEvent;
+                                        while (true)
                                         {
-                                            case DISCONNECTION_EVENT_TYPE.CONNECTION_LOST:
-                                                m_RfidConnectionState = RfidConnectionState.CONNECTION_LOST;
+                                            eventEASAlarmEvent = new StatusEventData();
+                                            eventEASAlarmEvent.StatusEventType = STATUS_EVENT_TYPE.NXP_EAS_ALARM_EVENT;
+                                            rdrRetEASAlarmEvent = CAPIAccess.GetEventData(m_hReaderHandle, eventType, eventEASAlarmEvent.NXPEASAlarmEventData);
+                                            if (rdrRetEASAlarmEvent != RFIDResults.RFID_API_SUCCESS)
                                                 break;
-
-                                            case DISCONNECTION_EVENT_TYPE.READER_EXCEPTION:
-                                                m_RfidConnectionState = RfidConnectionState.READER_EXCEPTION;
-                                                break;
-
-                                            case DISCONNECTION_EVENT_TYPE.READER_INITIATED_DISCONNECTION:
-                                                m_RfidConnectionState = RfidConnectionState.READER_INITIATED_DISCONNECTION;
-                                                break;
+                                            OnStatusNotify(new StatusEventArgs(eventEASAlarmEvent));
                                         }
+                                        break;
 
-                                        // StatusNotify is raised only when the disconnection entry
-                                        // has m_bNotifyDotNetApp set. The entry Init creates
-                                        // internally does not raise it. This walk holds
-                                        // m_AccessRegisteredEvents; the handlers run after it.
-                                        bool notifyApp = false;
-                                        lock (m_AccessRegisteredEvents)
-                                        {
-                                            foreach (System.Collections.DictionaryEntry dicEntry in m_RegisteredEvents)
-                                            {
-                                                if (((EventInfo)dicEntry.Value).m_eEventType == RFID_EVENT_TYPE.DISCONNECTION_EVENT)
-                                                {
-                                                    if (((EventInfo)dicEntry.Value).m_bNotifyDotNetApp)
-                                                    { 
-                                                        notifyApp = true;
-                                                    } 
-                                                }
-                                            }
-                                        }
-                                        if (notifyApp)
-                                        {
-                                            OnStatusNotify(new StatusEventArgs(eventDissConnData));
-                                        }
-                                    }
+                                    case RFID_EVENT_TYPE.SLED_CONNECTED_EVENT:
+                                        StatusEventData evenSledConnectData = new StatusEventData();
+                                        evenSledConnectData.StatusEventType = STATUS_EVENT_TYPE.SLED_CONNECTED_EVENT;
+                                        OnStatusNotify(new StatusEventArgs(evenSledConnectData));
+                                        break;
 
-                                    break;
+                                    case RFID_EVENT_TYPE.SLED_DISCONNECTED_EVENT:
+                                        StatusEventData evenSledDisconnectData = new StatusEventData();
+                                        evenSledDisconnectData.StatusEventType = STATUS_EVENT_TYPE.SLED_DISCONNECTED_EVENT;
+                                        OnStatusNotify(new StatusEventArgs(evenSledDisconnectData));
+                                        break;
 
-                                case RFID_EVENT_TYPE.NXP_EAS_ALARM_EVENT:
-                                    StatusEventData eventEASAlarmEvent;
-                                    RFIDResults rdrRetEASAlarmEvent;
-                                    while (true)
-                                    {
-                                        eventEASAlarmEvent = new StatusEventData();
-                                        eventEASAlarmEvent.StatusEventType = STATUS_EVENT_TYPE.NXP_EAS_ALARM_EVENT;
-                                        rdrRetEASAlarmEvent = CAPIAccess.GetEventData(m_hReaderHandle, eventType, eventEASAlarmEvent.NXPEASAlarmEventData);
-                                        if (rdrRetEASAlarmEvent != RFIDResults.RFID_API_SUCCESS)
-                                            break;
-                                        OnStatusNotify(new StatusEventArgs(eventEASAlarmEvent));
-                                    }
-                                    break;
-
-                                case RFID_EVENT_TYPE.SLED_CONNECTED_EVENT:
-                                    StatusEventData evenSledConnectData = new StatusEventData();
-                                    evenSledConnectData.StatusEventType = STATUS_EVENT_TYPE.SLED_CONNECTED_EVENT;
-                                    OnStatusNotify(new StatusEventArgs(evenSledConnectData));
-                                    break;
-
-                                case RFID_EVENT_TYPE.SLED_DISCONNECTED_EVENT:
-                                    StatusEventData evenSledDisconnectData = new StatusEventData();
-                                    evenSledDisconnectData.StatusEventType = STATUS_EVENT_TYPE.SLED_DISCONNECTED_EVENT;
-                                    OnStatusNotify(new StatusEventArgs(evenSledDisconnectData));
-                                    break;
-
-                            } // end-of-switch (eventType)
+                                } // end-of-switch (eventType)
+                            }
+                            catch (Exception ex)
+                            {
+                                //Swallow; we do not want the App to break.
+                            }
                         } // end-of-while(m_ReceivedEvents.Count > 0)
-                        // The reset happens after the drain. An item enqueued between the last
-                        // Dequeue and this reset keeps its signal cleared until the next SetEvent.
-                        CAPIAccess.ResetEvent(m_hNotifyReadDataAndFireEventThread);
                     } 
                 }
             }
