@@ -1001,6 +1001,7 @@ namespace Symbol.RFID
 			m_supportedTypes[(int)Tag.Types.EPC_CLASS1] = (bval!=0) ? true : false;
 			offset = SymbolMarshal.UnmarshalByteFrom( pValue, offset, ref bval );
 			m_supportedTypes[(int)Tag.Types.EPC_CLASSG2] = (bval!=0) ? true : false;
+			SymbolMarshal.FreeHGlobal(pValue);
 		}
 		//--------------------------------------------------------------------
 		void initEnabledTypes()
@@ -1016,6 +1017,7 @@ namespace Symbol.RFID
 			offset = SymbolMarshal.UnmarshalByteFrom( pValue, offset, ref m_enabledTypes[(int)Tag.Types.EPC_CLASS0PLUS] );
 			offset = SymbolMarshal.UnmarshalByteFrom( pValue, offset, ref m_enabledTypes[(int)Tag.Types.EPC_CLASS1] );
 			offset = SymbolMarshal.UnmarshalByteFrom( pValue, offset, ref m_enabledTypes[(int)Tag.Types.EPC_CLASSG2] );
+			SymbolMarshal.FreeHGlobal(pValue);
 		}
 		//--------------------------------------------------------------------
 		void setEnabledTypes()
@@ -1033,6 +1035,7 @@ namespace Symbol.RFID
 			RFIDMarshal.SetCapCurrValue( m_clsReader.m_hReader,
 				(int)CapIDs.RFID_TAGCAP_ENABLED_TYPES,
 				nSizeMax, nSizeCurrent, pValue);
+			SymbolMarshal.FreeHGlobal(pValue);
 		}
 		#endregion
 
